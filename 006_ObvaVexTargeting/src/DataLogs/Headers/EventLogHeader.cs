@@ -1,0 +1,10 @@
+namespace ObvaVex.Targeting.DataLogs.Headers
+{
+  public class EventLogHeader : BaseLogHeader
+  {
+    public EventLogHeader()
+    {
+
+    }
+  }
+}

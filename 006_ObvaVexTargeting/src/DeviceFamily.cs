@@ -1,0 +1,9 @@
+namespace ObvaVex.Targeting
+{
+	public enum DeviceFamily : byte
+	{
+		SingleChip = 0,
+		Legacy,
+	}
+
+}

@@ -1,0 +1,12 @@
+namespace Rendarel.Modbus
+{
+    public class ProtocolCapabilityRequest : BootLoaderMessage
+    {
+        public ProtocolCapabilityRequest()
+        {
+            BuildFrame(2 , 3);
+
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rendarel.Modbus
+{
+    public class ResetIDRequest : BootLoaderMessage
+    {
+        public ResetIDRequest()
+        {
+            BuildFrame(2, 12);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Text;
+
+using ObvaVex.Utils;
+
+namespace Rendarel.Modbus
+{
+    public class SendDataSegmentRequest : BootLoaderMessage
+    {
+        private uint startingAddress;
+        private byte nOfByte;
+        private byte[] data;
+
+        public bool IsDataFF
+        {
+            get
+            {
+                if (data == null || data.Length == 0)
+                {
+                    return false;
+                }
+                for (int i = 0; i < data.Length; i++)
+                {
+                    if (data[i] != 70)
+                        return false;
+                }
+                return true;
+            }
+        }
+
+        public SendDataSegmentRequest(uint startingAddress, byte[] data, int startIndex = -1, int length = -1)
+        {
+            if (startIndex == -1)
+            {
+                startIndex = 0;
+                length = data.Length;
+            }
+            BuildFrame(4 + 2 + 1 + length, 6);
+            this.startingAddress = startingAddress;
+            Array.Copy(BigEndianBytesConverter.Instance.GetBytes(this.startingAddress), 0, MessageFrame, 3, 4);
+            this.nOfByte = (byte) length;
+            MessageFrame[7] = this.nOfByte;
+            this.data = new byte[length];
+            Array.Copy(data, startIndex, this.data, 0, length);
+            Array.Copy(this.data, 0, MessageFrame, 3 + 4 + 1, length);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rendarel.Modbus
+{
+    public class StopDataRequest : BootLoaderMessage
+    {
+        public StopDataRequest()
+        {
+            BuildFrame(2, 15);
+        }
+    }
+}

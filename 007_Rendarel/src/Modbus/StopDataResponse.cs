@@ -1,0 +1,10 @@
+namespace Rendarel.Modbus
+{
+    public class StopDataResponse : StopDataRequest
+    {
+        public StopDataResponse()
+        {
+            responseLength = 2;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Rendarel.ViewModels.BaseClasses;
+
+namespace Rendarel.UI.ViewModels
+{
+	public class FilterViewModel : BaseMobileNavigableViewModel
+    {
+		#region Constructors
+
+		public FilterViewModel()
+        {
+            PageTitle = Resources.ApplicaStrings.Categories;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,67 @@
+using System.Net.NetworkInformation;
+
+using ObvaVex.Commissioning.Communication;
+using ObvaVex.Mobile.Core;
+using ObvaVex.Modbus;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Applica.Core;
+using ObvaVex.Commissioning.Core;
+using ObvaVex.Targeting;
+using ObvaVex.Commissioning.WebServices;
+using ObvaVex.Mobile.Droid;
+using Plugin.BluetoothLE;
+using Plugin.Permissions;
+using AndroidApp = Android.App.Application;
+using Android;
+using Android.Content.PM;
+using Android.Support.V4.Content;
+using Xamarin.Essentials;
+using Android.Support.V4.App;
+using Rendarel.UI.CustomControls.Carousel;
+using FFImageLoading.Forms;
+using Rendarel.UI.Views.BaseClasses;
+using Lottie.Forms;
+using Plugin.CurrentActivity;
+
+namespace Rendarel.UI.Views
+{
+    [XamlCompilation (XamlCompilationOptions.Compile)]
+    public partial class ConnectionView : InitContentPage
+    {
+        private DataTemplate CreateHostnameTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var hostnameLabel = new Label
+                {
+                    Margin = new Thickness(10, 15, 0, 15),
+                    VerticalOptions = LayoutOptions.Center
+                };
+                hostnameLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
+                hostnameLabel.FontFamily = (string)GetStaticResource("Roboto");
+                hostnameLabel.SetBinding(Label.TextProperty, "Hostname");
+                hostnameLabel.TextColor = (Xamarin.Forms.Color)GetStaticResource("LabelColor1");
+
+                var grid = new Grid();
+                grid.Children.Add(hostnameLabel);
+
+                return new ViewCell { View = grid };
+            });
+        }
+
+        private object GetStaticResource(string key)
+        {
+            object value;
+            if (Resources != null && Resources.TryGetValue(key, out value))
+                return value;
+            if (Xamarin.Forms.Application.Current != null
+                && Xamarin.Forms.Application.Current.Resources != null
+                && Xamarin.Forms.Application.Current.Resources.TryGetValue(key, out value))
+                return value;
+            return null;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Xml.Serialization;
+using ObvaVex.Mobile.Views;
+using ObvaVex.Mobile.Views.BaseClasses;
+using ObvaVex.Utils;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Applica.Core.Logging;
+using Rendarel.UI.ViewModels;
+
+namespace Rendarel.UI.Views
+{
+  /// <summary>
+  /// Fake view to execute "Synchronize Time"
+  /// </summary>
+  public class SetTimeView: FakeNavigableView<SetTimeViewModel>
+  {
+    protected override void OnAppear()
+    {
+      TaskUtils.DoAction(() =>
+      {
+        ViewModel.SetTime();
+      });
+    }
+  }
+}
