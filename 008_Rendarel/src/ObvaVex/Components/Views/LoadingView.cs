@@ -7,6 +7,7 @@
  * disappearing undoes every subscription and hides it.
  */
 using System.ComponentModel;
+using PropertyChangingEventArgs = System.ComponentModel.PropertyChangingEventArgs;
 using ObvaVex.Components.ViewModels;
 using ObvaVex.Components.Services;
 using ObvaVex.Mobile.Contracts;
@@ -26,7 +27,7 @@ namespace ObvaVex.Components.Views
         /// <summary>
         /// Referencia al sevicio de diálogos.
         /// </summary>
-        private readonly IMobileDialogService MobileUserDialogs = IoC.IoC.Instance.Resolve<IDialogService>() as IMobileDialogService;
+        private readonly IMobileDialogService MobileUserDialogs = IoC.Instance.Resolve<IDialogService>() as IMobileDialogService;
 
         #endregion
         #region BaseNavigableView

@@ -19,7 +19,7 @@ namespace ObvaVex.Components.Views
         /// <summary>
         /// Referencia al servicio de diálogos.
         /// </summary>
-        private readonly IDialogService DialogService = IoC.IoC.Instance.Resolve<IDialogService>();
+        private readonly IDialogService DialogService = IoC.Instance.Resolve<IDialogService>();
 
         #endregion
         #region BaseView
