@@ -37,27 +37,20 @@ namespace Rendarel.Tests.Mobile
         [Fact]
         public void CrashLogIsWrittenWithDeviceInformation()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            try
-            {
-                Environment.SetEnvironmentVariable("HOME", temp);
-                string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                Directory.CreateDirectory(Path.Combine(documents, "LogInfos"));
-                File.WriteAllLines(Path.Combine(documents, "LogInfos", "logInfos.nfo"), new[] { "Client:C42", "S7" });
-                LogFileGenerator.CurrentDomain_UnhandledException(this,
-                    new DetailedUnhandledExceptionEventArgs(new InvalidOperationException("boom"), true, new[] { "trace line" }));
-                string file = Directory.GetFiles(Path.Combine(documents, "CrashLogsQueue")).Single();
-                Assert.EndsWith("_S7_C42.txt", file);
-                string text = File.ReadAllText(file);
-                Assert.Contains("Client:C42", text);
-                Assert.Contains("boom", text);
-                Assert.Contains("trace line", text);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
+            string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            string queue = Path.Combine(documents, "CrashLogsQueue");
+            if (Directory.Exists(queue))
+                Directory.Delete(queue, true);
+            Directory.CreateDirectory(Path.Combine(documents, "LogInfos"));
+            File.WriteAllLines(Path.Combine(documents, "LogInfos", "logInfos.nfo"), new[] { "Client:C42", "S7" });
+            LogFileGenerator.CurrentDomain_UnhandledException(this,
+                new DetailedUnhandledExceptionEventArgs(new InvalidOperationException("boom"), true, new[] { "trace line" }));
+            string file = Directory.GetFiles(queue).Single();
+            Assert.EndsWith("_S7_C42.txt", file);
+            string text = File.ReadAllText(file);
+            Assert.Contains("Client:C42", text);
+            Assert.Contains("boom", text);
+            Assert.Contains("trace line", text);
         }
 
         [Fact]
