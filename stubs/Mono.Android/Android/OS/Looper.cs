@@ -1,0 +1,63 @@
+/*
+ * Stand-in for Mono.Android (not served by any registry here): a thread's message loop.
+ */
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace Android.OS
+{
+    /// <summary>
+    /// Runs a queue of actions one after another on its own thread; the main looper is the UI thread.
+    /// </summary>
+    public sealed class Looper
+    {
+        #region Fields
+
+        [ThreadStatic]
+        private static Looper current;
+        private static readonly Lazy<Looper> main = new Lazy<Looper>(() => new Looper("main"));
+        private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+
+        #endregion
+
+        #region Constructors
+
+        private Looper(string name)
+        {
+            new Thread(Loop) { IsBackground = true, Name = name }.Start();
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The looper of the app's main (UI) thread.
+        /// </summary>
+        public static Looper MainLooper => main.Value;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The looper of the calling thread, or null when it has none.
+        /// </summary>
+        public static Looper MyLooper() => current;
+
+        /// <summary>
+        /// Queues an action to run on this looper's thread.
+        /// </summary>
+        internal void Enqueue(Action action) => queue.Add(action);
+
+        private void Loop()
+        {
+            current = this;
+            foreach (var action in queue.GetConsumingEnumerable())
+                action();
+        }
+
+        #endregion
+    }
+}
