@@ -229,6 +229,32 @@ namespace ObvaVex.Targeting
     /// <summary>
     /// Any data kind of 64 bits
     /// </summary>
-    ANY_LONG = 0L | ANY_INT_64 | LREAL | LTIME | ANY_DATE_LONG
+    ANY_LONG = 0L | ANY_INT_64 | LREAL | LTIME | ANY_DATE_LONG,
+
+    /// <summary>
+    /// 32 bits unsigned, seconds since 1970
+    /// </summary>
+    TIMESTAMP = ((long)1L << 30),
+    /// <summary>
+    /// unsigned 8 bit index of a list of states
+    /// </summary>
+    ENUM = ((long)1L << 31),
+    /// <summary>
+    /// 16 bits unsigned, days since 2000
+    /// </summary>
+    CENTURY_DATE = ((long)1L << 32),
+    /// <summary>
+    /// string of 1 byte code that is inputted hidden
+    /// </summary>
+    PASSWORD = ((long)1L << 33),
+
+    // other spellings of the kinds above
+    Bool = BOOL, Boolean = BOOL, BOOLEAN = BOOL, Digital = BOOL, On_Off = BOOL,
+    INTEGER8 = SINT, INTEGER16 = INT, INTEGER32 = DINT, INTEGER64 = LINT, Int16 = INT, Integer = INT,
+    UNSIGNED8 = USINT, UNSIGNED16 = UINT, UNSIGNED32 = UDINT, UNSIGNED64 = ULINT, UInt16 = UINT,
+    FLOAT = REAL, Float32 = REAL, Single = REAL, DOUBLE = LREAL, Double = LREAL, Real = ANY_REAL,
+    AnyNum = ANY_NUM, AnySignedInt = ANY_SIGNED, String = STRING, Array = ARRAY,
+    Time = TOD, TimeOfDay = TOD, HM = TOD, HMS = TOD, Date = DATE, DMY = DATE, DateTime = DT, DMHM = DT, DMS = DT,
+    STime32 = TIME, Time_CtrlMs = TIME, TimeDelta = LTIME, Password = PASSWORD, PasswordFormatMask = PASSWORD
   }
 }

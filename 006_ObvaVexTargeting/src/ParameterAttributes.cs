@@ -82,5 +82,47 @@ namespace ObvaVex.Targeting
     /// This alarm parameter is alarm reset on datalog
     /// </summary>
     LogAlarmReset = 0x00010000,
+
+    /// <summary>
+    /// This parameter holds year and month of the device clock (with DayHourParameter and MinSecParameter)
+    /// </summary>
+    YearMonthParameter = 0x00020000,
+    DayHourParameter = 0x00040000,
+    MinSecParameter = 0x00080000,
+    /// <summary>
+    /// These parameters are never written to the device by the user
+    /// </summary>
+    ReadOnly = 0x00100000,
+    Display = 0x00200000,
+    StaticChange = 0x00400000,
+    SilentlyEditable = 0x00800000,
+    Action = 0x01000000,
+    Event = 0x02000000,
+    Calculed = 0x04000000,
+    TimestampReadOnly = 0x08000000,
+    /// <summary>
+    /// This parameter can be written by a profile that gives write access
+    /// </summary>
+    Editable = 0x10000000,
+    /// <summary>
+    /// This parameter can be written by the advanced user only
+    /// </summary>
+    AdvPriberoUser = 0x20000000,
+    /// <summary>
+    /// The advanced user profile gives write access to this parameter
+    /// </summary>
+    Protected_MVadUserL1 = 0x40000000,
+    /// <summary>
+    /// The parameter comes from a memory layout of the new format
+    /// </summary>
+    NewFormat = 0x80000000,
+
+    // other spellings of the attributes above
+    ALARM = AlarmActive, Alarm = AlarmActive, ALARM_CODE = AlarmCode, LogAlarmAttribute = AlarmCode,
+    ALARM_STATUS = AlarmStatus, StatusAlarmAttribute = AlarmStatus, ALARM_TIMESTAMP = AlarmTimestamp, TimeStampAlarmAttribute = AlarmTimestamp,
+    ALARM_CLEAR = AlarmMasterReset, ClearAlarms = AlarmMasterReset, ResetAlarmsAttribute = AlarmMasterReset,
+    ALARM_LOG_CLEAR = LogAlarmReset, ClearHistory = LogAlarmReset, WipeHistoryAttribute = LogAlarmReset,
+    ConfigurationParameter = Configurable, WriteAccess = Configurable, CloningParameter = Cloneable,
+    Writable = Editable, View = Display,
   }
 }

@@ -26,6 +26,11 @@ namespace ObvaVex.Targeting
     /// <summary>
     /// application
     /// </summary>
-    Application = 4
+    Application = 4,
+
+    /// <summary>
+    /// bootloader (other spelling)
+    /// </summary>
+    MainBoot = Boot
   }
 }
