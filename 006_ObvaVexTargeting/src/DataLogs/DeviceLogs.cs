@@ -277,7 +277,7 @@ namespace ObvaVex.Targeting.DataLogs
       //check header length and read it
 
       offset += 12; //header info length
-      res = readDataFunc(offset, headerInfo.Length - 12, out byte[] buffer);
+      res = readDataFunc(offset, (uint)(headerInfo.Length - 12), out byte[] buffer);
 
       if (!string.IsNullOrEmpty(res))
         return res;

@@ -1,0 +1,22 @@
+/* Identity of the application (project) that runs on a device. */
+using System;
+
+namespace ObvaVex.Targeting
+{
+  /// <summary>
+  /// Project loaded on the device
+  /// </summary>
+  public class ApplicationInfo
+  {
+    public Guid Guid { get; set; }
+
+    public string Name { get; set; }
+
+    public string Version { get; set; }
+
+    /// <summary>
+    /// CRC of the memory geometry of the project
+    /// </summary>
+    public uint Crc { get; set; }
+  }
+}

@@ -1,0 +1,20 @@
+/* A memory layout of the commissioning model (a log, the NFC image, the Modbus map...). */
+namespace ObvaVex.Targeting
+{
+  /// <summary>
+  /// Memory layout of a group of parameters
+  /// </summary>
+  public class CommissioningLayoutInfo
+  {
+    public CommissioningLayoutType Type { get; set; }
+
+    /// <summary>
+    /// Identifier of the layout among those of its type (the log id for a log)
+    /// </summary>
+    public ushort Id { get; set; }
+
+    public string Name { get; set; }
+
+    public ParameterLayoutInfo[] Parameters { get; set; } = new ParameterLayoutInfo[0];
+  }
+}
