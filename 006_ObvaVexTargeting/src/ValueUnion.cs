@@ -1,6 +1,5 @@
 /* A value of any DataKind: every constructor fills all the views that the value fits, as a union would. */
 using System;
-using System.Globalization;
 
 namespace ObvaVex.Targeting
 {
@@ -99,9 +98,6 @@ namespace ObvaVex.Targeting
     /// </summary>
     public string ToText(DataKind kind)
       => DataTypeConverter.FormatValue(this, kind, null);
-
-    public override string ToString()
-      => STRING ?? LREAL.ToString(CultureInfo.InvariantCulture);
 
     #endregion
 
