@@ -14,6 +14,7 @@ using Xunit;
 
 namespace Rendarel.Tests.Targeting
 {
+    [Collection("IoC")]
     public class DataLogsTests
     {
         private const uint Start = 1700000000;
