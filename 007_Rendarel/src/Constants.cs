@@ -5,7 +5,6 @@
  * built, and changing one means rebuilding the callers. Most image names are plain file names
  * ending in .png.
  */
-using ObvaVex.Core;
 using System.Collections.Generic;
 
 namespace Rendarel

@@ -1,0 +1,190 @@
+/*
+ * Stand-in for the controller device: a Modbus slave on 127.0.0.1. It answers Modbus TCP on one
+ * port and RTU frames (what the Bluetooth LE serial service carries) on another, from the memory
+ * loaded from the folder that the caller names. A port of 0 takes a free one.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Controller
+{
+    /// <summary>
+    /// The controller stand-in: a Modbus slave listening on 127.0.0.1
+    /// </summary>
+    public class ControllerStandIn : IDisposable
+    {
+        #region Fields / Attributes
+
+        private readonly TcpListener tcp;
+        private readonly TcpListener rtu;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Loads the memory from <paramref name="folder"/> and starts listening
+        /// </summary>
+        public ControllerStandIn(string folder, int tcpPort, int rtuPort)
+        {
+            Memory = new ControllerMemory(folder);
+            tcp = Listen(tcpPort, ServeTcp);
+            rtu = Listen(rtuPort, ServeRtu);
+        }
+
+        #endregion
+
+        #region Getter / Setters
+
+        /// <summary>
+        /// Gets the controller's memory
+        /// </summary>
+        public ControllerMemory Memory { get; }
+
+        /// <summary>
+        /// Gets the Modbus TCP port
+        /// </summary>
+        public int TcpPort => ((IPEndPoint)tcp.LocalEndpoint).Port;
+
+        /// <summary>
+        /// Gets the port of the RTU frames
+        /// </summary>
+        public int RtuPort => ((IPEndPoint)rtu.LocalEndpoint).Port;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Stops listening
+        /// </summary>
+        public void Dispose()
+        {
+            tcp.Stop();
+            rtu.Stop();
+        }
+
+        private static TcpListener Listen(int port, Action<NetworkStream> serve)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var client = listener.AcceptTcpClient();
+                        new Thread(() =>
+                        {
+                            using (client)
+                            {
+                                try
+                                {
+                                    serve(client.GetStream());
+                                }
+                                catch (IOException)
+                                {
+                                    // The client went away
+                                }
+                            }
+                        }) { IsBackground = true }.Start();
+                    }
+                }
+                catch (SocketException)
+                {
+                    // The listener was stopped
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        // MBAP header + unit id + PDU, answered with the same transaction id
+        private void ServeTcp(NetworkStream stream)
+        {
+            while (true)
+            {
+                var header = Read(stream, 6);
+                var body = Read(stream, (header[4] << 8) | header[5]);
+                if (body[0] != Memory.SlaveAddress)
+                    continue;
+                var reply = new[] { body[0] }.Concat(Memory.Process(body.Skip(1).ToArray())).ToArray();
+                var frame = header.Take(4).Concat(new[] { (byte)(reply.Length >> 8), (byte)reply.Length }).Concat(reply).ToArray();
+                stream.Write(frame, 0, frame.Length);
+            }
+        }
+
+        // Slave address + PDU + CRC; frames with a wrong CRC or for another slave get no answer
+        private void ServeRtu(NetworkStream stream)
+        {
+            while (true)
+            {
+                var frame = Read(stream, 2);
+                var code = frame[1];
+                if (code <= 6)
+                    frame = frame.Concat(Read(stream, 4)).ToArray();
+                else if (code == 15 || code == 16)
+                    frame = Counted(stream, frame.Concat(Read(stream, 4)).ToArray());
+                else if (code == 20)
+                    frame = Counted(stream, frame);
+                else if (code == 105)
+                    frame = frame.Concat(Read(stream, 2)).ToArray();
+                else if (code == 0x47)
+                {
+                    frame = frame.Concat(Read(stream, 1)).ToArray();
+                    var op = frame[2];
+                    if (op == 0x06)
+                        frame = Counted(stream, frame.Concat(Read(stream, 4)).ToArray());
+                    else
+                        frame = frame.Concat(Read(stream, op == 0x0A || op == 0x05 ? 1 : op == 0x02 ? 2 : 0)).ToArray();
+                }
+                else if (code != 17)
+                    return;
+                var crc = Read(stream, 2);
+                if (!crc.SequenceEqual(Crc(frame)) || frame[0] != Memory.SlaveAddress)
+                    continue;
+                var reply = new[] { frame[0] }.Concat(Memory.Process(frame.Skip(1).ToArray())).ToArray();
+                reply = reply.Concat(Crc(reply)).ToArray();
+                stream.Write(reply, 0, reply.Length);
+            }
+        }
+
+        private static byte[] Counted(NetworkStream stream, byte[] frame)
+        {
+            var count = Read(stream, 1);
+            return frame.Concat(count).Concat(Read(stream, count[0])).ToArray();
+        }
+
+        private static byte[] Read(NetworkStream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (var read = 0; read < count;)
+            {
+                var n = stream.Read(buffer, read, count - read);
+                if (n == 0)
+                    throw new IOException("Closed");
+                read += n;
+            }
+            return buffer;
+        }
+
+        // CRC-16 of Modbus RTU, low byte first
+        private static byte[] Crc(byte[] data)
+        {
+            ushort crc = 0xFFFF;
+            foreach (var b in data)
+            {
+                crc ^= b;
+                for (var bit = 0; bit < 8; bit++)
+                    crc = (crc & 1) != 0 ? (ushort)((crc >> 1) ^ 0xA001) : (ushort)(crc >> 1);
+            }
+            return new[] { (byte)crc, (byte)(crc >> 8) };
+        }
+
+        #endregion
+    }
+}
