@@ -1,39 +1,50 @@
 /*
- * Base of the objects that release resources once, on Dispose.
+ * Base of the framework's disposable objects. Dispose runs the OnDispose hook once and raises
+ * IsDisposed; a finalizer is not used, so only an explicit Dispose releases resources.
  */
+using ObvaVex.Components.Entities;
 using System;
 
 namespace ObvaVex
 {
     /// <summary>
-    /// An object that releases its resources once
+    /// Represents a notificable entity that can be disposed
     /// </summary>
-    public class DisposableEntity : IDisposable
+    public abstract class DisposableEntity : NotificableEntity, IDisposable
     {
+        #region Fields / Attributes
+
+        private bool isDisposed;
+
+        #endregion
+
         #region Getter / Setters
 
         /// <summary>
-        /// Gets whether the object has been disposed
+        /// Gets if the entity has been disposed
         /// </summary>
-        public bool IsDisposed { get; private set; }
+        public bool IsDisposed
+        {
+            get { return isDisposed; }
+            private set { SetProperty(ref isDisposed, value); }
+        }
 
         #endregion
 
         #region Methods
 
         /// <summary>
-        /// Releases the resources, the first time only
+        /// Releases the entity (only the first call has effect)
         /// </summary>
         public void Dispose()
         {
             if (IsDisposed)
                 return;
-            IsDisposed = true;
             OnDispose();
+            IsDisposed = true;
         }
-
         /// <summary>
-        /// Releases the resources of the object
+        /// Releases the resources of the entity
         /// </summary>
         protected virtual void OnDispose()
         {
