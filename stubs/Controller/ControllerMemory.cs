@@ -177,10 +177,10 @@ namespace Controller
         private byte[] ReadFileRecord(byte[] pdu)
         {
             int file = Word(pdu, 3), record = Word(pdu, 5), count = Word(pdu, 7);
-            if (pdu[2] != 6 || !files.TryGetValue(file, out var image) || record * 2 >= image.Length)
+            if (pdu[2] != 6 || !files.TryGetValue(file, out var image) || (record + count) * 2 > image.Length + image.Length % 2)
                 return Exception(20, 2);
             var data = new byte[count * 2];
-            Array.Copy(image, record * 2, data, 0, Math.Min(data.Length, image.Length - record * 2));
+            Array.Copy(image, record * 2, data, 0, Math.Min(data.Length, image.Length - record * 2)); // an odd image ends in a half record
             return Counted(20, new[] { (byte)(data.Length + 1), (byte)6 }.Concat(data).ToArray());
         }
 

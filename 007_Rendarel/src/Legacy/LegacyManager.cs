@@ -103,7 +103,7 @@ namespace Rendarel.Legacy
 		}
 		public byte[] ReadLog(int size, int offset, byte slaveAddress)
 		{
-			return ModbusManager.ReadFile(ModbusMaster, slaveAddress, LOGS_FILE_NUBER, offset, size);
+			return ModbusManager.ReadFile(ModbusMaster, slaveAddress, LOGS_FILE_NUBER, offset, size, null);
 		}
 
 		public string GetCommissioningInfo(out CommissioningInfo commissioningInfo, byte slaveAddress, LoadingOperation operation = null)

@@ -193,7 +193,7 @@ namespace Rendarel.Modbus
                 // RequestToSend. A partire dalla versione 1.0.0 il device è stato reso più veloce
                 // processando ogni singola operazione quasi immediatamente, permettendo una procedura
                 // di upload decisamente più veloce accettando nuove richieste prima del previsto
-                if (slaveIDResponse.Data.FWRelease <= 100)
+                if (slaveIDResponse.Data.FWRelease < 100)
                 {
                     rts.Time = RebootMaxTime;
                 }
@@ -278,7 +278,7 @@ namespace Rendarel.Modbus
             }
 
             // Notifica il termine del trasferimento dati:
-            var sdrResponse = this.ExecuteMessage<BootLoaderMessage>(new StopDataRequest());
+            var sdrResponse = this.ExecuteMessage<StopDataResponse>(new StopDataRequest());
             if (sdrResponse == null)
             {
                 return Abort(OperationResponse.Error, RendarelStrings.CommunicationError);

@@ -132,8 +132,8 @@ namespace Rendarel.Modbus
             this.functionCode = frame[1];
             this.operationCode = frame[2];
 
-            this.MessageFrame = new byte[frame.Length - 2];
-            Array.Copy(frame, this.MessageFrame, frame.Length - 2);
+            this.MessageFrame = new byte[frame.Length];
+            Array.Copy(frame, this.MessageFrame, frame.Length);
 
             this.FillResponse();
         }

@@ -13,6 +13,7 @@ namespace Rendarel.Modbus
         /// </summary>
         public BootModeManagementResponse()
         {
+            this.responseLength = 3;
         }
         #endregion
 

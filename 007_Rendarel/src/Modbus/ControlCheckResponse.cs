@@ -30,7 +30,7 @@ namespace Rendarel.Modbus
         protected override void FillResponse()
         {
             base.FillResponse();
-            this.time = BigEndianBytesConverter.Instance.ToUInt16(this.MessageFrame, 3);
+            this.time = BigEndianBytesConverter.Instance.ToUInt32(this.MessageFrame, 3);
         }
     }
 }

@@ -334,7 +334,8 @@ namespace Rendarel.Modbus
 		// Run polling operations.
 		public void DoMonitoring()
 		{
-			while (!this.IsDisposed && !this.monitoringToken.IsCancellationRequested)
+			var monitoringToken = this.monitoringToken;
+			while (!this.IsDisposed && !monitoringToken.IsCancellationRequested)
 			{
 				try
 				{
@@ -351,7 +352,7 @@ namespace Rendarel.Modbus
 							for (int i = 0; i < points.Length; i++)
 							{
 								// Check cancellation token
-								if (this.monitoringToken.IsCancellationRequested)
+								if (monitoringToken.IsCancellationRequested)
 								{
 									return;
 								}
@@ -400,7 +401,7 @@ namespace Rendarel.Modbus
 							for (int i = 0; i < points.Length; i++)
 							{
 								// Check cancellation token
-								if (this.monitoringToken.IsCancellationRequested)
+								if (monitoringToken.IsCancellationRequested)
 								{
 									return;
 								}
@@ -708,7 +709,7 @@ namespace Rendarel.Modbus
 
 		private void OnConnectionLost(Exception exception)
 		{
-			if (!this.monitoringToken.IsCancellationRequested)
+			if (!(this.monitoringToken?.IsCancellationRequested ?? false))
 			{
 				ModbusManager.ModbusExceptionEventArgs args = new ModbusManager.ModbusExceptionEventArgs();
 				if (exception is ModbusException)

@@ -21,7 +21,7 @@ namespace Rendarel.Modbus
                 }
                 for (int i = 0; i < data.Length; i++)
                 {
-                    if (data[i] != 70)
+                    if (data[i] != 0xFF)
                         return false;
                 }
                 return true;

@@ -12,7 +12,7 @@ namespace Rendarel.Modbus
 
         public SendDataSegmentResponse()
         {
-            responseLength = 12;
+            responseLength = 11;
         }
 
         protected override void FillResponse()
