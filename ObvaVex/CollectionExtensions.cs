@@ -41,5 +41,20 @@ namespace ObvaVex
             Array.Copy(source, start, result, 0, length);
             return result;
         }
+
+        /// <summary>
+        /// Gets whether two byte arrays hold the same bytes (two nulls are equal)
+        /// </summary>
+        public static bool EqualTo(this byte[] a, byte[] b)
+        {
+            if (a == null || b == null)
+                return a == b;
+            if (a.Length != b.Length)
+                return false;
+            for (var i = 0; i < a.Length; i++)
+                if (a[i] != b[i])
+                    return false;
+            return true;
+        }
     }
 }
