@@ -8,7 +8,6 @@ using ObvaVex;
 using ObvaVex.Utils;
 using ObvaVex.Targeting;
 using ObvaVex.Components.Services;
-using ObvaVex.Mobile.Communication.Data;
 using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.NFC.Contracts;
 using ObvaVex.Mobile.NFC.Events;
@@ -16,7 +15,6 @@ using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Commissioning.Services;
 using ObvaVex.Mobile.Services.Contracts;
 
-using Rendarel.Utility;
 using Rendarel.Resources;
 using Rendarel.DataModels.NFC;
 using Rendarel.NFC.Messages;
@@ -34,7 +32,7 @@ namespace Rendarel.NFC
         protected int dataSize;
         protected bool isNfcEnabled;
         protected byte[] expectedCrc;
-        protected RendareltionInfo targetRendareltionInfo;
+        protected ApplicationInfo targetRendareltionInfo;
         protected ObvaVex.Communication.CommMasterTypes.OemInfo targetOemInfo;
         protected ulong serialNumber;
         protected INFCSource nfcSource;
@@ -50,6 +48,7 @@ namespace Rendarel.NFC
         #region private fields
         private bool firstMonitoring;
         private byte[] cachedData;
+        private byte[] readData;
         private IDialogService dialogService;
         private CommunicationStatusService communicationStatus;
         #endregion
@@ -189,7 +188,7 @@ namespace Rendarel.NFC
                         () =>
                         {
                             var readRequest = (NFCReadMessage)this.pendingRequest;
-                            readRequest.Error = this.NFCSource.ReadAll(ref readRequest.NFCData.Data);
+                            readRequest.Error = this.NFCSource.ReadAll(out readRequest.NFCData.Data);
 
                             if (string.IsNullOrEmpty(this.pendingRequest.Error))
                             {
@@ -385,6 +384,7 @@ namespace Rendarel.NFC
         private byte[] ComposeNfcDataMemory()
         {
             var dataMemory = new byte[this.dataSize + NFC_CRC_SIZE];
+            this.readData?.CopyTo(dataMemory, 0);
 
             var wholByteSections = this.memorySections.Where(section => section.BitSize % 8 == 0);
             var linearSections = this.memorySections.Where(section => section.BitSize % 8 != 0);
@@ -553,6 +553,7 @@ namespace Rendarel.NFC
                 this.ShowError(RendarelStrings.WrongDataCRC);
                 return false;
             }
+            this.readData = dataMemoryArray;
 
             var byteSections = this.memorySections.Where(section => section.BitSize % 8 == 0);
             var linearSections = this.memorySections.Where(section => section.BitSize % 8 != 0);
@@ -788,6 +789,7 @@ namespace Rendarel.NFC
         public void Clear()
         {
             this.NfcHeader = null;
+            this.readData = null;
             this.memorySections.Clear();
             this.writeSections.Clear();
         }
@@ -800,7 +802,7 @@ namespace Rendarel.NFC
         {
             if (this.memorySections.Contains(memorySection)) { return; }
 
-            var index = IEnumerableExtensions.IndexOf(this.memorySections, section => section.BitOffset > memorySection.BitOffset);
+            var index = CollectionExtensions.IndexOf(this.memorySections, section => section.BitOffset > memorySection.BitOffset);
             if (index == -1) { index = this.memorySections.Count; }
 
             this.memorySections.Insert(index, memorySection);
@@ -825,7 +827,7 @@ namespace Rendarel.NFC
         {
             if (this.writeSections.Contains(memorySection)) { return; }
 
-            var index = IEnumerableExtensions.IndexOf(this.writeSections, section => section.BitOffset > memorySection.BitOffset);
+            var index = CollectionExtensions.IndexOf(this.writeSections, section => section.BitOffset > memorySection.BitOffset);
             if (index == -1) { index = this.writeSections.Count; }
 
             this.writeSections.Insert(index, memorySection);
@@ -918,6 +920,55 @@ namespace Rendarel.NFC
         }
 
         /// <summary>
+        /// Requests to protect the tag with a password.
+        /// </summary>
+        /// <param name="password">Password to set.</param>
+        public void SetPasswordRequest(string password) => this.ExecuteRequest(() => this.pendingRequest = new NFCSetPasswordMessage { Password = password });
+
+        /// <summary>
+        /// Requests to change the tag password.
+        /// </summary>
+        /// <param name="password">Current password.</param>
+        /// <param name="newPassword">New password.</param>
+        public void ChangePasswordRequest(string password, string newPassword) => this.ExecuteRequest(() => this.pendingRequest = new NFCChangePasswordMessage { Password = password, NewPassword = newPassword });
+
+        /// <summary>
+        /// Requests to remove the tag password.
+        /// </summary>
+        /// <param name="password">Current password.</param>
+        public void RemovePasswordRequest(string password) => this.ExecuteRequest(() => this.pendingRequest = new NFCRemovePasswordMessage { Password = password });
+
+        /// <summary>
+        /// Requests the write of the header at the start of the tag memory.
+        /// </summary>
+        /// <param name="header">Header bytes, each block with its CRC.</param>
+        public void WriteHeaderRequest(byte[] header) => this.ExecuteRequest(() => this.pendingRequest = new NFCWriteMessage { Operation = NFCOperation.WriteHeader, DataLen = (uint)header.Length, NFCDatas = { new NFCData { Offset = 0, Data = header } } });
+
+        /// <summary>
+        /// Checks whether the pending request has already been performed.
+        /// </summary>
+        /// <returns>True if performed.</returns>
+        public bool PendigRequestAlreadyPerformed()
+        {
+            switch (this.pendingRequest?.Operation)
+            {
+                case NFCOperation.AuthPerformed:
+                case NFCOperation.ReadHeaderPerformed:
+                case NFCOperation.ReadParametersDataPerformed:
+                case NFCOperation.ReadHeaderAndCacheDataPerformed:
+                case NFCOperation.ReadCachedParametersDataPerformed:
+                case NFCOperation.WritePerformed:
+                case NFCOperation.WriteHeaderPerformed:
+                case NFCOperation.SetPasswordPerformed:
+                case NFCOperation.ChangePasswordPerformed:
+                case NFCOperation.RemovePasswordPerformed:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
         /// Authenticates the tag with the given password.
         /// </summary>
         /// <param name="password">Password of the tag.</param>
@@ -962,7 +1013,7 @@ namespace Rendarel.NFC
         /// <param name="targetRendareltionInfo">Expected rendareltion.</param>
         /// <param name="targetOemInfo">Expected OEM info.</param>
         /// <param name="serialNumber">Expected serial number.</param>
-        public void SetNfcDataModel(int size, RendareltionInfo targetRendareltionInfo, ObvaVex.Communication.CommMasterTypes.OemInfo? targetOemInfo, ulong serialNumber)
+        public void SetNfcDataModel(int size, ApplicationInfo targetRendareltionInfo, ObvaVex.Communication.CommMasterTypes.OemInfo? targetOemInfo, ulong serialNumber)
         {
             this.dataSize = size;
 
@@ -972,6 +1023,7 @@ namespace Rendarel.NFC
             this.targetRendareltionInfo = targetRendareltionInfo;
             this.targetOemInfo = targetOemInfo.Value;
             this.serialNumber = serialNumber;
+            this.IsPaused = false;
         }
 
         /// <summary>
@@ -983,7 +1035,7 @@ namespace Rendarel.NFC
             AuthStatus authStatus = default;
             if (!this.isPasswordProtected.TryGetValue(this.NFCSource.TagId, out var isProtected))
             {
-                isProtected = this.NFCSource.IsProtected(ref authStatus);
+                isProtected = this.NFCSource.IsProtected(out authStatus);
                 this.isPasswordProtected.Add(this.NFCSource.TagId, isProtected);
             }
 
