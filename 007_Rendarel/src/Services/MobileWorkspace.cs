@@ -203,6 +203,7 @@ namespace Rendarel.Services
             NfcManager = nfcManager;
             NfcManager.NfcWriteCompleted += NfcService_NfcWriteCompleted;
             NfcManager.NfcWriteHeaderCompleted += NfcService_NfcWriteCompleted;
+            NfcManager.NfcReadHeaderCompleted += (sender, e) => LoadWorkspaceNFC(e.NfcHeader);
         }
         #endregion
 
