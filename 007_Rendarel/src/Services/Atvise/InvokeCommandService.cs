@@ -45,10 +45,10 @@ namespace Rendarel.Services.Atvise
             switch (invokeCommandRequest.command)
             {
                 case ("nfcWrite"):
-                    _ = nfcService.WriteRequest();
+                    nfcService.WriteRequest();
                     break;
                 case ("nfcRead"):
-                    _ = nfcService.ReadRequest();
+                    nfcService.ReadRequest();
                     break;
                 case ("exportAlarmsLog"):
                     SendAlarmsLogByMail();
