@@ -40,11 +40,29 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to  A new read is required..
+        /// </summary>
+        public static string ANewReadIsRquired {
+            get {
+                return ResourceManager.GetString("ANewReadIsRquired", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Communication error.
         /// </summary>
         public static string CommunicationError {
             get {
                 return ResourceManager.GetString("CommunicationError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The data on the tag have changed..
+        /// </summary>
+        public static string DataHasChanged {
+            get {
+                return ResourceManager.GetString("DataHasChanged", resourceCulture);
             }
         }
 
@@ -112,6 +130,15 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Invalid password..
+        /// </summary>
+        public static string InvalidPassword {
+            get {
+                return ResourceManager.GetString("InvalidPassword", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Wrong Modbus frame.
         /// </summary>
         public static string ModbusWrongFrame {
@@ -121,11 +148,56 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to NFC memory read.
+        /// </summary>
+        public static string NfcStatusMemRead {
+            get {
+                return ResourceManager.GetString("NfcStatusMemRead", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to NFC memory written.
+        /// </summary>
+        public static string NfcStatusMemWrite {
+            get {
+                return ResourceManager.GetString("NfcStatusMemWrite", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No data received..
+        /// </summary>
+        public static string NoDataReceived {
+            get {
+                return ResourceManager.GetString("NoDataReceived", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Unable to retrieve the file from the device.
         /// </summary>
         public static string UnableToRetrieveFileFromDevice {
             get {
                 return ResourceManager.GetString("UnableToRetrieveFileFromDevice", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Wrong data CRC..
+        /// </summary>
+        public static string WrongDataCRC {
+            get {
+                return ResourceManager.GetString("WrongDataCRC", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Wrong data length..
+        /// </summary>
+        public static string WrongLengthException {
+            get {
+                return ResourceManager.GetString("WrongLengthException", resourceCulture);
             }
         }
     }
