@@ -802,7 +802,7 @@ namespace Rendarel.NFC
         {
             if (this.memorySections.Contains(memorySection)) { return; }
 
-            var index = CollectionExtensions.IndexOf(this.memorySections, section => section.BitOffset > memorySection.BitOffset);
+            var index = IEnumerableExtensions.IndexOf(this.memorySections, section => section.BitOffset > memorySection.BitOffset);
             if (index == -1) { index = this.memorySections.Count; }
 
             this.memorySections.Insert(index, memorySection);
@@ -827,7 +827,7 @@ namespace Rendarel.NFC
         {
             if (this.writeSections.Contains(memorySection)) { return; }
 
-            var index = CollectionExtensions.IndexOf(this.writeSections, section => section.BitOffset > memorySection.BitOffset);
+            var index = IEnumerableExtensions.IndexOf(this.writeSections, section => section.BitOffset > memorySection.BitOffset);
             if (index == -1) { index = this.writeSections.Count; }
 
             this.writeSections.Insert(index, memorySection);
