@@ -1,5 +1,7 @@
-/* The commissioning model of a device: its project, parameters and memory layouts. */
+/* The commissioning model of a device: its project, parameters and memory layouts (an .stc file is its UTF-8 JSON document). */
 using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
 
 namespace ObvaVex.Targeting
 {
@@ -27,6 +29,21 @@ namespace ObvaVex.Targeting
     /// </summary>
     public ParameterInfo GetParameter(string name)
       => Parameters.FirstOrDefault(item => item.Name == name);
+
+    /// <summary>
+    /// Reads the model from the content of an .stc file, or null if it is not one
+    /// </summary>
+    public static CommissioningInfo Load(byte[] stcFile)
+    {
+      try
+      {
+        return JsonConvert.DeserializeObject<CommissioningInfo>(Encoding.UTF8.GetString(stcFile));
+      }
+      catch (JsonException)
+      {
+        return null;
+      }
+    }
 
     #endregion
   }

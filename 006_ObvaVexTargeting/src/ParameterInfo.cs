@@ -10,6 +10,8 @@ namespace ObvaVex.Targeting
 
     public DataKind DataKind { get; set; }
 
+    public bool ReadOnly { get; set; }
+
     /// <summary>
     /// Lowest value, as text of the kind (empty = none)
     /// </summary>

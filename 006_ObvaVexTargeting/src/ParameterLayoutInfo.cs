@@ -9,6 +9,11 @@ namespace ObvaVex.Targeting
     public string Name { get; set; }
 
     /// <summary>
+    /// Modbus table of the parameter: 0 coils, 1 discrete inputs, 2 input registers, 3 holding registers
+    /// </summary>
+    public int? Kind { get; set; }
+
+    /// <summary>
     /// Offset in bytes from the start of the record
     /// </summary>
     public uint Offset { get; set; }
