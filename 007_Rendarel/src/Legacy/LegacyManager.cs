@@ -36,6 +36,11 @@ namespace Rendarel.Legacy
 
 		public ModbusMaster ModbusMaster { get; set; }
 
+		/// <summary>
+		/// Gets the link the Modbus master talks through, with the channel it uses
+		/// </summary>
+		public ModbusChannelAdapter Master => ModbusMaster?.Transport.StreamResource as ModbusChannelAdapter;
+
 		public ModbusReportSlaveResponse SlaveIDResponse { get; private set; }
 
 		public bool IsInBootMode { get; private set; }
@@ -69,6 +74,24 @@ namespace Rendarel.Legacy
 			}
 			else
 				ModbusMaster = ModbusSerialMaster.CreateRtu(new ModbusChannelAdapter(Channel));
+			return ObvaVex.Communication.Err.Success;
+		}
+
+		/// <summary>
+		/// Opens the Modbus link on <paramref name="channel"/> unless it is open on it already, and keeps the identity of the device
+		/// </summary>
+		public ObvaVex.Communication.Err StartLegacyComm(ModbusReportSlaveResponse slaveIDResponse, ICommChannel channel, bool useDelay, System.Threading.CancellationToken token)
+		{
+			if (token.IsCancellationRequested)
+				return ObvaVex.Communication.Err.NotConnected;
+			if (Master?.Channel != channel || !Connected)
+			{
+				var result = Connect(channel);
+				if (result != ObvaVex.Communication.Err.Success)
+					return result;
+			}
+			SlaveIDResponse = slaveIDResponse;
+			IsInBootMode = slaveIDResponse?.Data.HWCode == BootLoaderManager.BootLoaderHWCode;
 			return ObvaVex.Communication.Err.Success;
 		}
 

@@ -14,6 +14,11 @@ namespace Rendarel.Modbus
 
         public ModbusChannelAdapter(ICommChannel channel) => this.channel = channel;
 
+        /// <summary>
+        /// Gets the channel the frames go through
+        /// </summary>
+        public ICommChannel Channel => this.channel;
+
         public int InfiniteTimeout => -1;
 
         public int ReadTimeout

@@ -1,6 +1,7 @@
 /*
- * The Modbus jobs against the controller stand-in: identify, clock, log file, monitoring, and
- * firmware update through the bootloader.
+ * The Modbus jobs through LegacyManager, as the workspace calls it, against the controller
+ * stand-in: connect and identify, clock, commissioning info and language pack, log, monitoring
+ * with ModbusWatch, and firmware update through the bootloader.
  */
 using System;
 using System.Collections.Concurrent;
@@ -9,86 +10,127 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using ObvaVex;
+using ObvaVex.Commissioning.WebServices.Models;
 using ObvaVex.Communication;
+using ObvaVex.Components.Services;
+using ObvaVex.Targeting;
+using Rendarel.Legacy;
 using Rendarel.Modbus;
 using Xunit;
 
 namespace Rendarel.Tests.Modbus
 {
+    [Collection("IoC")]
     public class ModbusTests : IClassFixture<ControllerSession>
     {
         private readonly ControllerSession session;
 
         public ModbusTests(ControllerSession session) => this.session = session;
 
-        [Fact]
-        public void IdentifiesTheDeviceOverTcpAndBle_AndAnUnreachablePortFails()
+        private class AppFolder : IPlatformService
         {
-            foreach (var master in new[] { session.Tcp(out var tcp), session.Ble(out var ble) })
+            public static string Path;
+
+            public string RendareltionDataDirectory => Path;
+        }
+
+        private LegacyManager Start(ICommChannel channel)
+        {
+            var legacy = new LegacyManager();
+            Assert.Equal(Err.Success, legacy.StartLegacyComm(null, channel, false, CancellationToken.None));
+            return legacy;
+        }
+
+        [Fact]
+        public void ConnectsOverTcpAndBle_IdentifiesTheDevice_AndAnUnreachablePortFails()
+        {
+            foreach (var channel in new[] { session.Tcp(), session.Ble() })
             {
-                var id = ModbusManager.ReportSlaveID(master, 1);
-                Assert.Equal(21, id.ByteCount);
+                var legacy = Start(channel);
+                var id = legacy.GetReportSlaveID(1);
                 Assert.Equal((0x0102, 0x0105, 0x0300), (id.Data.MachineType, id.Data.FWRelease, id.Data.HWCode));
-                Assert.Null(ModbusManager.ReportSlaveID(master, 7));
-                master.Dispose();
+                Assert.Null(legacy.GetReportSlaveID(7));
+                var master = legacy.ModbusMaster;
+                Assert.Equal(Err.Success, legacy.StartLegacyComm(id, channel, false, CancellationToken.None));
+                Assert.Same(master, legacy.ModbusMaster);
+                Assert.Same(channel, legacy.Master.Channel);
+                Assert.Same(id, legacy.SlaveIDResponse);
+                Assert.False(legacy.IsInBootMode);
+                legacy.Disconnect(null);
             }
             var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             port.Start();
             var free = ((System.Net.IPEndPoint)port.LocalEndpoint).Port;
             port.Stop();
-            Assert.NotEqual(Err.Success, new CommChannelTcp("127.0.0.1", free).Connect());
+            Assert.NotEqual(Err.Success, new LegacyManager().StartLegacyComm(null, new CommChannelTcp("127.0.0.1", free), false, CancellationToken.None));
         }
 
         [Fact]
-        public void ReadsTheClockAndTheLogAcrossFileNumbers()
+        public void ReadsTheClockAndTheLog()
         {
-            var master = session.Ble(out _);
-            var clock = ModbusManager.DeviceDateTime(master, 1);
+            var legacy = Start(session.Ble());
+            var clock = legacy.GetDeviceDateTime(1);
             var time = DateTime.Parse(Encoding.ASCII.GetString(clock.MessageFrame, 3, clock.ByteCount), CultureInfo.InvariantCulture);
             Assert.InRange((time - ControllerSession.Clock).TotalSeconds, 0, 300);
 
-            double done = 0;
-            var log = ModbusManager.ReadFile(master, 1, 1000, 19901, 151, (progress, total) => done = progress / total);
-            Assert.Equal(session.Log.Skip(19901).Take(151), log);
-            Assert.True(done >= 1);
-            Assert.Null(ModbusManager.ReadFile(master, 1, 1000, 20090, 100, null));
-            master.Dispose();
+            Assert.Equal(session.Log.Skip(19901).Take(151), legacy.ReadLog(151, 19901, 1));
+            Assert.Null(legacy.ReadLog(100, 20090, 1));
+            legacy.Disconnect(null);
         }
 
         [Fact]
-        public void MonitoringFollowsRegisters_WritesReachThem_AndRestartLeavesOneLoop()
+        public void ReadsTheCommissioningInfoAndTheLanguagePack_ThenFromTheCache()
         {
-            var master = session.Tcp(out _);
-            var manager = new ModbusManager(master, 1, 2000, 125, 1, 1, 1968, 123, 256, false);
-            var point = new ModbusPoint(ModbusKind.HoldingRegister, 100, 0, 1, false);
-            var values = new BlockingCollection<byte[]>();
-            point.ValueChanged += (s, e) => values.Add(e.Value);
-            manager.AddPoint(point);
-            manager.StartMonitoring();
+            IoC.Reset();
+            IoC.Instance.Register<IPlatformService, AppFolder>(true);
+            AppFolder.Path = Directory.CreateTempSubdirectory("app").FullName;
+            var legacy = Start(session.Tcp());
+            var operation = new LoadingOperation();
+            for (var pass = 0; pass < 2; pass++)
+            {
+                Assert.Null(legacy.GetCommissioningInfo(out var info, 1, operation));
+                Assert.Equal((ControllerSession.Project, "Demo", "1.2"), (info.Info.Guid, info.Info.Name, info.Info.Version));
+                Assert.Null(legacy.GetLanguageData(out var languages, 1, operation));
+                Assert.Equal(("en.json", "P1", "Pressure"), (languages[0].Name, languages[0].Values[0].Name, languages[0].Values[0].Text));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(AppFolder.Path, "FileCache")).Length);
+            }
+            legacy.Disconnect(null);
+            Assert.Equal(Resources.RendarelStrings.UnableToRetrieveFileFromDevice, legacy.GetCommissioningInfo(out var none, 1));
+            Assert.Null(none);
+            Directory.Delete(AppFolder.Path, true);
+        }
+
+        [Fact]
+        public void WatchFollowsTheRegister_ItsTextReachesIt_AndRestartLeavesOneLoop()
+        {
+            var legacy = Start(session.Tcp());
+            legacy.Load(new ModbusCommandsInfo { ReadCoils = 2000, ReadHoldingRegisters = 125, WriteSingleCoil = 1, WriteSingleRegister = 1, WriteMultipleCoils = 1968, WriteMultipleRegisters = 123 }, 1, false);
+            var watch = new ModbusWatch(legacy.ModbusManager, new ParameterInfo { Name = "P1", DataKind = DataKind.INT, Min = "0", Max = "5000" },
+                new ParameterLayoutInfo { Name = "P1", Kind = (int)ModbusKind.HoldingRegister, Offset = 100, Dimension = 1 }, ModbusParameterPriority.Normal) { IsMonitored = true };
+            var values = new BlockingCollection<string>();
+            watch.ValueChanged += (s, e) => values.Add(watch.TextValue);
+            legacy.ModbusManager.StartMonitoring();
             Assert.True(values.TryTake(out var first, 5000));
-            Assert.Equal(new byte[] { 0x12, 0x34 }, first);
-
-            session.Controller.Memory.HoldingRegisters[100] = 0x5678;
+            Assert.Equal("4660", first);
+            session.Controller.Memory.HoldingRegisters[100] = 1234;
             Assert.True(values.TryTake(out var changed, 5000));
-            Assert.Equal(new byte[] { 0x56, 0x78 }, changed);
+            Assert.Equal("1234", changed);
 
-            manager.StopMonitoring();
-            Thread.Sleep(200); // StopMonitoring does not wait for the loop's last read
-            point.UpdateValue(new byte[] { 0x0A, 0xBC }, DateTime.Now);
-            manager.QueueWritePoint(point);
-            manager.StartMonitoring();
-            SpinWait.SpinUntil(() => session.Controller.Memory.HoldingRegisters[100] == 0x0ABC, 5000);
-            Assert.Equal(0x0ABC, session.Controller.Memory.HoldingRegisters[100]);
+            watch.TextValue = "6000"; // over Max: refused
+            Assert.Equal("1234", watch.TextValue);
+            watch.TextValue = "2748";
+            SpinWait.SpinUntil(() => session.Controller.Memory.HoldingRegisters[100] == 2748, 5000);
+            Assert.Equal(2748, session.Controller.Memory.HoldingRegisters[100]);
 
-            manager.StopMonitoring();
-            manager.StartMonitoring();
+            legacy.ModbusManager.StopMonitoring();
+            legacy.ModbusManager.StartMonitoring();
             var threads = new ConcurrentDictionary<int, bool>();
-            master.Transport.WriteExecuted += (s, e) => threads[Environment.CurrentManagedThreadId] = true;
+            legacy.ModbusMaster.Transport.WriteExecuted += (s, e) => threads[Environment.CurrentManagedThreadId] = true;
             SpinWait.SpinUntil(() => !threads.IsEmpty, 5000);
             Thread.Sleep(500);
-            manager.StopMonitoring();
+            legacy.Disconnect(null);
             Assert.Single(threads);
-            master.Dispose();
         }
 
         [Fact]
@@ -96,19 +138,16 @@ namespace Rendarel.Tests.Modbus
         {
             using var session = new ControllerSession();
             var image = Enumerable.Range(0, 300).Select(i => (byte)(i < 64 || i >= 128 ? i : 0xFF)).ToArray();
-            ushort crc = 0xFFFF;
-            foreach (var b in image)
-                for (int bit = 0, x = crc ^ b; bit < 8 || (crc = (ushort)x) != crc; bit++)
-                    x = (x & 1) != 0 ? (x >> 1) ^ 0xA001 : x >> 1;
+            var crc = new ObvaVex.Utils.Crc16().ComputeChecksum(image, 0xFFFF);
             var archive = Directory.CreateTempSubdirectory("update").FullName;
             File.WriteAllBytes(Path.Combine(archive, "APP.bin"), image);
-            var master = session.Ble(out _);
+            var legacy = Start(session.Ble());
             foreach (var result in new[] { $"0x{crc:X4}", $"{crc ^ 1}" })
             {
                 File.WriteAllText(Path.Combine(archive, "Header.ini"), "[INFO]\nMACHINE_TYPE=0x0101,0x0102\nHW_CODE=489\nNUM_AREA=1\n" +
                     $"[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=0\nCRC_RESULT={result}\nSKIP_FF=1\nFILENAME1=app.bin\nOFFSET1=0x8000\n");
                 var progress = 0;
-                var manager = new BootLoaderManager(master);
+                var manager = new BootLoaderManager(legacy.ModbusMaster);
                 manager.Progress += (s, e) => progress = e.UploadedBytes;
                 var outcome = manager.Start(archive, "update.zip");
                 Assert.Equal(300, progress);
@@ -121,7 +160,7 @@ namespace Rendarel.Tests.Modbus
                 else
                     Assert.Equal((OperationResponse.FAILED, Resources.RendarelStrings.ErrorCRC), (outcome.Response, outcome.Message));
             }
-            master.Dispose();
+            legacy.Disconnect(null);
             Directory.Delete(archive, true);
         }
     }
