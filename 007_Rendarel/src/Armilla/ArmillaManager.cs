@@ -1,4 +1,4 @@
-using Rendarel.Http;
+using Applica.Http;
 using ObvaVex;
 using Newtonsoft.Json;
 using System.Linq;

@@ -1,4 +1,4 @@
-using Rendarel.Http;
+using Applica.Http;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using Rendarel.Http;
+using Applica.Http;
 using ObvaVex.Targeting;
 using System;
 
