@@ -1,4 +1,6 @@
 /* A memory layout of the commissioning model (a log, the NFC image, the Modbus map...). */
+using ObvaVex.Targeting.BusinessModels;
+
 namespace ObvaVex.Targeting
 {
   /// <summary>

@@ -1,5 +1,6 @@
 using ObvaVex.Components.Entities;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Utils;
 using System;
 using System.Collections.Generic;

@@ -15,6 +15,7 @@ using ObvaVex.Commissioning.WebServices.Models;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using Rendarel.Legacy;
 using Rendarel.Modbus;
 using Xunit;

@@ -9,6 +9,7 @@ using ObvaVex.Components.ViewModels;
 using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.NFC.Events;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Utils;
 using Rendarel.DataModels.NFC;
 using Rendarel.NFC;

@@ -7,6 +7,7 @@ using Newtonsoft.Json.Linq;
 using ObvaVex;
 using ObvaVex.Services;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Targeting.DataLogs;
 using ObvaVex.Targeting.DataLogs.Utils;
 using ObvaVex.Utils;

@@ -1,5 +1,5 @@
 /* Where a parameter lies in a memory layout, and how its raw value is scaled. */
-namespace ObvaVex.Targeting
+namespace ObvaVex.Targeting.BusinessModels
 {
   /// <summary>
   /// Position of a parameter in a layout
