@@ -5,6 +5,7 @@ using System.Linq;
 using CsvHelper;
 using Newtonsoft.Json.Linq;
 using ObvaVex;
+using ObvaVex.Commissioning;
 using ObvaVex.Services;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.BusinessModels;
@@ -131,6 +132,21 @@ namespace Rendarel.Tests.Targeting
             Assert.Equal("Alarms", (string)log["Name"]);
             Assert.Equal(2, log["TimeStamps"].Count());
             Assert.Equal(new[] { true, false }, log["Variables"][0]["Values"].Select(v => (bool)v));
+
+            // filed for the cloud upload: the queue's INI names the device and the project
+            var queue = CommissioningConstants.LogQueueDirectory;
+            if (Directory.Exists(queue))
+                Directory.Delete(queue, true);
+            var model = Model();
+            logs.CacheCloudLogsInfo(model, new[] { new LanguageData { Name = "en" } }, null, 0, "Boiler 2");
+            var ini = Directory.GetFiles(queue, "*.ini").Single();
+            Assert.StartsWith("1122334455667788_", Path.GetFileName(ini));
+            Assert.Contains("ProjectGUID=" + model.Info.Guid, File.ReadAllLines(ini));
+            Assert.Contains("DeviceName=Boiler 2", File.ReadAllLines(ini));
+            var name = Path.ChangeExtension(ini, null);
+            Assert.Equal(model.Info.Guid, CommissioningInfo.Load(File.ReadAllBytes(name + ".stc")).Info.Guid);
+            Assert.Equal(0x1122334455667788UL, (ulong)JObject.Parse(File.ReadAllText(name + ".json"))["DeviceUUID"]);
+            Assert.Equal("en", (string)JArray.Parse(File.ReadAllText(name + ".sti18n"))[0]["Name"]);
         }
     }
 }
