@@ -1,7 +1,8 @@
 /*
- * Builds the POSIX TZ string of a zone from its offset and its daylight-saving rule of the
- * current year. Zone names are written in the quoted numeric form ("<+01>"), since .NET gives
- * no abbreviations; the offsets have the POSIX sign (east of UTC is negative).
+ * Builds the POSIX TZ string of a zone from its offset and its yearly daylight-saving rule (the
+ * last, open-ended one: on Linux the others cover one year each). Zone names are written in the
+ * quoted numeric form ("<+01>"), since .NET gives no abbreviations; the offsets have the POSIX
+ * sign (east of UTC is negative). A transition at 2:00, the POSIX default, is written without time.
  */
 using System;
 using System.Linq;
@@ -18,7 +19,7 @@ namespace ObvaVex.Services
         {
             var now = DateTime.UtcNow;
             var rule = zone.SupportsDaylightSavingTime
-                ? zone.GetAdjustmentRules().FirstOrDefault(item => item.DateStart <= now && item.DateEnd >= now && item.DaylightDelta != TimeSpan.Zero)
+                ? zone.GetAdjustmentRules().LastOrDefault(item => item.DateEnd >= now && item.DaylightDelta != TimeSpan.Zero)
                 : null;
             var standard = zone.BaseUtcOffset;
             var result = Name(standard) + Offset(standard);
@@ -51,7 +52,7 @@ namespace ObvaVex.Services
                 ? "J" + new DateTime(2001, time.Month, time.Day).DayOfYear
                 : "M" + time.Month + "." + time.Week + "." + (int)time.DayOfWeek;
             var clock = time.TimeOfDay.TimeOfDay;
-            return date + "/" + (int)clock.TotalHours + (clock.Minutes != 0 || clock.Seconds != 0 ? clock.ToString(@"\:mm") : "");
+            return clock == TimeSpan.FromHours(2) ? date : date + "/" + (int)clock.TotalHours + (clock.Minutes != 0 || clock.Seconds != 0 ? clock.ToString(@"\:mm") : "");
         }
     }
 }

@@ -9,7 +9,7 @@ namespace ObvaVex.Services
     public interface IPosixZoneService
     {
         /// <summary>
-        /// Gets the POSIX TZ string of the zone, e.g. "&lt;+01&gt;-1&lt;+02&gt;,M3.5.0/2,M10.5.0/3"
+        /// Gets the POSIX TZ string of the zone, e.g. "&lt;+01&gt;-1&lt;+02&gt;,M3.5.0,M10.5.0/3"
         /// </summary>
         string GetPosixString(TimeZoneInfo zone);
     }

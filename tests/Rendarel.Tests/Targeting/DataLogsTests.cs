@@ -92,6 +92,16 @@ namespace Rendarel.Tests.Targeting
             Assert.Equal(3, logs.Logs[0].Variables.First().Samples.Length);
         }
 
+        // the zone string of the cloud log data: standard and daylight parts with the yearly rules, whatever the date
+        [Fact]
+        public void ZonesGiveTheirPosixStrings()
+        {
+            string Posix(string id) => new DefaultPosixZoneService().GetPosixString(TimeZoneInfo.FindSystemTimeZoneById(id));
+            Assert.Equal("<+01>-1<+02>,M3.5.0,M10.5.0/3", Posix("Europe/Rome"));
+            Assert.Equal("<+10>-10<+11>,M10.1.0,M4.1.0/3", Posix("Australia/Sydney"));
+            Assert.Equal("<+09>-9", Posix("Asia/Tokyo"));
+        }
+
         [Fact]
         public void CorruptHeadersAreReported()
         {
