@@ -2,7 +2,8 @@
  * Converts parameter values between device memory (little-endian), ValueUnion and text.
  * Dates are counted from DateAndTime.MinValue: DATE/LDATE in days, TOD/LTOD in ms,
  * DT/LDT/TIMESTAMP in seconds; CENTURY_DATE in days from 2000. Durations are in ms.
- * The methods that check a value return an error text, or null when the value is good.
+ * The methods that check a value return an error text, or null when the value is good; a date
+ * that its kind can't hold (a count below 0 or past its bits) is refused like a number.
  */
 using System;
 using System.Globalization;
@@ -133,6 +134,7 @@ namespace ObvaVex.Targeting
         return null;
       }
 
+      var bits = (int)kind.GetSizeBit();
       if (kind.MatchWith(DATE_KINDS))
       {
         var formats = formatter?.Format == null ? DateFormats : new[] { formatter.Format }.Concat(DateFormats).ToArray();
@@ -141,10 +143,10 @@ namespace ObvaVex.Targeting
           return invalid;
         date = DateTime.SpecifyKind(date, DateTimeKind.Utc);
         value = new ValueUnion(kind.MatchWith(DataKind.TOD | DataKind.LTOD) ? DateAndTime.MinValue + date.TimeOfDay : date);
-        return null;
+        var count = FromDate(kind, value.DATE);
+        return bits < 64 && (count < 0 || count >> bits != 0) ? invalid : null;
       }
 
-      var bits = (int)kind.GetSizeBit();
       if (bits == 0)
         return string.Format(TargetingStrings.KindNotSupported, kind);
 

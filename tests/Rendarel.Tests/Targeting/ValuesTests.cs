@@ -43,6 +43,9 @@ namespace Rendarel.Tests.Targeting
         [InlineData(DataKind.BOOL, "maybe")]
         [InlineData(DataKind.REAL, "1e39")]
         [InlineData(DataKind.DATE, "2024-13-01")]
+        [InlineData(DataKind.DT, "1969-12-31-23:59:59")]
+        [InlineData(DataKind.DATE, "2200-01-01")]
+        [InlineData(DataKind.CENTURY_DATE, "1999-12-31")]
         [InlineData(DataKind.ARRAY, "1")]
         public void BadTextIsReported(DataKind kind, string text)
         {
