@@ -1,7 +1,9 @@
 /*
  * Stand-in for the controller device: its bootloader (Modbus function 0x47). It enters and leaves
- * boot mode, stores the segments sent to the selected area and answers the area's CRC-16
- * (Modbus polynomial, high byte first) over the stored image.
+ * boot mode, stores the segments sent to the selected area (selecting an area erases it) and
+ * answers the CRC-16 (Modbus polynomial, high byte first) over the stored image of an area. The
+ * CRC request (op 5) carries one byte, the package's CRC_TYPE: this stand-in reads it as the code
+ * of the area (the AREAVAL that selected it), so each area of a package is checked after all are sent.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -87,7 +89,7 @@ namespace Controller
                 case 0x0F:
                     return new byte[] { 0x47, op };
                 case 0x05:
-                    var crc = Crc16(Image(SelectedArea));
+                    var crc = Crc16(Image(pdu[2]));
                     return new byte[] { 0x47, op, 2, (byte)(crc >> 8), (byte)crc };
             }
             return null;

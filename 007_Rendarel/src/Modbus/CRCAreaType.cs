@@ -1,16 +1,13 @@
 /*
- * CRC that the bootloader computes over an area (op 5).
+ * Area whose CRC the bootloader computes (op 5).
  */
 namespace Rendarel.Modbus
 {
     /// <summary>
-    /// CRC that the bootloader computes over an area (op 5).
+    /// Area whose CRC the bootloader computes (op 5): the code of the area, as SelectTheArea
+    /// selected it (AREAVAL, sent in one byte); the answer is the CRC-16 over the area's image.
     /// </summary>
     public enum CRCAreaType
     {
-        /// <summary>
-        /// CRC-16 with the Modbus polynomial, over the area image
-        /// </summary>
-        CRC16 = 0
     }
 }

@@ -135,24 +135,28 @@ namespace Rendarel.Tests.Modbus
         }
 
         [Fact]
-        public void FirmwareUpdateFlashesTheBootArea_AndAWrongCrcFails()
+        public void FirmwareUpdateFlashesTwoAreas_AndAWrongCrcFails()
         {
             using var session = new ControllerSession();
             var image = Enumerable.Range(0, 300).Select(i => (byte)(i < 64 || i >= 128 ? i : 0xFF)).ToArray();
+            var boot = Enumerable.Range(0, 100).Select(i => (byte)~i).ToArray();
             var crc = new ObvaVex.Utils.Crc16().ComputeChecksum(image, 0xFFFF);
             var archive = Directory.CreateTempSubdirectory("update").FullName;
             File.WriteAllBytes(Path.Combine(archive, "APP.bin"), image);
+            File.WriteAllBytes(Path.Combine(archive, "boot.bin"), boot);
             var legacy = Start(session.Ble());
             foreach (var result in new[] { $"0x{crc:X4}", $"{crc ^ 1}" })
             {
-                File.WriteAllText(Path.Combine(archive, "Header.ini"), "[INFO]\nMACHINE_TYPE=0x0101,0x0102\nHW_CODE=489\nNUM_AREA=1\n" +
-                    $"[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=0\nCRC_RESULT={result}\nSKIP_FF=1\nFILENAME1=app.bin\nOFFSET1=0x8000\n");
+                File.WriteAllText(Path.Combine(archive, "Header.ini"), "[INFO]\nMACHINE_TYPE=0x0101,0x0102\nHW_CODE=489\nNUM_AREA=2\n" +
+                    $"[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=2\nCRC_RESULT={result}\nSKIP_FF=1\nFILENAME1=app.bin\nOFFSET1=0x8000\n" +
+                    $"[AREA2]\nNUMFILE=1\nAREAVAL=0x0003\nRELEASE=0x0100\nCRC_TYPE=3\nCRC_RESULT={new ObvaVex.Utils.Crc16().ComputeChecksum(boot, 0xFFFF)}\nFILENAME1=boot.bin\nOFFSET1=0\n");
                 var progress = 0;
                 var manager = new BootLoaderManager(legacy.ModbusMaster);
                 manager.Progress += (s, e) => progress = e.UploadedBytes;
                 var outcome = manager.Start(archive, "update.zip");
-                Assert.Equal(300, progress);
+                Assert.Equal(100, progress);
                 Assert.Equal(image, session.Controller.Memory.Bootloader.Image(2));
+                Assert.Equal(boot, session.Controller.Memory.Bootloader.Image(3));
                 if (result.StartsWith("0x"))
                 {
                     Assert.Equal(OperationResponse.Ok, outcome.Response);
