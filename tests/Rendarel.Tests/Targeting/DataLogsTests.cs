@@ -102,6 +102,24 @@ namespace Rendarel.Tests.Targeting
             Assert.Equal("<+09>-9", Posix("Asia/Tokyo"));
         }
 
+        // a user whose Documents and local data folders don't exist yet
+        [Fact]
+        public void LogFoldersAreCreated()
+        {
+            var home = Environment.GetEnvironmentVariable("HOME");
+            Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory("home").FullName);
+            try
+            {
+                Assert.True(Directory.Exists(Path.GetDirectoryName(CommissioningConstants.LogQueueDirectory)));
+                Assert.True(Directory.Exists(CommissioningConstants.ApplicationDataDir));
+            }
+            finally
+            {
+                Directory.Delete(Environment.GetEnvironmentVariable("HOME"), true);
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
         [Fact]
         public void CorruptHeadersAreReported()
         {
