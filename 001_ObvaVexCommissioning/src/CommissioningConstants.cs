@@ -8,12 +8,29 @@ namespace ObvaVex.Commissioning
 {
     public static class CommissioningConstants
     {
+        private static string applicationDataDir;
+
         /// <summary>
-        /// Gets the folder of the application's own data
+        /// Gets or sets the folder of the application's own data (by default the user's local data folder)
         /// </summary>
         public static string ApplicationDataDir
         {
-            get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create); }
+            get { return applicationDataDir ?? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create); }
+            set { applicationDataDir = value; }
+        }
+        /// <summary>
+        /// Gets the folder of the content packages downloaded from the cloud
+        /// </summary>
+        public static string CloudCacheDir
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "CloudCache"); }
+        }
+        /// <summary>
+        /// Gets the folder of the user's own files of each product (configurations, settings, reports)
+        /// </summary>
+        public static string PersonalDir
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "Personal"); }
         }
         /// <summary>
         /// Gets the folder of the logs waiting to be uploaded to the cloud

@@ -14,6 +14,7 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using ObvaVex.CloudServices;
 using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.Resources;
 using ObvaVex.Components.Services;
 using ObvaVex.Utils;
 
@@ -34,15 +35,6 @@ namespace ObvaVex.Commissioning
         public const string CATEGORY_MULTISTATE = "multistate";
         public const string CATEGORY_PROFILES = "profiles";
         public const string CATEGORY_VARIABLES_MODEL = "variables";
-
-        private const string DOWNLOADING_MESSAGE = "Downloading the content package";
-        private const string SERVER_ERROR = "The content package could not be updated: {0} ({1})";
-        private const string INVALID_INFO = "The content server gave no valid package revision";
-
-        /// <summary>
-        /// Gets the folder of the packages downloaded from the cloud.
-        /// </summary>
-        private static string CloudCacheDir => PathUtils.Combine(CommissioningConstants.ApplicationDataDir, "CloudCache");
 
         /// <summary>
         /// Downloads the package of the product version into the paths' folders when the content server holds a newer revision
@@ -67,14 +59,14 @@ namespace ObvaVex.Commissioning
                 return error;
             }
 
-            operation?.PushState(null, DOWNLOADING_MESSAGE);
+            operation?.PushState(null, CommissioningStrings.DownloadingContentPackage);
             try
             {
                 using (HttpResponseMessage response = ContentManagerApi.GetPackage(paths, idiom, categoryTarget, categories, languages, environment, tenant, token).Result)
                 {
                     if (response.StatusCode != HttpStatusCode.OK)
                     {
-                        return string.Format(SERVER_ERROR, (int)response.StatusCode, response.ReasonPhrase);
+                        return string.Format(CommissioningStrings.ContentPackageNotUpdated, (int)response.StatusCode, response.ReasonPhrase);
                     }
 
                     Extract(Download(response, operation), paths.VersionFolder, categories);
@@ -84,7 +76,7 @@ namespace ObvaVex.Commissioning
             }
             catch (Exception ex)
             {
-                return string.Format(SERVER_ERROR, ex.GetType().Name, ex.GetBaseException().Message);
+                return string.Format(CommissioningStrings.ContentPackageNotUpdated, ex.GetType().Name, ex.GetBaseException().Message);
             }
             finally
             {
@@ -112,12 +104,12 @@ namespace ObvaVex.Commissioning
         /// <returns>The paths, one per version folder.</returns>
         public static IEnumerable<WorkspacePathsProvider> GetAllLocalManagedPaths()
         {
-            if (!Directory.Exists(CloudCacheDir))
+            if (!Directory.Exists(CommissioningConstants.CloudCacheDir))
             {
                 return Enumerable.Empty<WorkspacePathsProvider>();
             }
 
-            return (from oem in Directory.GetDirectories(CloudCacheDir)
+            return (from oem in Directory.GetDirectories(CommissioningConstants.CloudCacheDir)
                     from product in Directory.GetDirectories(oem)
                     from version in Directory.GetDirectories(product)
                     let parts = Path.GetFileName(version).Split(new[] { WorkspacePathsProvider.MACHINE_CODE_SEPARATOR }, 2)
@@ -126,7 +118,7 @@ namespace ObvaVex.Commissioning
 
         private static WorkspacePathsProvider CreatePaths(string oemId, string productId, string version, string machineCode)
         {
-            var paths = new WorkspacePathsProvider { AppFolder = CloudCacheDir };
+            var paths = new WorkspacePathsProvider { AppFolder = CommissioningConstants.CloudCacheDir };
             paths.SetProductPath(oemId, productId, version, machineCode);
             return paths;
         }
@@ -147,17 +139,17 @@ namespace ObvaVex.Commissioning
             {
                 if (response.StatusCode != HttpStatusCode.OK)
                 {
-                    return string.Format(SERVER_ERROR, (int)response.StatusCode, response.ReasonPhrase);
+                    return string.Format(CommissioningStrings.ContentPackageNotUpdated, (int)response.StatusCode, response.ReasonPhrase);
                 }
 
                 packageInfo = response.Content.ReadAsStringAsync().Result;
                 try
                 {
-                    return int.TryParse(JsonConvert.DeserializeObject<ProductManifest>(packageInfo)?.PackageRevision, out revision) ? null : INVALID_INFO;
+                    return int.TryParse(JsonConvert.DeserializeObject<ProductManifest>(packageInfo)?.PackageRevision, out revision) ? null : CommissioningStrings.InvalidPackageRevision;
                 }
                 catch (JsonException)
                 {
-                    return INVALID_INFO;
+                    return CommissioningStrings.InvalidPackageRevision;
                 }
             }
         }

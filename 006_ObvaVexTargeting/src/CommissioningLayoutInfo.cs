@@ -18,5 +18,11 @@ namespace ObvaVex.Targeting
     public string Name { get; set; }
 
     public ParameterLayoutInfo[] Parameters { get; set; } = new ParameterLayoutInfo[0];
+
+    /// <summary>
+    /// Gets where the parameter of that name lies, or null
+    /// </summary>
+    public ParameterLayoutInfo GetParameter(string name)
+      => System.Array.Find(Parameters, item => item.Name == name);
   }
 }

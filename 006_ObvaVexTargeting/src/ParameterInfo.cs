@@ -21,5 +21,24 @@ namespace ObvaVex.Targeting
     /// Highest value, as text of the kind (empty = none)
     /// </summary>
     public string Max { get; set; }
+
+    public string DefaultValue { get; set; }
+
+    /// <summary>
+    /// The parameter's <see cref="ParameterAttributes"/> flags
+    /// </summary>
+    public uint Attributes { get; set; }
+
+    /// <summary>
+    /// Tags of the parameter, separated by commas
+    /// </summary>
+    public string TagsString { get; set; }
+
+    public string UomSymbol { get; set; }
+
+    /// <summary>
+    /// Name of the boolean parameter that shows or hides this one (empty = always shown)
+    /// </summary>
+    public string Visibility { get; set; }
   }
 }

@@ -3,12 +3,8 @@ using System.Linq;
 
 using ObvaVex.Communication;
 using ObvaVex.Targeting;
-using ObvaVex.Core.Data;
-using ObvaVex.Commissioning.Operations;
 using ObvaVex.Commissioning.DataModels;
-using ObvaVex.Core.Csv;
 using ObvaVex.Components.ViewModels;
-using ObvaVex.Targeting.HardwareConfiguration;
 
 namespace ObvaVex.Commissioning.ViewModels
 {

@@ -10,11 +10,8 @@ namespace ObvaVex.Commissioning.ViewModels
     using System.Windows.Input;
     using System.Xml.Linq;
     using CsvHelper;
-    using ObvaVex.Targeting.Extensions;
     using ObvaVex.Commissioning.BusinessModels;
     using ObvaVex.Commissioning.DataModels;
-    using ObvaVex.Commissioning.Extensions;
-    using ObvaVex.Commissioning.Helpers;
     using ObvaVex.Components;
     using ObvaVex.Components.Commands;
     using ObvaVex.Components.Resources;

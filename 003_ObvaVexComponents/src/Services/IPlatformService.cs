@@ -5,9 +5,13 @@ namespace ObvaVex.Components.Services
 {
     public interface IPlatformService
     {
-        /// <summary>
-        /// Gets the folder of the application's own data
-        /// </summary>
+        string ApplicationDataDirectory { get; }
+        string ApplicationReservedDirectory { get; }
+        string AssemblyVersion { get; }
+        PlatformOS CurrentPlatformOS { get; }
+        string DocumentsDirectory { get; }
         string RendareltionDataDirectory { get; }
+        bool IsConnected(int timeout = 1000);
+        void OpenFilePath(string path);
     }
 }

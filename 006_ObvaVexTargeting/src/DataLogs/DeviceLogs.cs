@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml;
+using ObvaVex.Commissioning;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
 using ObvaVex.Services;
@@ -124,6 +127,33 @@ namespace ObvaVex.Targeting.DataLogs
       }
 
       return res;
+    }
+
+    /// <summary>
+    /// Files the logs for the cloud upload, under a name made of the device and the time: the INI
+    /// header (device, project and name), the logs as JSON, the project's model (.stc) and its
+    /// languages (.sti18n). Without a shadow path they go to the upload queue; with one, to that
+    /// folder of the application data.
+    /// </summary>
+    public void CacheCloudLogsInfo(CommissioningInfo commissioningInfo, IEnumerable<LanguageData> languages,
+      string shadowPath, ulong deviceUUID, string deviceName)
+    {
+      CloudLogsInfo cloudLogsInfo = new CloudLogsInfo(this, deviceUUID);
+      string folder = string.IsNullOrWhiteSpace(shadowPath) ? CommissioningConstants.LogQueueDirectory : PathUtils.Combine(CommissioningConstants.ApplicationDataDir, shadowPath);
+      Directory.CreateDirectory(folder);
+      string name = PathUtils.Combine(folder, string.Format("{0:X}_{1:yyyyMMdd_HHmmssfff}", cloudLogsInfo.DeviceUUID, DateTime.Now));
+
+      File.WriteAllLines(name + ".ini", new[]
+      {
+        "[HEADER]",
+        "DeviceUUID=" + cloudLogsInfo.DeviceUUID.ToString("X"),
+        "ProjectGUID=" + commissioningInfo.Info.Guid,
+        "ProjectCRC=" + commissioningInfo.Info.Crc,
+        "DeviceName=" + deviceName,
+      });
+      cloudLogsInfo.ToJson(name + ".json", false);
+      JsonUtils.ToJson(commissioningInfo, name + ".stc");
+      JsonUtils.ToJson(languages?.ToArray() ?? new LanguageData[0], name + ".sti18n");
     }
 
     public string UpdateLogs(ReadLogData readDataFunc, bool cacheTimeStamp, uint timeStamp, LoadingOperation operation)

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using ObvaVex;
+using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.WebServices.Models;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
@@ -28,13 +29,6 @@ namespace Rendarel.Tests.Modbus
         private readonly ControllerSession session;
 
         public ModbusTests(ControllerSession session) => this.session = session;
-
-        private class AppFolder : IPlatformService
-        {
-            public static string Path;
-
-            public string RendareltionDataDirectory => Path;
-        }
 
         private LegacyManager Start(ICommChannel channel)
         {
@@ -84,8 +78,8 @@ namespace Rendarel.Tests.Modbus
         public void ReadsTheCommissioningInfoAndTheLanguagePack_ThenFromTheCache()
         {
             IoC.Reset();
-            IoC.Instance.Register<IPlatformService, AppFolder>(true);
-            AppFolder.Path = Directory.CreateTempSubdirectory("app").FullName;
+            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
+            CommissioningConstants.ApplicationDataDir = Directory.CreateTempSubdirectory("app").FullName;
             var legacy = Start(session.Tcp());
             var operation = new LoadingOperation();
             for (var pass = 0; pass < 2; pass++)
@@ -94,12 +88,13 @@ namespace Rendarel.Tests.Modbus
                 Assert.Equal((ControllerSession.Project, "Demo", "1.2"), (info.Info.Guid, info.Info.Name, info.Info.Version));
                 Assert.Null(legacy.GetLanguageData(out var languages, 1, operation));
                 Assert.Equal(("en.json", "P1", "Pressure"), (languages[0].Name, languages[0].Values[0].Name, languages[0].Values[0].Text));
-                Assert.Equal(2, Directory.GetFiles(Path.Combine(AppFolder.Path, "FileCache")).Length);
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(CommissioningConstants.ApplicationDataDir, "Rendareltion", "FileCache")).Length);
             }
             legacy.Disconnect(null);
             Assert.Equal(Resources.RendarelStrings.UnableToRetrieveFileFromDevice, legacy.GetCommissioningInfo(out var none, 1));
             Assert.Null(none);
-            Directory.Delete(AppFolder.Path, true);
+            Directory.Delete(CommissioningConstants.ApplicationDataDir, true);
+            CommissioningConstants.ApplicationDataDir = null;
         }
 
         [Fact]

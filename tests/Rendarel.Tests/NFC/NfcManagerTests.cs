@@ -37,6 +37,8 @@ namespace Rendarel.Tests.NFC
             IoC.Instance.Register<ILoadingService, DefaultLoadingService>(true);
             IoC.Instance.Register<IDialogService, RecordingDialogService>(true);
             IoC.Instance.Register<LoadingViewModel>(true);
+            IoC.Instance.Register<ObvaVex.Targeting.Services.ITargetsManager, ObvaVex.Targeting.Services.TargetsManager>(true);
+            IoC.Instance.Register<ObvaVex.Commissioning.ViewModels.WorkspaceDesignerViewModel>(true);
             dialogs = (RecordingDialogService)IoC.Instance.Resolve<IDialogService>();
             File.WriteAllBytes(path, NfcTagImage.Tag(project, Data));
             manager.SetNfcSource(new NFCFileSource(path));

@@ -1,0 +1,90 @@
+/*
+ * The open workspace: the application of the device with its parameters, profiles,
+ * configurations, languages and memory layouts.
+ */
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Targeting;
+
+namespace ObvaVex.Commissioning.BusinessModels
+{
+    public class Workspace
+    {
+        public bool IsOpen { get; set; }
+
+        /// <summary>
+        /// Gets or sets if the configurations changed since the workspace was opened or saved
+        /// </summary>
+        public bool IsModified { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the content package the workspace comes from
+        /// </summary>
+        public string Name { get; set; }
+
+        public ApplicationInfo Info { get; set; }
+
+        public List<Parameter> Parameters { get; } = new List<Parameter>();
+
+        public List<Profile> Profiles { get; } = new List<Profile>();
+
+        public List<Configuration> Configurations { get; } = new List<Configuration>();
+
+        public List<LanguageData> Languages { get; } = new List<LanguageData>();
+
+        public List<CommissioningLayoutInfo> Layouts { get; } = new List<CommissioningLayoutInfo>();
+
+        /// <summary>
+        /// Gets the name prefixes of the alarm log slots, each shared by the code, time stamp and
+        /// status parameters of the slot: the code parameter's name up to its last '_'
+        /// </summary>
+        public IEnumerable<string> Alarms => Parameters.Where(item => item.HasAttribute(ParameterAttributes.AlarmCode) && item.Name.Contains("_"))
+            .Select(item => item.Name.Substring(0, item.Name.LastIndexOf('_') + 1)).Distinct();
+
+        public Parameter GetParameter(string name) => Parameters.FirstOrDefault(item => item.Name == name);
+
+        /// <summary>
+        /// Gets the language of that name (a file extension in the language's name is ignored), or null
+        /// </summary>
+        public LanguageData GetLanguage(string name)
+            => Languages.FirstOrDefault(item => string.Equals(Path.GetFileNameWithoutExtension(item.Name ?? string.Empty), name, System.StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>
+        /// Gives the data of a configuration, to export it
+        /// </summary>
+        public ConfigurationData ExportConfiguration(Configuration configuration) => configuration.Save();
+
+        /// <summary>
+        /// Gives the data of the workspace that is saved: its configurations
+        /// </summary>
+        public WorkspaceData Save()
+        {
+            return new WorkspaceData
+            {
+                Name = Name,
+                Info = Info,
+                Languages = Languages.ToArray(),
+                Layouts = Layouts.ToArray(),
+                Configurations = Configurations.Select(item => item.Save()).ToArray(),
+            };
+        }
+
+        /// <summary>
+        /// Empties the workspace
+        /// </summary>
+        public void Clear()
+        {
+            IsOpen = false;
+            IsModified = false;
+            Name = null;
+            Info = null;
+            Parameters.Clear();
+            Profiles.Clear();
+            Configurations.Clear();
+            Languages.Clear();
+            Layouts.Clear();
+        }
+    }
+}
