@@ -3,7 +3,6 @@
  * configurations, languages and memory layouts.
  */
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Targeting;
@@ -46,10 +45,10 @@ namespace ObvaVex.Commissioning.BusinessModels
         public Parameter GetParameter(string name) => Parameters.FirstOrDefault(item => item.Name == name);
 
         /// <summary>
-        /// Gets the language of that name (a file extension in the language's name is ignored), or null
+        /// Gets the language of that name (in any case), or null
         /// </summary>
         public LanguageData GetLanguage(string name)
-            => Languages.FirstOrDefault(item => string.Equals(Path.GetFileNameWithoutExtension(item.Name ?? string.Empty), name, System.StringComparison.OrdinalIgnoreCase));
+            => Languages.FirstOrDefault(item => string.Equals(item.Name, name, System.StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// Gives the data of a configuration, to export it

@@ -4,6 +4,7 @@
  * base64 text of the JSON encrypted with AES-256 (CryptographyUtils) under the format's own key, so
  * that a file edited by hand is refused instead of giving wrong values to a device.
  */
+using System;
 using System.IO;
 using Newtonsoft.Json;
 using ObvaVex.Utils;
@@ -21,12 +22,27 @@ namespace ObvaVex.Commissioning.DataModels
         {
             try
             {
-                string text = File.ReadAllText(path).Trim();
+                return Parse(File.ReadAllText(path));
+            }
+            catch (IOException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Reads the object from the content of a plain or secured file; null if it is not valid
+        /// </summary>
+        public static T Parse(string content)
+        {
+            try
+            {
+                string text = content.Trim();
                 if (!text.StartsWith("{"))
                     text = CryptographyUtils.AesDecrypt(text, FORMAT_KEY);
                 return JsonConvert.DeserializeObject<T>(text);
             }
-            catch
+            catch (Exception ex) when (ex is JsonException || ex is FormatException || ex is System.Security.Cryptography.CryptographicException)
             {
                 return null;
             }

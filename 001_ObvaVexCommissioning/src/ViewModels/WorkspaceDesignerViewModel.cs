@@ -531,7 +531,7 @@ namespace ObvaVex.Commissioning.ViewModels
                     availableParameters.Add(item);
                 }
 
-                if (item.Visibility != null)
+                if (item.VisibilityParameter != null)
                 {
                     visibilityParameters.Add(item.VisibilityParameter);
                 }
@@ -1292,7 +1292,7 @@ namespace ObvaVex.Commissioning.ViewModels
                 }
             }
 
-            if (Directory.Exists(Paths.ConfigurationsFolder) && Directory.Exists(PersonalPaths.ConfigurationsFolder))
+            if (Directory.Exists(PersonalPaths.ConfigurationsFolder))
             {
                 string[] cfgFilesPersonal = Directory.GetFiles(PersonalPaths.ConfigurationsFolder, "*.stconfiguration");
                 string[] cloneFilesPersonal = Directory.GetFiles(PersonalPaths.ConfigurationsFolder, "*.stclone");

@@ -588,11 +588,11 @@ namespace ObvaVex.Commissioning.ViewModels
         }
 
         /// <summary>
-        /// Copies the values of the parameters into the active configuration.
+        /// Copies the values of the configuration parameters among the parameters into the active configuration.
         /// </summary>
         protected void CopyValuesToConfiguration(IEnumerable<ProfileParameter> parameters)
         {
-            foreach (ProfileParameter parameter in parameters.Where(item => item.Value != null))
+            foreach (ProfileParameter parameter in parameters.Where(item => item.Value != null && item.HasAttribute(ParameterAttributes.ConfigurationParameter)))
             {
                 parameter.ConfigurationValue = parameter.Value;
                 SetConfigurationValue(ActiveConfiguration, parameter);

@@ -174,7 +174,7 @@ namespace Rendarel.Legacy
 
 			return null;
 		}
-		private string ReadDataBlocks(byte fileID, out byte[] result, LoadingOperation operation, int index, byte slaveAddress)
+		internal string ReadDataBlocks(byte fileID, out byte[] result, LoadingOperation operation, int index, byte slaveAddress)
 		{
 			result = null;
 			var cacheManager = new FileCacheManager(PathUtils.Combine(PlatformService.RendareltionDataDirectory, "FileCache"), 30);

@@ -61,7 +61,7 @@ namespace Rendarel.Tests.Modbus
         }
 
         // A datablock as the device holds it: the 40-byte CompressionHeader, then the gzip stream
-        private static byte[] Datablock(ushort type, byte[] content)
+        internal static byte[] Datablock(ushort type, byte[] content)
         {
             var gzip = new MemoryStream();
             using (var zip = new GZipStream(gzip, CompressionLevel.Optimal, true))

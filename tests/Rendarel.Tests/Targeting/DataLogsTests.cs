@@ -23,7 +23,7 @@ namespace Rendarel.Tests.Targeting
 
         // Log memory: generic header, a periodic log (REAL x0.1 as INT16 + UINT, 4 samples of which
         // 3 written, the third with the device off) and an event log (a BOOL at bit 1, 2 samples).
-        private static byte[] BuildImage()
+        internal static byte[] BuildImage()
         {
             var image = new List<byte>();
             image.AddRange(WithCrc(new byte[] { 1 }.Concat(BitConverter.GetBytes((ushort)16)).Concat(BitConverter.GetBytes((ushort)2)).Concat(new byte[9])));
@@ -47,7 +47,7 @@ namespace Rendarel.Tests.Targeting
             return bytes.Concat(new Crc16().ComputeChecksumBytes(bytes, 0)).ToArray();
         }
 
-        private static CommissioningInfo Model() => new CommissioningInfo
+        internal static CommissioningInfo Model() => new CommissioningInfo
         {
             Info = new ApplicationInfo { Guid = Guid.NewGuid(), Version = "1.2", Crc = 77 },
             Parameters = new[] { new ParameterInfo { Name = "Temp", DataKind = DataKind.REAL }, new ParameterInfo { Name = "Count", DataKind = DataKind.UINT }, new ParameterInfo { Name = "Alarm", DataKind = DataKind.BOOL } },
