@@ -27,8 +27,8 @@ namespace Rendarel.Armilla
         private const string VALUES = "/values";
         private const string PLANT = "/plant";
         private const string AUTHENTICATION_HEADER_SCHEME = "Bearer";
-        private const string MimeTypeJson = "rendareltion/json";
-        private const string MimeTypeXml = "rendareltion/xml";
+        private const string MimeTypeJson = "application/json";
+        private const string MimeTypeXml = "application/xml";
         private const int DEFAULT_TIMEOUT = 60 * 1000;
 
         public static async Task<HttpResponseMessage> PostToken(string tenant, string name, string password)

@@ -9,7 +9,7 @@ namespace Rendarel.OpenStreetMap
 {
     public static class OpenStreetMapApi
     {
-        private const string BASE_URL = "http://nominatim.openstreetmap.org";
+        private static string BASE_URL => Rendarel.Utils.RendareltionSettings.GeocodingBaseURL ?? "http://nominatim.openstreetmap.org";
         private const string HTTP_METHOD_GET = "GET";
 
         public static async Task<HttpResponseMessage> ReverseGeocoding(double lat, double lon, CancellationToken? token = null)
@@ -25,7 +25,7 @@ namespace Rendarel.OpenStreetMap
         {
             var client = new HttpClient();
             var httpMethod = new HttpMethod(HTTP_METHOD_GET);
-            var requestUri = new Uri("http://nominatim.openstreetmap.org/search?format=jsonv2" +
+            var requestUri = new Uri($"{BASE_URL}/search?format=jsonv2" +
                   "&street=" + road +
                   "&city=" + village +
                   "&county=" + county +

@@ -5,7 +5,6 @@
  * map the service's JSON: the reverse one also copies its coordinates onto the returned Address.
  */
 using Rendarel.OpenStreetMap;
-using ObvaVex.Extensions;
 using ObvaVex.Services;
 using Newtonsoft.Json;
 using System;

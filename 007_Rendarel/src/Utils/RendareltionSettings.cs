@@ -7,6 +7,7 @@ namespace Rendarel.Utils {
 		private const string ENABLE_SECTION = "ENABLE";
 		private const string LEGACY_SECTION = "LEGACY";
 		private const string ARMILLA_SECTION = "ARMILLA";
+		private const string GEOCODING_SECTION = "GEOCODING";
 
 		private static INIFile Ini {
 			get {
@@ -57,6 +58,11 @@ namespace Rendarel.Utils {
 		/// Should notify logs to Armilla (true/false)
 		/// </summary>
 		public static bool ArmillaNotifyLogs => Ini.GetField<bool>(ARMILLA_SECTION, "NotifyLogs", false);
+
+		/// <summary>
+		/// Gets the geocoding service base url
+		/// </summary>
+		public static string GeocodingBaseURL => Ini.GetField<string>(GEOCODING_SECTION, "BaseURL", (string)null);
 
 	}
 }
