@@ -1,8 +1,13 @@
 /* A street address, with the position it lies at when that is known. */
 namespace ObvaVex.Services
 {
+    /// <summary>
+    /// Street address; empty when none could be found
+    /// </summary>
     public class Address
     {
+        #region Properties
+
         public string Road { get; set; }
 
         public string Village { get; set; }
@@ -18,5 +23,7 @@ namespace ObvaVex.Services
         public double? Latitude { get; set; }
 
         public double? Longitude { get; set; }
+
+        #endregion
     }
 }

@@ -1,28 +1,26 @@
-/* Finds where the phone is, and turns positions into street addresses and back. */
+/* Finds where the device is, and converts between positions and street addresses. */
 using System.Threading;
 using System.Threading.Tasks;
 
 namespace ObvaVex.Services
 {
+    /// <summary>
+    /// Geolocation of the device and geocoding
+    /// </summary>
     public interface IGeolocationService
     {
         /// <summary>
-        /// Asks the platform to turn on the location, if it is off
-        /// </summary>
-        void EnsureLocationMode();
-
-        /// <summary>
-        /// Gets the current position, or Unknown
+        /// Gets the position of the device, or <see cref="GeolocationPosition.Unknown"/>
         /// </summary>
         Task<GeolocationPosition> TryGetPositionAsync(CancellationToken? token);
 
         /// <summary>
-        /// Gets the street address of a position, or an empty one
+        /// Gets the street address at a position, or an empty address
         /// </summary>
         Task<Address> TryGetAddressAsync(GeolocationPosition position, CancellationToken? token);
 
         /// <summary>
-        /// Gets the position of a street address, or Unknown
+        /// Gets the position of a street address, or <see cref="GeolocationPosition.Unknown"/>
         /// </summary>
         Task<GeolocationPosition> TryGetPositionFromAddressAsync(Address address, CancellationToken? token);
     }
