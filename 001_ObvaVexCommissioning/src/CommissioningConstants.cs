@@ -16,6 +16,13 @@ namespace ObvaVex.Commissioning
             get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData); }
         }
         /// <summary>
+        /// Gets the folder of the local databases (the log cache) and of the log exports
+        /// </summary>
+        public static string DatabasesDir
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "Databases"); }
+        }
+        /// <summary>
         /// Gets the folder of the logs waiting to be uploaded to the cloud
         /// </summary>
         public static string LogQueueDirectory

@@ -26,7 +26,7 @@ namespace Rendarel.Modbus
             this.nByte = (byte)cryptKey.Length;
             this.cryptKey = new byte[cryptKey.Length];
             Array.Copy(cryptKey, this.cryptKey, cryptKey.Length);
-            cryptKey = cryptKey.Reverse().ToArray();
+            cryptKey = Enumerable.Reverse(cryptKey).ToArray();
             Array.Copy(cryptKey, 0, MessageFrame, 4 + 1, cryptKey.Length);
         }
 

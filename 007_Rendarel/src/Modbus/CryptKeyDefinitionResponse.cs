@@ -20,7 +20,7 @@ namespace Rendarel.Modbus
             }
             this.cryptKey = new byte[this.nByte];
             Array.Copy(MessageFrame, 3 + 1, this.cryptKey, 0, this.nByte);
-            this.cryptKey = this.cryptKey.Reverse().ToArray();
+            this.cryptKey = Enumerable.Reverse(this.cryptKey).ToArray();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Rendarel.Modbus
             nByte = MessageFrame[3];
             signature = new byte[nByte];
             Array.Copy(MessageFrame, 3 + 1, signature, 0, nByte);
-            signature = signature.Reverse().ToArray();
+            signature = Enumerable.Reverse(signature).ToArray();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Rendarel.Services
         public virtual string GetIdiom()
         {
             // Phone, desktop, TV, watch and unknown idioms all fall through to "mobile".
-            if (DeviceInfo.Idiom == "Tablet")
+            if (DeviceInfo.Idiom == DeviceIdiom.Tablet)
             {
                 return "tablet";
             }
