@@ -194,7 +194,7 @@ namespace ObvaVex.Mobile.NFC
             if (Tag == null)
                 return MobileStrings.NoNFCTag;
             else
-                return string.Format(MobileStrings.NoNFCSupportTechsList, string.Join(Environment.NewLine, Tag.GetTechList()));
+                return string.Format(MobileStrings.NoNFCSupportTechsList, string.Join(System.Environment.NewLine, Tag.GetTechList()));
         }
 
         /// <summary>
@@ -314,14 +314,14 @@ namespace ObvaVex.Mobile.NFC
                 {
                     var prepend = new byte[byteOffset % 4];
                     prepend.Fill(0x00);
-                    data.Prepend(prepend);
+                    data = data.Prepend(prepend);
                 }
 
                 if (data.Length % 4 != 0)
                 {
                     var append = new byte[4 - data.Length % 4];
                     append.Fill(0x00);
-                    data.Append(append);
+                    data = data.Append(append);
                 }
                 int startBlock = NfcVExtensions.GetBlockNumber(byteOffset);
                 nFCV.WriteEEPROM(startBlock, data, onProgress);
@@ -404,14 +404,14 @@ namespace ObvaVex.Mobile.NFC
                 {
                     var prepend = new byte[byteOffset % 4];
                     prepend.Fill(0x00);
-                    data.Prepend(prepend);
+                    data = data.Prepend(prepend);
                 }
 
                 if (data.Length % 4 != 0)
                 {
                     var append = new byte[4 - data.Length % 4];
                     append.Fill(0x00);
-                    data.Append(append);
+                    data = data.Append(append);
                 }
                 int startBlock = NTAGI2C.GetPageAddress(byteOffset);
                 ntag.WriteEEPROM(startBlock, data, onProgress);

@@ -51,6 +51,31 @@ namespace Android.OS
         /// </summary>
         internal void Enqueue(Action action) => queue.Add(action);
 
+        /// <summary>
+        /// Runs an action on this looper's thread and waits for it (at once when already there).
+        /// </summary>
+        internal void Invoke(Action action)
+        {
+            if (current == this)
+            {
+                action();
+                return;
+            }
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Enqueue(() =>
+                {
+                    try { action(); }
+                    catch (Exception e) { error = e; }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null)
+                throw error;
+        }
+
         private void Loop()
         {
             current = this;

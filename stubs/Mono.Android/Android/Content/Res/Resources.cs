@@ -4,7 +4,7 @@
 namespace Android.Content.Res
 {
     /// <summary>
-    /// The resources of a context; only their configuration for now.
+    /// The resources of a context: their configuration; the ids and files come from the app (see ResourceTable).
     /// </summary>
     public class Resources
     {
@@ -14,6 +14,20 @@ namespace Android.Content.Res
         /// The current device configuration.
         /// </summary>
         public Configuration Configuration { get; } = new Configuration();
+
+        #endregion
+
+        #region Nested types
+
+        /// <summary>
+        /// Thrown when a resource id or file is not in the app.
+        /// </summary>
+        public class NotFoundException : System.Exception
+        {
+            public NotFoundException(string message) : base(message)
+            {
+            }
+        }
 
         #endregion
     }

@@ -1,0 +1,38 @@
+/*
+ * Stand-in for Mono.Android (not served by any registry here): a part of an activity's screen.
+ */
+using Android.OS;
+
+namespace Android.App
+{
+    /// <summary>
+    /// A part of an activity's screen, added to its fragment manager under a tag.
+    /// </summary>
+    public class Fragment : Java.Lang.Object
+    {
+        #region Properties
+
+        /// <summary>
+        /// The activity the fragment is added to.
+        /// </summary>
+        public Activity Activity { get; internal set; }
+
+        /// <summary>
+        /// The tag the fragment was added with.
+        /// </summary>
+        public string Tag { get; internal set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Called when the fragment is created.
+        /// </summary>
+        public virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        #endregion
+    }
+}

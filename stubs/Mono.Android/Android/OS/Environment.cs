@@ -1,0 +1,23 @@
+/*
+ * Stand-in for Mono.Android (not served by any registry here): the device's storage.
+ */
+using System.IO;
+
+namespace Android.OS
+{
+    /// <summary>
+    /// Where the device keeps its files: its shared storage is a folder of this machine.
+    /// </summary>
+    public static class Environment
+    {
+        #region Properties
+
+        /// <summary>
+        /// The root of the shared (external) storage, created on first use.
+        /// </summary>
+        public static Java.IO.File ExternalStorageDirectory =>
+            new Java.IO.File(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AndroidStandIn", "sdcard")).FullName);
+
+        #endregion
+    }
+}

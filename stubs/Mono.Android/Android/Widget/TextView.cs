@@ -1,0 +1,115 @@
+/*
+ * Stand-in for Mono.Android (not served by any registry here): a view that shows text.
+ */
+using System;
+using Android.Content;
+using Android.Text;
+using Android.Views;
+using Android.Views.InputMethods;
+
+namespace Android.Widget
+{
+    /// <summary>
+    /// Shows (and, as an <see cref="EditText"/>, edits) a text.
+    /// </summary>
+    public class TextView : View
+    {
+        #region Fields
+
+        private string text = "";
+
+        #endregion
+
+        #region Constructors
+
+        public TextView(Context context) : base(context)
+        {
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised after the text changed.
+        /// </summary>
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+
+        /// <summary>
+        /// Raised when the keyboard's action key is pressed in the view.
+        /// </summary>
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The text shown.
+        /// </summary>
+        public string Text
+        {
+            get => text;
+            set
+            {
+                string before = text;
+                text = value ?? "";
+                if (text != before)
+                    TextChanged?.Invoke(this, new TextChangedEventArgs(text));
+            }
+        }
+
+        /// <summary>
+        /// The text shown while the view is empty.
+        /// </summary>
+        public string Hint { get; set; }
+
+        /// <summary>
+        /// The error shown next to the view (null for none).
+        /// </summary>
+        public string Error { get; set; }
+
+        /// <summary>
+        /// What the keyboard's action key does.
+        /// </summary>
+        public ImeAction ImeOptions { get; set; }
+
+        /// <summary>
+        /// The kind of text typed, which picks the keyboard.
+        /// </summary>
+        public InputTypes InputType { get; set; }
+
+        /// <summary>
+        /// Stand-in only: true when the text is kept on one line.
+        /// </summary>
+        public bool SingleLine { get; private set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Keeps the text on one line.
+        /// </summary>
+        public void SetSingleLine() => SingleLine = true;
+
+        #endregion
+
+        #region Nested types
+
+        /// <summary>
+        /// The action key pressed in a text view.
+        /// </summary>
+        public class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(ImeAction actionId)
+            {
+                ActionId = actionId;
+            }
+
+            public ImeAction ActionId { get; }
+        }
+
+        #endregion
+    }
+}
