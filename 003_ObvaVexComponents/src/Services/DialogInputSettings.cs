@@ -25,7 +25,7 @@ namespace ObvaVex.Components.Services
         /// <summary>
         /// Gets or sets the values to choose from
         /// </summary>
-        public IList<string> Values { get; set; } = new List<string>();
+        public IList<string> Values { get; set; }
         public bool MultiSelect { get; set; }
         public bool IsTextSelected { get; set; }
         public CancellationToken? Token { get; set; }

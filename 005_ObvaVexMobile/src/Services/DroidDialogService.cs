@@ -451,11 +451,11 @@ namespace ObvaVex.Mobile.Services
                     break;
                 case DialogButton.OkCancel:
 
-                    ExecuteForeground(() => { return ShowMessageCommon(settings); });
-                    result = DialogResult.Yes;
+                    result = ExecuteForeground(() => { return ShowMessageCommon(settings); }) ? DialogResult.Ok : DialogResult.Cancel;
                     break;
 
                 case DialogButton.YesNo:
+                case DialogButton.YesNoCancel:
 
                     if (!ExecuteForeground(() => { return ShowMessageCommon(settings); }))
                     {
@@ -467,7 +467,6 @@ namespace ObvaVex.Mobile.Services
                     }
 
                     break;
-                case DialogButton.YesNoCancel:
                 case DialogButton.IgnoreAllRetryFail:
                     if (!ExecuteForeground(() => { return ShowMessageCommon(settings); }))
                     {
@@ -505,7 +504,7 @@ namespace ObvaVex.Mobile.Services
             DialogMessageSettings settings = new DialogMessageSettings(message, title, messageType);
             CustomDialog dialog = new CustomDialog();
             dialog.MessageSettings = settings;
-            dialog.SetResult = async result => { await Task.Delay(timeoutMillis); dialog.FinalizeDialog(null); };
+            dialog.SetResult = async result => { await Task.Delay(timeoutMillis); dialog.SetResult = null; dialog.FinalizeDialog(null); };
             ExecuteForeground(() => { dialog.Show(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.FragmentManager, DIALOG_TAG); dialog.SetResult(null); });
         }
 

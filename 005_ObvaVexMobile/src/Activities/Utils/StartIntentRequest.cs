@@ -16,7 +16,7 @@ namespace ObvaVex.Mobile.Activities.Utils
             }
 
             this.Intent = intent;
-            this.RequestCode = (short)(intent.GetHashCode() >> 16);
+            this.RequestCode = (intent.GetHashCode() >> 16) & 0xFFFF;
         }
     }
 }
