@@ -1,5 +1,5 @@
 /*
- * Folders of the application on the device.
+ * Folders of the application on the device; the user's folders are created when they don't exist yet.
  */
 using ObvaVex.Utils;
 using System;
@@ -8,19 +8,36 @@ namespace ObvaVex.Commissioning
 {
     public static class CommissioningConstants
     {
+        private static string applicationDataDir;
+
         /// <summary>
-        /// Gets the folder of the application's own data
+        /// Gets or sets the folder of the application's own data (by default the user's local data folder)
         /// </summary>
         public static string ApplicationDataDir
         {
-            get { return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData); }
+            get { return applicationDataDir ?? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create); }
+            set { applicationDataDir = value; }
+        }
+        /// <summary>
+        /// Gets the folder of the content packages downloaded from the cloud
+        /// </summary>
+        public static string CloudCacheDir
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "CloudCache"); }
+        }
+        /// <summary>
+        /// Gets the folder of the user's own files of each product (configurations, settings, reports)
+        /// </summary>
+        public static string PersonalDir
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "Personal"); }
         }
         /// <summary>
         /// Gets the folder of the logs waiting to be uploaded to the cloud
         /// </summary>
         public static string LogQueueDirectory
         {
-            get { return PathUtils.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "LogsQueue"); }
+            get { return PathUtils.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create), "LogsQueue"); }
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using ObvaVex;
+using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.WebServices.Models;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
@@ -28,13 +29,6 @@ namespace Rendarel.Tests.Modbus
         private readonly ControllerSession session;
 
         public ModbusTests(ControllerSession session) => this.session = session;
-
-        private class AppFolder : IPlatformService
-        {
-            public static string Path;
-
-            public string RendareltionDataDirectory => Path;
-        }
 
         private LegacyManager Start(ICommChannel channel)
         {
@@ -84,8 +78,8 @@ namespace Rendarel.Tests.Modbus
         public void ReadsTheCommissioningInfoAndTheLanguagePack_ThenFromTheCache()
         {
             IoC.Reset();
-            IoC.Instance.Register<IPlatformService, AppFolder>(true);
-            AppFolder.Path = Directory.CreateTempSubdirectory("app").FullName;
+            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
+            CommissioningConstants.ApplicationDataDir = Directory.CreateTempSubdirectory("app").FullName;
             var legacy = Start(session.Tcp());
             var operation = new LoadingOperation();
             for (var pass = 0; pass < 2; pass++)
@@ -94,12 +88,13 @@ namespace Rendarel.Tests.Modbus
                 Assert.Equal((ControllerSession.Project, "Demo", "1.2"), (info.Info.Guid, info.Info.Name, info.Info.Version));
                 Assert.Null(legacy.GetLanguageData(out var languages, 1, operation));
                 Assert.Equal(("en.json", "P1", "Pressure"), (languages[0].Name, languages[0].Values[0].Name, languages[0].Values[0].Text));
-                Assert.Equal(2, Directory.GetFiles(Path.Combine(AppFolder.Path, "FileCache")).Length);
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(CommissioningConstants.ApplicationDataDir, "Rendareltion", "FileCache")).Length);
             }
             legacy.Disconnect(null);
             Assert.Equal(Resources.RendarelStrings.UnableToRetrieveFileFromDevice, legacy.GetCommissioningInfo(out var none, 1));
             Assert.Null(none);
-            Directory.Delete(AppFolder.Path, true);
+            Directory.Delete(CommissioningConstants.ApplicationDataDir, true);
+            CommissioningConstants.ApplicationDataDir = null;
         }
 
         [Fact]
@@ -135,24 +130,28 @@ namespace Rendarel.Tests.Modbus
         }
 
         [Fact]
-        public void FirmwareUpdateFlashesTheBootArea_AndAWrongCrcFails()
+        public void FirmwareUpdateFlashesTwoAreas_AndAWrongCrcFails()
         {
             using var session = new ControllerSession();
             var image = Enumerable.Range(0, 300).Select(i => (byte)(i < 64 || i >= 128 ? i : 0xFF)).ToArray();
+            var boot = Enumerable.Range(0, 100).Select(i => (byte)~i).ToArray();
             var crc = new ObvaVex.Utils.Crc16().ComputeChecksum(image, 0xFFFF);
             var archive = Directory.CreateTempSubdirectory("update").FullName;
             File.WriteAllBytes(Path.Combine(archive, "APP.bin"), image);
+            File.WriteAllBytes(Path.Combine(archive, "boot.bin"), boot);
             var legacy = Start(session.Ble());
             foreach (var result in new[] { $"0x{crc:X4}", $"{crc ^ 1}" })
             {
-                File.WriteAllText(Path.Combine(archive, "Header.ini"), "[INFO]\nMACHINE_TYPE=0x0101,0x0102\nHW_CODE=489\nNUM_AREA=1\n" +
-                    $"[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=0\nCRC_RESULT={result}\nSKIP_FF=1\nFILENAME1=app.bin\nOFFSET1=0x8000\n");
+                File.WriteAllText(Path.Combine(archive, "Header.ini"), "[INFO]\nMACHINE_TYPE=0x0101,0x0102\nHW_CODE=489\nNUM_AREA=2\n" +
+                    $"[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=2\nCRC_RESULT={result}\nSKIP_FF=1\nFILENAME1=app.bin\nOFFSET1=0x8000\n" +
+                    $"[AREA2]\nNUMFILE=1\nAREAVAL=0x0003\nRELEASE=0x0100\nCRC_TYPE=3\nCRC_RESULT={new ObvaVex.Utils.Crc16().ComputeChecksum(boot, 0xFFFF)}\nFILENAME1=boot.bin\nOFFSET1=0\n");
                 var progress = 0;
                 var manager = new BootLoaderManager(legacy.ModbusMaster);
                 manager.Progress += (s, e) => progress = e.UploadedBytes;
                 var outcome = manager.Start(archive, "update.zip");
-                Assert.Equal(300, progress);
+                Assert.Equal(100, progress);
                 Assert.Equal(image, session.Controller.Memory.Bootloader.Image(2));
+                Assert.Equal(boot, session.Controller.Memory.Bootloader.Image(3));
                 if (result.StartsWith("0x"))
                 {
                     Assert.Equal(OperationResponse.Ok, outcome.Response);
