@@ -36,6 +36,11 @@ namespace Android.App
         public static void Type(EditText field, string text) => Looper.MainLooper.Invoke(() => field.Text = text);
 
         /// <summary>
+        /// Presses the keyboard's action key (Done, Next, …) while typing in <paramref name="field"/>.
+        /// </summary>
+        public static void PressAction(EditText field) => Looper.MainLooper.Invoke(field.PressAction);
+
+        /// <summary>
         /// Taps <paramref name="button"/> of <paramref name="dialog"/>; false when it has no such button or it is disabled.
         /// </summary>
         public static bool Click(AlertDialog dialog, DialogButtonType button)

@@ -93,6 +93,11 @@ namespace Android.Widget
         /// </summary>
         public void SetSingleLine() => SingleLine = true;
 
+        /// <summary>
+        /// The keyboard's action key is pressed in the view.
+        /// </summary>
+        internal void PressAction() => EditorAction?.Invoke(this, new EditorActionEventArgs(ImeOptions));
+
         #endregion
 
         #region Nested types
