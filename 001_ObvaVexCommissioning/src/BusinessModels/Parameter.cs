@@ -56,6 +56,9 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public WorkspaceManagerViewModel Owner { get; }
 
+        /// <summary>
+        /// Gets the data of the parameter: for a profile parameter, the profile's (tags and attributes of its own)
+        /// </summary>
         public ParameterData Data { get; }
 
         public string Name => Data.Name;
@@ -63,24 +66,27 @@ namespace ObvaVex.Commissioning.BusinessModels
         /// <summary>
         /// Gets the description in the active language, or else the one of the data
         /// </summary>
-        public string Description => Owner?.ActiveLanguage?.Values?.FirstOrDefault(item => item.Name == Name)?.Text ?? Data.Description;
+        public string Description => Owner?.ActiveLanguage?.Values?.FirstOrDefault(item => item.Name == Name)?.Text ?? Root.Data.Description;
 
-        public DataKind DataKind => Data.DataKind;
+        public DataKind DataKind => Root.Data.DataKind;
 
-        public bool ReadOnly => Data.ReadOnly;
+        public bool ReadOnly => Root.Data.ReadOnly;
 
-        public string DefaultValue => Data.DefaultValue;
+        public string DefaultValue => Root.Data.DefaultValue;
 
-        public ParameterLimit Min => string.IsNullOrEmpty(Data.Min) ? null : new ParameterLimit(Data.Min);
+        public ParameterLimit Min => string.IsNullOrEmpty(Root.Data.Min) ? null : new ParameterLimit(Root.Data.Min);
 
-        public ParameterLimit Max => string.IsNullOrEmpty(Data.Max) ? null : new ParameterLimit(Data.Max);
+        public ParameterLimit Max => string.IsNullOrEmpty(Root.Data.Max) ? null : new ParameterLimit(Root.Data.Max);
 
-        public IEnumerable<ParameterAttributes> Attributes => Data.Attributes ?? new ParameterAttributes[0];
+        /// <summary>
+        /// Gets the attributes of the parameter, with those that a profile gives it
+        /// </summary>
+        public IEnumerable<ParameterAttributes> Attributes => (Root.Data.Attributes ?? new ParameterAttributes[0]).Union(Data.Attributes ?? new ParameterAttributes[0]);
 
         /// <summary>
         /// Gets the name of the parameter that shows or hides this one
         /// </summary>
-        public string Visibility => string.IsNullOrEmpty(Data.Visibility) ? null : Data.Visibility;
+        public string Visibility => string.IsNullOrEmpty(Root.Data.Visibility) ? null : Root.Data.Visibility;
 
         /// <summary>
         /// Gets or sets the parameter that shows or hides this one
@@ -189,7 +195,7 @@ namespace ObvaVex.Commissioning.BusinessModels
         public string ParseAndConvertValue(string text, out ValueUnion value)
         {
             string error = DataTypeConverter.TryParseValue(text, DataKind, out value);
-            return string.IsNullOrEmpty(error) ? DataTypeConverter.ValidateValue(value, DataKind, Data.Min, Data.Max, Watch?.Capacity ?? 0) : error;
+            return string.IsNullOrEmpty(error) ? DataTypeConverter.ValidateValue(value, DataKind, Root.Data.Min, Root.Data.Max, Watch?.Capacity ?? 0) : error;
         }
 
         /// <summary>

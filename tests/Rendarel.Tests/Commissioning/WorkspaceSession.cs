@@ -1,0 +1,270 @@
+/*
+ * Test helper: the scene of a workspace. A controller stand-in (its Report Slave ID names the OEM,
+ * machine and project; file 11 holds the model with its Modbus and log layouts and an English
+ * language pack; file 1000 a log), a content stand-in with the product's package (two profiles,
+ * Admin guarded by the Pwd parameter, and a factory configuration), the multistate labels and
+ * manuals already in the local cache, and the app's services registered as App and MainActivity
+ * register them, the dialogs on the Android stand-in. Connect() opens the Modbus link and hands
+ * the device to the targets manager, as a connection does; the person at the phone answers.
+ */
+using System;
+using Android.App;
+using Android.Content;
+using Android.Widget;
+using System.Formats.Tar;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using ContentServer;
+using Controller;
+using Newtonsoft.Json;
+using Plugin.CurrentActivity;
+using ObvaVex;
+using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.ViewModels;
+using ObvaVex.Communication;
+using ObvaVex.Components.Services;
+using ObvaVex.Components.ViewModels;
+using ObvaVex.Mobile.Services;
+using ObvaVex.Services;
+using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
+using ObvaVex.Targeting.Services;
+using Rendarel.Legacy;
+using Rendarel.Modbus;
+using Rendarel.Tests.Modbus;
+using Rendarel.Tests.Targeting;
+
+namespace Rendarel.Tests.Commissioning
+{
+    public sealed class WorkspaceSession : IDisposable
+    {
+        public static readonly Guid Project = Guid.NewGuid();
+        public static readonly Guid Oem = Guid.NewGuid();
+        public const string Machine = "M1";
+        private const uint Password = 0x10, AlarmReset = 0x20, AlarmCode = 0x40, AlarmStatus = 0x80, AlarmTime = 0x100, Configurable = 0x400,
+            WipeHistory = 0x10000, YearMonth = 0x20000, DayHour = 0x40000, MinSec = 0x80000, Editable = 0x10000000;
+
+        private readonly string root = Directory.CreateTempSubdirectory("workspace").FullName;
+        private readonly ContentServerStandIn content;
+        private LegacyManager legacy;
+        private AlertDialog answered;
+
+        public WorkspaceSession()
+        {
+            CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
+            CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
+            Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
+            content = new ContentServerStandIn(WritePackage(Path.Combine(root, "packages")), Path.Combine(root, "uploads"), 0);
+            Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n");
+            WriteLocalContent();
+
+            FormsFixture.Init();
+            CrossCurrentActivity.Current.Activity = new Activity();
+            IoC.Reset();
+            IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
+            IoC.Instance.Register<IDialogService, DroidDialogService>(true);
+            IoC.Instance.Register<ILoadingService, DefaultLoadingService>(true);
+            IoC.Instance.Register<LoadingViewModel>(true);
+            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
+            IoC.Instance.Register<IGeolocationService, DefaultGeolocationService>(true);
+            IoC.Instance.Register<IPosixZoneService, DefaultPosixZoneService>(true);
+            IoC.Instance.Register<ITargetsManager, TargetsManager>(true);
+            IoC.Instance.Register<LegacyManager>(true);
+            IoC.Instance.Register<WorkspaceDesignerViewModel>(true);
+            Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
+        }
+
+        public ControllerStandIn Controller { get; }
+
+        public WorkspaceDesignerViewModel Workspace { get; }
+
+        /// <summary>Connects the device: its workspace opens in the background.</summary>
+        public void Connect()
+        {
+            legacy = IoC.Instance.Resolve<LegacyManager>();
+            var channel = new CommChannelTcp("127.0.0.1", Controller.TcpPort);
+            legacy.StartLegacyComm(null, channel, false, CancellationToken.None);
+            legacy.StartLegacyComm(legacy.GetReportSlaveID(1), channel, false, CancellationToken.None);
+            IoC.Instance.Resolve<ITargetsManager>().AddTarget(new RuntimeTarget("Boiler", new LegacyCommMaster(legacy, 1)));
+        }
+
+        /// <summary>Waits until the workspace is monitored, or given up.</summary>
+        public bool Monitored()
+        {
+            SpinWait.SpinUntil(() => Workspace.FirstMonitoringCompleted || !legacy.Connected, 20000);
+            return Workspace.FirstMonitoringCompleted;
+        }
+
+        /// <summary>Connects the device, logs in as the operator and waits until the workspace is monitored.</summary>
+        public bool Open()
+        {
+            Connect();
+            Choose("Operator");
+            return Monitored();
+        }
+
+        /// <summary>The next dialog that asks the person something (not the progress of an operation).</summary>
+        public AlertDialog Next()
+        {
+            AlertDialog dialog = null;
+            SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100) as AlertDialog) != null && !(dialog is ProgressDialog) && dialog != answered && dialog.IsShowing, 10000);
+            return answered = dialog;
+        }
+
+        /// <summary>Picks the item of the next dialog.</summary>
+        public void Choose(string item)
+        {
+            AlertDialog dialog = Next();
+            int index = dialog?.Items?.ToList().IndexOf(item) ?? -1;
+            if (index < 0)
+                throw new InvalidOperationException($"Not asked to choose {item}: {dialog?.Title} {dialog?.Message}");
+            DeviceUser.Choose(dialog, index);
+        }
+
+        /// <summary>Types the text in the next dialog and confirms it.</summary>
+        public void Type(string text)
+        {
+            AlertDialog dialog = Next();
+            DeviceUser.Type(dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText), text);
+            DeviceUser.Click(dialog, DialogButtonType.Positive);
+        }
+
+        /// <summary>Cancels the next dialog.</summary>
+        public void Cancel() => DeviceUser.Click(Next(), DialogButtonType.Negative);
+
+        /// <summary>Confirms the next dialog; gives its message.</summary>
+        public string Confirm()
+        {
+            AlertDialog dialog = Next();
+            DeviceUser.Click(dialog, DialogButtonType.Positive);
+            return dialog.Message;
+        }
+
+        /// <summary>Waits until the controller holds the value in the register.</summary>
+        public ushort Register(ushort address, ushort expected)
+        {
+            SpinWait.SpinUntil(() => Controller.Memory.HoldingRegisters[address] == expected, 5000);
+            return Controller.Memory.HoldingRegisters[address];
+        }
+
+        public void Dispose()
+        {
+            Workspace.Workspace.IsModified = false;
+            IoC.Instance.Resolve<ITargetsManager>().ClearTargets();
+            Controller.Dispose();
+            content.Dispose();
+            CommissioningConstants.ApplicationDataDir = null;
+            Directory.Delete(root, true);
+        }
+
+        public static WorkspacePathsProvider Paths(string appFolder)
+        {
+            var paths = new WorkspacePathsProvider { AppFolder = appFolder };
+            paths.SetProductPath(Oem, Project, "1.2", Machine);
+            return paths;
+        }
+
+        private static string WriteController(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            // Report Slave ID: 21 mandatory bytes, the standard section (serial 0xABCDEF) and the Applica section
+            var applica = new byte[94];
+            applica[0] = 94;
+            applica[1] = 1;
+            BigEndian(Project).CopyTo(applica, 3);
+            new byte[] { 1, 2, 0, 0 }.CopyTo(applica, 19);
+            BigEndian(Oem).CopyTo(applica, 23);
+            Encoding.UTF8.GetBytes(Machine).CopyTo(applica, 39);
+            string slaveId = ControllerSession.SlaveId + "0B00010000000000ABCDEF" + Convert.ToHexString(applica);
+            File.WriteAllText(Path.Combine(folder, "map.ini"), $"[device]\nslave = 1\nslaveId = {slaveId}\nclock = {ControllerSession.Clock:s}\nsegment = 64\n" +
+                "[coils]\n5 = 1\n10 = 0\n11 = 0\n[holding]\n10 = 1234\n100 = 1500\n101 = 42\n102 = 1\n200 = 3\n203 = 0\n210 = 5\n213 = 1\n");
+
+            CommissioningInfo model = DataLogsTests.Model();
+            model.Info = new ApplicationInfo { Guid = Project, Name = "Boiler", Version = "1.2" };
+            model.Parameters = model.Parameters.Concat(new[]
+            {
+                Parameter("Pwd", DataKind.INT, Password, true), Parameter("Speed", DataKind.INT, Editable | Configurable, min: "0", max: "5000"),
+                Parameter("Show", DataKind.BOOL, Editable), Parameter("Level", DataKind.INT, Editable, visibility: "Show"), Parameter("Mode", DataKind.INT, Editable),
+                Parameter("Al_1_Code", DataKind.INT, AlarmCode, true), Parameter("Al_1_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_1_Status", DataKind.INT, AlarmStatus, true),
+                Parameter("Al_2_Code", DataKind.INT, AlarmCode, true), Parameter("Al_2_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_2_Status", DataKind.INT, AlarmStatus, true),
+                Parameter("AlReset", DataKind.BOOL, AlarmReset), Parameter("AlWipe", DataKind.BOOL, WipeHistory),
+                Parameter("YM", DataKind.INT, YearMonth), Parameter("DH", DataKind.INT, DayHour), Parameter("MS", DataKind.INT, MinSec),
+            }).ToArray();
+            model.Layouts = model.Layouts.Append(new CommissioningLayoutInfo
+            {
+                Type = CommissioningLayoutType.Modbus,
+                Name = "Modbus",
+                Parameters = new[]
+                {
+                    Register("Pwd", 10), Register("Speed", 100), Coil("Show", 5), Register("Level", 101), Register("Mode", 102),
+                    Register("Al_1_Code", 200), Register("Al_1_Time", 201, 2), Register("Al_1_Status", 203), Register("Al_2_Code", 210), Register("Al_2_Time", 211, 2), Register("Al_2_Status", 213),
+                    Coil("AlReset", 10), Coil("AlWipe", 11), Register("YM", 300), Register("DH", 301), Register("MS", 302),
+                },
+            }).ToArray();
+            var stc = ControllerSession.Datablock(1, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(model)));
+            var tar = new MemoryStream();
+            using (var writer = new TarWriter(tar, TarEntryFormat.Ustar, true))
+                writer.WriteEntry(new UstarTarEntry(TarEntryType.RegularFile, "EN") { DataStream = new MemoryStream(Encoding.UTF8.GetBytes("{\"Values\":[{\"Name\":\"Speed\",\"Text\":\"Fan speed\"}]}")) });
+            File.WriteAllBytes(Path.Combine(folder, "file11.bin"), stc.Concat(new byte[stc.Length % 2]).Concat(ControllerSession.Datablock(2, tar.ToArray())).ToArray());
+            File.WriteAllBytes(Path.Combine(folder, "file1000.bin"), DataLogsTests.BuildImage());
+            return folder;
+        }
+
+        private static string WritePackage(string folder)
+        {
+            WorkspacePathsProvider paths = Paths(folder);
+            Directory.CreateDirectory(paths.VersionFolder);
+            File.WriteAllText(paths.ManifestFilePath, "{\"PackageRevision\":\"1\",\"MachineCode\":\"" + Machine + "\",\"PackageMeaningufulName\":\"Boiler package\"}");
+            var info = new ApplicationInfo { Guid = Project, Version = "1.2" };
+            string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS" };
+            SecuredData<ProfileData>.Save(new ProfileData("Operator") { Info = info, Parameters = all.Skip(1).Select(name => new ParameterData { Name = name, Tags = name == "Level" ? new[] { "Tank" } : name == "Speed" || name == "Mode" ? new[] { "Motor" } : new string[0] }).ToArray() },
+                Path.Combine(paths.ProfilesFolder, "Operator.stprofile"), true);
+            SecuredData<ProfileData>.Save(new ProfileData("Admin") { Info = info, Password = "Pwd", Parameters = all.Select(name => new ParameterData { Name = name }).ToArray() },
+                Path.Combine(paths.ProfilesFolder, "Admin.stprofile"), true);
+            new ConfigurationData { Name = "Factory", Type = ConfigurationType.Default, Info = info, Parameters = new[] { new ParameterData { Name = "Speed", Value = "1000" } } }
+                .Save(Path.Combine(paths.ConfigurationsFolder, "Factory.stconfiguration"), true);
+            return folder;
+        }
+
+        // What the package of a full download would hold in the categories that the designer does not ask for, and a clone the user saved
+        private static void WriteLocalContent()
+        {
+            WorkspacePathsProvider paths = Paths(CommissioningConstants.CloudCacheDir);
+            new ConfigurationData { Name = "Clone1", Type = ConfigurationType.Cloned, Info = new ApplicationInfo { Guid = Project, Version = "1.2" }, Parameters = new[] { new ParameterData { Name = "Speed", Value = "900" } } }
+                .Save(Path.Combine(Paths(CommissioningConstants.PersonalDir).ConfigurationsFolder, "Clone1.stclone"), true);
+            Directory.CreateDirectory(paths.MultistateFolder);
+            File.WriteAllText(Path.Combine(paths.MultistateFolder, "vars.csv"), "modes,Mode\n");
+            File.WriteAllText(Path.Combine(paths.MultistateFolder, "enums.csv"), "modes,0,1\n");
+            File.WriteAllText(Path.Combine(paths.MultistateFolder, "descr_EN.csv"), "modes,Off,On\n");
+            File.WriteAllText(Path.Combine(paths.MultistateFolder, "descr.csv"), "modes,0ff,0n\n");
+            Directory.CreateDirectory(Path.Combine(paths.DocumentsFolder, "help"));
+            File.WriteAllText(Path.Combine(paths.DocumentsFolder, "Guide.pdf"), "%PDF-1.4");
+            File.WriteAllText(Path.Combine(paths.DocumentsFolder, "help", "index.htm"), "<html/>");
+            Directory.CreateDirectory(paths.UIDesktopFolder);
+            File.WriteAllText(Path.Combine(paths.UIDesktopFolder, "index.htm"), "<html/>");
+        }
+
+        private static ParameterInfo Parameter(string name, DataKind kind, uint attributes, bool readOnly = false, string min = null, string max = null, string visibility = null)
+            => new ParameterInfo { Name = name, DataKind = kind, Attributes = attributes, ReadOnly = readOnly, Min = min, Max = max, Visibility = visibility };
+
+        private static ParameterLayoutInfo Register(string name, uint address, int dimension = 1)
+            => new ParameterLayoutInfo { Name = name, Kind = (int)ModbusKind.HoldingRegister, Offset = address, Dimension = dimension };
+
+        private static ParameterLayoutInfo Coil(string name, uint address)
+            => new ParameterLayoutInfo { Name = name, Kind = (int)ModbusKind.CoilStatus, Offset = address, Dimension = 1 };
+
+        private static byte[] BigEndian(Guid id)
+        {
+            byte[] bytes = id.ToByteArray();
+            Array.Reverse(bytes, 0, 4);
+            Array.Reverse(bytes, 4, 2);
+            Array.Reverse(bytes, 6, 2);
+            return bytes;
+        }
+    }
+}
