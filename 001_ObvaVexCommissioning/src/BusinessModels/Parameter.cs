@@ -69,6 +69,8 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public bool ReadOnly => Data.ReadOnly;
 
+        public string UoM => string.IsNullOrEmpty(Data.UomSymbol) ? null : Data.UomSymbol;
+
         public string DefaultValue => Data.DefaultValue;
 
         public ParameterLimit Min => string.IsNullOrEmpty(Data.Min) ? null : new ParameterLimit(Data.Min);

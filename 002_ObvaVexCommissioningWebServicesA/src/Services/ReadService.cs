@@ -69,6 +69,8 @@ namespace ObvaVex.Commissioning.WebServices.Atvise.Services
                     else
                     {
                         result.value = 0;
+                        result.status = ReadStatus.Bad;
+                        result.error = 301;
                     }
                 }
             }

@@ -42,7 +42,7 @@ namespace ObvaVex.Commissioning.WebServices.Atvise.Services
                 for (int index = 0; index < atviseRequest.address.Length; index++)
                 {
                     var parameterName = AtviseUtilities.GetParameterTrimmedName(atviseRequest.address[index]);
-                    var result = new WriteResult();
+                    var result = new WriteResult { error = 301 };
                     results.Add(result);
                     try
                     {

@@ -1,0 +1,9 @@
+/* Reads a ParameterInfo request. */
+using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
+
+namespace ObvaVex.Commissioning.WebServices.Atvise.DataAccessLayer.Request
+{
+    public class ParameterInfoDAL : AtviseRequestDAL<ParameterInfoRequest>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/* Reads a Read request. */
+using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
+
+namespace ObvaVex.Commissioning.WebServices.Atvise.DataAccessLayer.Request
+{
+    public class ReadRequestDAL : AtviseRequestDAL<ReadRequest>
+    {
+    }
+}
