@@ -1,20 +1,20 @@
 namespace Rendarel.Resources {
     using System;
-    
+
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public class RendarelStrings {
-        
+
         private static global::System.Resources.ResourceManager resourceMan;
-        
+
         private static global::System.Globalization.CultureInfo resourceCulture;
-        
+
         internal RendarelStrings() {
         }
-        
+
         /// <summary>
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
@@ -26,7 +26,7 @@ namespace Rendarel.Resources {
                 return resourceMan;
             }
         }
-        
+
         /// <summary>
         ///   Overrides the current thread's CurrentUICulture property for all resource lookups.
         /// </summary>
@@ -63,6 +63,15 @@ namespace Rendarel.Resources {
         public static string DataHasChanged {
             get {
                 return ResourceManager.GetString("DataHasChanged", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to An empty value is not valid..
+        /// </summary>
+        public static string EmptyValueIsInvalid {
+            get {
+                return ResourceManager.GetString("EmptyValueIsInvalid", resourceCulture);
             }
         }
 
@@ -126,6 +135,15 @@ namespace Rendarel.Resources {
         public static string FirmwareUpdateWrongMachine {
             get {
                 return ResourceManager.GetString("FirmwareUpdateWrongMachine", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The inserted value is not valid..
+        /// </summary>
+        public static string InsertedValueIsNotValid {
+            get {
+                return ResourceManager.GetString("InsertedValueIsNotValid", resourceCulture);
             }
         }
 
