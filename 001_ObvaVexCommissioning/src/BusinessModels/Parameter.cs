@@ -72,6 +72,8 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public bool ReadOnly => Root.Data.ReadOnly;
 
+        public string UoM => string.IsNullOrEmpty(Root.Data.UomSymbol) ? null : Root.Data.UomSymbol;
+
         public string DefaultValue => Root.Data.DefaultValue;
 
         public ParameterLimit Min => string.IsNullOrEmpty(Root.Data.Min) ? null : new ParameterLimit(Root.Data.Min);
