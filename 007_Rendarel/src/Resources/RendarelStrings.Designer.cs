@@ -40,11 +40,353 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Firmware A version.
+        /// </summary>
+        public static string AFirmwareVersion {
+            get {
+                return ResourceManager.GetString("AFirmwareVersion", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to  A new read is required..
         /// </summary>
         public static string ANewReadIsRquired {
             get {
                 return ResourceManager.GetString("ANewReadIsRquired", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Accept.
+        /// </summary>
+        public static string Accept {
+            get {
+                return ResourceManager.GetString("Accept", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Active alarms.
+        /// </summary>
+        public static string ActiveAlarms {
+            get {
+                return ResourceManager.GetString("ActiveAlarms", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to After.
+        /// </summary>
+        public static string After {
+            get {
+                return ResourceManager.GetString("After", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Alarm history.
+        /// </summary>
+        public static string AlarmHistory {
+            get {
+                return ResourceManager.GetString("AlarmHistory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Alarm time start.
+        /// </summary>
+        public static string AlarmTimeStart {
+            get {
+                return ResourceManager.GetString("AlarmTimeStart", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Alarm time stop.
+        /// </summary>
+        public static string AlarmTimeStop {
+            get {
+                return ResourceManager.GetString("AlarmTimeStop", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Alarms.
+        /// </summary>
+        public static string Alarms {
+            get {
+                return ResourceManager.GetString("Alarms", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Application info.
+        /// </summary>
+        public static string ApplicationInfo {
+            get {
+                return ResourceManager.GetString("ApplicationInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Apply.
+        /// </summary>
+        public static string Apply {
+            get {
+                return ResourceManager.GetString("Apply", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Apply the configuration {0} to the device?.
+        /// </summary>
+        public static string ApplyConfigurationRequest {
+            get {
+                return ResourceManager.GetString("ApplyConfigurationRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Applying the configuration {0}....
+        /// </summary>
+        public static string ApplyingConfiguration {
+            get {
+                return ResourceManager.GetString("ApplyingConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bring the phone close to the device to read it.
+        /// </summary>
+        public static string ApproachNFCToRead {
+            get {
+                return ResourceManager.GetString("ApproachNFCToRead", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bring the phone close to the device to write it.
+        /// </summary>
+        public static string ApproachNFCToWrite {
+            get {
+                return ResourceManager.GetString("ApproachNFCToWrite", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cloud sign-in.
+        /// </summary>
+        public static string ArmillaAuth {
+            get {
+                return ResourceManager.GetString("ArmillaAuth", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Armilla environment.
+        /// </summary>
+        public static string ArmillaEnvironment {
+            get {
+                return ResourceManager.GetString("ArmillaEnvironment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware B version.
+        /// </summary>
+        public static string BFirmwareVersion {
+            get {
+                return ResourceManager.GetString("BFirmwareVersion", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to BLE firmware.
+        /// </summary>
+        public static string BLEFirmware {
+            get {
+                return ResourceManager.GetString("BLEFirmware", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to BLE hardware.
+        /// </summary>
+        public static string BLEHardware {
+            get {
+                return ResourceManager.GetString("BLEHardware", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to BLE manufacturer.
+        /// </summary>
+        public static string BLEManufacturer {
+            get {
+                return ResourceManager.GetString("BLEManufacturer", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to BLE model.
+        /// </summary>
+        public static string BLEModel {
+            get {
+                return ResourceManager.GetString("BLEModel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to BLE serial number.
+        /// </summary>
+        public static string BLESerial {
+            get {
+                return ResourceManager.GetString("BLESerial", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Before.
+        /// </summary>
+        public static string Before {
+            get {
+                return ResourceManager.GetString("Before", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bluetooth.
+        /// </summary>
+        public static string Bluetooth {
+            get {
+                return ResourceManager.GetString("Bluetooth", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Boot version.
+        /// </summary>
+        public static string BootVersion {
+            get {
+                return ResourceManager.GetString("BootVersion", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bootloader.
+        /// </summary>
+        public static string Bootloader {
+            get {
+                return ResourceManager.GetString("Bootloader", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Brand name.
+        /// </summary>
+        public static string BrandName {
+            get {
+                return ResourceManager.GetString("BrandName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Browse.
+        /// </summary>
+        public static string Browse {
+            get {
+                return ResourceManager.GetString("Browse", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Categories.
+        /// </summary>
+        public static string Categories {
+            get {
+                return ResourceManager.GetString("Categories", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Changes.
+        /// </summary>
+        public static string Changes {
+            get {
+                return ResourceManager.GetString("Changes", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Checking the sign-in....
+        /// </summary>
+        public static string CheckingAuth {
+            get {
+                return ResourceManager.GetString("CheckingAuth", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Choose the profile.
+        /// </summary>
+        public static string ChooseProfile {
+            get {
+                return ResourceManager.GetString("ChooseProfile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Choose a connection.
+        /// </summary>
+        public static string ChoseConnection {
+            get {
+                return ResourceManager.GetString("ChoseConnection", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Clear logs.
+        /// </summary>
+        public static string ClearLogs {
+            get {
+                return ResourceManager.GetString("ClearLogs", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Clone.
+        /// </summary>
+        public static string Clone {
+            get {
+                return ResourceManager.GetString("Clone", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Clone machine.
+        /// </summary>
+        public static string CloneMachine {
+            get {
+                return ResourceManager.GetString("CloneMachine", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The clone was made for another version of the device..
+        /// </summary>
+        public static string CloneMismatchingVersion {
+            get {
+                return ResourceManager.GetString("CloneMismatchingVersion", resourceCulture);
             }
         }
 
@@ -58,11 +400,227 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to {0} imported..
+        /// </summary>
+        public static string ConfClone0_ImportSucceded {
+            get {
+                return ResourceManager.GetString("ConfClone0_ImportSucceded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Configuration wizard.
+        /// </summary>
+        public static string ConfigurationWizard {
+            get {
+                return ResourceManager.GetString("ConfigurationWizard", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Configurations.
+        /// </summary>
+        public static string Configurations {
+            get {
+                return ResourceManager.GetString("Configurations", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Connect.
+        /// </summary>
+        public static string Connect {
+            get {
+                return ResourceManager.GetString("Connect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Connected.
+        /// </summary>
+        public static string Connected {
+            get {
+                return ResourceManager.GetString("Connected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The connection to the device was lost..
+        /// </summary>
+        public static string ConnectionLost {
+            get {
+                return ResourceManager.GetString("ConnectionLost", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Continue.
+        /// </summary>
+        public static string Continue {
+            get {
+                return ResourceManager.GetString("Continue", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create configuration.
+        /// </summary>
+        public static string CreateConfiguration {
+            get {
+                return ResourceManager.GetString("CreateConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to The data on the tag have changed..
         /// </summary>
         public static string DataHasChanged {
             get {
                 return ResourceManager.GetString("DataHasChanged", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        public static string Delete {
+            get {
+                return ResourceManager.GetString("Delete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the configuration?.
+        /// </summary>
+        public static string DeleteConfigurationRequest {
+            get {
+                return ResourceManager.GetString("DeleteConfigurationRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete it?.
+        /// </summary>
+        public static string DeleteConfirmation {
+            get {
+                return ResourceManager.GetString("DeleteConfirmation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Device.
+        /// </summary>
+        public static string Device {
+            get {
+                return ResourceManager.GetString("Device", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Device info.
+        /// </summary>
+        public static string DeviceInfo {
+            get {
+                return ResourceManager.GetString("DeviceInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Device name.
+        /// </summary>
+        public static string DeviceName {
+            get {
+                return ResourceManager.GetString("DeviceName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Device settings.
+        /// </summary>
+        public static string DeviceSettings {
+            get {
+                return ResourceManager.GetString("DeviceSettings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the Modbus node (1-247).
+        /// </summary>
+        public static string DigitModbusNode {
+            get {
+                return ResourceManager.GetString("DigitModbusNode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disabled.
+        /// </summary>
+        public static string Disabled {
+            get {
+                return ResourceManager.GetString("Disabled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to By using this application you accept its license terms..
+        /// </summary>
+        public static string DisclaimerText {
+            get {
+                return ResourceManager.GetString("DisclaimerText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to License agreement.
+        /// </summary>
+        public static string DisclaimerTitle {
+            get {
+                return ResourceManager.GetString("DisclaimerTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disconnect.
+        /// </summary>
+        public static string Disconnect {
+            get {
+                return ResourceManager.GetString("Disconnect", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disconnect from the device?.
+        /// </summary>
+        public static string DisconnectRequest {
+            get {
+                return ResourceManager.GetString("DisconnectRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disconnecting....
+        /// </summary>
+        public static string Disconnecting {
+            get {
+                return ResourceManager.GetString("Disconnecting", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The download failed..
+        /// </summary>
+        public static string DownloadFailed {
+            get {
+                return ResourceManager.GetString("DownloadFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Edit.
+        /// </summary>
+        public static string Edit {
+            get {
+                return ResourceManager.GetString("Edit", resourceCulture);
             }
         }
 
@@ -76,11 +634,74 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Turn on the location service?.
+        /// </summary>
+        public static string EnableLocationServiceRequest {
+            get {
+                return ResourceManager.GetString("EnableLocationServiceRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Turn on NFC to connect to the device..
+        /// </summary>
+        public static string EnableNFCMessage {
+            get {
+                return ResourceManager.GetString("EnableNFCMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Enabled.
+        /// </summary>
+        public static string Enabled {
+            get {
+                return ResourceManager.GetString("Enabled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Search.
+        /// </summary>
+        public static string EnterSearchTermPlaceHolder {
+            get {
+                return ResourceManager.GetString("EnterSearchTermPlaceHolder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Environment.
+        /// </summary>
+        public static string Environment {
+            get {
+                return ResourceManager.GetString("Environment", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        public static string Error {
+            get {
+                return ResourceManager.GetString("Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to The CRC check of the firmware failed.
         /// </summary>
         public static string ErrorCRC {
             get {
                 return ResourceManager.GetString("ErrorCRC", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Modbus error code.
+        /// </summary>
+        public static string ErrorModbusCode {
+            get {
+                return ResourceManager.GetString("ErrorModbusCode", resourceCulture);
             }
         }
 
@@ -94,11 +715,47 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Export.
+        /// </summary>
+        public static string Export {
+            get {
+                return ResourceManager.GetString("Export", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to File not found.
         /// </summary>
         public static string FileNotFound {
             get {
                 return ResourceManager.GetString("FileNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Fill in all the fields..
+        /// </summary>
+        public static string FillAllFields {
+            get {
+                return ResourceManager.GetString("FillAllFields", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware a.
+        /// </summary>
+        public static string FirmwareA {
+            get {
+                return ResourceManager.GetString("FirmwareA", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware b.
+        /// </summary>
+        public static string FirmwareB {
+            get {
+                return ResourceManager.GetString("FirmwareB", resourceCulture);
             }
         }
 
@@ -139,11 +796,128 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to The tag holds another memory layout..
+        /// </summary>
+        public static string GeometryMatchError {
+            get {
+                return ResourceManager.GetString("GeometryMatchError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Import.
+        /// </summary>
+        public static string Import {
+            get {
+                return ResourceManager.GetString("Import", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Import configuration.
+        /// </summary>
+        public static string ImportConfiguration {
+            get {
+                return ResourceManager.GetString("ImportConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration {0} could not be imported on {1}: {2}.
+        /// </summary>
+        public static string ImportConfigurationErrorEmailMessage {
+            get {
+                return ResourceManager.GetString("ImportConfigurationErrorEmailMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Import of {0} failed.
+        /// </summary>
+        public static string ImportConfigurationErrorEmailSubject {
+            get {
+                return ResourceManager.GetString("ImportConfigurationErrorEmailSubject", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The import failed..
+        /// </summary>
+        public static string ImportFailed {
+            get {
+                return ResourceManager.GetString("ImportFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Info.
+        /// </summary>
+        public static string Info {
+            get {
+                return ResourceManager.GetString("Info", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Initializing the parameters....
+        /// </summary>
+        public static string InitializingParameters {
+            get {
+                return ResourceManager.GetString("InitializingParameters", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the Bluetooth password.
+        /// </summary>
+        public static string InsertBluetoothPasswordRequest {
+            get {
+                return ResourceManager.GetString("InsertBluetoothPasswordRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the name of the configuration {0}.
+        /// </summary>
+        public static string InsertConfigurationName {
+            get {
+                return ResourceManager.GetString("InsertConfigurationName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the NFC password.
+        /// </summary>
+        public static string InsertNFCPasswordRequest {
+            get {
+                return ResourceManager.GetString("InsertNFCPasswordRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the password of the profile.
+        /// </summary>
+        public static string InsertProfilePasswordRequest {
+            get {
+                return ResourceManager.GetString("InsertProfilePasswordRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to The inserted value is not valid..
         /// </summary>
         public static string InsertedValueIsNotValid {
             get {
                 return ResourceManager.GetString("InsertedValueIsNotValid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} is not a valid configuration name..
+        /// </summary>
+        public static string InvalidConfigurationName {
+            get {
+                return ResourceManager.GetString("InvalidConfigurationName", resourceCulture);
             }
         }
 
@@ -157,11 +931,344 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to The password is not valid for the profile..
+        /// </summary>
+        public static string InvalidPasswordForProfile {
+            get {
+                return ResourceManager.GetString("InvalidPasswordForProfile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file is not a valid zip file..
+        /// </summary>
+        public static string InvalidZipFile {
+            get {
+                return ResourceManager.GetString("InvalidZipFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Language.
+        /// </summary>
+        public static string Language {
+            get {
+                return ResourceManager.GetString("Language", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Loading....
+        /// </summary>
+        public static string Loading {
+            get {
+                return ResourceManager.GetString("Loading", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to A configuration named {0} already exists in {1}. Replace it?.
+        /// </summary>
+        public static string LocalConfigurationAlreadyExist {
+            get {
+                return ResourceManager.GetString("LocalConfigurationAlreadyExist", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Location service.
+        /// </summary>
+        public static string LocationService {
+            get {
+                return ResourceManager.GetString("LocationService", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Turn on the high-precision location?.
+        /// </summary>
+        public static string LocationServiceHighPrecisionRequest {
+            get {
+                return ResourceManager.GetString("LocationServiceHighPrecisionRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Send the log export?.
+        /// </summary>
+        public static string LogFeatureAskToSendExport {
+            get {
+                return ResourceManager.GetString("LogFeatureAskToSendExport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Export file name.
+        /// </summary>
+        public static string LogFeatureDefaultFileName {
+            get {
+                return ResourceManager.GetString("LogFeatureDefaultFileName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Export receiver e-mail.
+        /// </summary>
+        public static string LogFeatureDefaultReceiverMail {
+            get {
+                return ResourceManager.GetString("LogFeatureDefaultReceiverMail", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Log export settings.
+        /// </summary>
+        public static string LogFeatureExportSettings {
+            get {
+                return ResourceManager.GetString("LogFeatureExportSettings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Export length.
+        /// </summary>
+        public static string LogFeatureLength {
+            get {
+                return ResourceManager.GetString("LogFeatureLength", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The e-mail address is not valid..
+        /// </summary>
+        public static string LogFeatureMailNotValid {
+            get {
+                return ResourceManager.GetString("LogFeatureMailNotValid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Manage the log export.
+        /// </summary>
+        public static string LogFeatureManageSettings {
+            get {
+                return ResourceManager.GetString("LogFeatureManageSettings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No export file name is set..
+        /// </summary>
+        public static string LogFeatureNoDefaultFileNameSet {
+            get {
+                return ResourceManager.GetString("LogFeatureNoDefaultFileNameSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No receiver e-mail is set..
+        /// </summary>
+        public static string LogFeatureNoDefaultMailSet {
+            get {
+                return ResourceManager.GetString("LogFeatureNoDefaultMailSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The log file could not be written..
+        /// </summary>
+        public static string LogFileError {
+            get {
+                return ResourceManager.GetString("LogFileError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to One day.
+        /// </summary>
+        public static string LogLengthDaily {
+            get {
+                return ResourceManager.GetString("LogLengthDaily", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to One month.
+        /// </summary>
+        public static string LogLengthMontly {
+            get {
+                return ResourceManager.GetString("LogLengthMontly", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to One week.
+        /// </summary>
+        public static string LogLengthWeekly {
+            get {
+                return ResourceManager.GetString("LogLengthWeekly", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Login.
+        /// </summary>
+        public static string Login {
+            get {
+                return ResourceManager.GetString("Login", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The sign-in failed..
+        /// </summary>
+        public static string LoginFail {
+            get {
+                return ResourceManager.GetString("LoginFail", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Signed in..
+        /// </summary>
+        public static string LoginSucceeded {
+            get {
+                return ResourceManager.GetString("LoginSucceeded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Logout.
+        /// </summary>
+        public static string Logout {
+            get {
+                return ResourceManager.GetString("Logout", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Machine type.
+        /// </summary>
+        public static string MachineType {
+            get {
+                return ResourceManager.GetString("MachineType", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Manuals.
+        /// </summary>
+        public static string Manuals {
+            get {
+                return ResourceManager.GetString("Manuals", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Meaningful name.
+        /// </summary>
+        public static string MeaningfulName {
+            get {
+                return ResourceManager.GetString("MeaningfulName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The memory layout of the device does not match the package..
+        /// </summary>
+        public static string MemoryLayoutMismatch {
+            get {
+                return ResourceManager.GetString("MemoryLayoutMismatch", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No valid parameters were found in the ISAI file..
+        /// </summary>
+        public static string MessageNoValidMarametersWereFoundInTheISAI {
+            get {
+                return ResourceManager.GetString("MessageNoValidMarametersWereFoundInTheISAI", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No profile is available for the device..
+        /// </summary>
+        public static string MissingProfiles {
+            get {
+                return ResourceManager.GetString("MissingProfiles", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Wrong Modbus frame.
         /// </summary>
         public static string ModbusWrongFrame {
             get {
                 return ResourceManager.GetString("ModbusWrongFrame", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Password.
+        /// </summary>
+        public static string NFCPasswordPlaceHolder {
+            get {
+                return ResourceManager.GetString("NFCPasswordPlaceHolder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The name is too long..
+        /// </summary>
+        public static string NameTooLong {
+            get {
+                return ResourceManager.GetString("NameTooLong", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type the new name of the device.
+        /// </summary>
+        public static string NewDeviceNameRequest {
+            get {
+                return ResourceManager.GetString("NewDeviceNameRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to A new version of the application is available..
+        /// </summary>
+        public static string NewVersionAvailable {
+            get {
+                return ResourceManager.GetString("NewVersionAvailable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Next.
+        /// </summary>
+        public static string Next {
+            get {
+                return ResourceManager.GetString("Next", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Configuration {0} loaded.
+        /// </summary>
+        public static string NfcStatusLoadConfiguration {
+            get {
+                return ResourceManager.GetString("NfcStatusLoadConfiguration", resourceCulture);
             }
         }
 
@@ -184,6 +1291,33 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to No active alarm.
+        /// </summary>
+        public static string NoAlarmActive {
+            get {
+                return ResourceManager.GetString("NoAlarmActive", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No alarm in the history.
+        /// </summary>
+        public static string NoAlarmHistory {
+            get {
+                return ResourceManager.GetString("NoAlarmHistory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No application can open {0}..
+        /// </summary>
+        public static string NoApplicationsAvailableForTYPE {
+            get {
+                return ResourceManager.GetString("NoApplicationsAvailableForTYPE", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to No data received..
         /// </summary>
         public static string NoDataReceived {
@@ -193,11 +1327,623 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Not connected.
+        /// </summary>
+        public static string NotConnected {
+            get {
+                return ResourceManager.GetString("NotConnected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to OEM field.
+        /// </summary>
+        public static string OemField {
+            get {
+                return ResourceManager.GetString("OemField", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Ok.
+        /// </summary>
+        public static string Ok {
+            get {
+                return ResourceManager.GetString("Ok", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open configuration request.
+        /// </summary>
+        public static string OpenConfigurationRequest {
+            get {
+                return ResourceManager.GetString("OpenConfigurationRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open configurations.
+        /// </summary>
+        public static string OpenConfigurations {
+            get {
+                return ResourceManager.GetString("OpenConfigurations", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Operation complete..
+        /// </summary>
+        public static string OperationComplete {
+            get {
+                return ResourceManager.GetString("OperationComplete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Content packages.
+        /// </summary>
+        public static string PacketsManager {
+            get {
+                return ResourceManager.GetString("PacketsManager", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Parameter list.
+        /// </summary>
+        public static string ParameterList {
+            get {
+                return ResourceManager.GetString("ParameterList", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Password.
+        /// </summary>
+        public static string Password {
+            get {
+                return ResourceManager.GetString("Password", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The password has expired: change it before you start..
+        /// </summary>
+        public static string PasswordExpiredBeforeToStart {
+            get {
+                return ResourceManager.GetString("PasswordExpiredBeforeToStart", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The password must be {0} characters long..
+        /// </summary>
+        public static string PasswordMustBeOfNCharacters {
+            get {
+                return ResourceManager.GetString("PasswordMustBeOfNCharacters", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Plant.
+        /// </summary>
+        public static string Plant {
+            get {
+                return ResourceManager.GetString("Plant", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Apply or revert the changes first..
+        /// </summary>
+        public static string PleaseApplyOrRevertChanges {
+            get {
+                return ResourceManager.GetString("PleaseApplyOrRevertChanges", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select the firmware..
+        /// </summary>
+        public static string PleaseSelectFirmware {
+            get {
+                return ResourceManager.GetString("PleaseSelectFirmware", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please wait....
+        /// </summary>
+        public static string PleaseWait {
+            get {
+                return ResourceManager.GetString("PleaseWait", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Press again to exit.
+        /// </summary>
+        public static string PressAgainToExit {
+            get {
+                return ResourceManager.GetString("PressAgainToExit", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Profile.
+        /// </summary>
+        public static string Profile {
+            get {
+                return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The tag holds another project..
+        /// </summary>
+        public static string ProjectChanged {
+            get {
+                return ResourceManager.GetString("ProjectChanged", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The tag holds another project..
+        /// </summary>
+        public static string ProjectIDMatchError {
+            get {
+                return ResourceManager.GetString("ProjectIDMatchError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The tag holds another version of the project..
+        /// </summary>
+        public static string ProjectVersionMatchError {
+            get {
+                return ResourceManager.GetString("ProjectVersionMatchError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Read completed.
+        /// </summary>
+        public static string ReadCompleted {
+            get {
+                return ResourceManager.GetString("ReadCompleted", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Register device.
+        /// </summary>
+        public static string RegisterDevice {
+            get {
+                return ResourceManager.GetString("RegisterDevice", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The registration failed..
+        /// </summary>
+        public static string RegisterFailed {
+            get {
+                return ResourceManager.GetString("RegisterFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The device is registered..
+        /// </summary>
+        public static string RegisterSuccessfull {
+            get {
+                return ResourceManager.GetString("RegisterSuccessfull", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Remote.
+        /// </summary>
+        public static string Remote {
+            get {
+                return ResourceManager.GetString("Remote", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Application settings.
+        /// </summary>
+        public static string RendareltionSettings {
+            get {
+                return ResourceManager.GetString("RendareltionSettings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Replace it?.
+        /// </summary>
+        public static string ReplaceRequest {
+            get {
+                return ResourceManager.GetString("ReplaceRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Reset alarms.
+        /// </summary>
+        public static string ResetAlarms {
+            get {
+                return ResourceManager.GetString("ResetAlarms", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string Save {
+            get {
+                return ResourceManager.GetString("Save", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save the configuration {0}?.
+        /// </summary>
+        public static string SaveConfiguration {
+            get {
+                return ResourceManager.GetString("SaveConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Saved.
+        /// </summary>
+        public static string Saved {
+            get {
+                return ResourceManager.GetString("Saved", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Saving....
+        /// </summary>
+        public static string Saving {
+            get {
+                return ResourceManager.GetString("Saving", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The saving failed..
+        /// </summary>
+        public static string SavingFailed {
+            get {
+                return ResourceManager.GetString("SavingFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select file.
+        /// </summary>
+        public static string SelectFile {
+            get {
+                return ResourceManager.GetString("SelectFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Send report.
+        /// </summary>
+        public static string SendReport {
+            get {
+                return ResourceManager.GetString("SendReport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Serial number.
+        /// </summary>
+        public static string SerialNumberAcu {
+            get {
+                return ResourceManager.GetString("SerialNumberAcu", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Set time.
+        /// </summary>
+        public static string SetTime {
+            get {
+                return ResourceManager.GetString("SetTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Set the device clock to the phone's time?.
+        /// </summary>
+        public static string SetTimeRequest {
+            get {
+                return ResourceManager.GetString("SetTimeRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Settings.
+        /// </summary>
+        public static string Settings {
+            get {
+                return ResourceManager.GetString("Settings", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Share configuration.
+        /// </summary>
+        public static string ShareConfiguration {
+            get {
+                return ResourceManager.GetString("ShareConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Active.
+        /// </summary>
+        public static string TabActive {
+            get {
+                return ResourceManager.GetString("TabActive", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Clone.
+        /// </summary>
+        public static string TabCloned {
+            get {
+                return ResourceManager.GetString("TabCloned", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Factory.
+        /// </summary>
+        public static string TabDefault {
+            get {
+                return ResourceManager.GetString("TabDefault", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to History.
+        /// </summary>
+        public static string TabHistory {
+            get {
+                return ResourceManager.GetString("TabHistory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Personal.
+        /// </summary>
+        public static string TabPersonal {
+            get {
+                return ResourceManager.GetString("TabPersonal", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Tenant.
+        /// </summary>
+        public static string Tenant {
+            get {
+                return ResourceManager.GetString("Tenant", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Type to search.
+        /// </summary>
+        public static string TypeToSearch {
+            get {
+                return ResourceManager.GetString("TypeToSearch", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The operation could not be completed..
+        /// </summary>
+        public static string UnableToCompleteOperation {
+            get {
+                return ResourceManager.GetString("UnableToCompleteOperation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to open the device..
+        /// </summary>
+        public static string UnableToLoadWorkspace {
+            get {
+                return ResourceManager.GetString("UnableToLoadWorkspace", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Unable to retrieve the file from the device.
         /// </summary>
         public static string UnableToRetrieveFileFromDevice {
             get {
                 return ResourceManager.GetString("UnableToRetrieveFileFromDevice", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown error.
+        /// </summary>
+        public static string UnknownError {
+            get {
+                return ResourceManager.GetString("UnknownError", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Some data types are not supported.
+        /// </summary>
+        public static string UnsupportedDataTypesFound {
+            get {
+                return ResourceManager.GetString("UnsupportedDataTypesFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Units of measure.
+        /// </summary>
+        public static string UoM {
+            get {
+                return ResourceManager.GetString("UoM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Update.
+        /// </summary>
+        public static string Update {
+            get {
+                return ResourceManager.GetString("Update", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The update was aborted..
+        /// </summary>
+        public static string UpdateAborted {
+            get {
+                return ResourceManager.GetString("UpdateAborted", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Update available.
+        /// </summary>
+        public static string UpdateAvailable {
+            get {
+                return ResourceManager.GetString("UpdateAvailable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The update failed.
+        /// </summary>
+        public static string UpdateFailed {
+            get {
+                return ResourceManager.GetString("UpdateFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The update file is corrupted or not valid..
+        /// </summary>
+        public static string UpdateFileCorruptedOrNotValid {
+            get {
+                return ResourceManager.GetString("UpdateFileCorruptedOrNotValid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Update firmware.
+        /// </summary>
+        public static string UpdateFirmware {
+            get {
+                return ResourceManager.GetString("UpdateFirmware", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Update information.
+        /// </summary>
+        public static string UpdateInfo {
+            get {
+                return ResourceManager.GetString("UpdateInfo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The update is complete..
+        /// </summary>
+        public static string UpdateSuccessfull {
+            get {
+                return ResourceManager.GetString("UpdateSuccessfull", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Updating....
+        /// </summary>
+        public static string Updating {
+            get {
+                return ResourceManager.GetString("Updating", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User name.
+        /// </summary>
+        public static string UserName {
+            get {
+                return ResourceManager.GetString("UserName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Value.
+        /// </summary>
+        public static string Value {
+            get {
+                return ResourceManager.GetString("Value", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The value must be between {0} and {1}..
+        /// </summary>
+        public static string ValueMustBeBetween {
+            get {
+                return ResourceManager.GetString("ValueMustBeBetween", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Version.
+        /// </summary>
+        public static string Version {
+            get {
+                return ResourceManager.GetString("Version", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Warning.
+        /// </summary>
+        public static string Warning {
+            get {
+                return ResourceManager.GetString("Warning", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Write.
+        /// </summary>
+        public static string Write {
+            get {
+                return ResourceManager.GetString("Write", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Write completed.
+        /// </summary>
+        public static string WriteCompleted {
+            get {
+                return ResourceManager.GetString("WriteCompleted", resourceCulture);
             }
         }
 
