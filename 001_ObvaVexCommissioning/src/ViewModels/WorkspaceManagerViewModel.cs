@@ -13,6 +13,7 @@ namespace ObvaVex.Commissioning.ViewModels
     using ObvaVex.Communication;
     using ObvaVex.Components.Commands;
     using ObvaVex.Components.Services;
+    using ObvaVex.Components.ViewModels;
     using ObvaVex.InternalErrors;
     using ObvaVex.Targeting;
     using ObvaVex.Targeting.Services;
@@ -22,7 +23,7 @@ namespace ObvaVex.Commissioning.ViewModels
     /// Workspace Manager View model: the workspace of the connected device, its active profile and
     /// configuration, the visible parameters and the writing of their values to the device.
     /// </summary>
-    public abstract class WorkspaceManagerViewModel : DisposableEntity
+    public abstract class WorkspaceManagerViewModel : BaseServicesViewModel
     {
         /// <summary>
         /// The profile that is active while no workspace is open.
@@ -47,9 +48,6 @@ namespace ObvaVex.Commissioning.ViewModels
         private ICommand cmdExportConfiguration;
         private ICommand cmdCopyValuesToConfiguration;
         private ICommand cmdToggleCfgComparingMode;
-        private IDialogService dialogService;
-        private ILoadingService loadingService;
-        private IPlatformService platformService;
         private ITargetsManager targetsManager;
 
         /// <summary>
@@ -63,12 +61,6 @@ namespace ObvaVex.Commissioning.ViewModels
         }
 
         #region Services
-
-        public IDialogService DialogService => dialogService ?? (dialogService = IoC.Instance.Resolve<IDialogService>());
-
-        public ILoadingService LoadingService => loadingService ?? (loadingService = IoC.Instance.Resolve<ILoadingService>());
-
-        public IPlatformService PlatformService => platformService ?? (platformService = IoC.Instance.Resolve<IPlatformService>());
 
         public ITargetsManager TargetsManager => targetsManager ?? (targetsManager = IoC.Instance.Resolve<ITargetsManager>());
 

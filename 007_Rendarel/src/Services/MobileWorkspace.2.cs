@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using ObvaVex;
 using ObvaVex.Commissioning;
-using ObvaVex.Commissioning.Algorithms;
 using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Commissioning.Resources;

@@ -2,14 +2,9 @@ using Rendarel.Services.Contracts;
 using Pribero.Compiler.DataModel;
 using ObvaVex;
 using ObvaVex.Commissioning.BusinessModels;
-using ObvaVex.Commissioning.Enums;
-using ObvaVex.Commissioning.Services.Web;
 using ObvaVex.Commissioning.ViewModels;
-using ObvaVex.Communication.Enums;
 using ObvaVex.Modbus;
-using ObvaVex.Services.Adapters;
 using ObvaVex.Targeting;
-using ObvaVex.Targeting.Web;
 using ObvaVex.Utils;
 using System;
 using System.Collections.Generic;
@@ -17,7 +12,6 @@ using System.Linq;
 using Applica.Cpco;
 using ObvaVex.Components.Services;
 using Rendarel.Modbus;
-using ObvaVex.Targeting.Commands;
 
 namespace Rendarel.Services
 {

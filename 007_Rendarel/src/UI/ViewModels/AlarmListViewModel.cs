@@ -14,11 +14,9 @@ using CsvHelper.Configuration;
 using Xamarin.Essentials;
 using ObvaVex;
 using ObvaVex.Commissioning.BusinessModels;
-using ObvaVex.Commissioning.Communication;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Targeting;
 using ObvaVex.Utils;
-using ObvaVex.Utils.IO;
 using ObvaVex.Components.Commands;
 using Xamarin.Forms;
 

@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
-using Rendarel.Pages;
-using Rendarel.Popups;
 using Rendarel.Resources;
 using Rendarel.ViewModels.BaseClasses;
 using Rendarel.ViewModels.DataModel;
@@ -17,14 +15,9 @@ using ObvaVex.Commissioning.Services;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Components.Commands;
 using ObvaVex.Components.Services;
-using ObvaVex.CommunicationStreams;
-using ObvaVex.CommunicationStreams.Command;
-using ObvaVex.Core;
-using ObvaVex.Objects.TypeDictionary;
 using ObvaVex.Utils;
 using ObvaVex.Mobile.Contracts;
 using ObvaVex.Mobile.Services;
-using Plugin.Permissions.Abstractions;
 
 namespace Rendarel.UI.ViewModels
 {

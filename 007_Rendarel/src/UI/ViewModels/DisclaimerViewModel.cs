@@ -4,7 +4,6 @@ using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Commissioning.Resources;
 using ObvaVex.Components.Commands;
 using ObvaVex.Components.Services;
-using ObvaVex.Mobile.Contracts.DependencyServices;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 

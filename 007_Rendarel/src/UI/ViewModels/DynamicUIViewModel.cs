@@ -1,5 +1,4 @@
 using Applica.Resources;
-using Rendarel.Services.Models;
 using Rendarel.ViewModels.BaseClasses;
 using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.ViewModels;

@@ -11,7 +11,6 @@ using ObvaVex.Components.Resources;
 using ObvaVex.Components.Services;
 using ObvaVex.Components.ViewModels;
 using ObvaVex.Mobile.Contracts;
-using ObvaVex.Mobile.Contracts.DependencyServices;
 using ObvaVex.Utils;
 using System;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using Rendarel.ViewModels.BaseClasses;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Components.Services;
 using ObvaVex.Mobile.Contracts;
-using ObvaVex.Mobile.Contracts.DependencyServices;
 
 namespace Rendarel.UI.ViewModels
 {

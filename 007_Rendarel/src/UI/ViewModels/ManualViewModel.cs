@@ -3,7 +3,6 @@ using System.Linq;
 using Rendarel.ViewModels.BaseClasses;
 using Rendarel.ViewModels.DataModel;
 using Rendarel.Resources;
-using ObvaVex.Mobile.PiPage;
 
 namespace Rendarel.UI.ViewModels
 {

@@ -2,7 +2,6 @@ using Rendarel.ViewModels.BaseClasses;
 using ObvaVex;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Components;
-using ObvaVex.Mobile.Contracts.DependencyServices;
 using Rendarel.Services.Contracts;
 using Applica.Resources;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Rendarel.ViewModels.DataModel;
 using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.ViewModels;
 using Rendarel.Resources;
-using ObvaVex.Desktop.Forms;
 using System.Linq;
 using ObvaVex.Targeting;
 using Rendarel.Services;

@@ -1,5 +1,4 @@
 using Rendarel.NFC.Events;
-using Rendarel.ServicesContracts;
 using Rendarel.ViewModels.BaseClasses;
 using Rendarel.ViewModels.DataModel;
 using ObvaVex.Components.Commands;

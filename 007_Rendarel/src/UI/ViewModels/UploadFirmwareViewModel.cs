@@ -8,8 +8,6 @@ using ObvaVex;
 using ObvaVex.Commissioning.Services;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Components.Services;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using ObvaVex.Communication;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.Resources;

@@ -2,14 +2,11 @@
  * Row model for a software package, which reads its title, machine code and revision from a
  * product manifest in the workspace.
  */
-using ObvaVex.Commissioning.Core;
-using ObvaVex.Commissioning.Core.Security.Authentication;
 using System;
 using System.Collections.Generic;
 using ObvaVex.Commissioning.DataModels;
 using Applica.Resources;
 using ObvaVex.Commissioning.BusinessModels;
-using ObvaVex.Commissioning.BusinessModels.ConfigService;
 using ObvaVex.Components.ViewModels;
 
 namespace Rendarel.ViewModels.DataModel
