@@ -12,6 +12,11 @@ namespace ObvaVex.Utils
     public static class TaskUtils
     {
         /// <summary>
+        /// Raised with the exception that ends an action run in the background (see TaskService)
+        /// </summary>
+        internal static event Action<Exception> ActionFailed;
+
+        /// <summary>
         /// Runs the action in the background
         /// </summary>
         public static Task DoAction(Action action, string name = null)
@@ -61,6 +66,7 @@ namespace ObvaVex.Utils
             catch (Exception ex)
             {
                 Trace.WriteLine($"{name}: {ex}");
+                ActionFailed?.Invoke(ex);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace Rendarel.UI.Behaviors
             {
                 if (DateTime.TryParse(e.NewTextValue, out dateTime))
                 {
-                    value = dateTime.ToString("yyyy-MM-dd");
+                    value = dateTime.ToString("HH:mm:ss");
                 }
             }
 
@@ -81,7 +81,7 @@ namespace Rendarel.UI.Behaviors
                 }
             }
 
-            if (!Utils.ParametersHelpers.IsValidValueForVariable(Variable, value, ConversionZoneUomApplied,
+            if (!Rendarel.Utils.ParametersHelpers.IsValidValueForVariable(Variable, value, ConversionZoneUomApplied,
                 out errorMessage))
             {
                 ErrorMessage = errorMessage;
