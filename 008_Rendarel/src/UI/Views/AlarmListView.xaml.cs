@@ -167,7 +167,7 @@ namespace Rendarel.UI.Views
         {
             if (e.SelectedItem != null)
             {
-                ViewModel.SelectedActiveAlarm = (AlarmInfoModel)e.SelectedItem;
+                ViewModel.SelectedHistoryAlarm = (AlarmInfoModel)e.SelectedItem;
                 ((ListView)sender).SelectedItem = null;
             }
         }

@@ -31,7 +31,7 @@ namespace Rendarel.UI.Views
                 Text = ApplicaStrings.Import,
                 Order = ToolbarItemOrder.Secondary
             };
-            this.importConfigurationToolbarItem.SetBinding(MenuItem.IconProperty, "ic_toolbar_add.png");
+            this.importConfigurationToolbarItem.IconImageSource = "ic_toolbar_add.png";
             this.importConfigurationToolbarItem.SetBinding(MenuItem.CommandProperty, "Browse");
         }
 

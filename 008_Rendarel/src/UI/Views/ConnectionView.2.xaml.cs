@@ -1,30 +1,17 @@
 using System.Net.NetworkInformation;
 
-using ObvaVex.Commissioning.Communication;
-using ObvaVex.Mobile.Core;
 using ObvaVex.Modbus;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Applica.Core;
-using ObvaVex.Commissioning.Core;
 using ObvaVex.Targeting;
 using ObvaVex.Commissioning.WebServices;
-using ObvaVex.Mobile.Droid;
 using Plugin.BluetoothLE;
-using Plugin.Permissions;
-using AndroidApp = Android.App.Application;
-using Android;
-using Android.Content.PM;
-using Android.Support.V4.Content;
 using Xamarin.Essentials;
-using Android.Support.V4.App;
-using Rendarel.UI.CustomControls.Carousel;
 using FFImageLoading.Forms;
 using Rendarel.UI.Views.BaseClasses;
 using Lottie.Forms;
-using Plugin.CurrentActivity;
 
 namespace Rendarel.UI.Views
 {
@@ -41,7 +28,7 @@ namespace Rendarel.UI.Views
                     VerticalOptions = LayoutOptions.Center
                 };
                 hostnameLabel.FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label));
-                hostnameLabel.FontFamily = (string)GetStaticResource("Roboto");
+                hostnameLabel.FontFamily = StaticResource<string>("Roboto");
                 hostnameLabel.SetBinding(Label.TextProperty, "Hostname");
                 hostnameLabel.TextColor = (Xamarin.Forms.Color)GetStaticResource("LabelColor1");
 

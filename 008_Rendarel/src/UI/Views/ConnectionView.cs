@@ -42,9 +42,9 @@ namespace Rendarel.UI.Views {
             Resources.Add("tabSelectedColor", new TabSelectedColorConverter());
             Resources.Add("bottomBarTabTextColor", new BottomBarTabTextColorConverter());
             Resources.Add("bottomBarTabImageColor", new BottomBarTabImageColorConverter());
-            Resources.Add("BLEDeviceItem", new DataTemplate(LoadBleDeviceItem));
-            Resources.Add("NetworkItem", new DataTemplate(LoadNetworkItem));
-            Resources.Add("OptionItem", new DataTemplate(LoadOptionItem));
+            Resources.Add("BLEDeviceItem", CreateDeviceTemplate());
+            Resources.Add("NetworkItem", CreateHostnameTemplate());
+            Resources.Add("OptionItem", new DataTemplate(CreateItemCell));
             BackgroundColor = StaticResource<Color>("BottomBarBGColor");
 
             Container = new Grid {
@@ -396,7 +396,8 @@ namespace Rendarel.UI.Views {
         }
 
         private static T StaticResource<T>(string key) {
-            return (T)Application.Current.Resources[key];
+            var value = Application.Current.Resources[key];
+            return value is OnPlatform<T> onPlatform ? onPlatform : (T)value;
         }
 
         private void SetCustomColor() {

@@ -19,7 +19,7 @@ namespace Rendarel.UI.Views
                     Margin = new Thickness(10, 0, 0, 0),
                     VerticalOptions = LayoutOptions.Center,
                     FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
-                    FontFamily = (string)FindTemplateResource("Roboto"),
+                    FontFamily = StaticResource<string>("Roboto"),
                     TextColor = (Color)FindTemplateResource("LabelColor1"),
                     AutomationId = AutomationConstants.ID_CONN_LIST_ELEMENT
                 };

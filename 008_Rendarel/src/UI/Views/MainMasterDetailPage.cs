@@ -10,6 +10,7 @@ using Rendarel.ViewModels.DataModel;
 using Page = Xamarin.Forms.Page;
 using Application = Xamarin.Forms.Application;
 using NavigationPage = Xamarin.Forms.NavigationPage;
+using MasterDetailPage = Xamarin.Forms.MasterDetailPage;
 
 namespace Rendarel.UI.Views
 {

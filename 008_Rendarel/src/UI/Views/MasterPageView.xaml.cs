@@ -74,7 +74,7 @@ namespace Rendarel.UI.Views
                 Container.RowDefinitions[0].Height = new GridLength(0, GridUnitType.Absolute);
                 Container.RowDefinitions[1].Height = new GridLength(0, GridUnitType.Absolute);
                 Container.RowDefinitions[2].Height = GridLength.Star;
-                listView.Margin = new Thickness(0, 15 + (DeviceInfo.Platform == "iOS" ? 15 : 0), 0, 0);
+                listView.Margin = new Thickness(0, 15 + (DeviceInfo.Platform == DevicePlatform.iOS ? 15 : 0), 0, 0);
             });
         }
 
@@ -82,7 +82,7 @@ namespace Rendarel.UI.Views
         {
             IoC.Instance.Resolve<IDispatcherService>().ExecuteOnUiThreadAsync(() =>
             {
-                Container.RowDefinitions[0].Height = new GridLength(100 + (DeviceInfo.Platform == "iOS" ? 15 : 0), GridUnitType.Absolute);
+                Container.RowDefinitions[0].Height = new GridLength(100 + (DeviceInfo.Platform == DevicePlatform.iOS ? 15 : 0), GridUnitType.Absolute);
                 Container.RowDefinitions[1].Height = new GridLength(1, GridUnitType.Absolute);
                 Container.RowDefinitions[2].Height = GridLength.Star;
                 listView.Margin = new Thickness(0, 15, 0, 0);

@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using Rendarel.UI.Views.BaseClasses;
 
 namespace Rendarel.UI.Views
 {

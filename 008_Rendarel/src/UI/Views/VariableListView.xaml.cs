@@ -54,14 +54,14 @@ namespace Rendarel.UI.Views
         {
             this.InitializeComponent();
 
-            if (!Services.MobileWorkspace.IsParameterListFeatureSupported)
+            if (!Rendarel.Services.MobileWorkspace.IsParameterListFeatureSupported)
                 return;
 
             // Create toolbar items
             applyChangesToolbarItem = new ToolbarItem
             {
                 Text = ApplicaStrings.Write,
-                Order = ToolbarItemOrder.SecondaryToolbar
+                Order = ToolbarItemOrder.Secondary
             };
 
             applyChangesToolbarItem.SetBinding(ToolbarItem.IconProperty, "ApplyChangesImageSource");
@@ -70,7 +70,7 @@ namespace Rendarel.UI.Views
             createConfigToolbarItem = new ToolbarItem
             {
                 Text = ApplicaStrings.CreateConfiguration,
-                Order = ToolbarItemOrder.SecondaryToolbar
+                Order = ToolbarItemOrder.Secondary
             };
 
             createConfigToolbarItem.SetBinding(ToolbarItem.CommandProperty, "CreateConfiguration");
@@ -78,7 +78,7 @@ namespace Rendarel.UI.Views
             cloneMachineToolbarItem = new ToolbarItem
             {
                 Text = ApplicaStrings.CloneMachine,
-                Order = ToolbarItemOrder.SecondaryToolbar
+                Order = ToolbarItemOrder.Secondary
             };
 
             cloneMachineToolbarItem.SetBinding(ToolbarItem.CommandProperty, "CloneMachineCommand");
@@ -98,7 +98,7 @@ namespace Rendarel.UI.Views
         {
             base.OnAppearing();
 
-            if (!Services.MobileWorkspace.IsParameterListFeatureSupported)
+            if (!Rendarel.Services.MobileWorkspace.IsParameterListFeatureSupported)
                 return;
             
             // Add the config toolbar item
@@ -129,7 +129,7 @@ namespace Rendarel.UI.Views
             AlarmsIconManagement();
             OnToolbarItemAdded();
             
-            alarmParamList = ViewModel.MobileWorkspace.Workspace.Parameters.Where(p => p.HasAttribute(ParameterAttributes.ReadOnly)).ToList();
+            alarmParamList = ViewModel.MobileWorkspace.Workspace.Parameters.Where(p => p.HasAttribute(ParameterAttributes.Alarm)).ToList();
             alarmParamList?.ForEach(p => p.PropertyChanged += ParamName_PropertyChanged);
 
             ViewModel.MobileWorkspace.PropertyChanged += MobileWorkspace_PropertyChanged;
@@ -159,7 +159,7 @@ namespace Rendarel.UI.Views
 
         private void AlarmsIconManagement()
         {
-            if (!Services.MobileWorkspace.IsAlarmFeatureSupported)
+            if (!Rendarel.Services.MobileWorkspace.IsAlarmFeatureSupported)
                 return;
             if (alarmToolbarItem == null)
                 return;
@@ -172,7 +172,7 @@ namespace Rendarel.UI.Views
                 lock (this)
                 {
                     bool showAlarm = ViewModel.MobileWorkspace.Workspace.Parameters.Any(p =>
-                        p.HasAttribute(ParameterAttributes.ReadOnly) && p.Watch != null && (p.ValueUnion?.BOOL ?? false));
+                        p.HasAttribute(ParameterAttributes.Alarm) && p.Watch != null && (p.ValueUnion?.BOOL ?? false));
                 
                     IoC.Instance.Resolve<IDispatcherService>().ExecuteOnUiThread(() =>
                     {

@@ -1,7 +1,7 @@
 using Rendarel.Utils;
 using Rendarel.ViewModels.BaseClasses;
 using ObvaVex.Components.ViewModels;
-using ObvaVex.IoC;
+using static ObvaVex.IoC;
 using ObvaVex.Mobile.Views.Contracts;
 using Xamarin.Forms;
 
