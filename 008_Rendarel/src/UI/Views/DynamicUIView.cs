@@ -5,7 +5,6 @@ using Rendarel.ViewModels.BaseClasses;
 using ObvaVex;
 using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.ViewModels;
-using ObvaVex.Components.Exceptions;
 using ObvaVex.Components.Services;
 using ObvaVex.Targeting;
 using ObvaVex.Utils;

@@ -4,7 +4,6 @@ using ObvaVex.Mobile.Views.BaseClasses;
 using ObvaVex.Utils;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Applica.Core.Logging;
 using Rendarel.UI.ViewModels;
 
 namespace Rendarel.UI.Views
