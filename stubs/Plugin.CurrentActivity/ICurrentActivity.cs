@@ -2,6 +2,8 @@
  * Stand-in for Plugin.CurrentActivity (not served by any registry here): the current-activity tracker.
  */
 using Android.App;
+using Android.Content;
+using Android.OS;
 
 namespace Plugin.CurrentActivity
 {
@@ -14,5 +16,15 @@ namespace Plugin.CurrentActivity
         /// The activity in front (set by the app, or by the activity callbacks).
         /// </summary>
         Activity Activity { get; set; }
+
+        /// <summary>
+        /// The application's context.
+        /// </summary>
+        Context AppContext { get; }
+
+        /// <summary>
+        /// Starts following the app's activities, <paramref name="activity"/> being in front.
+        /// </summary>
+        void Init(Activity activity, Bundle bundle);
     }
 }

@@ -56,8 +56,19 @@ namespace Android.App
         public static void Choose(AlertDialog dialog, int which) => Looper.MainLooper.Invoke(() => dialog.ClickItem(which));
 
         /// <summary>
-        /// The intent of the oldest activity started for a result and not answered yet, waiting up to
-        /// <paramref name="timeoutMillis"/> ms for one (null if none came).
+        /// The newest menu on the screen, waiting up to <paramref name="timeoutMillis"/> ms for one (null if none came).
+        /// </summary>
+        public static PopupMenu WaitForMenu(int timeoutMillis = 5000) => PopupMenu.WaitForShown(timeoutMillis);
+
+        /// <summary>
+        /// Taps item <paramref name="which"/> of <paramref name="menu"/>.
+        /// </summary>
+        public static void Choose(PopupMenu menu, int which) => Looper.MainLooper.Invoke(() => menu.Pick(which));
+
+        /// <summary>
+        /// The intent of the oldest activity of another app (a picker, a share sheet, a mail or PDF app,
+        /// the settings) started and not ended yet, waiting up to <paramref name="timeoutMillis"/> ms
+        /// for one (null if none came).
         /// </summary>
         public static Intent WaitForActivity(int timeoutMillis = 5000)
         {
@@ -70,8 +81,8 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Ends the oldest activity started for a result with <paramref name="result"/> and <paramref name="data"/>,
-        /// which go back to the activity that started it.
+        /// Ends the oldest activity of another app started with <paramref name="result"/> and <paramref name="data"/>,
+        /// which go back to the activity that started it when it asked for a result.
         /// </summary>
         public static void Finish(Result result, Intent data)
         {
@@ -81,7 +92,8 @@ namespace Android.App
                 request = started[0];
                 started.RemoveAt(0);
             }
-            Looper.MainLooper.Invoke(() => request.Caller.DeliverResult(request.RequestCode, result, data));
+            if (request.RequestCode >= 0)
+                Looper.MainLooper.Invoke(() => request.Caller.DeliverResult(request.RequestCode, result, data));
         }
 
         internal static void Start(Activity caller, Intent intent, int requestCode)

@@ -26,6 +26,7 @@ namespace Android.App
         public Dialog(Context context)
         {
             Context = context;
+            Window = new Window(context);
         }
 
         #endregion
@@ -36,6 +37,11 @@ namespace Android.App
         /// The context the dialog is shown in.
         /// </summary>
         public Context Context { get; }
+
+        /// <summary>
+        /// The window of the dialog.
+        /// </summary>
+        public Window Window { get; }
 
         /// <summary>
         /// True while the dialog is on the screen.
@@ -89,6 +95,18 @@ namespace Android.App
         public void SetTitle(string title) => Title = title;
 
         public void SetCancelable(bool cancelable) => Cancelable = cancelable;
+
+        /// <summary>
+        /// Stand-in only: whether a touch outside the dialog closes it.
+        /// </summary>
+        public bool CanceledOnTouchOutside { get; private set; } = true;
+
+        public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
+
+        /// <summary>
+        /// Shows <paramref name="view"/> as the dialog's body.
+        /// </summary>
+        public void SetContentView(View view) => ContentView = view;
 
         /// <summary>
         /// The view with <paramref name="id"/> in the dialog's body, or null.

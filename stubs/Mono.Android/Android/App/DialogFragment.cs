@@ -7,10 +7,17 @@ using Android.OS;
 namespace Android.App
 {
     /// <summary>
-    /// A fragment that shows the dialog it creates in <see cref="OnCreateDialog"/>.
+    /// A fragment that shows the dialog it creates in <see cref="OnCreateDialog"/>, with the view
+    /// it builds in <see cref="Fragment.OnCreateView"/> (if any) as the dialog's body.
     /// </summary>
     public class DialogFragment : Fragment
     {
+        #region Fields
+
+        private bool hasView;
+
+        #endregion
+
         #region Properties
 
         /// <summary>
@@ -31,16 +38,21 @@ namespace Android.App
         /// Adds the fragment to <paramref name="manager"/> under <paramref name="tag"/> and shows its
         /// dialog; as a committed transaction, this happens on the UI thread.
         /// </summary>
-        public void Show(FragmentManager manager, string tag) => new Handler(Looper.MainLooper).Post(() =>
+        public void Show(FragmentManager manager, string tag) => new Handler(Looper.MainLooper).Post(() => Open(manager, tag));
+
+        /// <summary>
+        /// Commits <paramref name="transaction"/> with the fragment added under <paramref name="tag"/>
+        /// and shows its dialog, on the UI thread; gives the transaction's back stack entry (or -1).
+        /// </summary>
+        public int Show(FragmentTransaction transaction, string tag)
         {
-            manager.Add(this, tag);
-            OnCreate(null);
-            Dialog = OnCreateDialog(null);
-            if (Dialog == null)
-                return;
-            Dialog.SetCancelable(Cancelable);
-            Dialog.Show();
-        });
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                transaction.CommitRemovals();
+                Open(transaction.Manager, tag);
+            });
+            return transaction.AddedToBackStack ? transaction.Manager.PushBackStack() : -1;
+        }
 
         /// <summary>
         /// Creates the dialog to show.
@@ -57,10 +69,37 @@ namespace Android.App
         /// <summary>
         /// Closes the dialog and removes the fragment.
         /// </summary>
+        public void Dismiss() => DismissAllowingStateLoss();
+
+        /// <summary>
+        /// Closes the dialog and removes the fragment, whose view then goes away.
+        /// </summary>
         public void DismissAllowingStateLoss()
         {
             Dialog?.Dismiss();
             Activity?.FragmentManager.Remove(this);
+            if (hasView)
+            {
+                hasView = false;
+                OnDestroyView();
+            }
+        }
+
+        private void Open(FragmentManager manager, string tag)
+        {
+            manager.Add(this, tag);
+            OnCreate(null);
+            Dialog = OnCreateDialog(null);
+            if (Dialog == null)
+                return;
+            var view = OnCreateView(Activity.LayoutInflater, null, null);
+            if (view != null)
+            {
+                hasView = true;
+                Dialog.SetContentView(view);
+            }
+            Dialog.SetCancelable(Cancelable);
+            Dialog.Show();
         }
 
         #endregion

@@ -2,6 +2,7 @@
  * Stand-in for Mono.Android (not served by any registry here): a part of an activity's screen.
  */
 using Android.OS;
+using Android.Views;
 
 namespace Android.App
 {
@@ -30,6 +31,18 @@ namespace Android.App
         /// Called when the fragment is created.
         /// </summary>
         public virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        /// <summary>
+        /// Builds the fragment's view (none by default).
+        /// </summary>
+        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
+
+        /// <summary>
+        /// Called when the fragment's view goes away.
+        /// </summary>
+        public virtual void OnDestroyView()
         {
         }
 

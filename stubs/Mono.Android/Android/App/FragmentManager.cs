@@ -2,6 +2,7 @@
  * Stand-in for Mono.Android (not served by any registry here): the fragments of an activity.
  */
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Android.App
 {
@@ -13,6 +14,7 @@ namespace Android.App
         #region Fields
 
         private readonly Dictionary<string, Fragment> fragments = new Dictionary<string, Fragment>();
+        private int backStack;
 
         #endregion
 
@@ -36,7 +38,7 @@ namespace Android.App
         /// <summary>
         /// Starts a set of changes to the fragments.
         /// </summary>
-        public FragmentTransaction BeginTransaction() => new FragmentTransaction();
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
         /// <summary>
         /// The fragment shown with <paramref name="tag"/>, or null.
@@ -46,6 +48,11 @@ namespace Android.App
             lock (fragments)
                 return tag != null && fragments.TryGetValue(tag, out var fragment) ? fragment : null;
         }
+
+        /// <summary>
+        /// Adds a transaction to the back stack; gives its entry.
+        /// </summary>
+        internal int PushBackStack() => Interlocked.Increment(ref backStack) - 1;
 
         internal void Add(Fragment fragment, string tag)
         {

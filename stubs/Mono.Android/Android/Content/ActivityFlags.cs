@@ -14,6 +14,9 @@ namespace Android.Content
         /// <summary>The started activity may read the data URI.</summary>
         GrantReadUriPermission = 0x1,
 
+        /// <summary>The activities above the started one in its task are closed.</summary>
+        ClearTop = 0x4000000,
+
         /// <summary>The activity starts a task of its own.</summary>
         NewTask = 0x10000000,
     }

@@ -1,16 +1,27 @@
 /*
  * Stand-in for Mono.Android (not served by any registry here): an Android context.
  */
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Android.App;
+using Android.App.Job;
+using Android.Content.PM;
 using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Locations;
+using Android.Net;
+using Android.Net.Wifi;
 using Android.OS;
 using Android.Views.InputMethods;
 
 namespace Android.Content
 {
     /// <summary>
-    /// Access to the application environment: the resources, files and system services of the stand-in device.
+    /// Access to the application environment: the resources, files and system services of the
+    /// stand-in device, and the activities, services and broadcasts of the app.
     /// </summary>
     public class Context : Java.Lang.Object
     {
@@ -21,9 +32,21 @@ namespace Android.Content
         /// </summary>
         public const string InputMethodService = "input_method";
 
+        public const string ConnectivityService = "connectivity";
+
+        public const string WifiService = "wifi";
+
+        public const string NotificationService = "notification";
+
+        public const string PowerService = "power";
+
+        public const string LocationService = "location";
+
         #endregion
 
         #region Fields
+
+        private static readonly ConnectivityManager connectivity = new ConnectivityManager();
 
         /// <summary>
         /// The device's system services by name, one of each for the whole device.
@@ -32,7 +55,18 @@ namespace Android.Content
         {
             [InputMethodService] = new InputMethodManager(),
             ["vibrator"] = new Vibrator(),
+            [ConnectivityService] = connectivity,
+            [WifiService] = new WifiManager(connectivity),
+            [NotificationService] = new NotificationManager(),
+            [PowerService] = new PowerManager(),
+            [LocationService] = new LocationManager(),
+            ["jobscheduler"] = new JobScheduler(),
         };
+
+        /// <summary>
+        /// The broadcast receivers registered on the device, with their filters and contexts.
+        /// </summary>
+        private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
 
         #endregion
 
@@ -58,6 +92,16 @@ namespace Android.Content
         /// </summary>
         public ContentResolver ContentResolver { get; } = new ContentResolver();
 
+        /// <summary>
+        /// The packages installed on the device.
+        /// </summary>
+        public PackageManager PackageManager { get; } = new PackageManager();
+
+        /// <summary>
+        /// The files the app ships as assets.
+        /// </summary>
+        public AssetManager Assets { get; } = new AssetManager();
+
         #endregion
 
         #region Methods
@@ -71,7 +115,89 @@ namespace Android.Content
         /// The app's folder on the shared storage (for files of <paramref name="type"/> when given), created if needed.
         /// </summary>
         public Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(Directory.CreateDirectory(
-            Path.Combine(Environment.ExternalStorageDirectory.AbsolutePath, "Android", "data", PackageName ?? "", "files", type ?? "")).FullName);
+            System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Android", "data", PackageName ?? "", "files", type ?? "")).FullName);
+
+        /// <summary>
+        /// The drawable resource <paramref name="id"/> of the app (an image: res/drawable/&lt;name&gt;.png).
+        /// </summary>
+        public Drawable GetDrawable(int id)
+        {
+            using (var file = ResourceTable.Open(id, "drawable", ".png"))
+            using (var bytes = new MemoryStream())
+            {
+                file.CopyTo(bytes);
+                return new BitmapDrawable(new Bitmap(bytes.ToArray()));
+            }
+        }
+
+        /// <summary>
+        /// Starts the activity that <paramref name="intent"/> asks for: an activity of the app that
+        /// it names, which the device creates and brings in front, or another app's, which on the
+        /// stand-in device is the person's to answer (see <see cref="DeviceUser"/>).
+        /// </summary>
+        public virtual void StartActivity(Intent intent)
+        {
+            var type = intent.Component?.Class.Type;
+            if (type == null)
+                DeviceUser.Start(this as Activity, intent, -1);
+            else if (typeof(Activity).IsAssignableFrom(type))
+                ActivityStack.Start(intent);
+            else
+                throw new ActivityNotFoundException($"Unable to find explicit activity class {type.FullName}");
+        }
+
+        /// <summary>
+        /// Binds the service of the app that <paramref name="service"/> names (created first with
+        /// <see cref="Bind.AutoCreate"/>); <paramref name="conn"/> gets its binder on the UI thread.
+        /// False when the intent names no service of the app.
+        /// </summary>
+        public bool BindService(Intent service, IServiceConnection conn, Bind flags)
+        {
+            var type = service.Component?.Class.Type;
+            if (type == null || !typeof(Service).IsAssignableFrom(type))
+                return false;
+            Looper.MainLooper.Enqueue(() =>
+            {
+                var running = Service.Running(type, flags.HasFlag(Bind.AutoCreate));
+                if (running != null)
+                    conn.OnServiceConnected(service.Component, running.OnBind(service));
+            });
+            return true;
+        }
+
+        /// <summary>
+        /// Registers <paramref name="receiver"/> for the broadcasts that <paramref name="filter"/> takes.
+        /// </summary>
+        public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        {
+            lock (receivers)
+                receivers.Add((receiver, filter, this));
+            return null;
+        }
+
+        /// <summary>
+        /// Unregisters <paramref name="receiver"/>; throws when it is not registered.
+        /// </summary>
+        public void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            lock (receivers)
+                if (receivers.RemoveAll(r => r.Receiver == receiver) == 0)
+                    throw new ArgumentException("Receiver not registered: " + receiver);
+        }
+
+        /// <summary>
+        /// Sends <paramref name="intent"/> to every receiver registered for its action, on the UI thread.
+        /// </summary>
+        public void SendBroadcast(Intent intent) => Broadcast(intent);
+
+        internal static void Broadcast(Intent intent)
+        {
+            (BroadcastReceiver Receiver, IntentFilter Filter, Context Context)[] matching;
+            lock (receivers)
+                matching = receivers.Where(r => r.Filter.HasAction(intent.Action)).ToArray();
+            foreach (var registration in matching)
+                Looper.MainLooper.Enqueue(() => registration.Receiver.OnReceive(registration.Context, intent));
+        }
 
         #endregion
     }

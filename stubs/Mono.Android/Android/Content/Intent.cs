@@ -13,12 +13,20 @@ namespace Android.Content
     {
         #region Constants
 
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionView = "android.intent.action.VIEW";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionSend = "android.intent.action.SEND";
+        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraTitle = "android.intent.extra.TITLE";
+        public const string ExtraEmail = "android.intent.extra.EMAIL";
+        public const string ExtraCc = "android.intent.extra.CC";
+        public const string ExtraBcc = "android.intent.extra.BCC";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
+        public const string ExtraText = "android.intent.extra.TEXT";
 
         #endregion
 
@@ -39,6 +47,20 @@ namespace Android.Content
             Action = action;
         }
 
+        public Intent(string action, Net.Uri uri)
+        {
+            Action = action;
+            Data = uri;
+        }
+
+        /// <summary>
+        /// An intent for the component of the app whose class is <paramref name="type"/>.
+        /// </summary>
+        public Intent(Context packageContext, System.Type type)
+        {
+            Component = new ComponentName(packageContext, Java.Lang.Class.FromType(type));
+        }
+
         #endregion
 
         #region Properties
@@ -47,6 +69,11 @@ namespace Android.Content
         /// The action asked for.
         /// </summary>
         public string Action { get; private set; }
+
+        /// <summary>
+        /// The component the intent is for, or null when any that takes its action may answer.
+        /// </summary>
+        public ComponentName Component { get; }
 
         /// <summary>
         /// The data to act on.
@@ -116,6 +143,12 @@ namespace Android.Content
 
         public Intent PutExtra(string name, string value) => Put(name, value);
 
+        public Intent PutExtra(string name, string[] value) => Put(name, value);
+
+        public Intent PutExtra(string name, Java.Lang.ICharSequence value) => Put(name, value);
+
+        public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) => Put(name, value);
+
         /// <summary>
         /// The extra <paramref name="name"/> put as a parcelable (an intent, a URI), or null.
         /// </summary>
@@ -125,6 +158,22 @@ namespace Android.Content
         /// The extra <paramref name="name"/> put as a string, or null.
         /// </summary>
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value as string : null;
+
+        /// <summary>
+        /// The extra <paramref name="name"/> put as a string array, or null.
+        /// </summary>
+        public string[] GetStringArrayExtra(string name) => extras.TryGetValue(name, out var value) ? value as string[] : null;
+
+        /// <summary>
+        /// The extra <paramref name="name"/> put as a character sequence (a string, styled text), or null.
+        /// </summary>
+        public Java.Lang.ICharSequence GetCharSequenceExtra(string name) =>
+            extras.TryGetValue(name, out var value) ? value as Java.Lang.ICharSequence ?? (value is string text ? new Java.Lang.String(text) : null) : null;
+
+        /// <summary>
+        /// The extra <paramref name="name"/> put as a list of parcelables, or null.
+        /// </summary>
+        public IList<IParcelable> GetParcelableArrayListExtra(string name) => extras.TryGetValue(name, out var value) ? value as IList<IParcelable> : null;
 
         private Intent Put(string name, object value)
         {

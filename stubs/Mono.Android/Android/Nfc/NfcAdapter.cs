@@ -15,6 +15,20 @@ namespace Android.Nfc
     /// </summary>
     public sealed class NfcAdapter : Java.Lang.Object
     {
+        #region Constants
+
+        /// <summary>
+        /// The action of the intent that brings a discovered tag to an activity.
+        /// </summary>
+        public const string ActionTechDiscovered = "android.nfc.action.TECH_DISCOVERED";
+
+        /// <summary>
+        /// The extra of that intent that holds the tag.
+        /// </summary>
+        public const string ExtraTag = "android.nfc.extra.TAG";
+
+        #endregion
+
         #region Fields
 
         private static readonly NfcAdapter device = new NfcAdapter();
@@ -28,6 +42,15 @@ namespace Android.Nfc
         private NfcAdapter()
         {
         }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Whether NFC is on (at first it is); stand-in only setter: the person turns it on or off in the settings.
+        /// </summary>
+        public bool IsEnabled { get; set; } = true;
 
         #endregion
 
@@ -59,14 +82,14 @@ namespace Android.Nfc
 
         /// <summary>
         /// Stand-in only: <paramref name="tag"/> comes into the field (and powers up). In reader mode,
-        /// a tag of a polled technology goes to the reader callback on the calling thread (the
+        /// a tag of a polled technology goes, while NFC is on, to the reader callback on the calling thread (the
         /// controller's binder thread); returns false when no reader took it.
         /// </summary>
         public bool Discover(Tag tag)
         {
             IReaderCallback callback;
             lock (this)
-                callback = readerFlags.HasFlag(NfcReaderFlags.NfcA) && tag.GetTechList().Contains("android.nfc.tech.NfcA")
+                callback = !IsEnabled ? null : readerFlags.HasFlag(NfcReaderFlags.NfcA) && tag.GetTechList().Contains("android.nfc.tech.NfcA")
                     || readerFlags.HasFlag(NfcReaderFlags.NfcV) && tag.GetTechList().Contains("android.nfc.tech.NfcV") ? reader : null;
             tag.InField = true;
             callback?.OnTagDiscovered(tag);

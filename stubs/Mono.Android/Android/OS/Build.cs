@@ -9,6 +9,21 @@ namespace Android.OS
     public static class Build
     {
         /// <summary>
+        /// The name of the product.
+        /// </summary>
+        public static string Product => "standin";
+
+        /// <summary>
+        /// The name the person knows the device by.
+        /// </summary>
+        public static string Model => "Android stand-in";
+
+        /// <summary>
+        /// The label of the build.
+        /// </summary>
+        public static string Id => "STANDIN";
+
+        /// <summary>
         /// The Android version of the device.
         /// </summary>
         public static class VERSION
@@ -17,6 +32,11 @@ namespace Android.OS
             /// The API level the device runs: Android 10.
             /// </summary>
             public static BuildVersionCodes SdkInt => BuildVersionCodes.Q;
+
+            /// <summary>
+            /// The Android version the person sees.
+            /// </summary>
+            public static string Release => "10";
         }
     }
 }

@@ -42,12 +42,25 @@ namespace Android.Views
         /// <summary>
         /// Builds the views of the layout <paramref name="resource"/> and adds them to <paramref name="root"/> when given.
         /// </summary>
-        public View Inflate(int resource, ViewGroup root)
+        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
+
+        /// <summary>
+        /// Builds the views of the layout <paramref name="resource"/>; adds them to <paramref name="root"/>
+        /// (and gives the root) when <paramref name="attachToRoot"/>, else gives them.
+        /// </summary>
+        public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var view = Create(ResourceTable.Xml(resource, "layout").Root);
-            root?.AddView(view);
-            return root ?? view;
+            if (root == null || !attachToRoot)
+                return view;
+            root.AddView(view);
+            return root;
         }
+
+        /// <summary>
+        /// The inflater of <paramref name="context"/>.
+        /// </summary>
+        public static LayoutInflater From(Context context) => (context as App.Activity)?.LayoutInflater ?? new LayoutInflater(context);
 
         private View Create(XElement element)
         {

@@ -33,7 +33,36 @@ namespace Android.Views
         /// </summary>
         public void AddView(View child) => children.Add(child);
 
+        /// <summary>
+        /// The children stacked one under the other.
+        /// </summary>
+        protected override int ContentHeight => children.Where(c => c.Visibility != ViewStates.Gone).Sum(c => c.Height);
+
         internal override View Find(int id) => base.Find(id) ?? children.Select(c => c.Find(id)).FirstOrDefault(v => v != null);
+
+        #endregion
+
+        #region Nested types
+
+        /// <summary>
+        /// The size a view asks of its parent, in pixels or as <see cref="MatchParent"/> or <see cref="WrapContent"/>.
+        /// </summary>
+        public class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+
+            public const int WrapContent = -2;
+
+            public LayoutParams(int width, int height)
+            {
+                Width = width;
+                Height = height;
+            }
+
+            public int Width { get; set; }
+
+            public int Height { get; set; }
+        }
 
         #endregion
     }

@@ -3,7 +3,9 @@
  */
 using System;
 using Android.Content;
+using Android.Content.Res;
 using Android.Text;
+using Android.Text.Method;
 using Android.Views;
 using Android.Views.InputMethods;
 
@@ -84,6 +86,36 @@ namespace Android.Widget
         /// </summary>
         public bool SingleLine { get; private set; }
 
+        /// <summary>
+        /// The colours of the text by view state.
+        /// </summary>
+        public ColorStateList TextColors { get; private set; }
+
+        /// <summary>
+        /// How the view moves over its text.
+        /// </summary>
+        public IMovementMethod MovementMethod { get; set; }
+
+        /// <summary>
+        /// The most lines the view shows.
+        /// </summary>
+        public int MaxLines { get; private set; } = int.MaxValue;
+
+        /// <summary>
+        /// The lines of the text (the stand-in breaks lines at new lines only).
+        /// </summary>
+        public int LineCount => Text.Split('\n').Length;
+
+        /// <summary>
+        /// The height of a line: that of the default 14 sp text on the stand-in's screen (1 px a dp).
+        /// </summary>
+        public int LineHeight => 19;
+
+        /// <summary>
+        /// The lines shown, at most <see cref="MaxLines"/>.
+        /// </summary>
+        protected override int ContentHeight => Math.Min(LineCount, MaxLines) * LineHeight;
+
         #endregion
 
         #region Methods
@@ -92,6 +124,17 @@ namespace Android.Widget
         /// Keeps the text on one line.
         /// </summary>
         public void SetSingleLine() => SingleLine = true;
+
+        public void SetMaxLines(int maxLines) => MaxLines = maxLines;
+
+        public void SetTextColor(Graphics.Color color) => TextColors = ColorStateList.ValueOf(color);
+
+        public void SetTextColor(ColorStateList colors) => TextColors = colors;
+
+        /// <summary>
+        /// Sets the text, keeping the view's other state (selection, scroll).
+        /// </summary>
+        public void SetTextKeepState(string text) => Text = text;
 
         /// <summary>
         /// The keyboard's action key is pressed in the view.

@@ -31,6 +31,12 @@ namespace Java.IO
 
         #region Methods
 
+        /// <summary>
+        /// Lets everyone (or only the owner) read the file; the stand-in's files are readable by
+        /// the person at the phone already, so this only tells whether the file exists.
+        /// </summary>
+        public bool SetReadable(bool readable, bool ownerOnly) => System.IO.File.Exists(AbsolutePath);
+
         public override string ToString() => AbsolutePath;
 
         #endregion

@@ -29,6 +29,11 @@ namespace Java.Lang
         #region Methods
 
         /// <summary>
+        /// A .NET string given where a Java object is expected becomes a Java string.
+        /// </summary>
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+
+        /// <summary>
         /// Releases the object.
         /// </summary>
         public void Dispose()

@@ -11,5 +11,7 @@ namespace Android.Content.PM
         public string PackageName { get; set; }
 
         public string VersionName { get; set; }
+
+        public int VersionCode { get; set; }
     }
 }

@@ -17,6 +17,17 @@ namespace Android.Content.Res
 
         #endregion
 
+        #region Methods
+
+        /// <summary>
+        /// The id of the resource <paramref name="name"/> of type <paramref name="defType"/> (e.g.
+        /// "drawable") of the app, or 0 when it has none.
+        /// </summary>
+        public int GetIdentifier(string name, string defType, string defPackage) =>
+            defPackage == App.Application.Context.PackageName ? ResourceTable.Find(name, defType) : 0;
+
+        #endregion
+
         #region Nested types
 
         /// <summary>

@@ -30,6 +30,17 @@ namespace Android.Views.InputMethods
         #region Methods
 
         /// <summary>
+        /// Shows the keyboard for <paramref name="view"/>; false when the view cannot take the input focus.
+        /// </summary>
+        public bool ShowSoftInput(View view, ShowFlags flags)
+        {
+            if (!view.RequestFocus())
+                return false;
+            IsKeyboardShown = true;
+            return true;
+        }
+
+        /// <summary>
         /// Shows the keyboard if hidden, hides it if shown.
         /// </summary>
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsKeyboardShown = !IsKeyboardShown;

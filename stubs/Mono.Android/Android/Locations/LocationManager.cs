@@ -1,0 +1,50 @@
+/*
+ * Stand-in for Mono.Android (not served by any registry here): the location manager.
+ */
+using System.Collections.Generic;
+
+namespace Android.Locations
+{
+    /// <summary>
+    /// The device's location manager (the system service "location"): which location providers
+    /// the person has turned on in the settings (at first, both).
+    /// </summary>
+    public class LocationManager : Java.Lang.Object
+    {
+        #region Constants
+
+        public const string GpsProvider = "gps";
+
+        public const string NetworkProvider = "network";
+
+        #endregion
+
+        #region Fields
+
+        private readonly HashSet<string> enabled = new HashSet<string> { GpsProvider, NetworkProvider };
+
+        #endregion
+
+        #region Methods
+
+        public bool IsProviderEnabled(string provider)
+        {
+            lock (enabled)
+                return enabled.Contains(provider);
+        }
+
+        /// <summary>
+        /// Stand-in only: the person turns <paramref name="provider"/> on or off in the settings.
+        /// </summary>
+        public void SetProviderEnabled(string provider, bool isEnabled)
+        {
+            lock (enabled)
+                if (isEnabled)
+                    enabled.Add(provider);
+                else
+                    enabled.Remove(provider);
+        }
+
+        #endregion
+    }
+}
