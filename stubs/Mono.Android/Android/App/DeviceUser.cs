@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using Android.Content;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 
 namespace Android.App
@@ -39,6 +40,16 @@ namespace Android.App
         /// Presses the keyboard's action key (Done, Next, …) while typing in <paramref name="field"/>.
         /// </summary>
         public static void PressAction(EditText field) => Looper.MainLooper.Invoke(field.PressAction);
+
+        /// <summary>
+        /// Taps <paramref name="view"/> (a button of a dialog's or an activity's layout); false when it is disabled.
+        /// </summary>
+        public static bool Tap(View view)
+        {
+            bool tapped = false;
+            Looper.MainLooper.Invoke(() => tapped = view.PerformClick());
+            return tapped;
+        }
 
         /// <summary>
         /// Taps <paramref name="button"/> of <paramref name="dialog"/>; false when it has no such button or it is disabled.

@@ -18,6 +18,7 @@ namespace Android.App
         #region Fields
 
         private static readonly List<Dialog> showing = new List<Dialog>();
+        private View contentView;
 
         #endregion
 
@@ -62,9 +63,17 @@ namespace Android.App
         public bool Cancelable { get; private set; } = true;
 
         /// <summary>
-        /// The view shown in the dialog's body, if any.
+        /// The view shown in the dialog's body (in its window), if any.
         /// </summary>
-        protected View ContentView { get; set; }
+        protected View ContentView
+        {
+            get => contentView;
+            set
+            {
+                contentView = value;
+                Window.SetContentView(value);
+            }
+        }
 
         #endregion
 

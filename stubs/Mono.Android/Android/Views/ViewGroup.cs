@@ -34,6 +34,18 @@ namespace Android.Views
         public void AddView(View child) => children.Add(child);
 
         /// <summary>
+        /// Removes the children.
+        /// </summary>
+        public void RemoveAllViews() => children.Clear();
+
+        public int ChildCount => children.Count;
+
+        /// <summary>
+        /// The child at <paramref name="index"/>, or null.
+        /// </summary>
+        public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
+
+        /// <summary>
         /// The children stacked one under the other.
         /// </summary>
         protected override int ContentHeight => children.Where(c => c.Visibility != ViewStates.Gone).Sum(c => c.Height);

@@ -15,7 +15,7 @@ namespace Android.Views
 
         internal Window(Context context)
         {
-            DecorView = new View(context);
+            DecorView = new ViewGroup(context);
         }
 
         #endregion
@@ -23,7 +23,7 @@ namespace Android.Views
         #region Properties
 
         /// <summary>
-        /// The top view of the window.
+        /// The top view of the window, which holds its content.
         /// </summary>
         public View DecorView { get; }
 
@@ -52,6 +52,16 @@ namespace Android.Views
         #region Methods
 
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
+
+        /// <summary>
+        /// Shows <paramref name="view"/> as the window's content.
+        /// </summary>
+        public void SetContentView(View view)
+        {
+            var decor = (ViewGroup)DecorView;
+            decor.RemoveAllViews();
+            decor.AddView(view);
+        }
 
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
 

@@ -84,6 +84,11 @@ namespace Android.Content.Res
                 return byName.TryGetValue((type.ToLowerInvariant(), name.ToLowerInvariant()), out int id) ? id : 0;
         }
 
+        /// <summary>
+        /// The name of the resource <paramref name="id"/>, as its resource class writes it.
+        /// </summary>
+        public static string Name(int id) => Entry(id).Name;
+
         private static (Assembly Assembly, string Type, string Name) Entry(int id)
         {
             Load();
@@ -101,7 +106,7 @@ namespace Android.Content.Res
                             application = assembly;
                         foreach (var type in assembly.GetType(designer.FullName, true).GetNestedTypes())
                             foreach (var field in type.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)))
-                                Add((int)field.GetValue(null), assembly, type.Name.ToLowerInvariant(), field.Name.ToLowerInvariant());
+                                Add((int)field.GetValue(null), assembly, type.Name.ToLowerInvariant(), field.Name);
                     }
         }
 
@@ -110,7 +115,7 @@ namespace Android.Content.Res
             if (byId.TryGetValue(id, out var other) && (other.Type, other.Name) != (type, name))
                 throw new InvalidOperationException($"Resource ID #0x{id:x} is both {other.Type}/{other.Name} and {type}/{name}");
             byId[id] = (assembly, type, name);
-            byName[(type, name)] = id;
+            byName[(type, name.ToLowerInvariant())] = id;
         }
 
         #endregion

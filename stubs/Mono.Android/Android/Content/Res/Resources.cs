@@ -26,6 +26,11 @@ namespace Android.Content.Res
         public int GetIdentifier(string name, string defType, string defPackage) =>
             defPackage == App.Application.Context.PackageName ? ResourceTable.Find(name, defType) : 0;
 
+        /// <summary>
+        /// The name of the resource <paramref name="resid"/>, such as "alarm_okButton".
+        /// </summary>
+        public string GetResourceEntryName(int resid) => ResourceTable.Name(resid);
+
         #endregion
 
         #region Nested types

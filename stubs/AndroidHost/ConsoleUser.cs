@@ -1,0 +1,108 @@
+/*
+ * Stand-in host (the phone's part, not the app's): the person at the stand-in phone, who answers
+ * what the app shows by commands typed on the console.
+ */
+using System;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// Reads the person's commands, one a line, until the end of input, and carries them out
+    /// through <see cref="DeviceUser"/>.
+    /// </summary>
+    internal static class ConsoleUser
+    {
+        #region Constants
+
+        private const string Help = @"commands:
+  ok | cancel              tap the dialog's OK or Cancel button
+  choose N                 pick item N (from 0) of the dialog's list, or of the menu shown
+  tap NAME                 tap the view with the id NAME in the dialog, or in the activity
+  type NAME TEXT           type TEXT into the field with the id NAME
+  back                     press the back key
+  finish ok [PATH]|cancel  end the other app's activity that the app started (a picker gives PATH)
+  quit                     stop (as does the end of input or Ctrl+C)";
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Carries out the commands read from the console until the end of input or quit.
+        /// </summary>
+        public static void Run(ScreenWatcher screen)
+        {
+            Console.WriteLine(Help);
+            for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
+            {
+                try
+                {
+                    Carry(screen, line.Trim().Split(new[] { ' ' }, 3));
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
+            }
+        }
+
+        private static void Carry(ScreenWatcher screen, string[] words)
+        {
+            var dialog = screen.Dialog;
+            switch (words[0])
+            {
+                case "ok":
+                case "cancel":
+                    Report(DeviceUser.Click((AlertDialog)dialog, words[0] == "ok" ? DialogButtonType.Positive : DialogButtonType.Negative));
+                    break;
+                case "choose":
+                    var menu = DeviceUser.WaitForMenu(0);
+                    if (menu != null)
+                        DeviceUser.Choose(menu, int.Parse(words[1]));
+                    else
+                        DeviceUser.Choose((AlertDialog)dialog, int.Parse(words[1]));
+                    break;
+                case "tap":
+                    Report(DeviceUser.Tap(Find<View>(screen, dialog, words[1])));
+                    break;
+                case "type":
+                    DeviceUser.Type(Find<EditText>(screen, dialog, words[1]), words.Length > 2 ? words[2] : "");
+                    break;
+                case "back":
+                    new Handler(Looper.MainLooper).Post(() => screen.Front?.OnBackPressed());
+                    break;
+                case "finish":
+                    DeviceUser.Finish(words[1] == "ok" ? Result.Ok : Result.Canceled,
+                        words.Length > 2 ? new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(words[2]))) : null);
+                    break;
+                default:
+                    Console.WriteLine(Help);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The view with the id <paramref name="name"/> in <paramref name="dialog"/>, else in the activity in front.
+        /// </summary>
+        private static T Find<T>(ScreenWatcher screen, Dialog dialog, string name) where T : View
+        {
+            var context = Application.Context;
+            int id = context.Resources.GetIdentifier(name, "id", context.PackageName);
+            return dialog?.FindViewById<T>(id) ?? screen.Front?.ContentView?.FindViewById<T>(id)
+                ?? throw new ArgumentException($"No view {name} on the screen");
+        }
+
+        private static void Report(bool done)
+        {
+            if (!done)
+                Console.WriteLine("that button is disabled");
+        }
+
+        #endregion
+    }
+}

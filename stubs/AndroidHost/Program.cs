@@ -1,0 +1,42 @@
+/*
+ * Stand-in host (the phone's part, not the app's): the stand-in phone as a console program. It
+ * starts the app's launcher activity on the Android stand-in and runs until it is stopped
+ * (Ctrl+C, the end of input, or the app ending its process), printing which activity and which
+ * Forms page are shown, and letting the person at the console answer the app.
+ */
+using System;
+using System.Reflection;
+using System.Threading;
+
+namespace AndroidHost
+{
+    internal static class Program
+    {
+        private static int Main()
+        {
+            var app = Assembly.Load("Rendarel.Droid");
+            string name = Launcher.Find(app);
+            var activity = name == null ? null : app.GetType(name);
+            if (activity == null)
+            {
+                Console.Error.WriteLine(name == null ? "The app names no launcher activity" : $"The launcher activity {name} is not in the app's build yet");
+                return 1;
+            }
+
+            var screen = new ScreenWatcher();
+            screen.Start();
+            Console.WriteLine($"launcher: {name}");
+            Launcher.Start(activity);
+
+            var inputEnded = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                ConsoleUser.Run(screen);
+                inputEnded.Set();
+            }) { IsBackground = true }.Start();
+            bool killed = WaitHandle.WaitAny(new[] { Android.OS.Process.Killed, inputEnded }) == 0;
+            Console.WriteLine(killed ? "the app ended its process" : "stopped");
+            return 0;
+        }
+    }
+}

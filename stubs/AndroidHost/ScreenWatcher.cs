@@ -1,0 +1,144 @@
+/*
+ * Stand-in host (the phone's part, not the app's): what the person sees on the stand-in phone,
+ * printed on the console as it changes.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Xamarin.Forms;
+using Application = Android.App.Application;
+using View = Android.Views.View;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// Follows the app's activities and, every 200 ms on the UI thread, the Forms page shown, the
+    /// newest dialog and menu, the toasts and the other apps' activities that the app starts; it
+    /// prints each as it comes.
+    /// </summary>
+    internal class ScreenWatcher : Application.IActivityLifecycleCallbacks
+    {
+        #region Fields
+
+        private readonly Handler handler = new Handler(Looper.MainLooper);
+        private Page page;
+        private Dialog dialog;
+        private PopupMenu menu;
+        private Intent started;
+        private int toasts;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The activity in front.
+        /// </summary>
+        public Activity Front { get; private set; }
+
+        /// <summary>
+        /// The newest dialog on the screen.
+        /// </summary>
+        public Dialog Dialog => DeviceUser.WaitForDialog(0);
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Starts following the app.
+        /// </summary>
+        public void Start()
+        {
+            ((Application)Application.Context).RegisterActivityLifecycleCallbacks(this);
+            handler.Post(Watch);
+        }
+
+        public void OnActivityCreated(Activity activity, Bundle savedInstanceState)
+        {
+        }
+
+        public void OnActivityResumed(Activity activity)
+        {
+            Front = activity;
+            Console.WriteLine($"activity: {activity.GetType().FullName}");
+        }
+
+        public void OnActivityDestroyed(Activity activity)
+        {
+            if (Front == activity)
+                Front = null;
+            Console.WriteLine($"activity ended: {activity.GetType().FullName}");
+        }
+
+        /// <summary>
+        /// The id names and texts of the views in <paramref name="view"/> that have an id and are not gone.
+        /// </summary>
+        public static IEnumerable<string> Describe(View view)
+        {
+            if (view == null || view.Visibility == ViewStates.Gone)
+                yield break;
+            if (view.Id != 0)
+                yield return view is TextView text ? $"{Application.Context.Resources.GetResourceEntryName(view.Id)} \"{text.Text}\"" : Application.Context.Resources.GetResourceEntryName(view.Id);
+            if (view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Describe(group.GetChildAt(i)))
+                        yield return child;
+        }
+
+        private void Watch()
+        {
+            var shown = TopPage(Xamarin.Forms.Application.Current?.MainPage);
+            if (shown != page)
+                Console.WriteLine($"page: {shown?.GetType().FullName} {shown?.Title}".TrimEnd());
+            page = shown;
+
+            var newest = Dialog;
+            if (newest != null && newest != dialog)
+                Console.WriteLine("dialog: " + (newest is AlertDialog alert
+                    ? $"{alert.Title} | {alert.Message} | items: {string.Join(", ", alert.Items)} | buttons: " +
+                      string.Join(", ", new[] { DialogButtonType.Positive, DialogButtonType.Negative }.Select(b => alert.GetButton((int)b)?.Text).Where(t => t != null))
+                    : string.Join(" | ", Describe(newest.Window.DecorView))));
+            dialog = newest;
+
+            var popup = DeviceUser.WaitForMenu(0);
+            if (popup != null && popup != menu)
+                Console.WriteLine("menu: " + string.Join(", ", popup.Titles));
+            menu = popup;
+
+            var other = DeviceUser.WaitForActivity(0);
+            if (other != null && other != started)
+                Console.WriteLine($"other app asked: {other.Action} {other.Data?.ToString() ?? other.Type}".TrimEnd());
+            started = other;
+
+            foreach (var text in Toast.Shown.Skip(toasts))
+                Console.WriteLine("toast: " + text);
+            toasts = Toast.Shown.Count;
+
+            handler.PostDelayed(Watch, 200);
+        }
+
+        /// <summary>
+        /// The page the person sees: the newest modal page, else through the flyout's detail and the
+        /// current page of a navigation or tabbed page.
+        /// </summary>
+        private static Page TopPage(Page root)
+        {
+            var top = root?.Navigation.ModalStack.LastOrDefault() ?? root;
+            while (true)
+                if (top is MasterDetailPage flyout && flyout.Detail != null)
+                    top = flyout.Detail;
+                else if (top is IPageContainer<Page> container && container.CurrentPage != null && container.CurrentPage != top)
+                    top = container.CurrentPage;
+                else
+                    return top;
+        }
+
+        #endregion
+    }
+}
