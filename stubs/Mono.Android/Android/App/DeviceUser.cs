@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using Android.Content;
 using Android.OS;
+using Android.Views;
 using Android.Widget;
 
 namespace Android.App
@@ -41,6 +42,16 @@ namespace Android.App
         public static void PressAction(EditText field) => Looper.MainLooper.Invoke(field.PressAction);
 
         /// <summary>
+        /// Taps <paramref name="view"/> (a button of a dialog's or an activity's layout); false when it is disabled.
+        /// </summary>
+        public static bool Tap(View view)
+        {
+            bool tapped = false;
+            Looper.MainLooper.Invoke(() => tapped = view.PerformClick());
+            return tapped;
+        }
+
+        /// <summary>
         /// Taps <paramref name="button"/> of <paramref name="dialog"/>; false when it has no such button or it is disabled.
         /// </summary>
         public static bool Click(AlertDialog dialog, DialogButtonType button)
@@ -56,8 +67,19 @@ namespace Android.App
         public static void Choose(AlertDialog dialog, int which) => Looper.MainLooper.Invoke(() => dialog.ClickItem(which));
 
         /// <summary>
-        /// The intent of the oldest activity started for a result and not answered yet, waiting up to
-        /// <paramref name="timeoutMillis"/> ms for one (null if none came).
+        /// The newest menu on the screen, waiting up to <paramref name="timeoutMillis"/> ms for one (null if none came).
+        /// </summary>
+        public static PopupMenu WaitForMenu(int timeoutMillis = 5000) => PopupMenu.WaitForShown(timeoutMillis);
+
+        /// <summary>
+        /// Taps item <paramref name="which"/> of <paramref name="menu"/>.
+        /// </summary>
+        public static void Choose(PopupMenu menu, int which) => Looper.MainLooper.Invoke(() => menu.Pick(which));
+
+        /// <summary>
+        /// The intent of the oldest activity of another app (a picker, a share sheet, a mail or PDF app,
+        /// the settings) started and not ended yet, waiting up to <paramref name="timeoutMillis"/> ms
+        /// for one (null if none came).
         /// </summary>
         public static Intent WaitForActivity(int timeoutMillis = 5000)
         {
@@ -70,8 +92,8 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Ends the oldest activity started for a result with <paramref name="result"/> and <paramref name="data"/>,
-        /// which go back to the activity that started it.
+        /// Ends the oldest activity of another app started with <paramref name="result"/> and <paramref name="data"/>,
+        /// which go back to the activity that started it when it asked for a result.
         /// </summary>
         public static void Finish(Result result, Intent data)
         {
@@ -81,7 +103,8 @@ namespace Android.App
                 request = started[0];
                 started.RemoveAt(0);
             }
-            Looper.MainLooper.Invoke(() => request.Caller.DeliverResult(request.RequestCode, result, data));
+            if (request.RequestCode >= 0)
+                Looper.MainLooper.Invoke(() => request.Caller.DeliverResult(request.RequestCode, result, data));
         }
 
         internal static void Start(Activity caller, Intent intent, int requestCode)

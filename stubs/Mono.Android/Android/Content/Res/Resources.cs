@@ -17,6 +17,22 @@ namespace Android.Content.Res
 
         #endregion
 
+        #region Methods
+
+        /// <summary>
+        /// The id of the resource <paramref name="name"/> of type <paramref name="defType"/> (e.g.
+        /// "drawable") of the app, or 0 when it has none.
+        /// </summary>
+        public int GetIdentifier(string name, string defType, string defPackage) =>
+            defPackage == App.Application.Context.PackageName ? ResourceTable.Find(name, defType) : 0;
+
+        /// <summary>
+        /// The name of the resource <paramref name="resid"/>, such as "alarm_okButton".
+        /// </summary>
+        public string GetResourceEntryName(int resid) => ResourceTable.Name(resid);
+
+        #endregion
+
         #region Nested types
 
         /// <summary>
