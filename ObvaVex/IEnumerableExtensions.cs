@@ -31,5 +31,13 @@ namespace ObvaVex
             }
             return -1;
         }
+
+        /// <summary>
+        /// Gets the index of the first item equal to <paramref name="value"/>, or -1
+        /// </summary>
+        public static int IndexOf<T>(this IEnumerable<T> items, T value)
+        {
+            return items.IndexOf(item => EqualityComparer<T>.Default.Equals(item, value));
+        }
     }
 }

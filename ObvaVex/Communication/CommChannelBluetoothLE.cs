@@ -4,6 +4,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Threading;
 using Plugin.BluetoothLE;
 
@@ -152,6 +153,26 @@ namespace ObvaVex.Communication
             catch (Exception)
             {
                 return Err.IOError;
+            }
+        }
+
+        /// <summary>
+        /// Sets the password of the link on the device: its UTF-8 bytes go to the password characteristic
+        /// </summary>
+        /// <returns>True if the device took it</returns>
+        public bool SetChannelPassword(string password)
+        {
+            var characteristic = Connected ? BleDevice.GetKnownCharacteristic(BLEConfig.ServiceUuid, BLEConfig.PasswordUuid) : null;
+            if (characteristic == null)
+                return false;
+            try
+            {
+                characteristic.Write(Encoding.UTF8.GetBytes(password));
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
 

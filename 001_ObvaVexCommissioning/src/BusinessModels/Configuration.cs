@@ -10,6 +10,8 @@ namespace ObvaVex.Commissioning.BusinessModels
 {
     public class Configuration
     {
+        private readonly Workspace workspace;
+
         /// <summary>
         /// Gets the values, as text, by parameter name
         /// </summary>
@@ -21,8 +23,14 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public ApplicationInfo Info { get; }
 
+        /// <summary>
+        /// Gets the workspace parameters that the configuration holds a value for
+        /// </summary>
+        public IEnumerable<Parameter> Parameters => workspace?.Parameters.Where(item => Values.ContainsKey(item.Name)) ?? Enumerable.Empty<Parameter>();
+
         public Configuration(ConfigurationData data, Workspace workspace)
         {
+            this.workspace = workspace;
             Name = data.Name;
             Type = data.Type;
             Info = data.Info ?? workspace?.Info;

@@ -9,7 +9,7 @@ using ObvaVex.Targeting;
 
 namespace ObvaVex.Commissioning.BusinessModels
 {
-    public class Workspace
+    public class Workspace : ParametersManager<Parameter>
     {
         public bool IsOpen { get; set; }
 
@@ -25,8 +25,6 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public ApplicationInfo Info { get; set; }
 
-        public List<Parameter> Parameters { get; } = new List<Parameter>();
-
         public List<Profile> Profiles { get; } = new List<Profile>();
 
         public List<Configuration> Configurations { get; } = new List<Configuration>();
@@ -39,8 +37,21 @@ namespace ObvaVex.Commissioning.BusinessModels
         /// Gets the name prefixes of the alarm log slots, each shared by the code, time stamp and
         /// status parameters of the slot: the code parameter's name up to its last '_'
         /// </summary>
-        public IEnumerable<string> Alarms => Parameters.Where(item => item.HasAttribute(ParameterAttributes.AlarmCode) && item.Name.Contains("_"))
-            .Select(item => item.Name.Substring(0, item.Name.LastIndexOf('_') + 1)).Distinct();
+        public List<string> Alarms => Parameters.Where(item => item.HasAttribute(ParameterAttributes.AlarmCode) && item.Name.Contains("_"))
+            .Select(item => Prefix(item.Name)).Distinct().ToList();
+
+        /// <summary>
+        /// Gets the alarms that the device raises: each parameter that tells if an alarm is active, with
+        /// the parameter of the same name prefix (up to its last '_') that holds the alarm's code
+        /// </summary>
+        public IEnumerable<ActiveAlarm> AlarmsActive => Parameters.Where(item => item.HasAttribute(ParameterAttributes.AlarmActive))
+            .Select(item => new ActiveAlarm
+            {
+                Name = item.Name,
+                Code = Parameters.FirstOrDefault(code => code.HasAttribute(ParameterAttributes.AlarmActiveCode) && Prefix(code.Name) == Prefix(item.Name))?.Name,
+            });
+
+        private static string Prefix(string name) => name.Substring(0, name.LastIndexOf('_') + 1);
 
         public Parameter GetParameter(string name) => Parameters.FirstOrDefault(item => item.Name == name);
 
@@ -68,6 +79,18 @@ namespace ObvaVex.Commissioning.BusinessModels
                 Layouts = Layouts.ToArray(),
                 Configurations = Configurations.Select(item => item.Save()).ToArray(),
             };
+        }
+
+        /// <summary>
+        /// Tells the parameters that their unit and value text change with the unit zone
+        /// </summary>
+        public void OnConversionZoneChanged()
+        {
+            foreach (var parameter in Parameters)
+            {
+                parameter.OnPropertyChanged(nameof(Parameter.UoM));
+                parameter.OnPropertyChanged(nameof(Parameter.Value));
+            }
         }
 
         /// <summary>

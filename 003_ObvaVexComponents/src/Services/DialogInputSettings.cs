@@ -28,6 +28,10 @@ namespace ObvaVex.Components.Services
         public IList<string> Values { get; set; }
         public bool MultiSelect { get; set; }
         public bool IsTextSelected { get; set; }
+        /// <summary>
+        /// Gets or sets if the value is taken at once when it is the only one to choose
+        /// </summary>
+        public bool AutoSelect { get; set; }
         public CancellationToken? Token { get; set; }
 
         #endregion
@@ -43,6 +47,18 @@ namespace ObvaVex.Components.Services
             PlaceHolder = placeholder;
             Validate = validate;
             Token = token;
+        }
+        /// <param name="autoSelect">True to take the value at once when it is the only one to choose</param>
+        public DialogInputSettings(string message, string title, IEnumerable<string> inputs, bool autoSelect, string value)
+            : this(title, value, inputs)
+        {
+            Message = message;
+            AutoSelect = autoSelect;
+        }
+        /// <param name="autoSelect">True to take the value at once when it is the only one to choose</param>
+        public DialogInputSettings(string title, IEnumerable<string> inputs, bool autoSelect, string value)
+            : this(null, title, inputs, autoSelect, value)
+        {
         }
         public DialogInputSettings(string title, string selectedValues, IEnumerable<string> predefinedValues)
         {

@@ -46,7 +46,11 @@ namespace ObvaVex.Components.Services
             Buttons = buttons;
             Token = token;
         }
-        public DialogMessageSettings(string message, DialogMessageType messageType, DialogButton buttons = DialogButton.OK)
+        public DialogMessageSettings(string message, DialogMessageType messageType)
+            : this(message, null, messageType)
+        {
+        }
+        public DialogMessageSettings(string message, DialogMessageType messageType, DialogButton buttons)
             : this(message, null, messageType, buttons)
         {
         }

@@ -12,7 +12,7 @@ using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
 using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Response;
 using ObvaVex.Commissioning.WebServices.Atvise.Services;
-using ObvaVex.IoC;
+using ObvaVex;
 using ObvaVex.Targeting;
 using Newtonsoft.Json;
 

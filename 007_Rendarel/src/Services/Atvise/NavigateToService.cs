@@ -7,7 +7,7 @@ using Rendarel.ViewModels.BaseClasses;
 using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
 using ObvaVex.Commissioning.WebServices.Atvise.Services;
 using ObvaVex.Components.ViewModels;
-using ObvaVex.IoC;
+using ObvaVex;
 
 namespace Rendarel.Services.Atvise
 {

@@ -4,7 +4,7 @@ using ObvaVex.Commissioning.DataModels.WorkspacePackageProvider;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
 using ObvaVex.Commissioning.WebServices.Atvise.Services;
-using ObvaVex.IoC;
+using ObvaVex;
 using ObvaVex.Utils;
 using Newtonsoft.Json;
 using System.Globalization;

@@ -4,7 +4,7 @@ using Applica.Resources;
 using ObvaVex.Commissioning.WebServices.Atvise.DataModels.Request;
 using ObvaVex.Commissioning.WebServices.Atvise.Services;
 using ObvaVex.Components.ViewModels;
-using ObvaVex.IoC;
+using ObvaVex;
 using Xamarin.Forms;
 using ObvaVex.Commissioning.ViewModels;
 

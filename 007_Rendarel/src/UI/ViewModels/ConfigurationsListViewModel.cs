@@ -427,7 +427,7 @@ namespace Rendarel.UI.ViewModels
 			TaskUtils.DoAction(() =>
 			{
 				string fileName = null;
-				var stream = (DialogService as IMobileDialogService)?.BrowseFile(RendarelStrings.ImportConfiguration, null, "*.stconfiguration", ref fileName);
+				var stream = (DialogService as IMobileDialogService)?.BrowseFile(RendarelStrings.ImportConfiguration, null, "*.stconfiguration", out fileName);
 				if (fileName == null) { return; }
 				if (stream != null)
 				{
@@ -501,7 +501,7 @@ namespace Rendarel.UI.ViewModels
 				if (DialogService.ShowMessage(new DialogMessageSettings(RendarelStrings.OpenConfigurationRequest, null, DialogMessageType.Question, DialogButton.OkCancel)) == DialogResult.Ok)
 				{
 					// loads CONFIGURATION
-					var loadingOperation = new LoadingOperation(null, RendarelStrings.OpenConfigurations, maximumStep: -1)
+					var loadingOperation = new LoadingOperation(null, RendarelStrings.OpenConfigurations, totalValue: -1)
 					{
 						Cancelable = false,
 						Indeterminate = true
@@ -593,7 +593,7 @@ namespace Rendarel.UI.ViewModels
 				if (DialogService.ShowMessage(new DialogMessageSettings(string.Format(RendarelStrings.ApplyConfigurationRequest, IsCloneSelected ? RendarelStrings.Clone.ToLower() : CommissioningStrings.Configuration.ToLower()), null, DialogMessageType.Question, DialogButton.OkCancel)) == DialogResult.Ok)
 				{
 					// Applies the CONFIGURATION
-					var operation = new LoadingOperation(null, string.Format(RendarelStrings.ApplyingConfiguration, IsCloneSelected ? RendarelStrings.Clone.ToLower() : CommissioningStrings.Configuration.ToLower()), maximumStep: -1)
+					var operation = new LoadingOperation(null, string.Format(RendarelStrings.ApplyingConfiguration, IsCloneSelected ? RendarelStrings.Clone.ToLower() : CommissioningStrings.Configuration.ToLower()), totalValue: -1)
 					{
 						Cancelable = false,
 						Indeterminate = true

@@ -32,7 +32,7 @@ namespace Rendarel.UI.ViewModels
 			}
 		}
 
-        private List<Parameter> Parameters => MobileWorkspace.ActiveProfile.Parameters.ToList();
+        private List<Parameter> Parameters => MobileWorkspace.ActiveProfile.Parameters.ToList<Parameter>();
 
         public ICommand ApplyChanges => applyChangesCommand ?? (applyChangesCommand = new DelegateCommand(() => ExecuteApplyChanges()));
 

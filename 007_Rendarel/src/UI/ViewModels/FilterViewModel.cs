@@ -8,7 +8,7 @@ namespace Rendarel.UI.ViewModels
 
 		public FilterViewModel()
         {
-            PageTitle = Resources.ApplicaStrings.Categories;
+            PageTitle = Resources.RendarelStrings.Categories;
         }
 
         #endregion

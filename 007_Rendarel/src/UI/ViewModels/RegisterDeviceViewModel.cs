@@ -147,7 +147,7 @@ namespace Rendarel.UI.ViewModels
                             key: PLANT_KEY,
                             name: RendarelStrings.Plant,
                             value: plant,
-                            action: ExecuteSelectPant));
+                            onClick: ExecuteSelectPant));
                     });
             });
         }

@@ -22,10 +22,10 @@ namespace Rendarel.UI.ViewModels
             }
 
             // Show loading
-            var loading = new LoadingOperation(title: null, description: RendarelStrings.Bluetooth);
+            var loading = new LoadingOperation(title: null, message: RendarelStrings.Bluetooth);
             LoadingService.ExecuteOperationAsync(loading, () =>
             {
-                bool? operationResult = bluetoothChannel.SetChannelPassword(MobileWorkspace.SetBlePassword);
+                bool? operationResult = MobileWorkspace.SetBlePassword(bluetoothChannel.SetChannelPassword);
                 if (operationResult != null)
                 {
                     if ((bool)operationResult)

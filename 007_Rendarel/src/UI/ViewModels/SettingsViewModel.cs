@@ -158,7 +158,7 @@ namespace Rendarel.UI.ViewModels
             if (IsConnected)
             {
                 // Add date and time sync
-                if (MobileWorkspace.CanSetTime(MobileWorkspace.ActiveProfile) && Xamarin.Essentials.DeviceInfo.Platform != "iOS")
+                if (MobileWorkspace.CanSetTime(MobileWorkspace.ActiveProfile) && Xamarin.Essentials.DeviceInfo.Platform != DevicePlatform.iOS)
                     DeviceSettings.Add(new SettingAdapter(() => RendarelStrings.SetTime, string.Empty, ExecuteSetTime));
 
                 // Add UoM
