@@ -74,7 +74,7 @@ namespace Rendarel.UI
             MobileWorkspace.LandingViewModelFactory = MasterPageViewModel.ConnectPageViewModelFactory;
 
             string appLang;
-            if (!RegistryService.TryGetValue("ApplicationLanguage", out appLang, "en-US"))
+            if (!RegistryService.TryGetValue("RendareltionLanguage", out appLang, "en-US"))
                 appLang = IoC.Instance.Resolve<LanguageService>().GetSystemLanguage() ?? "en-US";
 
             LanguageService.SetLanguage(appLang);
