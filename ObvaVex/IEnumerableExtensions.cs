@@ -3,6 +3,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ObvaVex
 {
@@ -30,6 +31,31 @@ namespace ObvaVex
                 index++;
             }
             return -1;
+        }
+
+        /// <summary>
+        /// Gets the index of the first item equal to <paramref name="item"/>, or -1
+        /// </summary>
+        public static int IndexOf<T>(this IEnumerable<T> items, T item) => items.IndexOf(other => EqualityComparer<T>.Default.Equals(other, item));
+
+        /// <summary>
+        /// Gets the items, the first of each key only
+        /// </summary>
+        public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+        {
+            var keys = new HashSet<TKey>();
+            foreach (var item in items)
+                if (keys.Add(key(item)))
+                    yield return item;
+        }
+
+        /// <summary>
+        /// Removes the items from the list
+        /// </summary>
+        public static void RemoveRange<T>(this List<T> list, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                list.Remove(item);
         }
     }
 }

@@ -40,6 +40,13 @@ namespace ObvaVex.Commissioning
             get { return PathUtils.Combine(ApplicationDataDir, "Databases"); }
         }
         /// <summary>
+        /// Gets the file where the system errors of the device last connected are kept
+        /// </summary>
+        public static string DeviceSystemErrorFilePath
+        {
+            get { return PathUtils.Combine(ApplicationDataDir, "DeviceSystemErrors.xml"); }
+        }
+        /// <summary>
         /// Gets the folder of the logs waiting to be uploaded to the cloud
         /// </summary>
         public static string LogQueueDirectory

@@ -18,5 +18,15 @@ namespace ObvaVex.Targeting
     /// CRC of the memory geometry of the project
     /// </summary>
     public uint Crc { get; set; }
+
+    /// <summary>
+    /// Bootloader version of the device a clone was taken from
+    /// </summary>
+    public string BootloaderVersion { get; set; }
+
+    /// <summary>
+    /// Firmware version of the device a clone was taken from
+    /// </summary>
+    public string FirmwareVersion { get; set; }
   }
 }

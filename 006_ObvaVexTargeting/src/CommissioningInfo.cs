@@ -45,6 +45,11 @@ namespace ObvaVex.Targeting
       }
     }
 
+    /// <summary>
+    /// Reads the model from an .stc file, or null if it is not one
+    /// </summary>
+    public static CommissioningInfo Load(string path) => Load(System.IO.File.ReadAllBytes(path));
+
     #endregion
   }
 }

@@ -17,6 +17,16 @@ namespace ObvaVex.Targeting
 
     public string Name { get; set; }
 
+    /// <summary>
+    /// CRC of the layout's geometry
+    /// </summary>
+    public uint Crc { get; set; }
+
+    /// <summary>
+    /// Size of the layout's memory in bytes
+    /// </summary>
+    public int Size { get; set; }
+
     public ParameterLayoutInfo[] Parameters { get; set; } = new ParameterLayoutInfo[0];
 
     /// <summary>

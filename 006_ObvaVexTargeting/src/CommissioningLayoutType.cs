@@ -7,6 +7,11 @@ namespace ObvaVex.Targeting
 		Modbus,
 		Pribero,
 		Log,
+
+		// other spellings of the types above
+		Variables = Nfc,
+		Registers = Modbus,
+		Logs = Log,
 	}
 
 }

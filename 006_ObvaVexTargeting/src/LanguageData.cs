@@ -14,6 +14,12 @@ namespace ObvaVex.Targeting
     public LanguageValue[] Values { get; set; } = new LanguageValue[0];
 
     /// <summary>
+    /// Gets the language, as its name tells it (e.g. "en", "EN", "en-US" are English)
+    /// </summary>
+    [JsonIgnore]
+    public Language Language => Name != null && Name.StartsWith("en", System.StringComparison.OrdinalIgnoreCase) ? Language.English : Language.Other;
+
+    /// <summary>
     /// Reads the language from its UTF-8 JSON document, or null if it is not one
     /// </summary>
     public static LanguageData Load(byte[] content)

@@ -40,5 +40,15 @@ namespace ObvaVex.Targeting
     /// Name of the boolean parameter that shows or hides this one (empty = always shown)
     /// </summary>
     public string Visibility { get; set; }
+
+    /// <summary>
+    /// Code of the parameter in the device application (e.g. 2451, the password has expired)
+    /// </summary>
+    public int Code { get; set; }
+
+    /// <summary>
+    /// Name of the driver through which a remote device reads the parameter (null = the device's own)
+    /// </summary>
+    public string Driver { get; set; }
   }
 }

@@ -32,6 +32,11 @@ namespace ObvaVex.Communication
         /// </summary>
         public Guid NotifyUuid { get; set; } = new Guid("6E400003-B5A3-F393-E0A9-E50E24DCCA9E");
 
+        /// <summary>
+        /// Gets or sets the characteristic of the serial service that takes the link's password (8 bytes)
+        /// </summary>
+        public Guid PasswordUuid { get; set; } = new Guid("6E400004-B5A3-F393-E0A9-E50E24DCCA9E");
+
         #endregion
     }
 }

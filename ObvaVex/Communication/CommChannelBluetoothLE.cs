@@ -1,9 +1,12 @@
 /*
  * A Bluetooth LE serial link to a device: bytes go out through the write characteristic of its
- * serial service in packets of MTU - 3 bytes and come back as notifications.
+ * serial service in packets of MTU - 3 bytes and come back as notifications. The device's name
+ * (GAP Device Name), its Device Information Service and the link's password are GATT
+ * characteristics too.
  */
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Threading;
 using Plugin.BluetoothLE;
 
@@ -15,6 +18,10 @@ namespace ObvaVex.Communication
     public class CommChannelBluetoothLE : ICommChannel
     {
         #region Fields / Attributes
+
+        private static readonly Guid GenericAccessService = BluetoothUuid(0x1800);
+        private static readonly Guid DeviceNameCharacteristic = BluetoothUuid(0x2A00);
+        private static readonly Guid DeviceInformationService = BluetoothUuid(0x180A);
 
         private readonly Queue<byte> received = new Queue<byte>();
         private IGattCharacteristic write;
@@ -53,6 +60,18 @@ namespace ObvaVex.Communication
         /// Gets the settings of the Bluetooth link
         /// </summary>
         public BLEConfig BLEConfig { get; }
+
+        /// <summary>
+        /// Gets what the device's Device Information Service tells, or null when it has none or is not connected
+        /// </summary>
+        public BLEDeviceInformation DeviceInformation => !Connected || BleDevice.GetKnownCharacteristic(DeviceInformationService, BluetoothUuid(0x2A29)) == null ? null : new BLEDeviceInformation
+        {
+            ManufacturerNameString = ReadString(DeviceInformationService, BluetoothUuid(0x2A29)),
+            ModelNumberString = ReadString(DeviceInformationService, BluetoothUuid(0x2A24)),
+            SerialNumberString = ReadString(DeviceInformationService, BluetoothUuid(0x2A25)),
+            HardwareRevisionString = ReadString(DeviceInformationService, BluetoothUuid(0x2A27)),
+            FirmwareRevisionString = ReadString(DeviceInformationService, BluetoothUuid(0x2A26)),
+        };
 
         /// <inheritdoc />
         public bool Connected => write != null && BleDevice.Status == ConnectionStatus.Connected;
@@ -155,6 +174,19 @@ namespace ObvaVex.Communication
             }
         }
 
+        /// <summary>
+        /// Renames the device (its GAP Device Name)
+        /// </summary>
+        /// <returns>True if the device took the name</returns>
+        public bool SetDeviceName(string name) => WriteCharacteristic(GenericAccessService, DeviceNameCharacteristic, Encoding.UTF8.GetBytes(name ?? string.Empty));
+
+        /// <summary>
+        /// Changes the link's password: <paramref name="request"/> is handed the action that writes a password to the device
+        /// </summary>
+        /// <returns>What <paramref name="request"/> gives: true when the password was written, false when not, null when no password was given</returns>
+        public bool? SetChannelPassword(Func<Func<string, bool>, bool?> request)
+            => request?.Invoke(password => WriteCharacteristic(BLEConfig.ServiceUuid, BLEConfig.PasswordUuid, Encoding.UTF8.GetBytes(password)));
+
         /// <inheritdoc />
         public void Reset()
         {
@@ -164,6 +196,29 @@ namespace ObvaVex.Communication
 
         /// <inheritdoc />
         public void Dispose() => Disconnect();
+
+        // A standard 16-bit Bluetooth UUID in the Bluetooth base UUID
+        private static Guid BluetoothUuid(ushort id) => new Guid($"0000{id:X4}-0000-1000-8000-00805F9B34FB");
+
+        private string ReadString(Guid service, Guid characteristic)
+        {
+            var value = BleDevice.GetKnownCharacteristic(service, characteristic)?.Read();
+            return value == null ? null : Encoding.UTF8.GetString(value);
+        }
+
+        private bool WriteCharacteristic(Guid service, Guid characteristic, byte[] value)
+        {
+            var target = Connected ? BleDevice.GetKnownCharacteristic(service, characteristic) : null;
+            try
+            {
+                target?.Write(value);
+                return target != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
 
         private void Notify_NotificationReceived(object sender, byte[] value)
         {

@@ -8,6 +8,26 @@ namespace ObvaVex.Utils
     public static class FileUtils
     {
         /// <summary>
+        /// Copies the file; gives false if it could not be copied
+        /// </summary>
+        public static bool CopySafe(string source, string destination, bool overwrite)
+        {
+            try
+            {
+                File.Copy(source, destination, overwrite);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Deletes the file if it exists; gives false if it could not be deleted
         /// </summary>
         public static bool DeleteSafe(string path)

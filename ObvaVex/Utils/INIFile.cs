@@ -1,14 +1,17 @@
 /*
- * A read-only INI file: [sections] of key = value lines (';' and '#' start comments).
+ * An INI file: [sections] of key = value lines (';' and '#' start comments), read from a file or
+ * built, and written back.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
 
 namespace ObvaVex.Utils
 {
     /// <summary>
-    /// A read-only INI file
+    /// An INI file
     /// </summary>
     public class INIFile
     {
@@ -21,19 +24,46 @@ namespace ObvaVex.Utils
         #region Constructors
 
         /// <summary>
-        /// Reads the INI file at <paramref name="path"/>
+        /// Makes an empty INI file
+        /// </summary>
+        public INIFile()
+        {
+        }
+
+        /// <summary>
+        /// Reads the INI file at <paramref name="path"/> (none: an empty INI file)
         /// </summary>
         public INIFile(string path)
         {
-            var section = sections[""] = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (var raw in File.ReadAllLines(path))
+            if (path != null)
+                Load(path);
+        }
+
+        #endregion
+
+        #region Getter / Setters
+
+        /// <summary>
+        /// Gets or sets the encoding of the file
+        /// </summary>
+        public Encoding Encoding { get; set; } = Encoding.UTF8;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Reads the sections and keys of the file at <paramref name="path"/>
+        /// </summary>
+        public void Load(string path)
+        {
+            var section = Section("");
+            foreach (var raw in File.ReadAllLines(path, Encoding))
             {
                 var line = raw.Trim();
                 if (line.StartsWith("[") && line.EndsWith("]"))
                 {
-                    var name = line.Substring(1, line.Length - 2).Trim();
-                    if (!sections.TryGetValue(name, out section))
-                        section = sections[name] = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    section = Section(line.Substring(1, line.Length - 2).Trim());
                     continue;
                 }
                 var equal = line.IndexOf('=');
@@ -42,9 +72,31 @@ namespace ObvaVex.Utils
             }
         }
 
-        #endregion
+        /// <summary>
+        /// Adds a section, if the file has none of that name
+        /// </summary>
+        public void Add(string section) => Section(section);
 
-        #region Methods
+        /// <summary>
+        /// Sets a key of a section
+        /// </summary>
+        public void Add(string section, string key, string value) => Section(section)[key] = value;
+
+        /// <summary>
+        /// Writes the file to <paramref name="path"/>
+        /// </summary>
+        public void Save(string path)
+        {
+            var text = new StringBuilder();
+            foreach (var section in sections.Where(item => item.Key != "" || item.Value.Count > 0))
+            {
+                if (section.Key != "")
+                    text.AppendLine($"[{section.Key}]");
+                foreach (var key in section.Value)
+                    text.AppendLine($"{key.Key} = {key.Value}");
+            }
+            File.WriteAllText(path, text.ToString(), Encoding);
+        }
 
         /// <summary>
         /// Gets the value of a key converted to <typeparamref name="T"/>, or the default when the
@@ -57,6 +109,13 @@ namespace ObvaVex.Utils
             if (typeof(T) == typeof(bool) && (value == "0" || value == "1"))
                 return (T)(object)(value == "1");
             return value.ChangeType<T>();
+        }
+
+        private Dictionary<string, string> Section(string name)
+        {
+            if (!sections.TryGetValue(name, out var section))
+                section = sections[name] = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            return section;
         }
 
         #endregion

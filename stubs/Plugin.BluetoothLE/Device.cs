@@ -1,9 +1,13 @@
 /*
  * Stand-in for Plugin.BluetoothLE (not served by any registry here): a peripheral whose serial
  * service (one write and one notify characteristic) carries its bytes to a TCP endpoint on this
- * machine, such as the controller stand-in.
+ * machine, such as the controller stand-in. Its other characteristics hold values that the app
+ * reads and writes while connected: its name (GAP Device Name, 0x1800/0x2A00) and those that
+ * AddCharacteristic gives (e.g. the Device Information Service, a password).
  */
 using System;
+using System.Collections.Generic;
+using System.Text;
 using System.Net.Sockets;
 using System.Threading;
 
@@ -21,6 +25,7 @@ namespace Plugin.BluetoothLE
         private readonly Guid serviceUuid;
         private readonly Characteristic write;
         private readonly Characteristic notify;
+        private readonly Dictionary<(Guid, Guid), Characteristic> values = new Dictionary<(Guid, Guid), Characteristic>();
         private TcpClient client;
 
         #endregion
@@ -33,7 +38,7 @@ namespace Plugin.BluetoothLE
         /// </summary>
         public Device(string name, string host, int port, Guid serviceUuid, Guid writeUuid, Guid notifyUuid, int mtu = 185)
         {
-            Name = name;
+            AddCharacteristic(GenericAccess, DeviceName, Encoding.UTF8.GetBytes(name));
             this.host = host;
             this.port = port;
             this.serviceUuid = serviceUuid;
@@ -46,8 +51,15 @@ namespace Plugin.BluetoothLE
 
         #region Getter / Setters
 
+        /// <summary>
+        /// Gets the Generic Access service and its Device Name characteristic
+        /// </summary>
+        public static Guid GenericAccess { get; } = new Guid("00001800-0000-1000-8000-00805F9B34FB");
+
+        public static Guid DeviceName { get; } = new Guid("00002A00-0000-1000-8000-00805F9B34FB");
+
         /// <inheritdoc />
-        public string Name { get; }
+        public string Name => Encoding.UTF8.GetString(Value(GenericAccess, DeviceName));
 
         /// <inheritdoc />
         public object NativeDevice => this;
@@ -97,10 +109,21 @@ namespace Plugin.BluetoothLE
         /// <inheritdoc />
         public IGattCharacteristic GetKnownCharacteristic(Guid serviceUuid, Guid characteristicUuid)
         {
-            if (serviceUuid != this.serviceUuid)
-                return null;
-            return characteristicUuid == write.Uuid ? write : characteristicUuid == notify.Uuid ? notify : null;
+            if (serviceUuid == this.serviceUuid && (characteristicUuid == write.Uuid || characteristicUuid == notify.Uuid))
+                return characteristicUuid == write.Uuid ? write : notify;
+            return values.TryGetValue((serviceUuid, characteristicUuid), out var characteristic) ? characteristic : null;
         }
+
+        /// <summary>
+        /// Gives the device a characteristic that holds a value
+        /// </summary>
+        public void AddCharacteristic(Guid serviceUuid, Guid characteristicUuid, byte[] value)
+            => values[(serviceUuid, characteristicUuid)] = new Characteristic(characteristicUuid, this) { Value = value };
+
+        /// <summary>
+        /// Gets the value that a characteristic holds
+        /// </summary>
+        public byte[] Value(Guid serviceUuid, Guid characteristicUuid) => values[(serviceUuid, characteristicUuid)].Value;
 
         private void Send(byte[] value)
         {
@@ -129,7 +152,25 @@ namespace Plugin.BluetoothLE
 
             public Guid Uuid { get; }
 
-            public void Write(byte[] value) => device.Send(value);
+            // The value of a characteristic other than the serial ones
+            public byte[] Value { get; set; }
+
+            public void Write(byte[] value)
+            {
+                if (Value == null)
+                    device.Send(value);
+                else if (device.Status != ConnectionStatus.Connected)
+                    throw new InvalidOperationException("The peripheral is not connected");
+                else
+                    Value = value;
+            }
+
+            public byte[] Read()
+            {
+                if (Value == null || device.Status != ConnectionStatus.Connected)
+                    throw new InvalidOperationException("The characteristic cannot be read");
+                return Value;
+            }
 
             public void Notify(byte[] buffer, int count)
             {

@@ -24,5 +24,10 @@ namespace Plugin.BluetoothLE
         /// Writes a value (at most MTU - 3 bytes)
         /// </summary>
         void Write(byte[] value);
+
+        /// <summary>
+        /// Reads the value
+        /// </summary>
+        byte[] Read();
     }
 }

@@ -19,7 +19,7 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public ConfigurationType Type { get; }
 
-        public ApplicationInfo Info { get; }
+        public ApplicationInfo Info { get; set; }
 
         public Configuration(ConfigurationData data, Workspace workspace)
         {

@@ -150,6 +150,16 @@ namespace ObvaVex.Commissioning.BusinessModels
         public ValueUnion? SavedValue => Root.savedValue;
 
         /// <summary>
+        /// Gets the last value read from the device as the object of its kind (e.g. an Int32 for a DINT), or null
+        /// </summary>
+        public object ReadValue => SavedValue?.ToObject(DataKind);
+
+        /// <summary>
+        /// Gets the code of the parameter in the device application
+        /// </summary>
+        public int Code => Root.Data.Code;
+
+        /// <summary>
         /// Gets or sets the value as text, as the user typed it
         /// </summary>
         public string Value
@@ -189,6 +199,12 @@ namespace ObvaVex.Commissioning.BusinessModels
         public bool HasAttribute(ParameterAttributes attribute) => Attributes.Contains(attribute);
 
         public bool HasTag(string tag) => Tags.Any(item => item.Name == tag);
+
+        /// <summary>
+        /// Writes the value to the watch
+        /// </summary>
+        /// <returns>True if the watch took it</returns>
+        public bool UpdateWatchValue() => Watch != null && ValueUnion.HasValue && Watch.Write(ValueUnion.Value);
 
         /// <summary>
         /// Parses a text as a value of the parameter and checks it against the limits

@@ -32,6 +32,8 @@ namespace ObvaVex.Commissioning.DataModels
         /// </summary>
         public string Visibility { get; set; }
 
+        public int Code { get; set; }
+
         public ParameterAttributes[] Attributes { get; set; } = new ParameterAttributes[0];
 
         public string[] Tags { get; set; } = new string[0];

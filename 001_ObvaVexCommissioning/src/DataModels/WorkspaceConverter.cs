@@ -41,6 +41,7 @@ namespace ObvaVex.Commissioning.DataModels
                 DefaultValue = parameter.DefaultValue,
                 UomSymbol = parameter.UomSymbol,
                 Visibility = parameter.Visibility,
+                Code = parameter.Code,
                 Attributes = Enumerable.Range(0, 32).Select(bit => 1u << bit).Where(flag => (parameter.Attributes & flag) != 0).Select(flag => (ParameterAttributes)flag).ToArray(),
                 Tags = (parameter.TagsString ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(tag => tag.Trim()).ToArray(),
             };
@@ -61,6 +62,7 @@ namespace ObvaVex.Commissioning.DataModels
                 DefaultValue = parameter.DefaultValue,
                 UomSymbol = parameter.UomSymbol,
                 Visibility = parameter.Visibility,
+                Code = parameter.Code,
                 Attributes = (parameter.Attributes ?? new ParameterAttributes[0]).Aggregate(0u, (mask, attribute) => mask | (uint)attribute),
                 TagsString = string.Join(",", parameter.Tags ?? new string[0]),
             };

@@ -29,6 +29,8 @@ namespace ObvaVex.Commissioning.DataModels
         /// <summary>
         /// The largest requests that the device takes
         /// </summary>
+        public ChartData[] Charts { get; set; } = new ChartData[0];
+
         public ModbusCommandsInfo ModbusCommandsInfo { get; set; } = new ModbusCommandsInfo();
     }
 }

@@ -6,7 +6,7 @@ namespace ObvaVex.Commissioning.Resources {
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class CommissioningStrings {
+    public partial class CommissioningStrings {
 
         private static global::System.Resources.ResourceManager resourceMan;
 
@@ -85,6 +85,15 @@ namespace ObvaVex.Commissioning.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to The download failed.
+        /// </summary>
+        public static string DownloadError {
+            get {
+                return ResourceManager.GetString("DownloadError", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Downloading the content package.
         /// </summary>
         public static string DownloadingContentPackage {
@@ -99,6 +108,15 @@ namespace ObvaVex.Commissioning.Resources {
         public static string Error {
             get {
                 return ResourceManager.GetString("Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open the device manager to download the content of the device..
+        /// </summary>
+        public static string GoToDeviceManager {
+            get {
+                return ResourceManager.GetString("GoToDeviceManager", resourceCulture);
             }
         }
 
@@ -157,11 +175,29 @@ namespace ObvaVex.Commissioning.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Opening the monitor log....
+        /// </summary>
+        public static string OpeningMonitorLog {
+            get {
+                return ResourceManager.GetString("OpeningMonitorLog", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Opening the workspace....
         /// </summary>
         public static string OpeningWorkspace {
             get {
                 return ResourceManager.GetString("OpeningWorkspace", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The parameter is not in the workspace.
+        /// </summary>
+        public static string ParameterNotFound {
+            get {
+                return ResourceManager.GetString("ParameterNotFound", resourceCulture);
             }
         }
 
@@ -229,6 +265,15 @@ namespace ObvaVex.Commissioning.Resources {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to  - .
+        /// </summary>
+        public static string Separator {
+            get {
+                return ResourceManager.GetString("Separator", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Unable to open the workspace..
         /// </summary>
         public static string UnableToOpenWorkspace {
@@ -243,6 +288,15 @@ namespace ObvaVex.Commissioning.Resources {
         public static string UpdateFirmwareMandatory {
             get {
                 return ResourceManager.GetString("UpdateFirmwareMandatory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The device did not take the value.
+        /// </summary>
+        public static string ValueNotWritten {
+            get {
+                return ResourceManager.GetString("ValueNotWritten", resourceCulture);
             }
         }
 

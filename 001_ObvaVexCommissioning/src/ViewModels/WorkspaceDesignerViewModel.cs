@@ -373,7 +373,7 @@ namespace ObvaVex.Commissioning.ViewModels
         /// <summary>
         /// Method that is executed once the entire workspace is completely loaded on memory.
         /// </summary>
-        public virtual void OnLoadCompleted()
+        public override void OnLoadCompleted()
         {
         }
 

@@ -16,6 +16,7 @@ namespace ObvaVex.Commissioning.ViewModels
     using ObvaVex.Components.ViewModels;
     using ObvaVex.InternalErrors;
     using ObvaVex.Targeting;
+    using ObvaVex.Targeting.DataLogs;
     using ObvaVex.Targeting.Services;
     using ObvaVex.Utils;
 
@@ -142,6 +143,17 @@ namespace ObvaVex.Commissioning.ViewModels
         /// Gets the monitoring of the connected device, if any.
         /// </summary>
         public TargetMemory Monitoring => TargetsManager.ActiveTarget?.Memory;
+
+        /// <summary>
+        /// Gets or sets the identity of the connected device.
+        /// </summary>
+        public DeviceInfoData DeviceInfo { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the values of the parameters are being refreshed
+        /// until the first monitoring of the device completes.
+        /// </summary>
+        public bool IsRefreshing { get; set; }
 
         /// <summary>
         /// Gets a value indicating whether the user is the advanced (Pribero) user.
@@ -541,6 +553,191 @@ namespace ObvaVex.Commissioning.ViewModels
 
         #endregion
 
+        #region Projects
+
+        /// <summary>
+        /// Gets the languages of the metrics of a remote device.
+        /// </summary>
+        public List<LanguageData> MetricsLanguages { get; } = new List<LanguageData>();
+
+        /// <summary>
+        /// Gets the parameters that a remote device publishes.
+        /// </summary>
+        public List<ParameterInfo> ParametersInfo { get; } = new List<ParameterInfo>();
+
+        /// <summary>
+        /// Gets or sets the zoom of the charts, or null.
+        /// </summary>
+        public object ZoomState { get; set; }
+
+        /// <summary>
+        /// Gets or sets the local folders of the project being opened.
+        /// </summary>
+        public WorkspacePathsProvider ShellInfo { get; set; }
+
+        /// <summary>
+        /// Gets or sets what analyzes the data of a remote device.
+        /// </summary>
+        public object DataAnalyzer { get; set; }
+
+        /// <summary>
+        /// Gets or sets the message that tells the state of the workspace.
+        /// </summary>
+        public string StatusMessage { get; set; }
+
+        /// <summary>
+        /// Gets the style file of the OEM that the views show, or null for the default style.
+        /// </summary>
+        public string OemStyleFile { get; private set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the monitor shows its parameters in a modal tab.
+        /// </summary>
+        public bool IsModalTabEnabled { get; set; }
+
+        /// <summary>
+        /// Gets or sets the profile of the device chosen in the monitor, or null.
+        /// </summary>
+        public Profile ActiveTargetProfile { get; set; }
+
+        /// <summary>
+        /// Gets or sets the profile that voice commands use, or null.
+        /// </summary>
+        public Profile ActiveVoiceProfile { get; set; }
+
+        /// <summary>
+        /// Gets the log that the monitor reads, or null.
+        /// </summary>
+        public MonitorLog MonitorLog { get; private set; }
+
+        /// <summary>
+        /// Gets what creates the watch of a parameter of the project being opened.
+        /// </summary>
+        protected Func<ParameterInfo, IWatch> WatchFactory { get; private set; }
+
+        /// <summary>
+        /// Method that is executed once the entire workspace is completely loaded on memory.
+        /// </summary>
+        public virtual void OnLoadCompleted()
+        {
+        }
+
+        /// <summary>
+        /// Method that is executed once the workspace and the log of its monitor are loaded.
+        /// </summary>
+        protected void OnLoadCompleted(MonitorLog monitorLog)
+        {
+            MonitorLog = monitorLog;
+            OnLoadCompleted();
+        }
+
+        /// <summary>
+        /// Takes the OEM's style from its style file, or the default style without one.
+        /// </summary>
+        /// <param name="styleFile">The style file.</param>
+        /// <param name="oemId">The OEM it is for.</param>
+        /// <param name="machineCode">The machine it is for.</param>
+        protected void LoadAndAssignOemStyleFile(string styleFile, string oemId, string machineCode)
+        {
+            OemStyleFile = File.Exists(styleFile) ? styleFile : null;
+        }
+
+        /// <summary>
+        /// Sets the name and the application of the open project.
+        /// </summary>
+        protected void SetProjectFields(string name, ApplicationInfo info)
+        {
+            Workspace.Name = name;
+            Workspace.Info = info;
+        }
+
+        /// <summary>
+        /// Opens the project of a remote device as a loading operation.
+        /// </summary>
+        /// <param name="shellInfo">The local folders of the project.</param>
+        /// <param name="info">The project and the parameters that the device publishes.</param>
+        /// <param name="createWatch">Creates the watch of a parameter.</param>
+        /// <param name="filterNames">The names of the parameters to show, if the device does not publish them.</param>
+        protected void LoadProject(WorkspacePathsProvider shellInfo, CloudProjectInfo info, Func<ParameterInfo, IWatch> createWatch, string[] filterNames)
+        {
+            ShellInfo = shellInfo;
+            WatchFactory = createWatch;
+            var operation = new LoadingOperation(CommissioningStrings.OpeningWorkspace);
+            LoadingService.ExecuteOperation(operation, () => OpenWorkspaceObjectsOverride(MetricsLanguages.ToArray(), new LanguageData[0], info.ParametersInfo, new ChartData[0],
+                info.Version, info.OemId, info.ProjectGuid, info.MachineCode, operation, filterNames));
+        }
+
+        /// <summary>
+        /// Opens the workspace of a project: its parameters, languages, profiles and charts.
+        /// </summary>
+        protected virtual void OpenWorkspaceObjectsOverride(LanguageData[] metricsLanguages, LanguageData[] chartLanguages, ParameterInfo[] parametersInfo, ChartData[] chartsData,
+            string version, string oemID, string projectGUID, string machineCode, LoadingOperation operation, string[] filterNames,
+            List<string> favoriteParams = null, List<ChartData> fileAlarms = null, bool mergeAlarms = false)
+        {
+        }
+
+        /// <summary>
+        /// Gives the log of the device that the monitor reads.
+        /// </summary>
+        protected MonitorLog ConfigureMonitorLog(LoadingOperation operation, ReadLogData reader)
+        {
+            return new MonitorLog(reader);
+        }
+
+        /// <summary>
+        /// Gives the layout of the parameters that the monitor reads.
+        /// </summary>
+        protected ParametersLayoutInfo CreateParametersLayout(CommissioningLayoutInfo layout)
+        {
+            return new ParametersLayoutInfo(layout);
+        }
+
+        /// <summary>
+        /// Gives the charts of the monitor, in the order of their layout; the task of a chart is its index.
+        /// </summary>
+        protected IEnumerable<ChartData> ChartsLoader(ChartsLayoutInfo chartsLayout, bool pauseOnWebPageLayout, LanguageData[] languages)
+        {
+            return (chartsLayout?.Charts ?? new ChartLayoutInfo[0]).Select((layout, index) => new ChartData
+            {
+                Task = index,
+                Layout = new ChartLayoutInfo { Title = layout.Title, Lines = layout.Lines, PauseOnWebPageLayout = pauseOnWebPageLayout },
+                Pars = new ChartLayoutInfo { Title = layout.Title, Lines = layout.Lines },
+                Languages = languages ?? new LanguageData[0],
+            });
+        }
+
+        /// <summary>
+        /// Tells whether a chart plots the parameter of a line of a file alarm already.
+        /// </summary>
+        protected bool FileAlarmAlreadyAdded(string parameter, int lineIndex, List<ChartData> charts, ChartData fileAlarm)
+        {
+            return charts.Any(chart => chart.Layout.Lines.Any(line => line.Parameter == parameter));
+        }
+
+        /// <summary>
+        /// Gives the profiles with only their monitored and favorite parameters, and the extra profile, if any.
+        /// </summary>
+        protected ProfileData[] LoadProfileWithMonitoredParameters(ProfileData[] profiles, ParameterData[] parameters, string[] monitored, string[] favorites, ProfileData extraProfile)
+        {
+            string[] names = monitored.Concat(favorites ?? new string[0]).ToArray();
+            return profiles.Select(profile => new ProfileData(profile.Name)
+            {
+                Info = profile.Info,
+                Password = profile.Password,
+                Parameters = (profile.Parameters ?? parameters).Where(parameter => names.Contains(parameter.Name)).ToArray(),
+            }).Concat(extraProfile == null ? new ProfileData[0] : new[] { extraProfile }).ToArray();
+        }
+
+        /// <summary>
+        /// Marks the values of the active profile as being refreshed until the first monitoring completes.
+        /// </summary>
+        protected void SetProfileRefreshType()
+        {
+            IsRefreshing = ActiveProfile != NoProfile;
+        }
+
+        #endregion
+
         #region Configurations
 
         /// <summary>
@@ -612,15 +809,86 @@ namespace ObvaVex.Commissioning.ViewModels
         /// <returns>True if every value of the configuration was written.</returns>
         protected virtual bool ApplyConfiguration(Configuration configuration)
         {
+            return ApplyConfiguration(configuration, out _, false, 1, false, false, null);
+        }
+
+        /// <summary>
+        /// Writes the values of a configuration to the device; <see cref="ConfigurationManager.ApplyingValue"/> is
+        /// raised for each value before it is written.
+        /// </summary>
+        /// <param name="configuration">The configuration.</param>
+        /// <param name="diagnostics">The values that were not written, and why.</param>
+        /// <param name="skipReadOnly">Whether the values of read-only parameters are left out.</param>
+        /// <param name="attempts">How many times a value is written before it is given up.</param>
+        /// <param name="stopOnError">Whether to stop at the first value that is not written.</param>
+        /// <param name="refreshVisibleParameters">Whether the visible parameters are refreshed afterwards.</param>
+        /// <param name="progress">Told the number of values done and their total.</param>
+        /// <returns>True if every value (but those left out) was written.</returns>
+        protected bool ApplyConfiguration(Configuration configuration, out DiagnosticsContainer diagnostics, bool skipReadOnly, int attempts, bool stopOnError, bool refreshVisibleParameters, Action<double, double> progress)
+        {
+            diagnostics = new DiagnosticsContainer();
             bool result = configuration != NoConfiguration;
+            int done = 0;
 
             foreach (KeyValuePair<string, string> item in configuration.Values)
             {
+                progress?.Invoke(done++, configuration.Values.Count);
                 Parameter parameter = Workspace.GetParameter(item.Key);
-                result &= parameter?.Watch != null && string.IsNullOrEmpty(parameter.ParseAndConvertValue(item.Value, out ValueUnion value)) && WriteValue(parameter, value);
+                ValueUnion value = default;
+                string error = parameter == null ? CommissioningStrings.ParameterNotFound : parameter.ParseAndConvertValue(item.Value, out value);
+
+                if (string.IsNullOrEmpty(error) && parameter.ReadOnly && skipReadOnly)
+                {
+                    continue;
+                }
+
+                if (string.IsNullOrEmpty(error))
+                {
+                    ConfigurationManager.OnApplyingValue(this, parameter, value);
+                    bool written = false;
+                    for (int attempt = 0; attempt < attempts && !written; attempt++)
+                    {
+                        written = parameter.Watch != null && WriteValue(parameter, value);
+                    }
+
+                    error = written ? null : CommissioningStrings.ValueNotWritten;
+                }
+
+                if (!string.IsNullOrEmpty(error))
+                {
+                    diagnostics.Add(item.Key, error);
+                    result = false;
+                    if (stopOnError)
+                    {
+                        break;
+                    }
+                }
+            }
+
+            progress?.Invoke(done, configuration.Values.Count);
+            if (refreshVisibleParameters)
+            {
+                ProcessParametersOperation();
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Gives a cloned configuration the application of the workspace and the bootloader and
+        /// firmware versions of the device it was cloned from.
+        /// </summary>
+        protected void UpdateClonedConfigurationBootAndFirmware(Configuration configuration)
+        {
+            configuration.Info = new ApplicationInfo
+            {
+                Guid = Workspace.Info?.Guid ?? Guid.Empty,
+                Name = Workspace.Info?.Name,
+                Version = Workspace.Info?.Version,
+                Crc = Workspace.Info?.Crc ?? 0,
+                BootloaderVersion = DeviceInfo?.BootloaderVersion,
+                FirmwareVersion = DeviceInfo?.FirmwareVersion,
+            };
         }
 
         /// <summary>

@@ -44,6 +44,23 @@ namespace ObvaVex.Components.Services
             Validate = validate;
             Token = token;
         }
+        /// <summary>
+        /// A free text whose icon (a short hint, such as the range allowed) shows as its placeholder
+        /// </summary>
+        public DialogInputSettings(string icon, string message, DialogInputType inputType, Func<string, string> validationCallback)
+            : this(message, null, inputType, icon, validationCallback)
+        {
+        }
+        /// <summary>
+        /// A choice among the values, the default one selected
+        /// </summary>
+        public DialogInputSettings(string message, string title, IEnumerable<string> values, bool multiSelect, string defaultValue, CancellationToken? token)
+            : this(title, defaultValue, values)
+        {
+            Message = message;
+            MultiSelect = multiSelect;
+            Token = token;
+        }
         public DialogInputSettings(string title, string selectedValues, IEnumerable<string> predefinedValues)
         {
             Title = title;

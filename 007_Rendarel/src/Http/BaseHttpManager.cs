@@ -2,13 +2,22 @@
  * The base of the HTTP backends (device web server, cloud): polls the monitored sections in
  * batches of at most MaxReadCount, no more often than every MinPollingDelay ms, and first sends
  * the queued writes, at most MaxWriteCount a cycle. A failed request ends the polling and
- * raises ConnectionLost.
+ * raises ConnectionLost. It also keeps the content of the model that the backend's device runs:
+ * its package in the cloud cache (downloaded when the cloud holds a newer one), and the model
+ * last opened in the settings.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ObvaVex;
+using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.ViewModels;
+using ObvaVex.Components.Services;
+using ObvaVex.Targeting;
 
 namespace Applica.Http
 {
@@ -21,7 +30,9 @@ namespace Applica.Http
 
         private readonly List<HttpSection> sections = new List<HttpSection>();
         private readonly List<HttpSection> writeSections = new List<HttpSection>();
+        private const string STRING_FOLDER_KEY = "StringFolder";
         private CancellationTokenSource monitoring;
+        private WorkspacePathsProvider modelPaths;
 
         #endregion
 
@@ -119,6 +130,46 @@ namespace Applica.Http
             monitoring?.Cancel();
             monitoring = null;
         }
+
+        /// <summary>
+        /// Gets the folders of the model's content package in the cloud cache
+        /// </summary>
+        public WorkspacePathsProvider GetInfoToLoadLocalFolders(ModelInfoFolder folder)
+        {
+            var paths = new WorkspacePathsProvider { AppFolder = CommissioningConstants.CloudCacheDir };
+            paths.SetProductPath(folder.OemId, folder.ProjectGuid, folder.Version, folder.MachineCode);
+            return paths;
+        }
+
+        /// <summary>
+        /// Downloads the content package of the workspace's model (its ShellInfo) if the cloud holds a newer one
+        /// </summary>
+        /// <returns>Success if the package is in the cloud cache</returns>
+        public CheckCloudContentResult CheckCloudContent(WorkspaceDesignerViewModel workspace)
+        {
+            modelPaths = workspace.ShellInfo;
+            WorkspacePackageProvider.EnsureWorkspacePackage(modelPaths, null, false, workspace.GetDeviceIdiom(), workspace.GetCategoryTargetToDownload(),
+                workspace.GetCategoriesToDownload(), workspace.GetLanguagesToDownload(), workspace.GetEnvironment(), workspace.GetTenant(), workspace.GetToken());
+            return Directory.Exists(modelPaths.VersionFolder) ? CheckCloudContentResult.Success : CheckCloudContentResult.DownloadError;
+        }
+
+        /// <summary>
+        /// Deletes the version folders of the model's product that hold no package (neither its
+        /// information nor its manifest): what a failed download left
+        /// </summary>
+        public void CleanupCloudStorage()
+        {
+            if (modelPaths == null || !Directory.Exists(modelPaths.ProductPath))
+                return;
+            foreach (var folder in Directory.GetDirectories(modelPaths.ProductPath).Where(folder => !File.Exists(folder + ".json") && !File.Exists(Path.Combine(folder, "manifest.json"))))
+                Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Keeps in the settings the model whose texts are open (opened), or forgets it
+        /// </summary>
+        public void SetStringFolderOnSettings(ModelInfoFolder folder, bool opened)
+            => IoC.Instance.Resolve<IRegistryService>().TrySetValue(STRING_FOLDER_KEY, opened ? GetInfoToLoadLocalFolders(folder).VersionFolder : null);
 
         private async Task Monitor(CancellationToken token)
         {

@@ -114,7 +114,7 @@ namespace Rendarel.Services
             LoadingService.ExecuteOperation(operation,
                 action: () =>
                 {
-                    result = LoadWorkspace(nfcHeader);
+                    result = LoadTargetAsync(nfcHeader, operation).Result;
                 }
             );
             return result;
@@ -167,7 +167,7 @@ namespace Rendarel.Services
             }
             Channel = channel;
 
-            if (Channel != null) Channel.ConnectionStatusChanged += WatchClient_ConnectionStatusChanged;
+            if (Channel != null) Channel.ConnectionStatusChanged += Channel_ConnectionStatusChanged;
             var cts  = new System.Threading.CancellationTokenSource();
             var operation = new LoadingOperation(
                message: CommissioningStrings.RetrieveDevInfo,
@@ -183,7 +183,7 @@ namespace Rendarel.Services
                             this.Channel = LegacyManager.Master.Channel;
                         }
 
-                        LoadWorkspace(useDefaultProfile, cts.Token);
+                        LoadWorkspaceTask(cts, operation, useDelay, slaveIDResponse, useDefaultProfile).RunSynchronously();
                     }
              );
         }
@@ -286,12 +286,12 @@ namespace Rendarel.Services
                         CommissioningStrings.Reset();
                         // Update Metrics Languages
                         MetricsLanguages.RemoveRange(MetricsLanguages.Where(l => l.Language != ObvaVex.Targeting.Language.English));
-                        MetricsLanguages.AddRange(metricsLanguages);
+                        MetricsLanguages.AddRange(metricsLanguages ?? new LanguageData[0]);
 
                         // Remove data from previous workspace
                         ParametersInfo.Clear();
                         ZoomState = null;
-                        TargetOemInfo = null;
+                        TargetOemInfo = default;
                         LoadAndAssignOemStyleFile(null, null, null); // Pass null NFC header because client is switched to DB or download, as soon as files have been copied will have nfc header there
                         SetProjectFields(null, null);
                         StatusMessage = string.Empty;
@@ -426,7 +426,7 @@ namespace Rendarel.Services
                         DialogButton.YesNo
                         ));
 
-                    if (result != DialogResult.SecondButton)
+                    if (result != DialogResult.Yes)
                     {
                         return;
                     }

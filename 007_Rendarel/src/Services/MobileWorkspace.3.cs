@@ -19,6 +19,7 @@ using ObvaVex.Commissioning.WebServices;
 using ObvaVex.Components.Services;
 using ObvaVex.Modbus.IO;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Utils;
 using File2CFHelper.HighLevel;
 
@@ -156,12 +157,12 @@ namespace Rendarel.Services
                     new CommissioningLayoutInfo
                     {
                         Type = CommissioningLayoutType.Registers,
-                        Parameters = currentLayout.Variables.Select(p => ConvertToCommissioningInfo(p.Value, pcoOptionalSection.ProtocolKind, pcoOptionalSection.SupervisorExtension))
+                        Parameters = currentLayout.Variables.Select(p => CreateLayoutInfo(p.Value, pcoOptionalSection.ProtocolKind, pcoOptionalSection.SupervisorExtension))
                             ?.ToArray() ?? new ParameterLayoutInfo[0],
                         Name = "Parameters"
                     }
                 },
-                Parameters = currentLayout.Variables.Select(p => ConvertToParameterInfo(p.Value))
+                Parameters = currentLayout.Variables.Select(p => CreateParameterInfo(p.Value))
                     ?.ToArray() ?? new ParameterInfo[0]
             };
 
@@ -223,6 +224,11 @@ namespace Rendarel.Services
         {
             DialogService.ShowMessage(new DialogMessageSettings(ApplicaStrings.ConnectionLost, DialogMessageType.Error, DialogButton.Yes));
             Close();
+        }
+
+        private void Channel_ConnectionStatusChanged(object sender, bool connected)
+        {
+            IsConnectionAlive = connected;
         }
 
         private void Master_OnConnectionLost(object sender, EventArgs e)

@@ -13,6 +13,7 @@ using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Components.Services;
 using ObvaVex.Modbus;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Targeting.DataLogs;
 using Microsoft.IdentityModel.Tokens;
 using Plugin.BluetoothLE;
@@ -37,12 +38,6 @@ namespace Rendarel.Services
                              .Select(x => Convert.ToByte(hex.Substring(x, 2), 16))
                              .Reverse()
                              .ToArray();
-        }
-
-        private class FilterRow
-        {
-            public string Node { get; set; }
-            public string Exists { get; set; }
         }
 
         internal static ParameterLayoutInfo CreateLayoutInfo(SVVariable variable, byte protocolNumber, byte bmsExtension)

@@ -51,33 +51,13 @@ namespace Rendarel.Services
         /// <summary>
         /// Ensures that all the information required to load a workspace is downloaded and available
         /// </summary>
-        /// <param name="path"></param>
-        /// <param name="productIcon"></param>
         /// <param name="cts"></param>
         /// <param name="operation"></param>
-        /// <param name="current"></param>
         /// <param name="useDelay"></param>
         /// <param name="idResponse"></param>
         /// <param name="useDefaultProfile"></param>
-        /// <param name="isSimulationMode"></param>
-        /// <param name="connectionLost"></param>
-        /// <param name="timeoutBoard"></param>
-        /// <param name="forceOlder2CF"></param>
-        /// <param name="nonPCOBluetoothDevice"></param>
-        /// <param name="searchForFiles"></param>
-        /// <param name="productInfo"></param>
-        /// <param name="isTestMode"></param>
-        /// <param name="transferMode"></param>
-        /// <param name="onlyCheck"></param>
-        /// <param name="timeSync"></param>
-        /// <param name="sq"></param>
         /// <returns></returns>
-        private Task LoadWorkspaceTask(String path, [CanBeNull] IconSource productIcon, CancellationTokenSource cts,
-            IRunTimeOperation operation, Int32 current, Boolean useDelay, SlaveIDExtendedTuple idResponse, Boolean useDefaultProfile,
-            Boolean isSimulationMode, Boolean connectionLost, Boolean timeoutBoard, Boolean forceOlder2CF, Boolean nonPCOBluetoothDevice,
-            Boolean searchForFiles, ProductInfo productInfo, Boolean isTestMode, NonPCOTransferMode transferMode,
-            Boolean onlyCheck, Boolean timeSync, String sq,
-            Boolean useSecondary = false, Boolean isIsai = false, Boolean clearMakaOnInvalidCheck = false)
+        private Task LoadWorkspaceTask(CancellationTokenSource cts, LoadingOperation operation, Boolean useDelay, ModbusReportSlaveResponse idResponse, Boolean useDefaultProfile)
         {
             return new Task(() =>
             {
@@ -395,7 +375,7 @@ namespace Rendarel.Services
                         string stackTrace = null;
                         try
                         {
-                            logRetrievalError = deviceLogs.RetrieveLogs(new ReadLogData(sq), true, GetLastManagedTargetLogDate(), operation);
+                            logRetrievalError = deviceLogs.RetrieveLogs((uint offset, uint size, out byte[] log) => (log = LegacyManager.ReadLog((int)size, (int)offset, idResponse.SlaveAddress)) == null ? ApplicaStrings.LogFileError : null, true, GetLastManagedTargetLogDate(), operation);
                         }
                         catch (Exception ex)
                         {
@@ -421,19 +401,19 @@ namespace Rendarel.Services
                         }
 
                         //cache the logs into shadow path
-                        if (!string.IsNullOrWhiteSpace(ApplicationSettings.LegacyShadowLogsPath))
+                        if (!string.IsNullOrWhiteSpace(RendareltionSettings.LegacyShadowLogsPath))
                         {
                             if (logRetrievalError != null)
                             {
                                 //store the peripheral inner exception for debug, if any
-                                var errorLogFile = PathUtils.Combine(CommissioningConstants.ApplicationDataDir, ApplicationSettings.LegacyShadowLogsPath, $"{DateTime.Now.ToString("yyyy-MM-dd-HH_mm_ss")}_{DeviceInfo.SerialNumber}_LogsErrors.txt");
+                                var errorLogFile = PathUtils.Combine(CommissioningConstants.ApplicationDataDir, RendareltionSettings.LegacyShadowLogsPath, $"{DateTime.Now.ToString("yyyy-MM-dd-HH_mm_ss")}_{DeviceInfo.SerialNumber}_LogsErrors.txt");
                                 if (File.Exists(errorLogFile)) { File.Delete(errorLogFile); }
-                                Directory.CreateDirectory(PathUtils.Combine(CommissioningConstants.ApplicationDataDir, ApplicationSettings.LegacyShadowLogsPath));
+                                Directory.CreateDirectory(PathUtils.Combine(CommissioningConstants.ApplicationDataDir, RendareltionSettings.LegacyShadowLogsPath));
                                 File.WriteAllText(errorLogFile, logRetrievalError + Environment.NewLine + Environment.NewLine + stackTrace);
                             }
 
                             //store the logs into the shadow path regardless an error is returned
-                            deviceLogs.CacheCloudLogsInfo(oemInfoAndApplicationInfo, data.Languages, ApplicationSettings.LegacyShadowLogsPath, deviceUUIDPribero, BleDeviceName);
+                            deviceLogs.CacheCloudLogsInfo(oemInfoAndApplicationInfo, data.Languages, RendareltionSettings.LegacyShadowLogsPath, deviceUUIDPribero, BleDeviceName);
                         }
 
                         if (logRetrievalError != null)
@@ -463,7 +443,7 @@ namespace Rendarel.Services
                     LegacyManager.Load(data.ModbusCommandsInfo, idResponse.SlaveAddress, useDelay);
 
                     //watch everything in the workspace
-                    var alarmCode = data.Layouts.FirstOrDefault(layout => layout.Type == CommissioningLayoutType.AlarmCode);
+                    var alarmCode = data.Layouts.FirstOrDefault(layout => layout.Type == CommissioningLayoutType.Modbus);
                     foreach (var parameter in (this as WorkspaceManagerViewModel).Workspace.Parameters)
                     {
                         var parameterLayout = alarmCode?.GetParameter(parameter.Name);

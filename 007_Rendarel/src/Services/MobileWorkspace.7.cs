@@ -48,7 +48,7 @@ namespace Rendarel.Services
             MobileWorkspace.newMobileWorkspace = this;
             Func<ObvaVex.Targeting.ParameterInfo, BaseHttpWatch> createWatch = (ObvaVex.Targeting.ParameterInfo param) =>
             {
-                BaseHttpWatch watchWatch = new BaseHttpWatch(param);
+                BaseHttpWatch watchWatch = (BaseHttpWatch)WatchFactory(param);
                 return watchWatch;
             };
 
@@ -104,7 +104,7 @@ namespace Rendarel.Services
                     if (!string.IsNullOrWhiteSpace(memoryLayoutSource))
                     {
                         // Load memory layout file.
-                        commissioningInfo = LoadCommissioningInfoFromIsaiXml(memoryLayoutSource);
+                        commissioningInfo = LoadCommissioningInfoFromIsaiXml(memoryLayoutSource, null);
 
                         if (commissioningInfo != null)
                         {
@@ -264,7 +264,7 @@ namespace Rendarel.Services
 
         #region Modbus
 
-        protected override void OpenModbusWorkspaceObjectsOverride(Pribero.Compiler.DataModel.ISAI_section_list tmpResult, LanguageData[] metricsLanguages, LanguageData[] chartsLanguages,
+        protected virtual void OpenModbusWorkspaceObjectsOverride(Pribero.Compiler.DataModel.ISAI_section_list tmpResult, LanguageData[] metricsLanguages, LanguageData[] chartsLanguages,
             ModbusReportSlaveResponse slaveIDResponse, CommissioningLayoutInfo mainLayout, ChartsLayoutInfo chartsLayout, LoadingOperation operation, List<string> favoriteParams = null, List<ChartData> fileAlarms = null, bool isAlarmsMerged = false)
         {
             string readLog(uint offset, uint size, out byte[] data)
@@ -474,7 +474,7 @@ namespace Rendarel.Services
                 if (IsModalTabEnabled && ActiveTargetProfile == null || ActiveVoiceProfile != null)
                     data.Profiles = this.LoadProfileWithMonitoredParameters(data.Profiles, data.Parameters, mainLayout.Parameters.Select(param => param.Name).ToArray(), favoritePluginParams?.ToArray(), null);
                 // Insert profile 0 (standard) at first position.
-                data.Profiles.Insert(0, new ProfileData("") { Parameters = data.Parameters });
+                data.Profiles = data.Profiles.Prepend(new ProfileData("") { Parameters = data.Parameters }).ToArray();
 
                 List<Parameter> parameters = new List<Parameter>();
                 parameters.AddRange(data.Parameters.Select(parameter => new Parameter(this, parameter)));

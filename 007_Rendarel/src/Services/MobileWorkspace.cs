@@ -487,7 +487,7 @@ namespace Rendarel.Services
                     if (Directory.Exists(CommissioningConstants.DatabasesDir))
                     {
                         Directory.GetFiles(CommissioningConstants.DatabasesDir)
-                            .Where(f => f.EndsWith(".xls"))
+                            .Where(f => f.EndsWith(".xlsx"))
                             .ForEach(f => File.Delete(f));
                     }
                 }, nameof(ClearOldCachedLogs));

@@ -107,7 +107,7 @@ namespace Rendarel.UI.ViewModels
                     if (smartPacket.ContainsRendareltion)
                     {
                         string iotRendareltion = smartPacket.TryGetCommissioningInfo().Info.Version;
-                        string devRendareltion = MobileWorkspace.RendareltionInfo?.Version ?? "----";
+                        string devRendareltion = MobileWorkspace.ApplicationInfo?.Version ?? "----";
                         iotDeviceComp.Add($"{RendarelStrings.FirmwareB}: {iotRendareltion}");
                         firmComp.Add($"{RendarelStrings.FirmwareB}: {devRendareltion}");
                     }
