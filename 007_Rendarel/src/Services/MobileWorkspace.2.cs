@@ -152,6 +152,7 @@ namespace Rendarel.Services
                 RegistryService.TrySetValue(RegistryKeys.GetProductKey("ModbusNode", name ?? string.Empty), modbusString);
                 modbusNode = Convert.ToByte(modbusString);
             }
+            LegacyManager.StartLegacyComm(null, channel, false, CancellationToken.None);
             var result = LegacyManager.GetReportSlaveID(modbusNode.Value);
             LogSlaveResponse(result);
             return result;

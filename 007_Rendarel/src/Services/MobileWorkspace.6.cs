@@ -462,6 +462,7 @@ namespace Rendarel.Services
                     LegacyManager.ModbusManager.FirstMonitoringCompleted += delegate
                     {
                         bool hasPasswordExpired = Workspace.Parameters.Any(p => p.Code == 2451 && p.ReadValue is Int32 v && v == 1);
+                        FirstMonitoringCompleted = true;
 
                         Device.BeginInvokeOnMainThread(() =>
                         {

@@ -1,11 +1,12 @@
 /*
  * Test helper: the scene of a workspace. A controller stand-in (its Report Slave ID names the OEM,
  * machine and project; file 11 holds the model with its Modbus and log layouts and an English
- * language pack; file 1000 a log), a content stand-in with the product's package (two profiles,
+ * language pack; file 1000 a log of yesterday), a content stand-in with the product's package (two profiles,
  * Admin guarded by the Pwd parameter, and a factory configuration), the multistate labels and
  * manuals already in the local cache, and the app's services registered as App and MainActivity
  * register them, the dialogs on the Android stand-in. Connect() opens the Modbus link and hands
  * the device to the targets manager, as a connection does; the person at the phone answers.
+ * A mobile session registers the app's workspace, MobileWorkspace, and its services instead.
  */
 using System;
 using Android.App;
@@ -24,6 +25,7 @@ using Plugin.CurrentActivity;
 using ObvaVex;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.Services;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
@@ -33,8 +35,12 @@ using ObvaVex.Services;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Targeting.Services;
+using Rendarel.Droid.Services;
 using Rendarel.Legacy;
 using Rendarel.Modbus;
+using Rendarel.NFC;
+using Rendarel.Services;
+using Rendarel.Services.Contracts;
 using Rendarel.Tests.Modbus;
 using Rendarel.Tests.Targeting;
 
@@ -53,14 +59,14 @@ namespace Rendarel.Tests.Commissioning
         private LegacyManager legacy;
         private AlertDialog answered;
 
-        public WorkspaceSession()
+        public WorkspaceSession(bool mobile = false)
         {
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
             Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
             content = new ContentServerStandIn(WritePackage(Path.Combine(root, "packages")), Path.Combine(root, "uploads"), 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
-            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n");
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
             WriteLocalContent();
 
             FormsFixture.Init();
@@ -76,12 +82,33 @@ namespace Rendarel.Tests.Commissioning
             IoC.Instance.Register<ITargetsManager, TargetsManager>(true);
             IoC.Instance.Register<LegacyManager>(true);
             IoC.Instance.Register<WorkspaceDesignerViewModel>(true);
+            if (mobile)
+            {
+                IoC.Instance.Register<WorkspaceDesignerViewModel, MobileWorkspace>(true);
+                IoC.Instance.Register<IRegistryService, MobileSettingsService>(true);
+                IoC.Instance.Register<CommunicationStatusService>(true);
+                IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
+                IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
+                IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
+            }
             Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
         }
 
         public ControllerStandIn Controller { get; }
 
         public WorkspaceDesignerViewModel Workspace { get; }
+
+        public MobileWorkspace Mobile => (MobileWorkspace)Workspace;
+
+        /// <summary>Connects the mobile workspace over the channel as the connection screen does: the node asked, then the workspace loaded.</summary>
+        public ModbusReportSlaveResponse ConnectMobile(ICommChannel channel, string name, string node)
+        {
+            var asked = System.Threading.Tasks.Task.Run(() => Mobile.GetReportSlaveID(channel, name, null));
+            Type(node);
+            ModbusReportSlaveResponse response = asked.Result;
+            Mobile.LoadWorkspaceModbus(channel, false, false, response);
+            return response;
+        }
 
         /// <summary>Connects the device: its workspace opens in the background.</summary>
         public void Connect()
@@ -211,7 +238,7 @@ namespace Rendarel.Tests.Commissioning
             using (var writer = new TarWriter(tar, TarEntryFormat.Ustar, true))
                 writer.WriteEntry(new UstarTarEntry(TarEntryType.RegularFile, "EN") { DataStream = new MemoryStream(Encoding.UTF8.GetBytes("{\"Values\":[{\"Name\":\"Speed\",\"Text\":\"Fan speed\"}]}")) });
             File.WriteAllBytes(Path.Combine(folder, "file11.bin"), stc.Concat(new byte[stc.Length % 2]).Concat(ControllerSession.Datablock(2, tar.ToArray())).ToArray());
-            File.WriteAllBytes(Path.Combine(folder, "file1000.bin"), DataLogsTests.BuildImage());
+            File.WriteAllBytes(Path.Combine(folder, "file1000.bin"), DataLogsTests.BuildImage((uint)(DateTime.UtcNow.AddDays(-1) - DateAndTime.MinValue).TotalSeconds));
             return folder;
         }
 

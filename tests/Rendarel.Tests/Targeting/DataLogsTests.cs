@@ -23,16 +23,16 @@ namespace Rendarel.Tests.Targeting
 
         // Log memory: generic header, a periodic log (REAL x0.1 as INT16 + UINT, 4 samples of which
         // 3 written, the third with the device off) and an event log (a BOOL at bit 1, 2 samples).
-        internal static byte[] BuildImage()
+        internal static byte[] BuildImage(uint start = Start)
         {
             var image = new List<byte>();
             image.AddRange(WithCrc(new byte[] { 1 }.Concat(BitConverter.GetBytes((ushort)16)).Concat(BitConverter.GetBytes((ushort)2)).Concat(new byte[9])));
-            image.AddRange(LogHeader(0, 44, 1, 4, 4, 3, 2, BitConverter.GetBytes(60u).Concat(BitConverter.GetBytes(Start)).Concat(BitConverter.GetBytes(Start + 120))));
+            image.AddRange(LogHeader(0, 44, 1, 4, 4, 3, 2, BitConverter.GetBytes(60u).Concat(BitConverter.GetBytes(start)).Concat(BitConverter.GetBytes(start + 120))));
             image.Add(0b011);
             foreach (var (temp, count) in new[] { (215, 7), (-30, 8), (0, 0), (0, 0) })
                 image.AddRange(BitConverter.GetBytes((short)temp).Concat(BitConverter.GetBytes((ushort)count)));
             image.AddRange(LogHeader(1, 32, 2, 2, 1, 2, 1, new byte[0]));
-            image.AddRange(BitConverter.GetBytes(Start + 5).Concat(BitConverter.GetBytes(Start + 9)));
+            image.AddRange(BitConverter.GetBytes(start + 5).Concat(BitConverter.GetBytes(start + 9)));
             image.AddRange(new byte[] { 0x02, 0x00 });
             return image.ToArray();
         }
