@@ -38,11 +38,17 @@ namespace ObvaVex.Utils
             });
         }
         /// <summary>
-        /// Runs the action in the background after a delay
+        /// Runs the action in the background once the delay has fully passed
         /// </summary>
         public static Task DoActionDelayed(int milliseconds, Action action, string name = null)
         {
-            return Task.Delay(Math.Max(0, milliseconds)).ContinueWith(task => Run(action, name));
+            var clock = Stopwatch.StartNew();
+            return Task.Delay(Math.Max(0, milliseconds)).ContinueWith(task =>
+            {
+                // The timer counts whole milliseconds and may end a fraction of one early
+                Delay(milliseconds - (int)clock.ElapsedMilliseconds);
+                Run(action, name);
+            });
         }
         /// <summary>
         /// Blocks the calling thread for a time

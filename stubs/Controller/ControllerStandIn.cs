@@ -4,6 +4,7 @@
  * loaded from the folder that the caller names. A port of 0 takes a free one.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -21,6 +22,7 @@ namespace Controller
 
         private readonly TcpListener tcp;
         private readonly TcpListener rtu;
+        private readonly List<TcpClient> clients = new List<TcpClient>();
 
         #endregion
 
@@ -60,15 +62,17 @@ namespace Controller
         #region Methods
 
         /// <summary>
-        /// Stops listening
+        /// Stops listening and drops its connections, as a controller switched off
         /// </summary>
         public void Dispose()
         {
             tcp.Stop();
             rtu.Stop();
+            lock (clients)
+                clients.ForEach(client => client.Close());
         }
 
-        private static TcpListener Listen(int port, Action<NetworkStream> serve)
+        private TcpListener Listen(int port, Action<NetworkStream> serve)
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
@@ -79,6 +83,8 @@ namespace Controller
                     while (true)
                     {
                         var client = listener.AcceptTcpClient();
+                        lock (clients)
+                            clients.Add(client);
                         new Thread(() =>
                         {
                             using (client)
@@ -87,9 +93,9 @@ namespace Controller
                                 {
                                     serve(client.GetStream());
                                 }
-                                catch (IOException)
+                                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
                                 {
-                                    // The client went away
+                                    // The client went away, or the controller was switched off
                                 }
                             }
                         }) { IsBackground = true }.Start();

@@ -4,6 +4,7 @@
  * Pgdx, Armilla and cpCO web stand-ins, with the product package from the content stand-in.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -12,8 +13,11 @@ using System.Threading.Tasks;
 using Applica.Resources;
 using ObvaVex;
 using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.BusinessModels;
+using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
+using ObvaVex.Modbus.Device;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
@@ -31,6 +35,13 @@ namespace Rendarel.Tests.Services
         {
             Mobile.Close();
             session.Dispose();
+        }
+
+        private void Open()
+        {
+            session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), Guid.NewGuid().ToString(), "1");
+            session.Choose("Operator");
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000));
         }
 
         private string Value(string name)
@@ -93,6 +104,50 @@ namespace Rendarel.Tests.Services
             session.Type("12345678");
             Assert.True(setting.Result);
             Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
+        }
+
+        [Fact]
+        public void ConfigurationsAreListedLoadedSavedClonedAndDeleted_AndAppliedToTheDevice()
+        {
+            Open();
+            var files = Mobile.GetAllConfigurations().ToList();
+            Assert.Equal(new[] { "Clone1.stclone", "Factory.stconfiguration" }, files.Select(Path.GetFileName).OrderBy(file => file));
+            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(files.First(file => file.EndsWith("Factory.stconfiguration"))), null, out var diagnostics));
+            Assert.Empty(diagnostics.Issues);
+            Assert.Equal(1000, session.Register(100, 1000));
+            SpinWait.SpinUntil(() => Value("Speed") == "1000", 5000);
+
+            Assert.Equal("M1_1-2", Mobile.GenerateDefaultConfigurationName());
+            Mobile.SaveCloneConfiguration("MyClone");
+            Mobile.SaveCloudConfigurationRequest("Mine");
+            string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine), 5000));
+            Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
+            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
+            Assert.True(Mobile.DeleteLocalConfiguration(mine));
+            Assert.DoesNotContain(mine, Mobile.GetAllConfigurations());
+
+            var unknown = new Configuration(new ConfigurationData { Name = "Other", Parameters = new[] { new ParameterData { Name = "Nope", Value = "1" } } }, Mobile.Workspace);
+            Assert.False(Mobile.ApplyConfiguration(unknown, null, out diagnostics));
+            Assert.Equal("Nope", diagnostics.Issues.Single().Parameter);
+        }
+
+        [Fact]
+        public void WhileIdleTheKeepAlivePingsTheDevice_AndALostDeviceClosesTheWorkspace()
+        {
+            Open();
+            var requests = new List<byte>();
+            ((ModbusDevice)Mobile.LegacyManager.ModbusMaster).Transport.WriteExecuted += (sender, e) => { lock (requests) requests.Add(e.Message.FunctionCode); };
+            Mobile.LegacyManager.ModbusManager.StopMonitoring();
+            Assert.True(SpinWait.SpinUntil(() => { lock (requests) return requests.Contains(0x11); }, 8000));
+
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
+            Mobile.LegacyManager.ModbusManager.StartMonitoring();
+            session.Controller.Dispose();
+            Assert.Equal(ApplicaStrings.ConnectionLost, session.Confirm());
+            Assert.True(closed.Wait(5000));
+            Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
         }
     }
 }
