@@ -104,10 +104,7 @@ namespace Rendarel.Services
                     Name = tmpResult.swName,
                     Version = tmpResult.swVers
                 },
-                Parameters = tmpResult.isai_main.Items?.Select(p => new ParameterInfo
-                    {
-                        Name = p.name
-                    })
+                Parameters = tmpResult.isai_main.Items?.Select(p => CreateParameterInfo(tmpResult, p))
                     .ToArray() ??
                              new ParameterInfo[0]
             };

@@ -55,6 +55,7 @@ namespace Rendarel.Tests.Commissioning
             WipeHistory = 0x10000, YearMonth = 0x20000, DayHour = 0x40000, MinSec = 0x80000, Editable = 0x10000000;
 
         private readonly string root = Directory.CreateTempSubdirectory("workspace").FullName;
+        private string Packages => Path.Combine(root, "packages");
         private readonly ContentServerStandIn content;
         private LegacyManager legacy;
         private AlertDialog answered;
@@ -64,7 +65,7 @@ namespace Rendarel.Tests.Commissioning
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
             Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
-            content = new ContentServerStandIn(WritePackage(Path.Combine(root, "packages")), Path.Combine(root, "uploads"), 0);
+            content = new ContentServerStandIn(WritePackage(Packages), Path.Combine(root, "uploads"), 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
             File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
             WriteLocalContent();
@@ -242,11 +243,29 @@ namespace Rendarel.Tests.Commissioning
             return folder;
         }
 
+        /// <summary>Puts on the content stand-in the package of a product whose model the package holds, with a profile of all its parameters.</summary>
+        public WorkspacePathsProvider AddPackage(Guid oem, Guid project, string version, string machine, CommissioningInfo model, string profile)
+        {
+            WorkspacePathsProvider paths = Package(Packages, oem, project, version, machine);
+            Directory.CreateDirectory(paths.MemoryLayoutFolder);
+            File.WriteAllText(Path.Combine(paths.MemoryLayoutFolder, "model.stc"), JsonConvert.SerializeObject(model));
+            SecuredData<ProfileData>.Save(new ProfileData(profile) { Info = model.Info, Parameters = model.Parameters.Select(item => new ParameterData { Name = item.Name }).ToArray() },
+                Path.Combine(paths.ProfilesFolder, profile + ".stprofile"), true);
+            return paths;
+        }
+
+        private static WorkspacePathsProvider Package(string folder, Guid oem, Guid project, string version, string machine)
+        {
+            var paths = new WorkspacePathsProvider { AppFolder = folder };
+            paths.SetProductPath(oem, project, version, machine);
+            Directory.CreateDirectory(paths.VersionFolder);
+            File.WriteAllText(paths.ManifestFilePath, "{\"PackageRevision\":\"1\",\"MachineCode\":\"" + machine + "\",\"PackageMeaningufulName\":\"Boiler package\"}");
+            return paths;
+        }
+
         private static string WritePackage(string folder)
         {
-            WorkspacePathsProvider paths = Paths(folder);
-            Directory.CreateDirectory(paths.VersionFolder);
-            File.WriteAllText(paths.ManifestFilePath, "{\"PackageRevision\":\"1\",\"MachineCode\":\"" + Machine + "\",\"PackageMeaningufulName\":\"Boiler package\"}");
+            WorkspacePathsProvider paths = Package(folder, Oem, Project, "1.2", Machine);
             var info = new ApplicationInfo { Guid = Project, Version = "1.2" };
             string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS" };
             SecuredData<ProfileData>.Save(new ProfileData("Operator") { Info = info, Parameters = all.Skip(1).Select(name => new ParameterData { Name = name, Tags = name == "Level" ? new[] { "Tank" } : name == "Speed" || name == "Mode" ? new[] { "Motor" } : new string[0] }).ToArray() },

@@ -11,16 +11,25 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Applica.Resources;
+using ArmillaCloud;
+using CpcoWebController;
 using ObvaVex;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
+using ObvaVex.Mobile.NFC;
 using ObvaVex.Modbus.Device;
+using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
+using PgdxDisplay;
+using Rendarel.Pgdx;
+using Rendarel.NFC;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
+using Rendarel.Tests.NFC;
 using Xunit;
 
 namespace Rendarel.Tests.Services
@@ -43,6 +52,8 @@ namespace Rendarel.Tests.Services
             session.Choose("Operator");
             Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000));
         }
+
+        private static readonly ParameterInfo[] Speed = { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT } };
 
         private string Value(string name)
         {
@@ -148,6 +159,79 @@ namespace Rendarel.Tests.Services
             Assert.Equal(ApplicaStrings.ConnectionLost, session.Confirm());
             Assert.True(closed.Wait(5000));
             Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
+        }
+
+        [Fact]
+        public void TheHeaderOfAnNfcTagLoadsTheWorkspaceOfItsDevice_WhoseParametersAreThenReadFromTheTag()
+        {
+            Guid project = Guid.NewGuid();
+            session.AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
+            {
+                Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
+                Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT } },
+                Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
+            }, "Operator");
+            string tag = Path.GetTempFileName();
+            File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
+            var nfc = IoC.Instance.Resolve<BaseNFCManager>();
+            nfc.SetNfcSource(new NFCFileSource(tag));
+
+            nfc.ReadRequest();
+            Assert.True(Mobile.Workspace.IsOpen);
+            Assert.Equal(("1122334455667788", "MC01"), (Mobile.DeviceInfo.SerialNumber, Mobile.TargetOemInfo.MachineCode));
+            nfc.ReadRequest();
+            Assert.Equal(("1234", "7"), (Mobile.Workspace.GetParameter("Speed").Value, Mobile.Workspace.GetParameter("Level").Value));
+            File.Delete(tag);
+        }
+
+        [Fact]
+        public void ADeviceIsLoadedFromItsPgdxDisplay_ItsParametersReadThroughIt()
+        {
+            using var display = new PgdxDisplayStandIn(0) { Users = { ["admin"] = "1234" }, Tags = { ["Speed"] = "1500" } };
+            string token = PgdxApi.GetToken(display.Address, "admin", "1234").Result.Content.ReadAsStringAsync().Result;
+            Mobile.LoadWorkspacePgdx(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0], token, display.Address);
+            session.Choose("Operator");
+            Assert.Equal("1500", Value("Speed"));
+            Assert.True(Mobile.FirstMonitoringCompleted);
+        }
+
+        [Fact]
+        public void ADeviceIsLoadedFromArmilla_AfterASignInThatKeepsTheToken()
+        {
+            using var cloud = new ArmillaCloudStandIn(0);
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+            cloud.Users.Add(new ArmillaUser { Tenant = cloud.Tenant, Email = "ann@example.com", Password = "s3cret", Name = "Ann" });
+            cloud.Metrics["P1/D1/Speed"] = 1500;
+            var settings = IoC.Instance.Resolve<IRegistryService>();
+            Assert.Null(MobileWorkspace.ArmillaLogin(settings, cloud.Tenant, "ann@example.com", "wrong"));
+            string token = MobileWorkspace.ArmillaLogin(settings, cloud.Tenant, "ann@example.com", "s3cret");
+            try
+            {
+                Assert.True(MobileWorkspace.GetJwtExpirationDate(token) > DateTime.UtcNow);
+                Assert.Equal((token, cloud.Tenant), (Mobile.GetToken(), Mobile.GetTenant()));
+                Mobile.LoadWorkspaceArmilla(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0],
+                    token, cloud.Tenant, "ann@example.com", "s3cret", "P1", "D1");
+                session.Choose("Operator");
+                Assert.Equal("1500", Value("Speed"));
+            }
+            finally
+            {
+                new[] { "ContentTenant", "ContentUser", "ContentPassword", "ContentToken" }.ForEach(key => settings.Remove(key));
+            }
+        }
+
+        [Fact]
+        public void ACpcoControllerIsLoadedFromItsWebServer_ItsParametersNamedByTheModelOfItsPackage()
+        {
+            using var controller = new CpcoWebStandIn(0) { Variables = { ["Speed"] = "21.5" } };
+            Guid project = Guid.NewGuid();
+            WorkspacePathsProvider package = session.AddPackage(WorkspaceSession.Oem, project, "2.1", WorkspaceSession.Machine, new CommissioningInfo { Info = new ApplicationInfo { Guid = project } }, "Operator");
+            File.WriteAllText(Path.Combine(package.MemoryLayoutFolder, "model.xml"), "<i:isai xmlns:i='http://www.pribero.com/pco_os/isai/ixml' swName='Chiller' swVers='2.1'>"
+                + "<isai_main><var id='1' name='Speed' type='5' uom='0' w='1'/><var id='2' name='Hours' type='7' uom='0' w='0'/></isai_main>"
+                + "<isai_ext extNr='2'><e varId='1' n='Speed' d='Fan speed'/><e varId='2' n='Hours' d='Working hours'/></isai_ext></i:isai>");
+            Mobile.LoadWorkspaceCpcoWeb(WorkspaceSession.Oem.ToString(), project.ToString(), "2.1", WorkspaceSession.Machine, new[] { "Speed" }, controller.Address, new string[0]);
+            Assert.Equal("21.5", Value("Speed"));
+            Assert.Equal(new[] { "Speed" }, Mobile.Workspace.Parameters.Select(parameter => parameter.Name));
         }
     }
 }
