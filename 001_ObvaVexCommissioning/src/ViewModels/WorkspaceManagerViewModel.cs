@@ -10,6 +10,7 @@ namespace ObvaVex.Commissioning.ViewModels
     using ObvaVex.Commissioning.BusinessModels;
     using ObvaVex.Commissioning.DataModels;
     using ObvaVex.Commissioning.Resources;
+    using ObvaVex.Commissioning.Services;
     using ObvaVex.Communication;
     using ObvaVex.Components.Commands;
     using ObvaVex.Components.Services;
@@ -481,6 +482,25 @@ namespace ObvaVex.Commissioning.ViewModels
                     parameter.Watch.IsMonitored = monitor;
                 }
             }
+        }
+
+        /// <summary>
+        /// Tells whether the device clock can be set through the profile: it holds the three clock
+        /// parameters on the device.
+        /// </summary>
+        public bool CanSetTime(Profile profile)
+        {
+            List<ParameterAttributes> attributes = profile.Parameters.Where(item => item.Watch != null).SelectMany(item => item.Attributes).ToList();
+            return new[] { ParameterAttributes.YearMonthParameter, ParameterAttributes.DayHourParameter, ParameterAttributes.MinSecParameter }.All(attributes.Contains);
+        }
+
+        /// <summary>
+        /// Tells whether the profile shows a unit that another zone of units shows otherwise.
+        /// </summary>
+        public bool CanChangeUoM(Profile profile)
+        {
+            IList<ConversionZone> zones = IoC.Instance.Resolve<ConversionService>().AvailableZones;
+            return profile.Parameters.Any(item => item.UoM != null && zones.Any(zone => zone.Symbols.ContainsKey(item.UoM)));
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace ObvaVex.Components.Services
         /// <summary>
         /// A choice among the values, the default one selected
         /// </summary>
-        public DialogInputSettings(string message, string title, IEnumerable<string> values, bool multiSelect, string defaultValue, CancellationToken? token)
+        public DialogInputSettings(string message, string title, IEnumerable<string> values, bool multiSelect, string defaultValue, CancellationToken? token = null)
             : this(title, defaultValue, values)
         {
             Message = message;

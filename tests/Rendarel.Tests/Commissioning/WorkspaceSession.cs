@@ -55,7 +55,9 @@ namespace Rendarel.Tests.Commissioning
             WipeHistory = 0x10000, YearMonth = 0x20000, DayHour = 0x40000, MinSec = 0x80000, Editable = 0x10000000;
 
         private readonly string root = Directory.CreateTempSubdirectory("workspace").FullName;
-        private string Packages => Path.Combine(root, "packages");
+        public string Packages => Path.Combine(root, "packages");
+
+        public string Uploads => Path.Combine(root, "uploads");
         private readonly ContentServerStandIn content;
         private LegacyManager legacy;
         private AlertDialog answered;
@@ -65,7 +67,7 @@ namespace Rendarel.Tests.Commissioning
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
             Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
-            content = new ContentServerStandIn(WritePackage(Packages), Path.Combine(root, "uploads"), 0);
+            content = new ContentServerStandIn(WritePackage(Packages), Uploads, 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
             File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
             WriteLocalContent();
@@ -88,6 +90,7 @@ namespace Rendarel.Tests.Commissioning
                 IoC.Instance.Register<WorkspaceDesignerViewModel, MobileWorkspace>(true);
                 IoC.Instance.Register<IRegistryService, MobileSettingsService>(true);
                 IoC.Instance.Register<CommunicationStatusService>(true);
+                IoC.Instance.Register<ConversionService>(true);
                 IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
                 IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
                 IoC.Instance.Register<LanguageService, DroidLanguageService>(false);

@@ -30,6 +30,7 @@ using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
 using Rendarel.Tests.NFC;
+using Rendarel.Utils;
 using Xunit;
 
 namespace Rendarel.Tests.Services
@@ -42,7 +43,10 @@ namespace Rendarel.Tests.Services
 
         public void Dispose()
         {
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
             Mobile.Close();
+            closed.Wait(10000);
             session.Dispose();
         }
 
@@ -72,6 +76,7 @@ namespace Rendarel.Tests.Services
             Assert.True(Mobile.DataLoaded);
             Assert.Equal("Operator", Mobile.ActiveProfile.Name);
             Assert.Equal("1500", Value("Speed"));
+            Assert.True(Mobile.CanSetTime(Mobile.ActiveProfile) && !Mobile.CanChangeUoM(Mobile.ActiveProfile));
             IoC.Instance.Resolve<IRegistryService>().TryGetValue(RegistryKeys.GetProductKey("ModbusNode", name), out string node);
             Assert.Equal("1", node);
             Value("Al_2_Status");
@@ -192,7 +197,7 @@ namespace Rendarel.Tests.Services
             Mobile.LoadWorkspacePgdx(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0], token, display.Address);
             session.Choose("Operator");
             Assert.Equal("1500", Value("Speed"));
-            Assert.True(Mobile.FirstMonitoringCompleted);
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 5000));
         }
 
         [Fact]
@@ -232,6 +237,50 @@ namespace Rendarel.Tests.Services
             Mobile.LoadWorkspaceCpcoWeb(WorkspaceSession.Oem.ToString(), project.ToString(), "2.1", WorkspaceSession.Machine, new[] { "Speed" }, controller.Address, new string[0]);
             Assert.Equal("21.5", Value("Speed"));
             Assert.Equal(new[] { "Speed" }, Mobile.Workspace.Parameters.Select(parameter => parameter.Name));
+        }
+
+        [Fact]
+        public void CachedPeriodicLogsAreExportedToExcelWhenTheUserAgrees_AndTheExportsPurged()
+        {
+            var settings = IoC.Instance.Resolve<IRegistryService>();
+            settings.TrySetValue("LogExportFeature", true);
+            try
+            {
+                Open();
+                Assert.Equal(ApplicaStrings.LogFeatureAskToSendExport, session.Confirm());
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*Hourly*.xlsx").Length == 1, 10000));
+                Mobile.ClearOldCachedLogs();
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*.xlsx").Length == 0, 5000));
+            }
+            finally
+            {
+                settings.TrySetValue("LogExportFeature", false);
+            }
+        }
+
+        [Fact]
+        public void ATargetsSystemErrorsAreKeptAndUploaded_TheQueuedLogsAndCrashLogsSent_AndAContentUpdateFound()
+        {
+            using var cloud = new ArmillaCloudStandIn(0);
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+            File.WriteAllText(CommissioningConstants.DeviceSystemErrorFilePath, "<errors/>");
+            string crashLogs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CrashLogsQueue"), crash = Guid.NewGuid() + ".txt";
+            Directory.CreateDirectory(crashLogs);
+            File.WriteAllText(Path.Combine(crashLogs, crash), "crash");
+            Assert.True(session.Open());
+
+            RendareltionUtils.UploadDeviceSystemErrors();
+            RendareltionUtils.UploadCrashLogs();
+            RendareltionUtils.UploadLogs();
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(session.Uploads, "device-system-errors"), "*.xml"));
+            Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", crash)));
+            Assert.Contains(cloud.Models.Values, model => model[0] != null);
+            Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
+
+            Assert.False(RendareltionUtils.CheckForCloudUpdates());
+            File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, "{\"PackageRevision\":\"2\"}");
+            Assert.True(RendareltionUtils.CheckForCloudUpdates());
+            Assert.False(RendareltionUtils.CheckForCloudUpdates());
         }
     }
 }
