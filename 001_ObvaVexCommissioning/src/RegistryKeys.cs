@@ -1,6 +1,5 @@
 /*
- * The keys of the settings that the app keeps per product (per OEM, product and version, or per
- * device name).
+ * Keys of the settings that the app keeps per product (e.g. the Modbus node of a device).
  */
 using System.Linq;
 
@@ -9,12 +8,8 @@ namespace ObvaVex.Commissioning
     public static class RegistryKeys
     {
         /// <summary>
-        /// Gets the key of the setting <paramref name="name"/> of the product named by <paramref name="parts"/>:
-        /// the name and the parts joined by '.'
+        /// Gets the key of a setting of a product, e.g. ModbusNode_Boiler or ContentUpdateCheck_oem_product_version
         /// </summary>
-        public static string GetProductKey(string name, params string[] parts)
-        {
-            return string.Join(".", new[] { name }.Concat(parts));
-        }
+        public static string GetProductKey(string name, params string[] parts) => string.Join("_", new[] { name }.Concat(parts));
     }
 }

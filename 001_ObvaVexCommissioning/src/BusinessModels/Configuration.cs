@@ -21,7 +21,7 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public ConfigurationType Type { get; }
 
-        public ApplicationInfo Info { get; }
+        public ApplicationInfo Info { get; set; }
 
         /// <summary>
         /// Gets the workspace parameters that the configuration holds a value for

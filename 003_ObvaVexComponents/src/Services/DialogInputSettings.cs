@@ -48,17 +48,28 @@ namespace ObvaVex.Components.Services
             Validate = validate;
             Token = token;
         }
-        /// <param name="autoSelect">True to take the value at once when it is the only one to choose</param>
-        public DialogInputSettings(string message, string title, IEnumerable<string> inputs, bool autoSelect, string value)
-            : this(title, value, inputs)
+        /// <summary>
+        /// A free text whose icon (a short hint, such as the range allowed) shows as its placeholder
+        /// </summary>
+        public DialogInputSettings(string icon, string message, DialogInputType inputType, Func<string, string> validationCallback)
+            : this(message, null, inputType, icon, validationCallback)
+        {
+        }
+        /// <summary>
+        /// A choice among the values, the default one selected
+        /// </summary>
+        public DialogInputSettings(string message, string title, IEnumerable<string> values, bool multiSelect, string defaultValue, CancellationToken? token = null)
+            : this(title, defaultValue, values)
         {
             Message = message;
-            AutoSelect = autoSelect;
+            MultiSelect = multiSelect;
+            Token = token;
         }
         /// <param name="autoSelect">True to take the value at once when it is the only one to choose</param>
         public DialogInputSettings(string title, IEnumerable<string> inputs, bool autoSelect, string value)
-            : this(null, title, inputs, autoSelect, value)
+            : this(null, title, inputs, false, value)
         {
+            AutoSelect = autoSelect;
         }
         public DialogInputSettings(string title, string selectedValues, IEnumerable<string> predefinedValues)
         {

@@ -1,5 +1,5 @@
 /*
- * What a dialog with no message of its own shows: its title and its buttons.
+ * What a dialog of the platform's own (such as a comparison of two lists) asks: its title and buttons.
  */
 namespace ObvaVex.Components.Services
 {
@@ -14,7 +14,7 @@ namespace ObvaVex.Components.Services
 
         #region Constructors
 
-        public MinimalDialogSettings(string title, DialogButton buttons)
+        public MinimalDialogSettings(string title, DialogButton buttons = DialogButton.OK)
         {
             Title = title;
             Buttons = buttons;

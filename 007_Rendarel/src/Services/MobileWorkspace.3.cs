@@ -19,6 +19,7 @@ using ObvaVex.Commissioning.WebServices;
 using ObvaVex.Components.Services;
 using ObvaVex.Modbus.IO;
 using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Utils;
 using File2CFHelper.HighLevel;
 
@@ -103,10 +104,7 @@ namespace Rendarel.Services
                     Name = tmpResult.swName,
                     Version = tmpResult.swVers
                 },
-                Parameters = tmpResult.isai_main.Items?.Select(p => new ParameterInfo
-                    {
-                        Name = p.name
-                    })
+                Parameters = tmpResult.isai_main.Items?.Select(p => CreateParameterInfo(tmpResult, p))
                     .ToArray() ??
                              new ParameterInfo[0]
             };
@@ -156,12 +154,12 @@ namespace Rendarel.Services
                     new CommissioningLayoutInfo
                     {
                         Type = CommissioningLayoutType.Registers,
-                        Parameters = currentLayout.Variables.Select(p => ConvertToCommissioningInfo(p.Value, pcoOptionalSection.ProtocolKind, pcoOptionalSection.SupervisorExtension))
+                        Parameters = currentLayout.Variables.Select(p => CreateLayoutInfo(p.Value, pcoOptionalSection.ProtocolKind, pcoOptionalSection.SupervisorExtension))
                             ?.ToArray() ?? new ParameterLayoutInfo[0],
                         Name = "Parameters"
                     }
                 },
-                Parameters = currentLayout.Variables.Select(p => ConvertToParameterInfo(p.Value))
+                Parameters = currentLayout.Variables.Select(p => CreateParameterInfo(p.Value))
                     ?.ToArray() ?? new ParameterInfo[0]
             };
 
@@ -223,6 +221,11 @@ namespace Rendarel.Services
         {
             DialogService.ShowMessage(new DialogMessageSettings(ApplicaStrings.ConnectionLost, DialogMessageType.Error, DialogButton.Yes));
             Close();
+        }
+
+        private void Channel_ConnectionStatusChanged(object sender, bool connected)
+        {
+            IsConnectionAlive = connected;
         }
 
         private void Master_OnConnectionLost(object sender, EventArgs e)

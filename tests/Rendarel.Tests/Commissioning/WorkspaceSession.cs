@@ -1,11 +1,12 @@
 /*
  * Test helper: the scene of a workspace. A controller stand-in (its Report Slave ID names the OEM,
  * machine and project; file 11 holds the model with its Modbus and log layouts and an English
- * language pack; file 1000 a log), a content stand-in with the product's package (two profiles,
+ * language pack; file 1000 a log of yesterday), a content stand-in with the product's package (two profiles,
  * Admin guarded by the Pwd parameter, and a factory configuration), the multistate labels and
  * manuals already in the local cache, and the app's services registered as App and MainActivity
  * register them, the dialogs on the Android stand-in. Connect() opens the Modbus link and hands
  * the device to the targets manager, as a connection does; the person at the phone answers.
+ * A mobile session registers the app's workspace, MobileWorkspace, and its services instead.
  */
 using System;
 using Android.App;
@@ -24,6 +25,7 @@ using Plugin.CurrentActivity;
 using ObvaVex;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.Services;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
@@ -33,8 +35,12 @@ using ObvaVex.Services;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.BusinessModels;
 using ObvaVex.Targeting.Services;
+using Rendarel.Droid.Services;
 using Rendarel.Legacy;
 using Rendarel.Modbus;
+using Rendarel.NFC;
+using Rendarel.Services;
+using Rendarel.Services.Contracts;
 using Rendarel.Tests.Modbus;
 using Rendarel.Tests.Targeting;
 
@@ -49,18 +55,21 @@ namespace Rendarel.Tests.Commissioning
             WipeHistory = 0x10000, YearMonth = 0x20000, DayHour = 0x40000, MinSec = 0x80000, Editable = 0x10000000;
 
         private readonly string root = Directory.CreateTempSubdirectory("workspace").FullName;
+        public string Packages => Path.Combine(root, "packages");
+
+        public string Uploads => Path.Combine(root, "uploads");
         private readonly ContentServerStandIn content;
         private LegacyManager legacy;
         private AlertDialog answered;
 
-        public WorkspaceSession()
+        public WorkspaceSession(bool mobile = false)
         {
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
             Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
-            content = new ContentServerStandIn(WritePackage(Path.Combine(root, "packages")), Path.Combine(root, "uploads"), 0);
+            content = new ContentServerStandIn(WritePackage(Packages), Uploads, 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
-            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n");
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
             WriteLocalContent();
 
             FormsFixture.Init();
@@ -76,12 +85,34 @@ namespace Rendarel.Tests.Commissioning
             IoC.Instance.Register<ITargetsManager, TargetsManager>(true);
             IoC.Instance.Register<LegacyManager>(true);
             IoC.Instance.Register<WorkspaceDesignerViewModel>(true);
+            if (mobile)
+            {
+                IoC.Instance.Register<WorkspaceDesignerViewModel, MobileWorkspace>(true);
+                IoC.Instance.Register<IRegistryService, MobileSettingsService>(true);
+                IoC.Instance.Register<CommunicationStatusService>(true);
+                IoC.Instance.Register<ConversionService>(true);
+                IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
+                IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
+                IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
+            }
             Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
         }
 
         public ControllerStandIn Controller { get; }
 
         public WorkspaceDesignerViewModel Workspace { get; }
+
+        public MobileWorkspace Mobile => (MobileWorkspace)Workspace;
+
+        /// <summary>Connects the mobile workspace over the channel as the connection screen does: the node asked, then the workspace loaded.</summary>
+        public ModbusReportSlaveResponse ConnectMobile(ICommChannel channel, string name, string node)
+        {
+            var asked = System.Threading.Tasks.Task.Run(() => Mobile.GetReportSlaveID(channel, name, null));
+            Type(node);
+            ModbusReportSlaveResponse response = asked.Result;
+            Mobile.LoadWorkspaceModbus(channel, false, false, response);
+            return response;
+        }
 
         /// <summary>Connects the device: its workspace opens in the background.</summary>
         public void Connect()
@@ -211,15 +242,33 @@ namespace Rendarel.Tests.Commissioning
             using (var writer = new TarWriter(tar, TarEntryFormat.Ustar, true))
                 writer.WriteEntry(new UstarTarEntry(TarEntryType.RegularFile, "EN") { DataStream = new MemoryStream(Encoding.UTF8.GetBytes("{\"Values\":[{\"Name\":\"Speed\",\"Text\":\"Fan speed\"}]}")) });
             File.WriteAllBytes(Path.Combine(folder, "file11.bin"), stc.Concat(new byte[stc.Length % 2]).Concat(ControllerSession.Datablock(2, tar.ToArray())).ToArray());
-            File.WriteAllBytes(Path.Combine(folder, "file1000.bin"), DataLogsTests.BuildImage());
+            File.WriteAllBytes(Path.Combine(folder, "file1000.bin"), DataLogsTests.BuildImage((uint)(DateTime.UtcNow.AddDays(-1) - DateAndTime.MinValue).TotalSeconds));
             return folder;
+        }
+
+        /// <summary>Puts on the content stand-in the package of a product whose model the package holds, with a profile of all its parameters.</summary>
+        public WorkspacePathsProvider AddPackage(Guid oem, Guid project, string version, string machine, CommissioningInfo model, string profile)
+        {
+            WorkspacePathsProvider paths = Package(Packages, oem, project, version, machine);
+            Directory.CreateDirectory(paths.MemoryLayoutFolder);
+            File.WriteAllText(Path.Combine(paths.MemoryLayoutFolder, "model.stc"), JsonConvert.SerializeObject(model));
+            SecuredData<ProfileData>.Save(new ProfileData(profile) { Info = model.Info, Parameters = model.Parameters.Select(item => new ParameterData { Name = item.Name }).ToArray() },
+                Path.Combine(paths.ProfilesFolder, profile + ".stprofile"), true);
+            return paths;
+        }
+
+        private static WorkspacePathsProvider Package(string folder, Guid oem, Guid project, string version, string machine)
+        {
+            var paths = new WorkspacePathsProvider { AppFolder = folder };
+            paths.SetProductPath(oem, project, version, machine);
+            Directory.CreateDirectory(paths.VersionFolder);
+            File.WriteAllText(paths.ManifestFilePath, "{\"PackageRevision\":\"1\",\"MachineCode\":\"" + machine + "\",\"PackageMeaningufulName\":\"Boiler package\"}");
+            return paths;
         }
 
         private static string WritePackage(string folder)
         {
-            WorkspacePathsProvider paths = Paths(folder);
-            Directory.CreateDirectory(paths.VersionFolder);
-            File.WriteAllText(paths.ManifestFilePath, "{\"PackageRevision\":\"1\",\"MachineCode\":\"" + Machine + "\",\"PackageMeaningufulName\":\"Boiler package\"}");
+            WorkspacePathsProvider paths = Package(folder, Oem, Project, "1.2", Machine);
             var info = new ApplicationInfo { Guid = Project, Version = "1.2" };
             string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS" };
             SecuredData<ProfileData>.Save(new ProfileData("Operator") { Info = info, Parameters = all.Skip(1).Select(name => new ParameterData { Name = name, Tags = name == "Level" ? new[] { "Tank" } : name == "Speed" || name == "Mode" ? new[] { "Motor" } : new string[0] }).ToArray() },

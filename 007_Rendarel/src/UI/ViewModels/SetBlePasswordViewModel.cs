@@ -25,7 +25,7 @@ namespace Rendarel.UI.ViewModels
             var loading = new LoadingOperation(title: null, message: RendarelStrings.Bluetooth);
             LoadingService.ExecuteOperationAsync(loading, () =>
             {
-                bool? operationResult = MobileWorkspace.SetBlePassword(bluetoothChannel.SetChannelPassword);
+                bool? operationResult = bluetoothChannel.SetChannelPassword(MobileWorkspace.SetBlePassword);
                 if (operationResult != null)
                 {
                     if ((bool)operationResult)

@@ -1,0 +1,286 @@
+/*
+ * The jobs of the app's workspace, MobileWorkspace, resolved as App.InitIoC registers it, on the
+ * controller stand-in (Modbus over TCP and over the Bluetooth LE stand-in), an NFC tag, the
+ * Pgdx, Armilla and cpCO web stand-ins, with the product package from the content stand-in.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Applica.Resources;
+using ArmillaCloud;
+using CpcoWebController;
+using ObvaVex;
+using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.BusinessModels;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Communication;
+using ObvaVex.Components.Services;
+using ObvaVex.Mobile.NFC;
+using ObvaVex.Modbus.Device;
+using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
+using PgdxDisplay;
+using Rendarel.Pgdx;
+using Rendarel.NFC;
+using Rendarel.Services;
+using Rendarel.Services.Contracts;
+using Rendarel.Tests.Commissioning;
+using Rendarel.Tests.NFC;
+using Rendarel.Utils;
+using Xunit;
+
+namespace Rendarel.Tests.Services
+{
+    public sealed class MobileWorkspaceTests : IDisposable
+    {
+        private readonly WorkspaceSession session = new WorkspaceSession(true);
+
+        private MobileWorkspace Mobile => session.Mobile;
+
+        public void Dispose()
+        {
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
+            Mobile.Close();
+            closed.Wait(10000);
+            session.Dispose();
+        }
+
+        private void Open()
+        {
+            session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), Guid.NewGuid().ToString(), "1");
+            session.Choose("Operator");
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000));
+        }
+
+        private static readonly ParameterInfo[] Speed = { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT } };
+
+        private string Value(string name)
+        {
+            SpinWait.SpinUntil(() => Mobile.ActiveProfile.GetParameter(name)?.Value != null, 5000);
+            return Mobile.ActiveProfile.GetParameter(name)?.Value;
+        }
+
+        [Fact]
+        public void AModbusDeviceOverTcpIsAskedItsNode_LoadedWithItsProfile_Monitored_AndItsAlarmsAndLogsRead()
+        {
+            string name = Guid.NewGuid().ToString();
+            Assert.NotNull(session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), name, "1"));
+            session.Choose("Operator");
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000));
+
+            Assert.True(Mobile.DataLoaded);
+            Assert.Equal("Operator", Mobile.ActiveProfile.Name);
+            Assert.Equal("1500", Value("Speed"));
+            Assert.True(Mobile.CanSetTime(Mobile.ActiveProfile) && !Mobile.CanChangeUoM(Mobile.ActiveProfile));
+            IoC.Instance.Resolve<IRegistryService>().TryGetValue(RegistryKeys.GetProductKey("ModbusNode", name), out string node);
+            Assert.Equal("1", node);
+            Value("Al_2_Status");
+            Assert.Equal(new[] { "3" }, Mobile.GetActiveAlarms().Select(alarm => alarm.Code.Value));
+            Assert.Equal(2, Mobile.GetAlarmsHistory().Count());
+            Assert.True(IoC.Instance.Resolve<ILogsDbService>().HasLogsForDevice("0000000000ABCDEF"));
+            Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*.ini"), file => File.ReadAllText(file).Contains(WorkspaceSession.Project.ToString()));
+        }
+
+        [Fact]
+        public void AWrongNodeIsReported_ThenTheDeviceOverBluetoothIsLoaded_RenamedAndGivenAPassword()
+        {
+            var config = new BLEConfig();
+            var device = new Plugin.BluetoothLE.Device("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB");
+            device.AddCharacteristic(information, new Guid("00002A24-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("CTRL-1"));
+            device.AddCharacteristic(information, new Guid("00002A29-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("Maker"));
+            device.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes("00000000"));
+            var channel = new CommChannelBluetoothLE(device, config);
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
+
+            var wrong = Task.Run(() => Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
+            session.Type("9");
+            var failing = Task.Run(() => Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result));
+            Assert.Equal(ApplicaStrings.UnableToLoadWorkspace, session.Confirm());
+            Assert.True(closed.Wait(5000));
+
+            session.ConnectMobile(channel, Guid.NewGuid().ToString(), "1");
+            session.Choose("Operator");
+            Assert.Equal("1500", Value("Speed"));
+            Assert.Equal(("CTRL-1", "Maker"), (Mobile.BLEDeviceInformation.ModelNumberString, Mobile.BLEDeviceInformation.ManufacturerNameString));
+
+            Assert.True(Mobile.SetBleName("Boiler 2"));
+            Assert.Equal(("Boiler 2", "Boiler 2"), (device.Name, Mobile.BleDeviceName));
+            Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*_0x0000000000ABCDEF.ini"), file => File.ReadAllText(file).Contains("Boiler 2"));
+
+            var setting = Task.Run(() => channel.SetChannelPassword(Mobile.SetBlePassword));
+            session.Type("short");
+            Assert.Equal(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8), session.Confirm());
+            session.Type("12345678");
+            Assert.True(setting.Result);
+            Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
+        }
+
+        [Fact]
+        public void ConfigurationsAreListedLoadedSavedClonedAndDeleted_AndAppliedToTheDevice()
+        {
+            Open();
+            var files = Mobile.GetAllConfigurations().ToList();
+            Assert.Equal(new[] { "Clone1.stclone", "Factory.stconfiguration" }, files.Select(Path.GetFileName).OrderBy(file => file));
+            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(files.First(file => file.EndsWith("Factory.stconfiguration"))), null, out var diagnostics));
+            Assert.Empty(diagnostics.Issues);
+            Assert.Equal(1000, session.Register(100, 1000));
+            SpinWait.SpinUntil(() => Value("Speed") == "1000", 5000);
+
+            Assert.Equal("M1_1-2", Mobile.GenerateDefaultConfigurationName());
+            Mobile.SaveCloneConfiguration("MyClone");
+            Mobile.SaveCloudConfigurationRequest("Mine");
+            string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine), 5000));
+            Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
+            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
+            Assert.True(Mobile.DeleteLocalConfiguration(mine));
+            Assert.DoesNotContain(mine, Mobile.GetAllConfigurations());
+
+            var unknown = new Configuration(new ConfigurationData { Name = "Other", Parameters = new[] { new ParameterData { Name = "Nope", Value = "1" } } }, Mobile.Workspace);
+            Assert.False(Mobile.ApplyConfiguration(unknown, null, out diagnostics));
+            Assert.Equal("Nope", diagnostics.Issues.Single().Parameter);
+        }
+
+        [Fact]
+        public void WhileIdleTheKeepAlivePingsTheDevice_AndALostDeviceClosesTheWorkspace()
+        {
+            Open();
+            var requests = new List<byte>();
+            ((ModbusDevice)Mobile.LegacyManager.ModbusMaster).Transport.WriteExecuted += (sender, e) => { lock (requests) requests.Add(e.Message.FunctionCode); };
+            Mobile.LegacyManager.ModbusManager.StopMonitoring();
+            Assert.True(SpinWait.SpinUntil(() => { lock (requests) return requests.Contains(0x11); }, 8000));
+
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
+            Mobile.LegacyManager.ModbusManager.StartMonitoring();
+            session.Controller.Dispose();
+            Assert.Equal(ApplicaStrings.ConnectionLost, session.Confirm());
+            Assert.True(closed.Wait(5000));
+            Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
+        }
+
+        [Fact]
+        public void TheHeaderOfAnNfcTagLoadsTheWorkspaceOfItsDevice_WhoseParametersAreThenReadFromTheTag()
+        {
+            Guid project = Guid.NewGuid();
+            session.AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
+            {
+                Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
+                Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT } },
+                Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
+            }, "Operator");
+            string tag = Path.GetTempFileName();
+            File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
+            var nfc = IoC.Instance.Resolve<BaseNFCManager>();
+            nfc.SetNfcSource(new NFCFileSource(tag));
+
+            nfc.ReadRequest();
+            Assert.True(Mobile.Workspace.IsOpen);
+            Assert.Equal(("1122334455667788", "MC01"), (Mobile.DeviceInfo.SerialNumber, Mobile.TargetOemInfo.MachineCode));
+            nfc.ReadRequest();
+            Assert.Equal(("1234", "7"), (Mobile.Workspace.GetParameter("Speed").Value, Mobile.Workspace.GetParameter("Level").Value));
+            File.Delete(tag);
+        }
+
+        [Fact]
+        public void ADeviceIsLoadedFromItsPgdxDisplay_ItsParametersReadThroughIt()
+        {
+            using var display = new PgdxDisplayStandIn(0) { Users = { ["admin"] = "1234" }, Tags = { ["Speed"] = "1500" } };
+            string token = PgdxApi.GetToken(display.Address, "admin", "1234").Result.Content.ReadAsStringAsync().Result;
+            Mobile.LoadWorkspacePgdx(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0], token, display.Address);
+            session.Choose("Operator");
+            Assert.Equal("1500", Value("Speed"));
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 5000));
+        }
+
+        [Fact]
+        public void ADeviceIsLoadedFromArmilla_AfterASignInThatKeepsTheToken()
+        {
+            using var cloud = new ArmillaCloudStandIn(0);
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+            cloud.Users.Add(new ArmillaUser { Tenant = cloud.Tenant, Email = "ann@example.com", Password = "s3cret", Name = "Ann" });
+            cloud.Metrics["P1/D1/Speed"] = 1500;
+            var settings = IoC.Instance.Resolve<IRegistryService>();
+            Assert.Null(MobileWorkspace.ArmillaLogin(settings, cloud.Tenant, "ann@example.com", "wrong"));
+            string token = MobileWorkspace.ArmillaLogin(settings, cloud.Tenant, "ann@example.com", "s3cret");
+            try
+            {
+                Assert.True(MobileWorkspace.GetJwtExpirationDate(token) > DateTime.UtcNow);
+                Assert.Equal((token, cloud.Tenant), (Mobile.GetToken(), Mobile.GetTenant()));
+                Mobile.LoadWorkspaceArmilla(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0],
+                    token, cloud.Tenant, "ann@example.com", "s3cret", "P1", "D1");
+                session.Choose("Operator");
+                Assert.Equal("1500", Value("Speed"));
+            }
+            finally
+            {
+                new[] { "ContentTenant", "ContentUser", "ContentPassword", "ContentToken" }.ForEach(key => settings.Remove(key));
+            }
+        }
+
+        [Fact]
+        public void ACpcoControllerIsLoadedFromItsWebServer_ItsParametersNamedByTheModelOfItsPackage()
+        {
+            using var controller = new CpcoWebStandIn(0) { Variables = { ["Speed"] = "21.5" } };
+            Guid project = Guid.NewGuid();
+            WorkspacePathsProvider package = session.AddPackage(WorkspaceSession.Oem, project, "2.1", WorkspaceSession.Machine, new CommissioningInfo { Info = new ApplicationInfo { Guid = project } }, "Operator");
+            File.WriteAllText(Path.Combine(package.MemoryLayoutFolder, "model.xml"), "<i:isai xmlns:i='http://www.pribero.com/pco_os/isai/ixml' swName='Chiller' swVers='2.1'>"
+                + "<isai_main><var id='1' name='Speed' type='5' uom='0' w='1'/><var id='2' name='Hours' type='7' uom='0' w='0'/></isai_main>"
+                + "<isai_ext extNr='2'><e varId='1' n='Speed' d='Fan speed'/><e varId='2' n='Hours' d='Working hours'/></isai_ext></i:isai>");
+            Mobile.LoadWorkspaceCpcoWeb(WorkspaceSession.Oem.ToString(), project.ToString(), "2.1", WorkspaceSession.Machine, new[] { "Speed" }, controller.Address, new string[0]);
+            Assert.Equal("21.5", Value("Speed"));
+            Assert.Equal(new[] { "Speed" }, Mobile.Workspace.Parameters.Select(parameter => parameter.Name));
+        }
+
+        [Fact]
+        public void CachedPeriodicLogsAreExportedToExcelWhenTheUserAgrees_AndTheExportsPurged()
+        {
+            var settings = IoC.Instance.Resolve<IRegistryService>();
+            settings.TrySetValue("LogExportFeature", true);
+            try
+            {
+                Open();
+                Assert.Equal(ApplicaStrings.LogFeatureAskToSendExport, session.Confirm());
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*Hourly*.xlsx").Length == 1, 10000));
+                Mobile.ClearOldCachedLogs();
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*.xlsx").Length == 0, 5000));
+            }
+            finally
+            {
+                settings.TrySetValue("LogExportFeature", false);
+            }
+        }
+
+        [Fact]
+        public void ATargetsSystemErrorsAreKeptAndUploaded_TheQueuedLogsAndCrashLogsSent_AndAContentUpdateFound()
+        {
+            using var cloud = new ArmillaCloudStandIn(0);
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+            File.WriteAllText(CommissioningConstants.DeviceSystemErrorFilePath, "<errors/>");
+            string crashLogs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CrashLogsQueue"), crash = Guid.NewGuid() + ".txt";
+            Directory.CreateDirectory(crashLogs);
+            File.WriteAllText(Path.Combine(crashLogs, crash), "crash");
+            Assert.True(session.Open());
+
+            RendareltionUtils.UploadDeviceSystemErrors();
+            RendareltionUtils.UploadCrashLogs();
+            RendareltionUtils.UploadLogs();
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(session.Uploads, "device-system-errors"), "*.xml"));
+            Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", crash)));
+            Assert.Contains(cloud.Models.Values, model => model[0] != null);
+            Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
+
+            Assert.False(RendareltionUtils.CheckForCloudUpdates());
+            File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, "{\"PackageRevision\":\"2\"}");
+            Assert.True(RendareltionUtils.CheckForCloudUpdates());
+            Assert.False(RendareltionUtils.CheckForCloudUpdates());
+        }
+    }
+}
