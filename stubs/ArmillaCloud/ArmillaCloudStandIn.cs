@@ -1,10 +1,11 @@
 /*
  * Stand-in for the Armilla cloud: its REST API over HTTPS on 127.0.0.1, both the base address
- * (sign-in, devices, models, field logs) and the tenant's (users, plants, metric values), from
- * the users, plants, devices and metrics that it holds in memory. It signs in a user whose
- * password is right with a JWT that it accepts as Bearer until it expires, and keeps what is
- * registered, written and uploaded. Its certificate, made at start for 127.0.0.1 and localhost,
- * is trusted by the current user until Dispose. A port of 0 takes a free one.
+ * (sign-in, devices, models, field logs) and the tenant's (users, plants, the devices monitored in
+ * a plant with their models and metrics, metric values), from the users, plants, devices and
+ * metrics that it holds in memory. It signs in a user whose password is right with a JWT that it
+ * accepts as Bearer until it expires, and keeps what is registered, written and uploaded. Its
+ * certificate, made at start for 127.0.0.1 and localhost, is trusted by the current user until
+ * Dispose. A port of 0 takes a free one.
  */
 using System;
 using System.Buffers.Text;
@@ -148,12 +149,22 @@ namespace ArmillaCloud
                 return caller == null ? Results.Unauthorized() : user == null ? Results.NotFound()
                     : Results.Json(new { id = user.Email, name = user.Name, surname = user.Surname, langs = "en", profile = 0, group = new string[0], profiles = user.Profiles });
             });
-            app.MapGet("/api/plants", (HttpRequest request) =>
-            {
-                var plants = Plants.Select(p => new { id = p.Id, descr = p.Descriptions, timezone = p.TimeZone, latitude = p.Latitude, longitude = p.Longitude }).ToArray();
-                return Caller(request) == null ? Results.Unauthorized() : Results.Json(new { size = plants.Length, resources = plants });
-            });
+            foreach (var route in new[] { "/api/plants", "/api/tera/plants" })
+                app.MapGet(route, (HttpRequest request) => Resources(request, Plants,
+                    p => new { id = p.Id, descr = p.Descriptions, timezone = p.TimeZone, latitude = p.Latitude, longitude = p.Longitude }));
+            app.MapGet("/api/tera/plants/{plant}/devices", (HttpRequest request, string plant) =>
+                Resources(request, Plants.FirstOrDefault(p => p.Id == plant)?.Devices, d => new
+                {
+                    id = d.Id, descr = d.Descriptions, connection_status = d.Connected, oem_id = d.OemId, mac_code = d.MachineCode
+                }));
             var tera = "/api/tera/plants/{plant}/devices/{device}";
+            app.MapGet(tera + "/models", (HttpRequest request, string plant, string device) =>
+                Resources(request, Device(plant, device)?.Models, m => new { id = m.Id, code = m.Code, ismain = m.IsMain, descr = m.Descriptions }));
+            app.MapGet(tera + "/metrics", (HttpRequest request, string plant, string device) =>
+                Resources(request, Device(plant, device)?.Metrics, m => new
+                {
+                    id = m.Id, um = m.Unit, isalarm = m.IsAlarm, min = m.Min, max = m.Max, decimals = m.Decimals, iswriteable = m.Writeable, descr = m.Descriptions
+                }));
             app.MapGet(tera + "/metrics/{metric}/value", (HttpRequest request, string plant, string device, string metric) =>
                 Caller(request) == null ? Results.Unauthorized()
                 : Metrics.TryGetValue(plant + "/" + device + "/" + metric, out var value) ? Results.Json(new { value }) : Results.NotFound());
@@ -174,6 +185,20 @@ namespace ArmillaCloud
                     .Select(code => new { code, value = Metrics[plant + "/" + device + "/" + code] }).ToArray();
                 return Caller(request) == null ? Results.Unauthorized() : Results.Json(new { metrics = values });
             });
+        }
+
+        /// <summary>
+        /// Answers the caller a page of all <paramref name="items"/> (none: 404)
+        /// </summary>
+        private IResult Resources<T>(HttpRequest request, IEnumerable<T> items, Func<T, object> project)
+        {
+            var resources = items?.Select(project).ToArray();
+            return Caller(request) == null ? Results.Unauthorized() : resources == null ? Results.NotFound() : Results.Json(new { size = resources.Length, resources });
+        }
+
+        private ArmillaDevice Device(string plant, string device)
+        {
+            return Plants.FirstOrDefault(p => p.Id == plant)?.Devices.FirstOrDefault(d => d.Id == device);
         }
 
         private static string Text(JsonElement body, string name)

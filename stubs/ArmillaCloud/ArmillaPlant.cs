@@ -1,4 +1,4 @@
-/* Stand-in for the Armilla cloud: a plant, which devices are placed in. */
+/* Stand-in for the Armilla cloud: a plant, which devices are placed in and monitored from. */
 using System.Collections.Generic;
 
 namespace ArmillaCloud
@@ -20,5 +20,10 @@ namespace ArmillaCloud
         public double? Latitude { get; set; }
 
         public double? Longitude { get; set; }
+
+        /// <summary>
+        /// Gets the devices monitored remotely in the plant
+        /// </summary>
+        public List<ArmillaDevice> Devices { get; } = new List<ArmillaDevice>();
     }
 }

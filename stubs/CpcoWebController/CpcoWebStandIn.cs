@@ -1,8 +1,8 @@
 /*
  * Stand-in for a cpCO controller's web server, on 127.0.0.1, over the variables that it holds in
- * memory: GET /vars?name=A&name=B answers [{name, value}] for the variables it holds, and POST
- * /vars with {name, value} writes one (404 for a variable that it does not hold). A port of 0
- * takes a free one.
+ * memory: GET /vars?name=A&name=B answers [{name, value}] for the variables it holds (with no
+ * name, for all of them), and POST /vars with {name, value} writes one (404 for a variable that
+ * it does not hold). A port of 0 takes a free one.
  */
 using System.Collections.Concurrent;
 using System.Linq;
@@ -48,7 +48,7 @@ namespace CpcoWebController
         protected override void Map(WebApplication app)
         {
             app.MapGet("/vars", (string[] name) =>
-                Results.Json(name.Where(Variables.ContainsKey).Select(n => new { name = n, value = Variables[n] }).ToArray()));
+                Results.Json((name.Length == 0 ? Variables.Keys.ToArray() : name.Where(Variables.ContainsKey)).Select(n => new { name = n, value = Variables[n] }).ToArray()));
             app.MapPost("/vars", (JsonElement body) =>
             {
                 var name = body.GetProperty("name").GetString();

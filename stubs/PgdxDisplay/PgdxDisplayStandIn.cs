@@ -2,8 +2,9 @@
  * Stand-in for the Pgdx display: its HTTP API (/cgi/...) on 127.0.0.1, over the users and the
  * group of tags that it holds in memory. A login with a right password, or as the default user,
  * opens a session whose token is the IDALToken cookie (and the body of the answer); logout ends
- * the sessions. A session reads the group once it has activated it, and writes its tags with
- * writeTags. A port of 0 takes a free one.
+ * the sessions. A session reads the group's metadata (the fields that it asks for, of each tag),
+ * reads the group once it has activated it, and writes its tags with writeTags. A port of 0 takes
+ * a free one.
  */
 using System;
 using System.Collections.Concurrent;
@@ -62,6 +63,11 @@ namespace PgdxDisplay
         /// </summary>
         public ConcurrentDictionary<string, string> Tags { get; } = new ConcurrentDictionary<string, string>();
 
+        /// <summary>
+        /// Gets the metadata of the group's tags by name: each field (e.g. comment, type, accessMode) by name
+        /// </summary>
+        public ConcurrentDictionary<string, Dictionary<string, string>> Metadata { get; } = new ConcurrentDictionary<string, Dictionary<string, string>>();
+
         #endregion
 
         #region Methods
@@ -86,6 +92,19 @@ namespace PgdxDisplay
                 if (!active || Items(request, "gr").Any(group => group != Group))
                     return Results.Conflict();
                 return Results.Json(new { gs = new[] { new { name = Group, tgs = Tags.Select(tag => new { name = tag.Key, value = tag.Value }).ToArray() } } });
+            });
+            app.MapGet("/cgi/readGroupMetadata.json", (HttpRequest request) =>
+            {
+                var token = request.Cookies["IDALToken"];
+                if (token == null || !sessions.ContainsKey(token))
+                    return Results.Unauthorized();
+                if (Items(request, "gr").Any(group => group != Group))
+                    return Results.NotFound();
+                var fields = Enumerable.Range(1, int.TryParse(request.Query["fn"], out var fn) ? fn : 0).Select(i => request.Query["f" + i].ToString()).ToArray();
+                var tags = Tags.Keys.Select(name => fields.Select(field => (field, value: field == "name" ? name
+                    : Metadata.TryGetValue(name, out var metadata) && metadata.TryGetValue(field, out var value) ? value : null))
+                    .Where(item => item.value != null).ToDictionary(item => item.field, item => item.value)).ToArray();
+                return Results.Json(new { gs = new[] { new { name = Group, tgs = tags } } });
             });
             app.MapGet("/cgi/writeTags", (HttpRequest request) =>
             {

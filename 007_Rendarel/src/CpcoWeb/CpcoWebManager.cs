@@ -1,8 +1,9 @@
 /*
  * The HTTP backend of a cpCO controller's web server at the address that the user gives:
  * GET /vars?name=A&name=B answers the values of the named variables as a JSON array of
- * {name, value} (a variable that the controller does not hold is left out), and POST /vars
- * with one {name, value} writes a variable (404 when the controller does not hold it).
+ * {name, value} (a variable that the controller does not hold is left out; with no name, all
+ * its variables), and POST /vars with one {name, value} writes a variable (404 when the
+ * controller does not hold it).
  */
 using Applica.Http;
 using Newtonsoft.Json;
@@ -59,6 +60,23 @@ namespace Applica.CpcoWeb
             catch
             {
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Gets the names of all the variables that the controller holds, or null when it does not answer
+        /// </summary>
+        public async Task<string[]> ReadVariableNames()
+        {
+            try
+            {
+                using (var response = await httpClient.GetAsync("http://" + ip + "/vars"))
+                    return response.StatusCode != HttpStatusCode.OK ? null
+                        : JsonConvert.DeserializeObject<Variable[]>(await response.Content.ReadAsStringAsync()).Select(v => v.Name).ToArray();
+            }
+            catch
+            {
+                return null;
             }
         }
 
