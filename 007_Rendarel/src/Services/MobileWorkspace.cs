@@ -60,6 +60,12 @@ namespace Rendarel.Services
 
         public static bool IsWifiConnectionSupported => true;
 
+        /// <summary>
+        /// More than one way to connect: the home screen shows its tab bar
+        /// </summary>
+        public static bool IsMultipleConnectionTypesSupported => new[] { IsNfcConnectionSupported, IsBleConnectionSupported,
+            IsWifiConnectionSupported, IsRemoteConnectionSupported }.Count(supported => supported) > 1;
+
         public static bool IsAlarmFeatureSupported => false;
 
 

@@ -182,6 +182,7 @@ namespace Rendarel.UI
             IoC.Instance.Register<LegacyManager>(true);
             IoC.Instance.Register<IPosixZoneService, DefaultPosixZoneService>(true);
             IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
+            IoC.Instance.Register<ITaskService, TaskService>(true);
         }
         public static void RegisterBaseUnhandledExceptionManager()
         {
@@ -194,7 +195,7 @@ namespace Rendarel.UI
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            string commonPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string commonPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             string crashLogsPath = PathUtils.Combine(commonPath, "CrashLogsQueue");
             string logInfosPath = PathUtils.Combine(commonPath, "LogInfos", "logInfos.nfo");
             string navLogsDirectory = PathUtils.Combine(commonPath, "NavigationLogs");

@@ -45,8 +45,7 @@ namespace Rendarel.UI.ViewModels
         /// <summary>
         /// More than one way to connect: the tab bar shows
         /// </summary>
-        public bool MultipleConnectionTypesSupported => new[] { MobileWorkspace.IsNfcConnectionSupported, MobileWorkspace.IsBleConnectionSupported,
-            MobileWorkspace.IsWifiConnectionSupported, MobileWorkspace.IsRemoteConnectionSupported }.Count(supported => supported) > 1;
+        public bool MultipleConnectionTypesSupported => MobileWorkspace.IsMultipleConnectionTypesSupported;
 
         public string Title
         {
@@ -106,6 +105,8 @@ namespace Rendarel.UI.ViewModels
         public ICommand CmdBLEPage => cmdBLEPage ?? (cmdBLEPage = new DelegateCommand(ShowBLEPage));
 
         public ICommand SelectedBleItemChangedCommand => selectedBleItemChangedCommand ?? (selectedBleItemChangedCommand = new DelegateCommand(ExecuteConnectBle));
+
+        public ICommand SelectedWifiItemChangedCommand { get; }
 
         #endregion
 

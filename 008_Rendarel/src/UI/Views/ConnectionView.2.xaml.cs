@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 using ObvaVex.Targeting;
 using ObvaVex.Commissioning.WebServices;
-using Plugin.BluetoothLE;
 using Xamarin.Essentials;
 using FFImageLoading.Forms;
 using Rendarel.UI.Views.BaseClasses;

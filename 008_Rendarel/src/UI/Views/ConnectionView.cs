@@ -4,13 +4,11 @@ using Rendarel.UI.CustomControls;
 using Rendarel.UI.Views.BaseClasses;
 using Applica.Resources;
 using FFImageLoading.Forms;
-using ObvaVex.Commissioning.Core.Services;
 using ObvaVex.Communication;
-using ObvaVex.Mobile.Core;
-using ObvaVex.Mobile.Droid;
 using ObvaVex.Targeting;
+using Rendarel.Services;
+using Rendarel.UI.ViewModels;
 using Lottie.Forms;
-using Plugin.BluetoothLE;
 using Xamarin.Forms;
 
 namespace Rendarel.UI.Views {
@@ -401,17 +399,17 @@ namespace Rendarel.UI.Views {
         }
 
         private void SetCustomColor() {
-            if (!ApplicaProductManager.Configuration.IsMultipleConnectionTypesSupported)
+            if (!MobileWorkspace.IsMultipleConnectionTypesSupported)
                 Container.RowDefinitions.RemoveAt(1);
         }
 
         private void SetVisibility() {
             Footer.Children.Remove(PageNFC);
-            if (!ApplicaProductManager.Configuration.IsConnectionTypeSupported(TargetType.RFID)) 
+            if (!MobileWorkspace.IsNfcConnectionSupported) 
                 Footer.RowDefinitions.RemoveAt(1);
-            if (!ApplicaProductManager.Configuration.IsConnectionTypeSupported(TargetType.BLE))
+            if (!MobileWorkspace.IsBleConnectionSupported)
                 Footer.Children.Remove(PageBLE);
-            if (!ApplicaProductManager.Configuration.IsConnectionTypeSupported(TargetType.WIFI))
+            if (!MobileWorkspace.IsWifiConnectionSupported)
                 Footer.Children.Remove(PageWIFI);
         }
         private void ListViewDevices_ItemSelected(object sender, SelectedItemChangedEventArgs e) {
