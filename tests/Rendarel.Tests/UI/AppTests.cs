@@ -6,19 +6,33 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Acr.Settings;
 using Android.App;
 using ObvaVex;
+using Applica.Http;
 using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.WebServices;
 using ObvaVex.Components.Services;
 using Plugin.CurrentActivity;
 using Rendarel.Droid.Services;
 using Rendarel.NFC;
+using Rendarel.Resources;
 using Rendarel.Services;
 using Rendarel.UI;
 using Rendarel.UI.ViewModels;
 using Rendarel.UI.Views;
+using ObvaVex.Mobile.Contracts;
 using ObvaVex.Mobile.Services;
+using ObvaVex.Mobile.Services.Contracts;
+using ObvaVex.Mobile.Utils;
+using Rendarel.ViewModels.DataModel;
 using Xamarin.Forms;
 using Xunit;
 
@@ -29,6 +43,7 @@ namespace Rendarel.Tests.UI
         private readonly string folder = Directory.CreateTempSubdirectory("app").FullName;
         private readonly ISettings settings = CrossSettings.Current;
         private readonly CultureInfo culture = CultureInfo.DefaultThreadCurrentUICulture;
+        private readonly Java.Util.Locale locale = Java.Util.Locale.Default;
 
         public AppTests()
         {
@@ -40,11 +55,14 @@ namespace Rendarel.Tests.UI
         {
             CrossSettings.Current = settings;
             CultureInfo.DefaultThreadCurrentUICulture = culture;
+            Java.Util.Locale.Default = locale;
+            NewProcess();
             CommissioningConstants.ApplicationDataDir = null;
             Directory.Delete(folder, true);
         }
 
-        // As MainActivity.OnCreate: the shared services, those of the Android layer, then the app
+        // As MainActivity.OnCreate: the shared services, those of the Android layer (the base classes of
+        // DroidNFCManager and DroidPlatformService until 008 Droid joins the build), then the app
         private static App Start(bool eulaAccepted = true)
         {
             FormsFixture.Init();
@@ -55,10 +73,26 @@ namespace Rendarel.Tests.UI
             IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
             IoC.Instance.Register<IDialogService, DroidDialogService>(true);
             IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
+            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
+            IoC.Instance.Register<INotificationsUtility, NotificationsUtility>(true);
+            IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
             if (eulaAccepted)
                 IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
             return IoC.Instance.Resolve<App>();
         }
+
+        // A new process builds the list of the app's languages again, from the phone's language
+        private static void NewProcess() =>
+            typeof(LanguageService).GetField("managedLanguages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+        // What the renderer of a page does when the page comes on screen
+        private static T Shown<T>(Page page) where T : Page
+        {
+            ((IPageController)page).SendAppearing();
+            return Assert.IsType<T>(page);
+        }
+
+        private static Page Detail(App app) => ((NavigationPage)((MainMasterDetailPage)app.MainPage).Detail).CurrentPage;
 
         [Fact]
         public void TheEulaComesFirst_OnceAcceptedTheConnectPage()
@@ -71,6 +105,103 @@ namespace Rendarel.Tests.UI
             var home = Assert.IsType<MainMasterDetailPage>(app.MainPage);
             Assert.IsType<ConnectionView>(((NavigationPage)home.Detail).CurrentPage);
             Assert.IsType<MainMasterDetailPage>(Start(false).MainPage);
+        }
+
+        [Fact]
+        public void TheLanguageChosenInTheSettingsIsTheAppsAtTheNextStart()
+        {
+            Java.Util.Locale.Default = new Java.Util.Locale("it", "IT");
+            NewProcess();
+            App app = Start();
+            Assert.Equal("it-IT", CultureInfo.DefaultThreadCurrentUICulture.Name);
+
+            var menu = ((MasterPageView)((MainMasterDetailPage)app.MainPage).Master).MasterPageItems;
+            menu.SelectedItem = menu.ItemsSource.Cast<MasterPageItem>().Single(item => item.Title == RendarelStrings.Settings);
+            var settings = Shown<SettingsView>(Detail(app));
+            var rows = settings.FindByName<Grid>("containerGrid").Children.OfType<ListView>().First();
+            rows.SelectedItem = rows.ItemsSource.Cast<SettingsViewModel.SettingAdapter>().Single(row => row.Name == RendarelStrings.Language);
+            AlertDialog languages = null;
+            SpinWait.SpinUntil(() => (languages = DeviceUser.WaitForDialog(100) as AlertDialog)?.Items?.Count > 0, 5000);
+            DeviceUser.Choose(languages, languages.Items.ToList().FindIndex(item => item.StartsWith("English")));
+            Assert.True(SpinWait.SpinUntil(() => new MobileSettingsService().TryGetValue("RendareltionLanguage", out string chosen, null) && chosen == "en-US", 5000));
+
+            NewProcess();
+            Start();
+            Assert.Equal("en-US", CultureInfo.DefaultThreadCurrentUICulture.Name);
+        }
+
+        [Fact]
+        public void SleepStopsTheLocalWebServer_ResumeStartsItAgain()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[WEBSERVICES]\nPort = {((IPEndPoint)port.LocalEndpoint).Port}\n");
+            port.Stop();
+            App app = Start();
+            app.SendStart();
+            var server = IoC.Instance.Resolve<LocalServersManager>();
+            server.StartListen(); // as a web screen does
+
+            app.SendSleep();
+            Assert.False(server.IsActive || BaseHttpManager.MonitoringEnabled);
+            app.SendResume();
+            Assert.True(server.IsActive && BaseHttpManager.MonitoringEnabled);
+            server.StopListen();
+            app.SendSleep();
+            app.SendResume();
+            Assert.False(server.IsActive);
+        }
+
+        [Fact]
+        public void AViewModelsViewAppearsInTheMasterDetailPage_DisappearOrBackRemovesIt()
+        {
+            App app = Start();
+            var home = (MainMasterDetailPage)app.MainPage;
+            var settings = IoC.Instance.Resolve<SettingsViewModel>();
+            settings.ShowInChildPage = false;
+            settings.Appear();
+            Assert.Same(settings, Assert.IsType<SettingsView>(Detail(app)).BindingContext);
+
+            var credits = IoC.Instance.Resolve<CreditsViewModel>();
+            credits.Appear();
+            Assert.Same(credits, Assert.IsType<CreditsView>(Detail(app)).BindingContext);
+            Assert.Same(settings, credits.Parent);
+            credits.Disappear();
+            Assert.IsType<SettingsView>(Detail(app));
+
+            IoC.Instance.Resolve<InfoViewModel>().Appear();
+            Assert.IsType<InfoView>(Detail(app));
+            home.SendBackButtonPressed();
+            Assert.IsType<SettingsView>(Detail(app));
+        }
+
+        [Fact]
+        public void ACrashIsWrittenWithTheDeviceInformationWhereTheUploaderReadsIt()
+        {
+            string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), device = Guid.NewGuid().ToString();
+            Directory.CreateDirectory(Path.Combine(documents, "LogInfos"));
+            File.WriteAllLines(Path.Combine(documents, "LogInfos", "logInfos.nfo"), new[] { "DeviceGuid:" + device, "ControllaVersion:2.1" }); // as MainActivity writes it
+            App.RegisterBaseUnhandledExceptionManager();
+
+            ExceptionHandling.RaiseAppDomainUnhandledExceptionEvent(new InvalidOperationException("crash of " + device));
+            string log = Directory.GetFiles(Path.Combine(documents, "CrashLogsQueue"), $"*_{device}.txt").Single();
+            string text = File.ReadAllText(log);
+            File.Delete(log);
+            Assert.Contains("ControllaVersion:2.1", text);
+            Assert.Contains("crash of " + device, text);
+        }
+
+        [Fact]
+        public void EveryPageLoadsWithItsViewModel()
+        {
+            Start();
+            foreach (Type type in typeof(App).Assembly.GetTypes().Where(type => typeof(Page).IsAssignableFrom(type) && !type.IsAbstract
+                && type != typeof(WarningsListView))) // its view model asks for the Android layer's mail sender (DroidMailSender, 008 Droid)
+            {
+                Type viewModel = typeof(MasterPageViewModel).Assembly.GetType($"{typeof(MasterPageViewModel).Namespace}.{type.Name}Model");
+                if (viewModel != null)
+                    ((Page)Activator.CreateInstance(type)).BindingContext = typeof(IoC).GetMethod(nameof(IoC.Resolve)).MakeGenericMethod(viewModel).Invoke(IoC.Instance, null);
+            }
         }
     }
 }
