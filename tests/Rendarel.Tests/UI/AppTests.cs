@@ -30,8 +30,6 @@ using Rendarel.UI.ViewModels;
 using Rendarel.UI.Views;
 using ObvaVex.Mobile.Contracts;
 using ObvaVex.Mobile.Services;
-using ObvaVex.Mobile.Services.Contracts;
-using ObvaVex.Mobile.Utils;
 using Rendarel.ViewModels.DataModel;
 using Xamarin.Forms;
 using Xunit;
@@ -57,6 +55,7 @@ namespace Rendarel.Tests.UI
             CultureInfo.DefaultThreadCurrentUICulture = culture;
             Java.Util.Locale.Default = locale;
             NewProcess();
+            MobileWorkspace.LandingViewModelFactory = null; // set by App: a closed workspace shows the connect page
             CommissioningConstants.ApplicationDataDir = null;
             Directory.Delete(folder, true);
         }
@@ -74,7 +73,6 @@ namespace Rendarel.Tests.UI
             IoC.Instance.Register<IDialogService, DroidDialogService>(true);
             IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
             IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
-            IoC.Instance.Register<INotificationsUtility, NotificationsUtility>(true);
             IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
             if (eulaAccepted)
                 IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
@@ -84,13 +82,6 @@ namespace Rendarel.Tests.UI
         // A new process builds the list of the app's languages again, from the phone's language
         private static void NewProcess() =>
             typeof(LanguageService).GetField("managedLanguages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-
-        // What the renderer of a page does when the page comes on screen
-        private static T Shown<T>(Page page) where T : Page
-        {
-            ((IPageController)page).SendAppearing();
-            return Assert.IsType<T>(page);
-        }
 
         private static Page Detail(App app) => ((NavigationPage)((MainMasterDetailPage)app.MainPage).Detail).CurrentPage;
 
@@ -117,7 +108,8 @@ namespace Rendarel.Tests.UI
 
             var menu = ((MasterPageView)((MainMasterDetailPage)app.MainPage).Master).MasterPageItems;
             menu.SelectedItem = menu.ItemsSource.Cast<MasterPageItem>().Single(item => item.Title == RendarelStrings.Settings);
-            var settings = Shown<SettingsView>(Detail(app));
+            var settings = Assert.IsType<SettingsView>(Detail(app));
+            ((IPageController)settings).SendAppearing(); // as its renderer does when the page comes on screen
             var rows = settings.FindByName<Grid>("containerGrid").Children.OfType<ListView>().First();
             rows.SelectedItem = rows.ItemsSource.Cast<SettingsViewModel.SettingAdapter>().Single(row => row.Name == RendarelStrings.Language);
             AlertDialog languages = null;
