@@ -85,8 +85,7 @@ namespace Rendarel.UI.ViewModels
         /// <summary>
         /// More than one way to connect: the tab bar shows
         /// </summary>
-        public bool MultipleConnectionTypesSupported => new[] { MobileWorkspace.IsNfcConnectionSupported, MobileWorkspace.IsBleConnectionSupported,
-            MobileWorkspace.IsWifiConnectionSupported, MobileWorkspace.IsRemoteConnectionSupported }.Count(supported => supported) > 1;
+        public bool MultipleConnectionTypesSupported => MobileWorkspace.IsMultipleConnectionTypesSupported;
 
         public string Title
         {
