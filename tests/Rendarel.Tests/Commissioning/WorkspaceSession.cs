@@ -30,6 +30,8 @@ using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
 using ObvaVex.Components.ViewModels;
+using ObvaVex.Mobile.Contracts;
+using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.Services;
 using ObvaVex.Services;
 using ObvaVex.Targeting;
@@ -42,6 +44,7 @@ using Rendarel.NFC;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Modbus;
+using Rendarel.Tests.NFC;
 using Rendarel.Tests.Targeting;
 
 namespace Rendarel.Tests.Commissioning
@@ -51,7 +54,7 @@ namespace Rendarel.Tests.Commissioning
         public static readonly Guid Project = Guid.NewGuid();
         public static readonly Guid Oem = Guid.NewGuid();
         public const string Machine = "M1";
-        private const uint Password = 0x10, AlarmReset = 0x20, AlarmCode = 0x40, AlarmStatus = 0x80, AlarmTime = 0x100, Configurable = 0x400,
+        private const uint Password = 0x10, AlarmReset = 0x20, AlarmCode = 0x40, AlarmStatus = 0x80, AlarmTime = 0x100, Configurable = 0x400, AlarmActive = 0x4000, AlarmActiveCode = 0x8000,
             WipeHistory = 0x10000, YearMonth = 0x20000, DayHour = 0x40000, MinSec = 0x80000, Editable = 0x10000000;
 
         private readonly string root = Directory.CreateTempSubdirectory("workspace").FullName;
@@ -74,6 +77,8 @@ namespace Rendarel.Tests.Commissioning
 
             FormsFixture.Init();
             CrossCurrentActivity.Current.Activity = new Activity();
+            for (Dialog left; (left = DeviceUser.WaitForDialog(0)) != null;)
+                left.Dismiss(); // what an earlier scene left on the screen (a toast still up)
             IoC.Reset();
             IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
             IoC.Instance.Register<IDialogService, DroidDialogService>(true);
@@ -94,6 +99,7 @@ namespace Rendarel.Tests.Commissioning
                 IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
                 IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
                 IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
+                IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
             }
             Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
         }
@@ -112,6 +118,39 @@ namespace Rendarel.Tests.Commissioning
             ModbusReportSlaveResponse response = asked.Result;
             Mobile.LoadWorkspaceModbus(channel, false, false, response);
             return response;
+        }
+
+        /// <summary>Connects the mobile workspace over Modbus TCP, logs in as the operator and waits until the workspace is monitored.</summary>
+        public bool OpenMobile()
+        {
+            ConnectMobile(new CommChannelTcp("127.0.0.1", Controller.TcpPort), Guid.NewGuid().ToString(), "1");
+            Choose("Operator");
+            return SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000);
+        }
+
+        /// <summary>Closes the mobile workspace and waits until it is disconnected.</summary>
+        public void CloseMobile()
+        {
+            var closed = new ManualResetEventSlim();
+            Mobile.Disconnected += (sender, e) => closed.Set();
+            Mobile.Close();
+            closed.Wait(10000);
+        }
+
+        /// <summary>Puts the NFC tag of a device of another project (Speed and Level in its data) at the phone, and its package on the content stand-in.</summary>
+        public string UseNfcTag()
+        {
+            Guid project = Guid.NewGuid();
+            AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
+            {
+                Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
+                Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT } },
+                Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
+            }, "Operator");
+            string tag = Path.Combine(root, "tag.bin");
+            File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
+            IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(new NFCFileSource(tag));
+            return tag;
         }
 
         /// <summary>Connects the device: its workspace opens in the background.</summary>
@@ -213,7 +252,7 @@ namespace Rendarel.Tests.Commissioning
             Encoding.UTF8.GetBytes(Machine).CopyTo(applica, 39);
             string slaveId = ControllerSession.SlaveId + "0B00010000000000ABCDEF" + Convert.ToHexString(applica);
             File.WriteAllText(Path.Combine(folder, "map.ini"), $"[device]\nslave = 1\nslaveId = {slaveId}\nclock = {ControllerSession.Clock:s}\nsegment = 64\n" +
-                "[coils]\n5 = 1\n10 = 0\n11 = 0\n[holding]\n10 = 1234\n100 = 1500\n101 = 42\n102 = 1\n200 = 3\n203 = 0\n210 = 5\n213 = 1\n");
+                "[coils]\n5 = 1\n10 = 0\n11 = 0\n12 = 1\n[holding]\n10 = 1234\n100 = 1500\n101 = 42\n102 = 1\n200 = 3\n203 = 0\n210 = 5\n213 = 1\n220 = 3\n");
 
             CommissioningInfo model = DataLogsTests.Model();
             model.Info = new ApplicationInfo { Guid = Project, Name = "Boiler", Version = "1.2" };
@@ -225,6 +264,7 @@ namespace Rendarel.Tests.Commissioning
                 Parameter("Al_2_Code", DataKind.INT, AlarmCode, true), Parameter("Al_2_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_2_Status", DataKind.INT, AlarmStatus, true),
                 Parameter("AlReset", DataKind.BOOL, AlarmReset), Parameter("AlWipe", DataKind.BOOL, WipeHistory),
                 Parameter("YM", DataKind.INT, YearMonth), Parameter("DH", DataKind.INT, DayHour), Parameter("MS", DataKind.INT, MinSec),
+                Parameter("Fan_Alarm", DataKind.BOOL, AlarmActive, true), Parameter("Fan_Code", DataKind.INT, AlarmActiveCode, true),
             }).ToArray();
             model.Layouts = model.Layouts.Append(new CommissioningLayoutInfo
             {
@@ -234,7 +274,7 @@ namespace Rendarel.Tests.Commissioning
                 {
                     Register("Pwd", 10), Register("Speed", 100), Coil("Show", 5), Register("Level", 101), Register("Mode", 102),
                     Register("Al_1_Code", 200), Register("Al_1_Time", 201, 2), Register("Al_1_Status", 203), Register("Al_2_Code", 210), Register("Al_2_Time", 211, 2), Register("Al_2_Status", 213),
-                    Coil("AlReset", 10), Coil("AlWipe", 11), Register("YM", 300), Register("DH", 301), Register("MS", 302),
+                    Coil("AlReset", 10), Coil("AlWipe", 11), Register("YM", 300), Register("DH", 301), Register("MS", 302), Coil("Fan_Alarm", 12), Register("Fan_Code", 220),
                 },
             }).ToArray();
             var stc = ControllerSession.Datablock(1, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(model)));
@@ -270,13 +310,14 @@ namespace Rendarel.Tests.Commissioning
         {
             WorkspacePathsProvider paths = Package(folder, Oem, Project, "1.2", Machine);
             var info = new ApplicationInfo { Guid = Project, Version = "1.2" };
-            string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS" };
+            string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS", "Fan_Alarm", "Fan_Code" };
             SecuredData<ProfileData>.Save(new ProfileData("Operator") { Info = info, Parameters = all.Skip(1).Select(name => new ParameterData { Name = name, Tags = name == "Level" ? new[] { "Tank" } : name == "Speed" || name == "Mode" ? new[] { "Motor" } : new string[0] }).ToArray() },
                 Path.Combine(paths.ProfilesFolder, "Operator.stprofile"), true);
             SecuredData<ProfileData>.Save(new ProfileData("Admin") { Info = info, Password = "Pwd", Parameters = all.Select(name => new ParameterData { Name = name }).ToArray() },
                 Path.Combine(paths.ProfilesFolder, "Admin.stprofile"), true);
             new ConfigurationData { Name = "Factory", Type = ConfigurationType.Default, Info = info, Parameters = new[] { new ParameterData { Name = "Speed", Value = "1000" } } }
                 .Save(Path.Combine(paths.ConfigurationsFolder, "Factory.stconfiguration"), true);
+            WriteManuals(paths);
             return folder;
         }
 
@@ -291,11 +332,17 @@ namespace Rendarel.Tests.Commissioning
             File.WriteAllText(Path.Combine(paths.MultistateFolder, "enums.csv"), "modes,0,1\n");
             File.WriteAllText(Path.Combine(paths.MultistateFolder, "descr_EN.csv"), "modes,Off,On\n");
             File.WriteAllText(Path.Combine(paths.MultistateFolder, "descr.csv"), "modes,0ff,0n\n");
+            WriteManuals(paths);
+            Directory.CreateDirectory(paths.UIDesktopFolder);
+            File.WriteAllText(Path.Combine(paths.UIDesktopFolder, "index.htm"), "<html/>");
+        }
+
+        // The manuals of the package: a PDF and an HTML one
+        private static void WriteManuals(WorkspacePathsProvider paths)
+        {
             Directory.CreateDirectory(Path.Combine(paths.DocumentsFolder, "help"));
             File.WriteAllText(Path.Combine(paths.DocumentsFolder, "Guide.pdf"), "%PDF-1.4");
             File.WriteAllText(Path.Combine(paths.DocumentsFolder, "help", "index.htm"), "<html/>");
-            Directory.CreateDirectory(paths.UIDesktopFolder);
-            File.WriteAllText(Path.Combine(paths.UIDesktopFolder, "index.htm"), "<html/>");
         }
 
         private static ParameterInfo Parameter(string name, DataKind kind, uint attributes, bool readOnly = false, string min = null, string max = null, string visibility = null)

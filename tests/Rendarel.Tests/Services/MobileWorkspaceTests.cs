@@ -43,19 +43,11 @@ namespace Rendarel.Tests.Services
 
         public void Dispose()
         {
-            var closed = new ManualResetEventSlim();
-            Mobile.Disconnected += (sender, e) => closed.Set();
-            Mobile.Close();
-            closed.Wait(10000);
+            session.CloseMobile();
             session.Dispose();
         }
 
-        private void Open()
-        {
-            session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), Guid.NewGuid().ToString(), "1");
-            session.Choose("Operator");
-            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000));
-        }
+        private void Open() => Assert.True(session.OpenMobile());
 
         private static readonly ParameterInfo[] Speed = { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT } };
 
@@ -169,24 +161,14 @@ namespace Rendarel.Tests.Services
         [Fact]
         public void TheHeaderOfAnNfcTagLoadsTheWorkspaceOfItsDevice_WhoseParametersAreThenReadFromTheTag()
         {
-            Guid project = Guid.NewGuid();
-            session.AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
-            {
-                Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
-                Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT } },
-                Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
-            }, "Operator");
-            string tag = Path.GetTempFileName();
-            File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
+            session.UseNfcTag();
             var nfc = IoC.Instance.Resolve<BaseNFCManager>();
-            nfc.SetNfcSource(new NFCFileSource(tag));
 
             nfc.ReadRequest();
             Assert.True(Mobile.Workspace.IsOpen);
             Assert.Equal(("1122334455667788", "MC01"), (Mobile.DeviceInfo.SerialNumber, Mobile.TargetOemInfo.MachineCode));
             nfc.ReadRequest();
             Assert.Equal(("1234", "7"), (Mobile.Workspace.GetParameter("Speed").Value, Mobile.Workspace.GetParameter("Level").Value));
-            File.Delete(tag);
         }
 
         [Fact]
