@@ -13,11 +13,12 @@ namespace ObvaVex.Utils
     public static class CsvUtils
     {
         /// <summary>
-        /// Gets the configuration of the app's CSV files: invariant culture, comma separated, no header row
+        /// Gets the configuration of the app's CSV files: invariant culture, comma separated, no header row,
+        /// the columns mapped from the records' members (not from their constructor's parameters: the files are written)
         /// </summary>
         public static Configuration GetDefaultConfiguration()
         {
-            return new Configuration(CultureInfo.InvariantCulture) { Delimiter = ",", HasHeaderRecord = false };
+            return new Configuration(CultureInfo.InvariantCulture) { Delimiter = ",", HasHeaderRecord = false, ShouldUseConstructorParameters = type => false };
         }
 
         /// <summary>

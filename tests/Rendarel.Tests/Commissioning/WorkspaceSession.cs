@@ -1,8 +1,8 @@
 /*
  * Test helper: the scene of a workspace. A controller stand-in (its Report Slave ID names the OEM,
  * machine and project; file 11 holds the model with its Modbus and log layouts and an English
- * language pack; file 1000 a log of yesterday), a content stand-in with the product's package (two profiles,
- * Admin guarded by the Pwd parameter, and a factory configuration), the multistate labels and
+ * language pack; file 1000 a log of yesterday; an alarm is active), a content stand-in with the product's package (two profiles,
+ * Admin guarded by the Pwd parameter, a factory configuration and the manuals), the multistate labels and
  * manuals already in the local cache, and the app's services registered as App and MainActivity
  * register them, the dialogs on the Android stand-in. Connect() opens the Modbus link and hands
  * the device to the targets manager, as a connection does; the person at the phone answers.
