@@ -7,7 +7,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using ObvaVex;
 using ObvaVex.Components.Resources;
 using Rendarel.Resources;
