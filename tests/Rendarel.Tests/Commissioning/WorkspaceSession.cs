@@ -77,8 +77,7 @@ namespace Rendarel.Tests.Commissioning
 
             FormsFixture.Init();
             CrossCurrentActivity.Current.Activity = new Activity();
-            for (Dialog left; (left = DeviceUser.WaitForDialog(0)) != null;)
-                left.Dismiss(); // what an earlier scene left on the screen (a toast still up)
+            ClearScreen();
             IoC.Reset();
             IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
             IoC.Instance.Register<IDialogService, DroidDialogService>(true);
@@ -230,6 +229,14 @@ namespace Rendarel.Tests.Commissioning
             content.Dispose();
             CommissioningConstants.ApplicationDataDir = null;
             Directory.Delete(root, true);
+            ClearScreen();
+        }
+
+        // Takes off the screen what a scene left there (a toast still up), so that the next one finds its own dialogs
+        private static void ClearScreen()
+        {
+            for (Dialog left; (left = DeviceUser.WaitForDialog(0)) != null;)
+                left.Dismiss();
         }
 
         public static WorkspacePathsProvider Paths(string appFolder)
