@@ -79,6 +79,8 @@ namespace Rendarel.Tests.Commissioning
             CrossCurrentActivity.Current.Activity = new Activity();
             ClearScreen();
             IoC.Reset();
+            if (mobile)
+                Rendarel.UI.App.InitIoC();
             IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
             IoC.Instance.Register<IDialogService, DroidDialogService>(true);
             IoC.Instance.Register<ILoadingService, DefaultLoadingService>(true);
@@ -99,6 +101,9 @@ namespace Rendarel.Tests.Commissioning
                 IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
                 IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
                 IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
+                // MainActivity loads the app, whose resources the pages use; the EULA was accepted before
+                IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
+                IoC.Instance.Resolve<Rendarel.UI.App>();
             }
             Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
         }
