@@ -8,7 +8,24 @@ namespace ObvaVex.Commissioning
 {
     public static class CommissioningConstants
     {
+        private static string applicationDir;
         private static string applicationDataDir;
+
+        /// <summary>
+        /// Gets or sets the folder of the application's private files (by default the user's application data folder)
+        /// </summary>
+        public static string ApplicationDir
+        {
+            get { return applicationDir ?? Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create); }
+            set { applicationDir = value; }
+        }
+        /// <summary>
+        /// Gets the folder of the installed target definitions (*.tdef)
+        /// </summary>
+        public static string TargetsDir
+        {
+            get { return PathUtils.Combine(ApplicationDir, "Targets"); }
+        }
 
         /// <summary>
         /// Gets or sets the folder of the application's own data (by default the user's local data folder)

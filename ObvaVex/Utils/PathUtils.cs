@@ -9,11 +9,17 @@ namespace ObvaVex.Utils
     public static class PathUtils
     {
         /// <summary>
+        /// Gets or sets whether paths are written with '/' separators only
+        /// </summary>
+        public static bool UnixPath { get; set; }
+
+        /// <summary>
         /// Combines the parts into a path, skipping null or empty parts
         /// </summary>
         public static string Combine(params string[] parts)
         {
-            return Path.Combine(parts.Where(part => !string.IsNullOrEmpty(part)).ToArray());
+            string path = Path.Combine(parts.Where(part => !string.IsNullOrEmpty(part)).ToArray());
+            return UnixPath ? path.Replace('\\', '/') : path;
         }
     }
 }

@@ -5,6 +5,8 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 
 namespace Plugin.BluetoothLE
 {
@@ -40,6 +42,13 @@ namespace Plugin.BluetoothLE
 
         /// <inheritdoc />
         public IObservable<IScanResult> Scan() => new Scanning(this);
+
+        /// <inheritdoc />
+        public Task<IEnumerable<IDevice>> GetConnectedDevices()
+        {
+            lock (inRange)
+                return Task.FromResult<IEnumerable<IDevice>>(inRange.Select(result => result.Device).Where(device => device.Status == ConnectionStatus.Connected).ToArray());
+        }
 
         #endregion
 

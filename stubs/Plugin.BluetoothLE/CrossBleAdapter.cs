@@ -13,5 +13,21 @@ namespace Plugin.BluetoothLE
         /// Gets or sets the radio
         /// </summary>
         public static IAdapter Current { get; set; } = new Adapter();
+
+        /// <summary>
+        /// The radio's options on Android, which the stand-in keeps
+        /// </summary>
+        public static class AndroidConfiguration
+        {
+            /// <summary>
+            /// Gets or sets whether a connection reads the peripheral's services again
+            /// </summary>
+            public static bool RefreshServices { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the radio's operations run one after the other
+            /// </summary>
+            public static bool UseInternalSyncQueue { get; set; }
+        }
     }
 }

@@ -2,6 +2,8 @@
  * Stand-in for Plugin.BluetoothLE (not served by any registry here): the phone's Bluetooth LE radio.
  */
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Plugin.BluetoothLE
 {
@@ -14,5 +16,10 @@ namespace Plugin.BluetoothLE
         /// Scans for peripherals: each advertisement heard is a result, until the subscription ends
         /// </summary>
         IObservable<IScanResult> Scan();
+
+        /// <summary>
+        /// Gets the peripherals that the phone is connected to
+        /// </summary>
+        Task<IEnumerable<IDevice>> GetConnectedDevices();
     }
 }

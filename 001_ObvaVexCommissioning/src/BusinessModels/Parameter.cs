@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Commissioning.Services;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Components.Entities;
 using ObvaVex.Targeting;
@@ -74,11 +75,21 @@ namespace ObvaVex.Commissioning.BusinessModels
 
         public string UoM => string.IsNullOrEmpty(Root.Data.UomSymbol) ? null : Root.Data.UomSymbol;
 
+        /// <summary>
+        /// Gets the symbol of the unit in the chosen zone of units, or null
+        /// </summary>
+        public string UoMSymbol => UoM == null ? null : IoC.Instance.Resolve<ConversionService>().GetSymbol(UoM);
+
         public string DefaultValue => Root.Data.DefaultValue;
 
         public ParameterLimit Min => string.IsNullOrEmpty(Root.Data.Min) ? null : new ParameterLimit(Root.Data.Min);
 
         public ParameterLimit Max => string.IsNullOrEmpty(Root.Data.Max) ? null : new ParameterLimit(Root.Data.Max);
+
+        /// <summary>
+        /// Gets the range of the value as text ("min ... max"), or null when it has not both limits
+        /// </summary>
+        public string Limits => Min == null || Max == null ? null : $"{Min.Value} ... {Max.Value}";
 
         /// <summary>
         /// Gets the attributes of the parameter, with those that a profile gives it

@@ -88,7 +88,7 @@ namespace ObvaVex.Commissioning.BusinessModels
         {
             foreach (var parameter in Parameters)
             {
-                parameter.OnPropertyChanged(nameof(Parameter.UoM));
+                parameter.OnPropertyChanged(nameof(Parameter.UoMSymbol));
                 parameter.OnPropertyChanged(nameof(Parameter.Value));
             }
         }

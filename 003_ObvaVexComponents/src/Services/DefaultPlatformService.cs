@@ -3,6 +3,7 @@
  * user's documents, the entry assembly's version, the network state of the interfaces, and the
  * shell to open a file or folder. A platform overrides what it does its own way.
  */
+using System;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Reflection;
@@ -14,6 +15,11 @@ namespace ObvaVex.Components.Services
 {
     public class DefaultPlatformService : IPlatformService
     {
+        /// <summary>
+        /// Raised when the device goes online (true) or offline (false)
+        /// </summary>
+        public event EventHandler<bool> ConnectionStatusChanged;
+
         public virtual string ApplicationDataDirectory => CommissioningConstants.ApplicationDataDir;
 
         public virtual string ApplicationReservedDirectory => PathUtils.Combine(ApplicationDataDirectory, "Reserved");
@@ -32,5 +38,7 @@ namespace ObvaVex.Components.Services
         {
             Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
         }
+
+        protected void OnConnectionStatusChanged(bool connected) => ConnectionStatusChanged?.Invoke(this, connected);
     }
 }

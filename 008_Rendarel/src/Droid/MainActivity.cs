@@ -31,12 +31,10 @@ using Rendarel.UI.Views;
 using FFImageLoading.Forms.Platform;
 using ObvaVex;
 using ObvaVex.Commissioning;
-using ObvaVex.Commissioning.CommunicationWrappers;
+using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Components.Services;
 using ObvaVex.Mobile.Activities;
 using ObvaVex.Mobile.Contracts;
-using ObvaVex.Mobile.DataModels;
-using ObvaVex.Mobile.Droid;
 using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.Services;
 using ObvaVex.Mobile.Services.Contracts;
@@ -171,7 +169,7 @@ namespace Rendarel.Droid
                 .SetMinimumLatency(1_000).SetOverrideDeadline(5_000).SetPersisted(true);
             ((JobScheduler)this.GetSystemService("jobscheduler")).Schedule(builder.Build());
 
-            builder = JobSchedulerHelper.CreateJobBuilderUsingJobId<UploadDeviceSystemErrorsService>(this, 1)
+            builder = JobSchedulerHelper.CreateJobBuilderUsingJobId<UploadDeviceSystemErrorsService>(this, 4)
                 .SetBackoffCriteria(5_000, BackoffPolicy.Exponential)
                 .SetMinimumLatency(1_000).SetOverrideDeadline(5_000).SetPersisted(true);
             ((JobScheduler)this.GetSystemService("jobscheduler")).Schedule(builder.Build());
@@ -414,7 +412,7 @@ namespace Rendarel.Droid
                     exiting = true;
                     TaskUtils.DoAction(() =>
                     {
-                        IoC.Instance.Resolve<ObvaVex.Commissioning.ViewModels.WorkspaceDesignerViewModel>().Workspace()?.
+                        (IoC.Instance.Resolve<ObvaVex.Commissioning.ViewModels.WorkspaceDesignerViewModel>() as MobileWorkspace)?.
                             Channel?.Disconnect();
 
                         IoC.Instance.Resolve<IDispatcherService>().ExecuteOnUiThread(() =>

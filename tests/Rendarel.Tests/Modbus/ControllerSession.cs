@@ -50,7 +50,7 @@ namespace Rendarel.Tests.Modbus
         public ICommChannel Ble()
         {
             var config = new BLEConfig();
-            var device = new Plugin.BluetoothLE.Device("Stand-in", "127.0.0.1", Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var device = new Plugin.BluetoothLE.Peripheral("Stand-in", "127.0.0.1", Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
             return new CommChannelBluetoothLE(device, config);
         }
 

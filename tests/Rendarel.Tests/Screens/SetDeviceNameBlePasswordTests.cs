@@ -23,11 +23,11 @@ namespace Rendarel.Tests.Screens
     {
         private readonly WorkspaceSession session = new WorkspaceSession(true);
         private readonly BLEConfig config = new BLEConfig();
-        private readonly Plugin.BluetoothLE.Device device;
+        private readonly Plugin.BluetoothLE.Peripheral device;
 
         public SetDeviceNameBlePasswordTests()
         {
-            device = new Plugin.BluetoothLE.Device("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
             device.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes("00000000"));
             session.ConnectMobile(new CommChannelBluetoothLE(device, config), Guid.NewGuid().ToString(), "1");
             session.Choose("Operator");

@@ -82,7 +82,7 @@ namespace Rendarel.Tests.Services
         public void AWrongNodeIsReported_ThenTheDeviceOverBluetoothIsLoaded_RenamedAndGivenAPassword()
         {
             var config = new BLEConfig();
-            var device = new Plugin.BluetoothLE.Device("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
             var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB");
             device.AddCharacteristic(information, new Guid("00002A24-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("CTRL-1"));
             device.AddCharacteristic(information, new Guid("00002A29-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("Maker"));

@@ -13,13 +13,11 @@ using Android.Text.Method;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using Rendarel.Droid.Adapters;
 using Rendarel.Droid.CustomControls;
 using Applica.Resources;
 using Rendarel.Services;
 using Rendarel.ViewModels.DataModel;
 using ObvaVex.Commissioning.BusinessModels;
-using ObvaVex.Commissioning.Extensions;
 using ObvaVex.Commissioning.ViewModels;
 using ObvaVex.Targeting;
 using Xamarin.Forms.Platform.Android;
@@ -474,7 +472,7 @@ namespace Rendarel.Droid.Fragments
 
         private void SetVariableFromView()
         {
-            if (Parameter.PropertyHasError("Value"))
+            if (Parameter.GetPropertyError("Value") != null)
                 return;
 
             String output = string.Empty;

@@ -47,7 +47,7 @@ namespace Rendarel.Droid.Services
                     CommissioningConstants.ApplicationDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                     CommissioningConstants.ApplicationDataDir = global::ObvaVex.Utils.PathUtils.Combine(new[] { Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, WorkspacePathsProvider.AppName });
 
-                    if (ApplicationUtils.CheckForCloudUpdates())
+                    if (RendareltionUtils.CheckForCloudUpdates())
                     {
                         Dictionary<string, string> x = new Dictionary<string, string>();
                         x.Add("NotificationLandingPageKey", "PacketsManagerViewModel");

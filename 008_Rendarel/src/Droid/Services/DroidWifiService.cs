@@ -11,7 +11,6 @@ using Android.Content;
 using Android.Net;
 using Android.Net.Wifi;
 using Rendarel.Services.Contracts;
-using Rendarel.Services.Contracts.Wifi;
 using ObvaVex.Components.Entities;
 using Plugin.CurrentActivity;
 using System.Collections.Generic;

@@ -17,7 +17,6 @@ using Rendarel.Modbus;
 using Applica.Resources;
 using Rendarel.Services;
 using Rendarel.Utils;
-using ObvaVex.Communication.Contracts;
 using ObvaVex.Components.Services;
 using ObvaVex.Utils;
 using System;
@@ -70,6 +69,7 @@ namespace Rendarel.Droid.Services
                 }
 
                 Android.App.Notification notification = builder.SetContentTitle("Controlla")
+                    .SetSmallIcon(Resource.Drawable.app_icon)
                     .SetLargeIcon(Android.Graphics.Drawables.Icon.CreateWithResource(ApplicationContext, 2130837587))
                     .SetContentText(ApplicaStrings.UpdateFirmware)
                     .Build();

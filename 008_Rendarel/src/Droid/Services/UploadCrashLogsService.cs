@@ -44,7 +44,7 @@ namespace Rendarel.Droid.Services
                     return;
                 }
 
-                bool success = ApplicationUtils.UploadCrashLogs();
+                bool success = RendareltionUtils.UploadCrashLogs();
                 // The second argument asks for a reschedule, so a failed upload is retried later
                 // and a successful one is not.
                 JobFinished(args, !success);

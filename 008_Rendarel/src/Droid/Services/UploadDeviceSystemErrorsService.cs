@@ -39,7 +39,7 @@ namespace Rendarel.Droid.Services
                     return;
                 }
 
-                bool success = ApplicationUtils.UploadDeviceSystemErrors();
+                bool success = RendareltionUtils.UploadDeviceSystemErrors();
                 // Passing !success asks the scheduler to retry only when the upload failed.
                 JobFinished(args, !success);
             });

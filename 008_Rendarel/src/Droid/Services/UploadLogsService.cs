@@ -43,7 +43,7 @@ namespace Rendarel.Droid.Services
                     return;
                 }
 
-                bool success = ApplicationUtils.UploadLogs();
+                bool success = RendareltionUtils.UploadLogs();
                 // The reschedule flag is the inverse of success, so only failed uploads are tried
                 // again later.
                 JobFinished(args, !success);

@@ -23,6 +23,17 @@ namespace Android.App
 
         #endregion
 
+        #region Constructors
+
+        private Application()
+        {
+            // The phone gives each app its own folders, which exist from its start
+            foreach (var folder in new[] { System.Environment.SpecialFolder.ApplicationData, System.Environment.SpecialFolder.LocalApplicationData, System.Environment.SpecialFolder.MyDocuments })
+                System.Environment.GetFolderPath(folder, System.Environment.SpecialFolderOption.Create);
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>

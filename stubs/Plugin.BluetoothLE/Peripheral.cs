@@ -16,7 +16,7 @@ namespace Plugin.BluetoothLE
     /// <summary>
     /// A peripheral whose serial service is bridged to a local TCP endpoint
     /// </summary>
-    public class Device : IDevice
+    public class Peripheral : IDevice
     {
         #region Fields / Attributes
 
@@ -36,7 +36,7 @@ namespace Plugin.BluetoothLE
         /// Creates the peripheral: its service <paramref name="serviceUuid"/> writes through
         /// <paramref name="writeUuid"/> and notifies through <paramref name="notifyUuid"/>
         /// </summary>
-        public Device(string name, string host, int port, Guid serviceUuid, Guid writeUuid, Guid notifyUuid, int mtu = 185)
+        public Peripheral(string name, string host, int port, Guid serviceUuid, Guid writeUuid, Guid notifyUuid, int mtu = 185)
         {
             AddCharacteristic(GenericAccess, DeviceName, Encoding.UTF8.GetBytes(name));
             this.host = host;
@@ -140,9 +140,9 @@ namespace Plugin.BluetoothLE
 
         private class Characteristic : IGattCharacteristic
         {
-            private readonly Device device;
+            private readonly Peripheral device;
 
-            public Characteristic(Guid uuid, Device device)
+            public Characteristic(Guid uuid, Peripheral device)
             {
                 Uuid = uuid;
                 this.device = device;

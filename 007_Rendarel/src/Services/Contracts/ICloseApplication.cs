@@ -1,0 +1,13 @@
+/*
+ * Closes the application from code.
+ */
+namespace Rendarel.Services.Contracts
+{
+    public interface ICloseApplication
+    {
+        /// <summary>
+        /// Ends the application's screens
+        /// </summary>
+        void CloseApplication();
+    }
+}

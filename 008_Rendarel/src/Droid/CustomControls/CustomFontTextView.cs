@@ -1,0 +1,15 @@
+/*
+ * The text view of the app's dialog layouts, which show it in the app's font.
+ */
+using Android.Content;
+using Android.Widget;
+
+namespace Rendarel.Droid.CustomControls
+{
+    public class CustomFontTextView : TextView
+    {
+        public CustomFontTextView(Context context) : base(context)
+        {
+        }
+    }
+}
