@@ -1,0 +1,140 @@
+/*
+ * The home screen (ConnectionViewModel) as the app shows it on start, with the controller stand-in
+ * on the network and over the Bluetooth LE stand-in, a Pgdx display, the Armilla cloud and an NFC tag.
+ * Its Bluetooth and Wi-Fi tabs turn the radio on through the Android layer (008 Droid, not in the
+ * build yet): the tests pick the device that the scan or the mDNS browse lists, as the user does.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Reactive.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Widget;
+using Applica.Resources;
+using ArmillaCloud;
+using ObvaVex;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Communication;
+using ObvaVex.Components.Services;
+using PgdxDisplay;
+using Plugin.BluetoothLE;
+using Rendarel.Tests.Commissioning;
+using Rendarel.UI.ViewModels;
+using Rendarel.UI.Views;
+using Tmds.MDns;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Rendarel.Tests.Screens
+{
+    public sealed class ConnectionTests : IDisposable
+    {
+        private readonly WorkspaceSession session = new WorkspaceSession(true);
+
+        public void Dispose()
+        {
+            session.CloseMobile();
+            session.Dispose();
+        }
+
+        // The connect page in the app's detail page, come on screen
+        private static ConnectionViewModel Home()
+        {
+            var page = (ConnectionView)((NavigationPage)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage;
+            ((IPageController)page).SendAppearing();
+            return (ConnectionViewModel)page.BindingContext;
+        }
+
+        private static ServiceAnnouncement Host(string type, int port, params string[] txt)
+            => new ServiceAnnouncement { Type = type, Hostname = "ctrl-" + port, Addresses = { IPAddress.Loopback }, Port = (ushort)port, Txt = txt };
+
+        private void Loaded(string speed = "1500")
+        {
+            session.Choose("Operator");
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.DataLoaded && session.Mobile.ActiveProfile?.GetParameter("Speed")?.Value == speed, 20000));
+        }
+
+        [Fact]
+        public void AControllerOnTheNetworkOrOverBluetoothIsAskedItsNode_AnOutOfRangeOneRefused_AndLoaded()
+        {
+            ConnectionViewModel home = Home();
+            home.SelectedWifiDevice = Host("_modbus._tcp", session.Controller.TcpPort);
+            home.SelectedWifiItemChangedCommand.Execute(null);
+            AlertDialog dialog = session.Next();
+            var node = dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText);
+            DeviceUser.Type(node, "248");
+            Assert.Equal(string.Format(ApplicaStrings.ValueMustBeBetween, 1, 247), node.Error);
+            Assert.False(DeviceUser.Click(dialog, DialogButtonType.Positive));
+            DeviceUser.Type(node, "1");
+            Assert.True(DeviceUser.Click(dialog, DialogButtonType.Positive));
+            Loaded();
+            session.CloseMobile();
+
+            var config = new BLEConfig();
+            var device = new Plugin.BluetoothLE.Device("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            ((Adapter)CrossBleAdapter.Current).AddPeripheral(device, -60);
+            home = Home();
+            home.SelectedBLEDevice = new Rendarel.ViewModels.DataModel.BleDeviceAdapter(CrossBleAdapter.Current.Scan().First(result => result.Device == device));
+            home.SelectedBleItemChangedCommand.Execute(null);
+            session.Type("1");
+            Loaded();
+            Assert.Equal("Boiler", session.Mobile.BleDeviceName);
+        }
+
+        [Fact]
+        public void APgdxDisplayOnTheNetworkIsLoadedFromItsTags_AndAnArmillaDeviceFromItsPlantAfterTheSignIn()
+        {
+            using var display = new PgdxDisplayStandIn(0) { Tags = { ["Speed"] = "1200" }, Metadata = { ["Speed"] = new Dictionary<string, string> { ["type"] = "INT", ["accessMode"] = "RW" } } };
+            ConnectionViewModel home = Home();
+            home.SelectedWifiDevice = Host("_pgdx._tcp", new Uri("http://" + display.Address).Port, "OemId=" + WorkspaceSession.Oem, "ProjectGUID=" + WorkspaceSession.Project, "ProjectVersion=1.2", "MachineCode=" + WorkspaceSession.Machine);
+            home.SelectedWifiItemChangedCommand.Execute(null);
+            Loaded("1200");
+            session.CloseMobile();
+
+            using var cloud = new ArmillaCloudStandIn(0);
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+            cloud.Users.Add(new ArmillaUser { Tenant = cloud.Tenant, Email = "ann@example.com", Password = "s3cret" });
+            var plant = new ArmillaPlant { Id = "P1" };
+            plant.Devices.Add(new ArmillaDevice { Id = "D1", OemId = WorkspaceSession.Oem.ToString(), MachineCode = WorkspaceSession.Machine,
+                Models = { new ArmillaModel { Id = WorkspaceSession.Project.ToString(), Code = "1.2", IsMain = true } }, Metrics = { new ArmillaMetric { Id = "Speed" } } });
+            cloud.Plants.Add(plant);
+            cloud.Metrics["P1/D1/Speed"] = 1500;
+            home = Home();
+            try
+            {
+                home.CmdRemotePage.Execute(null);
+                Assert.True(SpinWait.SpinUntil(() => home.IsRemoteLoginSelected, 5000));
+                (home.Tenant, home.UserName, home.Password) = (cloud.Tenant, "ann@example.com", "s3cret");
+                home.Login.Execute(null);
+                Assert.True(SpinWait.SpinUntil(() => home.IsRemoteNextSelected, 10000));
+                int steps = 0; // the button's text is raised once a choice is taken
+                home.PropertyChanged += (sender, e) => steps += e.PropertyName == nameof(home.ButtonText) ? 1 : 0;
+                foreach (string item in new[] { "P1", "D1" })
+                {
+                    int before = steps;
+                    home.Connect.Execute(null);
+                    session.Choose(item);
+                    Assert.True(SpinWait.SpinUntil(() => steps > before, 10000));
+                }
+                Assert.Equal(Rendarel.Resources.RendarelStrings.Connect, home.ButtonText);
+                home.Connect.Execute(null);
+                Loaded();
+            }
+            finally
+            {
+                new[] { "ContentTenant", "ContentUser", "ContentPassword", "ContentToken" }.ForEach(key => IoC.Instance.Resolve<IRegistryService>().Remove(key));
+            }
+        }
+
+        [Fact]
+        public void ATagBroughtToThePhoneOnTheNfcTabLoadsTheWorkspaceOfItsDevice()
+        {
+            session.UseNfcTag();
+            Home().CmdNFCPage.Execute(null);
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.DeviceInfo?.SerialNumber == "1122334455667788" && session.Mobile.Workspace.IsOpen, 20000));
+        }
+    }
+}
