@@ -114,6 +114,9 @@ namespace Rendarel.Tests.Commissioning
 
         public MobileWorkspace Mobile => (MobileWorkspace)Workspace;
 
+        /// <summary>The page that the app shows in its detail page.</summary>
+        public static Xamarin.Forms.Page Shown => ((Xamarin.Forms.NavigationPage)((Xamarin.Forms.MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage;
+
         /// <summary>Connects the mobile workspace over the channel as the connection screen does: the node asked, then the workspace loaded.</summary>
         public ModbusReportSlaveResponse ConnectMobile(ICommChannel channel, string name, string node)
         {

@@ -43,7 +43,7 @@ namespace Rendarel.Tests.Screens
         // The connect page in the app's detail page, come on screen
         private static ConnectionViewModel Home()
         {
-            var page = (ConnectionView)((NavigationPage)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage;
+            var page = (ConnectionView)WorkspaceSession.Shown;
             ((IPageController)page).SendAppearing();
             return (ConnectionViewModel)page.BindingContext;
         }
