@@ -65,11 +65,11 @@ namespace Rendarel.Tests.Commissioning
         private LegacyManager legacy;
         private AlertDialog answered;
 
-        public WorkspaceSession(bool mobile = false)
+        public WorkspaceSession(bool mobile = false, string levelUnit = null)
         {
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             CommissioningConstants.ApplicationDataDir = Path.Combine(root, "app");
-            Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
+            Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller"), levelUnit), 0, 0);
             content = new ContentServerStandIn(WritePackage(Packages), Uploads, 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
             File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
@@ -254,7 +254,7 @@ namespace Rendarel.Tests.Commissioning
             return paths;
         }
 
-        private static string WriteController(string folder)
+        private static string WriteController(string folder, string levelUnit)
         {
             Directory.CreateDirectory(folder);
             // Report Slave ID: 21 mandatory bytes, the standard section (serial 0xABCDEF) and the Applica section
@@ -274,7 +274,7 @@ namespace Rendarel.Tests.Commissioning
             model.Parameters = model.Parameters.Concat(new[]
             {
                 Parameter("Pwd", DataKind.INT, Password, true), Parameter("Speed", DataKind.INT, Editable | Configurable, min: "0", max: "5000"),
-                Parameter("Show", DataKind.BOOL, Editable), Parameter("Level", DataKind.INT, Editable, visibility: "Show"), Parameter("Mode", DataKind.INT, Editable),
+                Parameter("Show", DataKind.BOOL, Editable), Parameter("Level", DataKind.INT, Editable, visibility: "Show", uom: levelUnit), Parameter("Mode", DataKind.INT, Editable),
                 Parameter("Al_1_Code", DataKind.INT, AlarmCode, true), Parameter("Al_1_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_1_Status", DataKind.INT, AlarmStatus, true),
                 Parameter("Al_2_Code", DataKind.INT, AlarmCode, true), Parameter("Al_2_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_2_Status", DataKind.INT, AlarmStatus, true),
                 Parameter("AlReset", DataKind.BOOL, AlarmReset), Parameter("AlWipe", DataKind.BOOL, WipeHistory),
@@ -360,8 +360,8 @@ namespace Rendarel.Tests.Commissioning
             File.WriteAllText(Path.Combine(paths.DocumentsFolder, "help", "index.htm"), "<html/>");
         }
 
-        private static ParameterInfo Parameter(string name, DataKind kind, uint attributes, bool readOnly = false, string min = null, string max = null, string visibility = null)
-            => new ParameterInfo { Name = name, DataKind = kind, Attributes = attributes, ReadOnly = readOnly, Min = min, Max = max, Visibility = visibility };
+        private static ParameterInfo Parameter(string name, DataKind kind, uint attributes, bool readOnly = false, string min = null, string max = null, string visibility = null, string uom = null)
+            => new ParameterInfo { Name = name, DataKind = kind, Attributes = attributes, ReadOnly = readOnly, Min = min, Max = max, Visibility = visibility, UomSymbol = uom };
 
         private static ParameterLayoutInfo Register(string name, uint address, int dimension = 1)
             => new ParameterLayoutInfo { Name = name, Kind = (int)ModbusKind.HoldingRegister, Offset = address, Dimension = dimension };
