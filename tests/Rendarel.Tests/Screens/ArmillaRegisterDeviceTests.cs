@@ -1,7 +1,8 @@
 /*
  * The settings rows that the Armilla sign-in opens (ArmillaViewModel, the cloud environment,
- * RegisterDeviceViewModel), as the settings screen opens them, on the Armilla cloud stand-in and the
- * mobile workspace of the controller stand-in; the person at the stand-in phone answers the dialogs.
+ * RegisterDeviceViewModel: a new device registered, a known one renamed and put in a plant), as the
+ * settings screen opens them, on the Armilla cloud stand-in and the mobile workspace of the
+ * controller stand-in; the person at the stand-in phone answers the dialogs.
  */
 using System;
 using System.IO;
@@ -84,7 +85,7 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void ASignedInDeveloperChoosesTheEnvironment_AndRegistersTheConnectedDevice_NotWithoutAName()
+        public void ASignedInDeveloperChoosesTheEnvironment_RegistersTheConnectedDevice_NotWithoutAName_ThenPutsItInAPlant()
         {
             Assert.True(session.OpenMobile());
             MobileWorkspace.ArmillaLogin(registry, cloud.Tenant, Email, "s3cret");
@@ -103,6 +104,16 @@ namespace Rendarel.Tests.Screens
             register.Options[0].Value = "Boiler";
             Assert.True(SpinWait.SpinUntil(() => { if (cloud.Devices.IsEmpty) register.Next.Execute(null); return !cloud.Devices.IsEmpty; }, 10000));
             Assert.Equal("Boiler", cloud.Devices[0xABCDEF]);
+            Assert.Equal(RendarelStrings.RegisterSuccessfull, session.Next().Message);
+
+            register = Open<RegisterDeviceViewModel>(Row(RendarelStrings.RegisterDevice, true));
+            Assert.True(SpinWait.SpinUntil(() => register.ButtonText == RendarelStrings.Update && register.Options.Count == 2 && register.Options[1].OnClick != null, 5000));
+            Task.Run(() => register.Options[1].OnClick(register.Options[1]));
+            session.Choose("P1");
+            Assert.True(SpinWait.SpinUntil(() => register.Options[1].Value == "P1", 5000));
+            register.Options[0].Value = "Boiler 2";
+            Assert.True(SpinWait.SpinUntil(() => { if (cloud.DevicePlants.IsEmpty) register.Next.Execute(null); return !cloud.DevicePlants.IsEmpty; }, 10000));
+            Assert.Equal(("Boiler 2", "P1"), (cloud.Devices[0xABCDEF], cloud.DevicePlants[0xABCDEF]));
         }
     }
 }
