@@ -130,11 +130,13 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void ATagBroughtToThePhoneOnTheNfcTabLoadsTheWorkspaceOfItsDevice()
+        public void ATagBroughtToThePhoneOnTheNfcTabLoadsTheWorkspaceOfItsDevice_Once()
         {
             session.UseNfcTag();
             Home().CmdNFCPage.Execute(null);
             Assert.True(SpinWait.SpinUntil(() => session.Mobile.DeviceInfo?.SerialNumber == "1122334455667788" && session.Mobile.Workspace.IsOpen, 20000));
+            var loaded = session.Mobile.Workspace;
+            Assert.False(SpinWait.SpinUntil(() => session.Mobile.Workspace != loaded, 3000)); // loaded once
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The home screen when no device is connected (ConnectionView): the user picks how to connect.
- * NFC: a tag brought to the phone gives its header, and the workspace loads from it (a protected
- * tag asks for its password first). Bluetooth: the phone scans for peripherals while the tab is
+ * NFC: a tag brought to the phone gives its header, and the workspace loads from it (MobileWorkspace
+ * loads it on each header read; a protected tag asks for its password first). Bluetooth: the phone scans for peripherals while the tab is
  * shown; picking one opens the link, asks the device's identity over Modbus and loads its workspace.
  * Wi-Fi: the controllers on the phone's network are found by mDNS while the tab is shown; picking one
  * loads it by what it offers: Modbus TCP (a Wi-Fi gateway), a cpCO web server or a Pgdx display.
@@ -21,7 +21,6 @@ using Applica.CpcoWeb;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Rendarel.Armilla;
-using Rendarel.NFC.Events;
 using Rendarel.Pgdx;
 using Rendarel.Resources;
 using Rendarel.Services;
@@ -260,7 +259,6 @@ namespace Rendarel.UI.ViewModels
         public override void Initialize()
         {
             base.Initialize();
-            NFCManager.NfcReadHeaderCompleted += NFCManager_NfcReadHeaderCompleted;
             NFCManager.NfcAuthRequired += NFCManager_NfcAuthRequired;
             if (IsBLESelected)
                 StartBleScan();
@@ -270,7 +268,6 @@ namespace Rendarel.UI.ViewModels
 
         public override void Release()
         {
-            NFCManager.NfcReadHeaderCompleted -= NFCManager_NfcReadHeaderCompleted;
             NFCManager.NfcAuthRequired -= NFCManager_NfcAuthRequired;
             StopBleScan();
             StopBrowse();
@@ -599,12 +596,6 @@ namespace Rendarel.UI.ViewModels
             RegistryService.TryGetValue("ContentPassword", out string contentPassword, (string)null);
             MobileWorkspace.LoadWorkspaceArmilla(chosenDevice.OemId, model.ID, model.Code, chosenDevice.MachineCode, parametersInfo, languages,
                 token, tenant, contentUser, contentPassword, chosenPlant.ID, chosenDevice.ID);
-        }
-
-        private void NFCManager_NfcReadHeaderCompleted(object sender, NFCHeaderEventArg e)
-        {
-            if (IsNFCSelected)
-                TaskUtils.DoAction(() => MobileWorkspace.LoadWorkspaceNFC(e.NfcHeader), nameof(NFCManager_NfcReadHeaderCompleted));
         }
 
         private void NFCManager_NfcAuthRequired(object sender, EventArgs e)
