@@ -93,7 +93,11 @@ namespace ContentServer
                 while (true)
                 {
                     var context = listener.GetContext();
-                    ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try { Answer(context); }
+                        catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException) { } // switched off while answering
+                    });
                 }
             }
             catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException || ex is InvalidOperationException)
