@@ -74,7 +74,7 @@ namespace Rendarel.Tests.Screens
             session.CloseMobile();
 
             var config = new BLEConfig();
-            var device = new Plugin.BluetoothLE.Device("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
             ((Adapter)CrossBleAdapter.Current).AddPeripheral(device, -60);
             home = Home();
             home.SelectedBLEDevice = new Rendarel.ViewModels.DataModel.BleDeviceAdapter(CrossBleAdapter.Current.Scan().First(result => result.Device == device));
