@@ -178,6 +178,8 @@ namespace Rendarel.Services
 
         #endregion
 
+        protected override IEnumerable<Parameter> FilterVisibleParameters(IEnumerable<Parameter> parameters) => base.FilterVisibleParameters(parameters).Where(ShowParameter);
+
         protected bool ShowParameter(Parameter parameter)
         {
             // Match name
