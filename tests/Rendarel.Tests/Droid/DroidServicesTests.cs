@@ -23,7 +23,7 @@ namespace Rendarel.Tests.Droid
     public class DroidServicesTests
     {
         /// <summary>The app's activity (MainActivity on a phone), which launches pickers and waits for them.</summary>
-        private class Launcher : IntentsLauncherFormsAppCompatActivity
+        internal class Launcher : IntentsLauncherFormsAppCompatActivity
         {
         }
 

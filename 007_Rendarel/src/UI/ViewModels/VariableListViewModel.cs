@@ -67,7 +67,7 @@ namespace Rendarel.UI.ViewModels
             set
             {
                 currentConfiguration = value;
-                OnPropertyChanged(nameof(FilteredParameters));
+                FilteredParameters = MobileWorkspace.VisibleParameters.ToList();
             }
         }
 

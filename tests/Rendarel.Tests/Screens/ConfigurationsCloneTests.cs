@@ -1,0 +1,145 @@
+/*
+ * The configurations screen (ConfigurationsListViewModel, with the parameter list and changes list that
+ * its Edit opens) and the clone of a machine (CloneViewModel, from the parameter list's toolbar) as the
+ * app opens them, on the mobile workspace of the controller stand-in with its factory configuration and
+ * clone; the file picker and share sheet are those of the Android stand-in, behind the app's activity.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using ObvaVex;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Targeting;
+using Plugin.CurrentActivity;
+using Rendarel.Resources;
+using Rendarel.Tests.Commissioning;
+using Rendarel.Tests.Droid;
+using Rendarel.UI.ViewModels;
+using Rendarel.ViewModels.DataModel;
+using Xunit;
+
+namespace Rendarel.Tests.Screens
+{
+    public sealed class ConfigurationsCloneTests : IDisposable
+    {
+        private readonly WorkspaceSession session = new WorkspaceSession(true);
+        private ConfigurationsListViewModel list;
+
+        public ConfigurationsCloneTests() => Assert.True(session.OpenMobile());
+
+        public void Dispose()
+        {
+            session.CloseMobile();
+            session.Dispose();
+        }
+
+        private string Personal(string name) => Path.Combine(session.Mobile.PersonalPaths.ConfigurationsFolder, name);
+
+        // A configuration of the product with the values, saved as a file of the folder
+        private static string Save(string folder, string name, params (string Name, string Value)[] values)
+        {
+            string file = Path.Combine(folder, name + ".stconfiguration");
+            new ConfigurationData { Name = name, Type = ConfigurationType.Personal, Info = new ApplicationInfo { Guid = WorkspaceSession.Project, Version = "1.2" },
+                Parameters = values.Select(value => new ParameterData { Name = value.Name, Value = value.Value }).ToArray() }.Save(file, true);
+            return file;
+        }
+
+        // Opens the screen and lists the configurations, as its view does
+        private void Open()
+        {
+            list = IoC.Instance.Resolve<ConfigurationsListViewModel>();
+            var listed = new ManualResetEventSlim();
+            list.RefreshEnd += (sender, e) => listed.Set();
+            list.Refresh.Execute(null);
+            Assert.True(listed.Wait(10000));
+        }
+
+        // Confirms the dialog that asks the question (a toast may still be up over it)
+        private static void Confirm(string question)
+        {
+            AlertDialog dialog = null;
+            Assert.True(SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100) as AlertDialog)?.IsShowing == true && dialog.Message?.StartsWith(question) == true, 10000), dialog?.Message);
+            DeviceUser.Click(dialog, DialogButtonType.Positive);
+        }
+
+        private string[] Names() => list.SelectedElementsGroup.Select(element => element.Name).ToArray();
+
+        // Runs the action of the row's menu
+        private void Run(string name, string action)
+        {
+            ConfigurationListView_ElementAdapter element = list.SelectedElementsGroup.Single(row => row.Name == name);
+            element.GetMenuActions(element)[action](element);
+        }
+
+        [Fact]
+        public void ConfigurationsAreListedByTab_AndOneIsImported_Shared_AndDeleted()
+        {
+            CrossCurrentActivity.Current.Activity = new DroidServicesTests.Launcher(); // MainActivity, which starts the picker and the share sheet
+            Open();
+            list.CmdClonePage.Execute(null);
+            Assert.Equal(new[] { "Clone1" }, Names());
+            list.CmdFactoryPage.Execute(null);
+            Assert.Equal(new[] { "Factory" }, Names());
+
+            list.CmdConfigurationPage.Execute(null);
+            list.Browse.Execute(null);
+            DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(Save(Directory.CreateTempSubdirectory().FullName, "Mine", ("Speed", "2500"))))));
+            Assert.True(SpinWait.SpinUntil(() => Names().Contains("Mine"), 5000));
+            Assert.True(File.Exists(Personal("Mine.stconfiguration")));
+
+            Run("Mine", RendarelStrings.ShareConfiguration);
+            var send = (Intent)DeviceUser.WaitForActivity().GetParcelableExtra(Intent.ExtraIntent);
+            Assert.EndsWith("Mine.stconfiguration", ((Android.Net.Uri)send.GetParcelableExtra(Intent.ExtraStream)).Path);
+            DeviceUser.Finish(Result.Canceled, null);
+
+            Run("Mine", RendarelStrings.Delete);
+            Confirm(RendarelStrings.DeleteConfigurationRequest);
+            Assert.True(SpinWait.SpinUntil(() => !Names().Contains("Mine"), 5000));
+            Assert.False(File.Exists(Personal("Mine.stconfiguration")));
+        }
+
+        [Fact]
+        public void AConfigurationIsApplied_OrEditedAndWrittenFromTheChangesList_AndOneThatFailsLeavesWarnings()
+        {
+            Save(session.Mobile.PersonalPaths.ConfigurationsFolder, "Mine", ("Speed", "2500"));
+            Save(session.Mobile.PersonalPaths.ConfigurationsFolder, "Other", ("Nope", "1"));
+            Open();
+            list.CmdFactoryPage.Execute(null);
+            string apply = RendarelStrings.ApplyConfigurationRequest.Split('{')[0];
+            Run("Factory", RendarelStrings.Apply);
+            Confirm(apply);
+            Assert.Equal(1000, session.Register(100, 1000));
+
+            list.CmdConfigurationPage.Execute(null);
+            Run("Mine", RendarelStrings.Edit);
+            Confirm(RendarelStrings.OpenConfigurationRequest);
+            VariableListViewModel edit = null;
+            Assert.True(SpinWait.SpinUntil(() => (edit = ParameterListChangesTests.Shown() as VariableListViewModel)?.FilteredParameters.Select(parameter => parameter.Name).SequenceEqual(new[] { "Speed" }) == true, 10000), ParameterListChangesTests.Shown() + string.Join(",", edit?.FilteredParameters.Select(p => p.Name) ?? new string[0]));
+            edit.ApplyChanges.Execute(null);
+            var changes = Assert.IsType<ChangesListViewModel>(ParameterListChangesTests.Shown());
+            Assert.Equal(("Fan speed", "1000", "2500"), changes.Changes.Select(change => (change.Alias, change.OldValue, change.NewValue)).Single());
+            changes.WriteNfc.Execute(null);
+            Assert.Equal(2500, session.Register(100, 2500));
+
+            Assert.False(list.Warning.CanExecute(null));
+            Run("Other", RendarelStrings.Apply);
+            Confirm(apply);
+            Assert.True(SpinWait.SpinUntil(() => list.Warning.CanExecute(null), 5000));
+        }
+
+        [Fact]
+        public void TheMachineIsClonedUnderTheNameGiven_ReplacingAnEarlierClone()
+        {
+            VariableListViewModel parameters = MasterPageViewModel.ParametersListViewModelFactory();
+            parameters.CloneMachineCommand.Execute(null);
+            session.Type("Clone1");
+            Confirm(string.Format(Applica.Resources.ApplicaStrings.LocalConfigurationAlreadyExist, Applica.Resources.ApplicaStrings.Clone.ToLower(), "Clone1")); // replace it
+            string clone = Path.Combine(session.Mobile.PersonalPaths.ConfigurationsFolder, "Clone1.stclone");
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(clone)?.Values["Speed"] == "1500", 5000));
+        }
+    }
+}
