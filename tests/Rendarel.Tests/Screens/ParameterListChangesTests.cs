@@ -1,0 +1,53 @@
+/*
+ * The parameter list (VariableListViewModel, FilterViewModel) as the app opens it, on the mobile
+ * workspace of the controller stand-in: its search and its tag filter.
+ */
+using System;
+using System.Linq;
+using ObvaVex;
+using Rendarel.Tests.Commissioning;
+using Rendarel.UI.ViewModels;
+using Rendarel.UI.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Rendarel.Tests.Screens
+{
+    public sealed class ParameterListChangesTests : IDisposable
+    {
+        private readonly WorkspaceSession session = new WorkspaceSession(true);
+
+        public void Dispose()
+        {
+            session.CloseMobile();
+            session.Dispose();
+        }
+
+        /// <summary>The view model of the page on top of the app's navigation; the page on screen, as its renderer tells it.</summary>
+        public static object Shown()
+        {
+            Page page = ((NavigationPage)((MainMasterDetailPage)Application.Current.MainPage).Detail).CurrentPage;
+            ((IPageController)page).SendAppearing();
+            return page.BindingContext;
+        }
+
+        [Fact]
+        public void TheParameterListIsSearchedAndFilteredByTag()
+        {
+            Assert.True(session.OpenMobile());
+            VariableListViewModel list = MasterPageViewModel.ParametersListViewModelFactory();
+            list.Appear();
+            string[] Names() => list.FilteredParameters.Select(parameter => parameter.Name).ToArray();
+            Assert.Contains("Level", Names());
+
+            session.Mobile.SearchText = "spe"; // as the view's search field does
+            Assert.Equal(new[] { "Speed" }, Names());
+            session.Mobile.SearchText = "";
+
+            list.OpenFiletersPage.Execute(null);
+            Assert.IsType<FilterViewModel>(Shown());
+            session.Mobile.AvailableTags.Single(tag => tag.Name == "Motor").Enabled = true; // a switch of the filter page
+            Assert.Equal(new[] { "Speed", "Mode" }, Names());
+        }
+    }
+}
