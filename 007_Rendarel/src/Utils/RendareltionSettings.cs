@@ -8,6 +8,7 @@ namespace Rendarel.Utils {
 		private const string LEGACY_SECTION = "LEGACY";
 		private const string ARMILLA_SECTION = "ARMILLA";
 		private const string GEOCODING_SECTION = "GEOCODING";
+		private const string CONNECTIVITY_SECTION = "CONNECTIVITY";
 
 		private static INIFile Ini {
 			get {
@@ -63,6 +64,11 @@ namespace Rendarel.Utils {
 		/// Gets the geocoding service base url
 		/// </summary>
 		public static string GeocodingBaseURL => Ini.GetField<string>(GEOCODING_SECTION, "BaseURL", (string)null);
+
+		/// <summary>
+		/// Gets the addresses that the online check asks (comma separated), or null for the well-known sites
+		/// </summary>
+		public static string ProbeURLs => Ini.GetField<string>(CONNECTIVITY_SECTION, "ProbeURLs", (string)null);
 
 	}
 }

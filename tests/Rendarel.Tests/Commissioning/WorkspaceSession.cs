@@ -3,14 +3,15 @@
  * machine and project; file 11 holds the model with its Modbus and log layouts and an English
  * language pack; file 1000 a log of yesterday; an alarm is active), a content stand-in with the product's package (two profiles,
  * Admin guarded by the Pwd parameter, a factory configuration and the manuals), the multistate labels and
- * manuals already in the local cache, and the app's services registered as App and MainActivity
- * register them, the dialogs on the Android stand-in. Connect() opens the Modbus link and hands
- * the device to the targets manager, as a connection does; the person at the phone answers.
- * A mobile session registers the app's workspace, MobileWorkspace, and its services instead.
+ * manuals already in the local cache, and the services that the workspace needs, the dialogs on the
+ * Android stand-in. Connect() opens the Modbus link and hands the device to the targets manager, as a
+ * connection does; the person at the phone answers. A mobile session starts the app on the phone
+ * stand-in instead (SplashScreen, then MainActivity, which registers MobileWorkspace and its services).
  */
 using System;
 using Android.App;
 using Android.Content;
+using Android.Net;
 using Android.Widget;
 using System.Formats.Tar;
 using System.Globalization;
@@ -43,6 +44,7 @@ using Rendarel.Modbus;
 using Rendarel.NFC;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
+using Rendarel.Tests.Droid;
 using Rendarel.Tests.Modbus;
 using Rendarel.Tests.NFC;
 using Rendarel.Tests.Targeting;
@@ -64,6 +66,9 @@ namespace Rendarel.Tests.Commissioning
         private readonly ContentServerStandIn content;
         private LegacyManager legacy;
         private AlertDialog answered;
+        private Network network;
+
+        private static ConnectivityManager Connectivity => (ConnectivityManager)Application.Context.GetSystemService(Context.ConnectivityService);
 
         public WorkspaceSession(bool mobile = false)
         {
@@ -72,38 +77,33 @@ namespace Rendarel.Tests.Commissioning
             Controller = new ControllerStandIn(WriteController(Path.Combine(root, "controller")), 0, 0);
             content = new ContentServerStandIn(WritePackage(Packages), Uploads, 0);
             Directory.CreateDirectory(CommissioningConstants.ApplicationDataDir);
-            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n");
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[CONTENT]\nBaseURL = {content.BaseURL}\n[ARMILLA]\nBaseURL = http://127.0.0.1:9/appconn\n" +
+                $"[CONNECTIVITY]\nProbeURLs = {content.BaseURL}/packages/{Oem}/{Project}/1.2_{Machine}/info\n");
             WriteLocalContent();
 
-            FormsFixture.Init();
-            CrossCurrentActivity.Current.Activity = new Activity();
             ClearScreen();
-            IoC.Reset();
-            if (mobile)
-                Rendarel.UI.App.InitIoC();
-            IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
-            IoC.Instance.Register<IDialogService, DroidDialogService>(true);
-            IoC.Instance.Register<ILoadingService, DefaultLoadingService>(true);
-            IoC.Instance.Register<LoadingViewModel>(true);
-            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
-            IoC.Instance.Register<IGeolocationService, DefaultGeolocationService>(true);
-            IoC.Instance.Register<IPosixZoneService, DefaultPosixZoneService>(true);
-            IoC.Instance.Register<ITargetsManager, TargetsManager>(true);
-            IoC.Instance.Register<LegacyManager>(true);
-            IoC.Instance.Register<WorkspaceDesignerViewModel>(true);
             if (mobile)
             {
-                IoC.Instance.Register<WorkspaceDesignerViewModel, MobileWorkspace>(true);
-                IoC.Instance.Register<IRegistryService, MobileSettingsService>(true);
-                IoC.Instance.Register<CommunicationStatusService>(true);
-                IoC.Instance.Register<ConversionService>(true);
-                IoC.Instance.Register<ILogsDbService, LogsDatabase>(false);
-                IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
-                IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
-                IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
-                // MainActivity loads the app, whose resources the pages use; the EULA was accepted before
-                IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
-                IoC.Instance.Resolve<Rendarel.UI.App>();
+                // The phone starts the app, whose MainActivity registers its services; the EULA was accepted before
+                new MobileSettingsService().TrySetValue("EulaVersion", 1);
+                Phone.Start(CommissioningConstants.ApplicationDataDir);
+                network = Connectivity.Connect(ConnectivityType.Wifi, "\"Lab\""); // the phone is on the lab's Wi-Fi
+            }
+            else
+            {
+                FormsFixture.Init();
+                CrossCurrentActivity.Current.Activity = new Activity();
+                IoC.Reset();
+                IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
+                IoC.Instance.Register<IDialogService, DroidDialogService>(true);
+                IoC.Instance.Register<ILoadingService, DefaultLoadingService>(true);
+                IoC.Instance.Register<LoadingViewModel>(true);
+                IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
+                IoC.Instance.Register<IGeolocationService, DefaultGeolocationService>(true);
+                IoC.Instance.Register<IPosixZoneService, DefaultPosixZoneService>(true);
+                IoC.Instance.Register<ITargetsManager, TargetsManager>(true);
+                IoC.Instance.Register<LegacyManager>(true);
+                IoC.Instance.Register<WorkspaceDesignerViewModel>(true);
             }
             Workspace = IoC.Instance.Resolve<WorkspaceDesignerViewModel>();
         }
@@ -235,13 +235,20 @@ namespace Rendarel.Tests.Commissioning
             CommissioningConstants.ApplicationDataDir = null;
             Directory.Delete(root, true);
             ClearScreen();
+            if (network != null)
+            {
+                Phone.Stop();
+                Connectivity.Disconnect(network);
+            }
         }
 
-        // Takes off the screen what a scene left there (a toast still up), so that the next one finds its own dialogs
+        // Takes off the screen what a scene left there (a toast still up, another app such as the mail draft), so that the next one finds its own
         private static void ClearScreen()
         {
             for (Dialog left; (left = DeviceUser.WaitForDialog(0)) != null;)
                 left.Dismiss();
+            while (DeviceUser.WaitForActivity(0) != null)
+                DeviceUser.Finish(Result.Canceled, null);
         }
 
         public static WorkspacePathsProvider Paths(string appFolder)

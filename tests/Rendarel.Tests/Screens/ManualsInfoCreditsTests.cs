@@ -50,7 +50,7 @@ namespace Rendarel.Tests.Screens
             Assert.Equal(ApplicaStrings.ApplicationInfo, info.PageTitle);
             string Device(string name) => info.DeviceInfos.Single(row => row.Name == name).Value;
             Assert.Equal(("0000000000ABCDEF", "M1", "Boiler package"), (Device(ApplicaStrings.SerialNumberAcu), Device(ApplicaStrings.MachineType), Device(ApplicaStrings.MeaningfulName)));
-            Assert.Equal(IoC.Instance.EntryAssembly.GetName().Version.ToString(), info.ApplicaInfos.Single(row => row.Name == ApplicaStrings.Version).Value);
+            Assert.Equal("1.0", info.ApplicaInfos.Single(row => row.Name == ApplicaStrings.Version).Value);
 
             info.ChangePage.Execute(info.DevicePageIndex);
             Assert.True(info.IsDeviceInfoSelected && !info.IsApplicaInfoSelected);

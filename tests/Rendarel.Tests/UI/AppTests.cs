@@ -1,6 +1,6 @@
 /*
- * The Forms app as MainActivity starts it (App.InitIoC, the services of the Android layer, then App
- * through IoC), with its settings and folders in a temporary folder: start, language, sleep and
+ * The Forms app as the phone starts it (SplashScreen, then MainActivity: App.InitIoC, the services of the
+ * Android layer, then App through IoC), with its settings and folders in a temporary folder: start, language, sleep and
  * resume, navigation, crash log, and each page with its view model.
  */
 using System;
@@ -21,7 +21,7 @@ using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Commissioning.WebServices;
 using ObvaVex.Components.Services;
 using Plugin.CurrentActivity;
-using Rendarel.Droid.Services;
+using Rendarel.Tests.Droid;
 using Rendarel.NFC;
 using Rendarel.Resources;
 using Rendarel.Services;
@@ -54,29 +54,20 @@ namespace Rendarel.Tests.UI
             CrossSettings.Current = settings;
             CultureInfo.DefaultThreadCurrentUICulture = culture;
             Java.Util.Locale.Default = locale;
+            Phone.Stop();
             NewProcess();
             MobileWorkspace.LandingViewModelFactory = null; // set by App: a closed workspace shows the connect page
             CommissioningConstants.ApplicationDataDir = null;
             Directory.Delete(folder, true);
         }
 
-        // As MainActivity.OnCreate: the shared services, those of the Android layer (the base classes of
-        // DroidNFCManager and DroidPlatformService until 008 Droid joins the build), then the app
-        private static App Start(bool eulaAccepted = true)
+        // As the phone starts it: SplashScreen, then MainActivity, which registers the services and loads the app
+        private App Start(bool eulaAccepted = true)
         {
-            FormsFixture.Init();
-            CrossCurrentActivity.Current.Activity = new Activity();
-            IoC.Reset();
-            App.InitIoC();
-            IoC.Instance.Register<IDispatcherService, DroidDispatcherService>(true);
-            IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
-            IoC.Instance.Register<IDialogService, DroidDialogService>(true);
-            IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
-            IoC.Instance.Register<IPlatformService, DefaultPlatformService>(true);
-            IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
             if (eulaAccepted)
-                IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
-            return IoC.Instance.Resolve<App>();
+                new MobileSettingsService().TrySetValue("EulaVersion", 1);
+            Phone.Start(folder);
+            return (App)Xamarin.Forms.Application.Current;
         }
 
         // A new process builds the list of the app's languages again, from the phone's language
@@ -188,7 +179,7 @@ namespace Rendarel.Tests.UI
         {
             Start();
             foreach (Type type in typeof(App).Assembly.GetTypes().Where(type => typeof(Page).IsAssignableFrom(type) && !type.IsAbstract
-                && type != typeof(WarningsListView))) // its view model asks for the Android layer's mail sender (DroidMailSender, 008 Droid)
+                && type != typeof(WarningsListView))) // its view model is shown with the import's warnings, which the configurations list gives it
             {
                 Type viewModel = typeof(MasterPageViewModel).Assembly.GetType($"{typeof(MasterPageViewModel).Namespace}.{type.Name}Model");
                 if (viewModel != null)

@@ -295,6 +295,7 @@ namespace Rendarel.UI.ViewModels
             StopBleScan();
             SelectPage(true, false, false, false, RendarelStrings.ApproachNFCToRead);
             NFCManager.Enable();
+            NFCManager.IsPaused = false; // a tag brought to the phone now is read
             NFCManager.ReadHeaderAndCacheDataRequest();
         }
 

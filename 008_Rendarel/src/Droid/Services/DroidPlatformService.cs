@@ -66,7 +66,7 @@ namespace Rendarel.Droid.Services
 
         public static bool TryConnect(int timeout)
         {
-            var sites = new string[] { "http://clients3.google.com/generate_204",
+            var sites = Rendarel.Utils.RendareltionSettings.ProbeURLs?.Split(',') ?? new string[] { "http://clients3.google.com/generate_204",
                                        "http://www.baidu.com",
                                        "http://www.microsoft.com"};
 

@@ -13,10 +13,15 @@ namespace Android.OS
         #region Properties
 
         /// <summary>
+        /// Stand-in only: the folder of this machine that is the phone's shared storage.
+        /// </summary>
+        public static string ExternalStoragePath { get; set; } = Path.Combine(Path.GetTempPath(), "AndroidStandIn", "sdcard");
+
+        /// <summary>
         /// The root of the shared (external) storage, created on first use.
         /// </summary>
         public static Java.IO.File ExternalStorageDirectory =>
-            new Java.IO.File(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AndroidStandIn", "sdcard")).FullName);
+            new Java.IO.File(Directory.CreateDirectory(ExternalStoragePath).FullName);
 
         #endregion
     }

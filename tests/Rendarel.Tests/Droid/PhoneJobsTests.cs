@@ -1,0 +1,123 @@
+/*
+ * The jobs of the Android layer on the phone stand-in: the app started by its launcher (SplashScreen,
+ * MainActivity) over the scene of a controller and its content, its Droid services as MainActivity
+ * registers them, the person at the phone answering.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Nfc;
+using Android.Views;
+using Android.Widget;
+using NfcTag;
+using ObvaVex;
+using Rendarel.Droid.NFC;
+using Rendarel.NFC;
+using Rendarel.Services.Contracts;
+using Rendarel.Tests.Commissioning;
+using Rendarel.UI.ViewModels;
+using Rendarel.UI.Views;
+using Xunit;
+using AppResource = Rendarel.Droid.Resource;
+
+namespace Rendarel.Tests.Droid
+{
+    public sealed class PhoneJobsTests : IDisposable
+    {
+        private readonly WorkspaceSession session = new WorkspaceSession(true);
+
+        public void Dispose()
+        {
+            if (session.Mobile.DataLoaded)
+                session.CloseMobile();
+            session.Dispose();
+        }
+
+        private static void OnUiThread(Action action) => Xamarin.Forms.Device.InvokeOnMainThreadAsync(action).Wait();
+
+        private static void Tap(Dialog dialog, int id) => Assert.True(DeviceUser.Tap(dialog.FindViewById<View>(id)));
+
+        // The dialog on the screen that shows the view
+        private static Dialog Showing(int viewId)
+        {
+            Dialog dialog = null;
+            Assert.True(SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100))?.FindViewById<View>(viewId) != null, 5000));
+            return dialog;
+        }
+
+        [Fact]
+        public void ATagBroughtToTheNfcPageGivesItsHeader_AndItsDevicesWorkspaceLoads()
+        {
+            byte[] memory = File.ReadAllBytes(session.UseNfcTag());
+            IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(IoC.Instance.Resolve<SToneNFC>()); // the phone's reader, as MainActivity gives it
+            var page = ((Xamarin.Forms.NavigationPage)((MainMasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage;
+            OnUiThread(() => ((ConnectionViewModel)page.BindingContext).CmdNFCPage.Execute(null));
+
+            Array.Resize(ref memory, NtagI2CPlusTag.UserMemorySize);
+            Assert.True(NfcAdapter.GetDefaultAdapter(Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory)));
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3", 20000));
+            Assert.NotNull(session.Mobile.Workspace.GetParameter("Level"));
+        }
+
+        [Fact]
+        public void TheParameterEditorRefusesANumberOutOfItsLimits_AndWritesOneWithin()
+        {
+            Assert.True(session.OpenMobile());
+            var parameters = IoC.Instance.Resolve<VariableListViewModel>();
+            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Speed"));
+            Dialog editor = Showing(AppResource.Id.parameter_output);
+            foreach (int key in new[] { AppResource.Id.button_9, AppResource.Id.button_9, AppResource.Id.button_9, AppResource.Id.button_9 })
+                Tap(editor, key);
+            Tap(editor, AppResource.Id.input_dialog_button_positive);
+            Assert.True(editor.IsShowing);
+            Assert.NotEmpty(editor.FindViewById<TextView>(AppResource.Id.parameter_error).Text);
+            foreach (int key in new[] { AppResource.Id.button_delete, AppResource.Id.button_delete, AppResource.Id.button_delete, AppResource.Id.button_0 })
+                Tap(editor, key);
+            Assert.Equal("90", editor.FindViewById<TextView>(AppResource.Id.parameter_output).Text);
+            Tap(editor, AppResource.Id.input_dialog_button_positive);
+            Assert.Equal(90, session.Register(100, 90));
+        }
+
+        [Fact]
+        public void AnAlarmOfTheLogShowsItsNameAndTimes()
+        {
+            Assert.True(session.OpenMobile());
+            var alarms = IoC.Instance.Resolve<AlarmListViewModel>();
+            Assert.True(SpinWait.SpinUntil(() => alarms.HistoryAlarmItemList.Count == 1, 5000));
+            var alarm = alarms.HistoryAlarmItemList[0];
+            OnUiThread(() => alarms.SelectedHistoryAlarm = alarm);
+            Dialog shown = Showing(AppResource.Id.alarm_okButton);
+            Assert.Equal(("Fan_Alarm", alarm.DateTimeStartText.Replace("\n", " ")), (shown.FindViewById<TextView>(AppResource.Id.alarm_alarmCode).Text, shown.FindViewById<TextView>(AppResource.Id.alarm_timeStartValue).Text));
+            Assert.Equal("- - -", shown.FindViewById<TextView>(AppResource.Id.alarm_timeStopValue).Text);
+            Tap(shown, AppResource.Id.alarm_okButton);
+            Assert.False(shown.IsShowing);
+        }
+
+        [Fact]
+        public void AMailDraftCarriesItsAttachment_APdfIsOpened_AndTheStoreShowsTheApp()
+        {
+            string pdf = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Guide.pdf");
+            File.WriteAllText(pdf, "%PDF-1.4");
+            IoC.Instance.Resolve<IMailSender>().ShowDraft("Alarms", "See the log", false, new[] { "service@example.com" }, new string[0], new string[0], new[] { pdf });
+            Intent mail = DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, null);
+            var draft = (Intent)mail.GetParcelableExtra(Intent.ExtraIntent) ?? mail;
+            Assert.Equal((Intent.ActionSendMultiple, "Alarms"), (draft.Action, draft.GetStringExtra(Intent.ExtraSubject)));
+            Assert.Single(draft.GetParcelableArrayListExtra(Intent.ExtraStream));
+
+            IoC.Instance.Resolve<IPdfOpener>().OpenPDF(pdf);
+            Intent viewer = DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, null);
+            Assert.Equal((Intent.ActionView, "application/pdf"), (viewer.Action, viewer.Type));
+
+            IoC.Instance.Resolve<ObvaVex.Commissioning.Contracts.IStoreService>().NavigateToStore();
+            Intent store = DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, null);
+            Assert.Equal("market://details?id=com.pribero.controlla", store.Data.ToString());
+        }
+    }
+}
