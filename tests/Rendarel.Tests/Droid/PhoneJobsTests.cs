@@ -9,11 +9,19 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
+using Android.App.Job;
 using Android.Content;
+using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.DataModels;
 using Android.Nfc;
 using Android.Views;
 using Android.Widget;
 using NfcTag;
+using ObvaVex.Communication;
+using Plugin.BluetoothLE;
+using Plugin.CurrentActivity;
+using Applica.Resources;
+using Rendarel.Droid;
 using ObvaVex;
 using Rendarel.Droid.NFC;
 using Rendarel.NFC;
@@ -118,6 +126,59 @@ namespace Rendarel.Tests.Droid
             Intent store = DeviceUser.WaitForActivity();
             DeviceUser.Finish(Result.Ok, null);
             Assert.Equal("market://details?id=com.pribero.controlla", store.Data.ToString());
+        }
+
+        [Fact]
+        public void BackClosesTheMenu_LeadsHome_AndThereAsksToPressAgain()
+        {
+            var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
+            var home = (MainMasterDetailPage)Xamarin.Forms.Application.Current.MainPage;
+            OnUiThread(() => home.IsPresented = true);
+            OnUiThread(activity.OnBackPressed);
+            Assert.False(home.IsPresented);
+
+            OnUiThread(() =>
+            {
+                var settings = IoC.Instance.Resolve<SettingsViewModel>();
+                settings.ShowInChildPage = false;
+                settings.Appear();
+            });
+            OnUiThread(activity.OnBackPressed);
+            Assert.IsType<ConnectionView>(((Xamarin.Forms.NavigationPage)home.Detail).CurrentPage);
+            OnUiThread(activity.OnBackPressed);
+            Assert.Equal(ApplicaStrings.PressAgainToExit, Toast.Shown.Last());
+            Assert.False(activity.IsFinishing);
+        }
+
+        [Fact]
+        public void ASecondBackOnHomeEndsTheApp_WhichFirstClosesItsBluetoothConnections()
+        {
+            var config = new BLEConfig();
+            var peripheral = new Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            ((Adapter)CrossBleAdapter.Current).AddPeripheral(peripheral, -50);
+            peripheral.Connect();
+            var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
+            OnUiThread(activity.OnBackPressed);
+            OnUiThread(activity.OnBackPressed);
+            Assert.True(SpinWait.SpinUntil(() => activity.IsFinishing && peripheral.Status == ConnectionStatus.Disconnected, 5000));
+            Assert.True(Android.OS.Process.Killed.WaitOne(0));
+        }
+
+        [Fact]
+        public void AtTheNextStartAJobUploadsTheQueuedCrashLog_AndTheContentJobNotifiesAnUpdate()
+        {
+            string crashLogs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CrashLogsQueue"), crash = Guid.NewGuid() + ".txt";
+            Directory.CreateDirectory(crashLogs);
+            File.WriteAllText(Path.Combine(crashLogs, crash), "crash");
+            Assert.True(session.OpenMobile()); // the app was used with the device before
+            session.CloseMobile();
+            Phone.Start(CommissioningConstants.ApplicationDataDir); // the next start: MainActivity schedules the jobs, which run a second later
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(session.Uploads, "crash-logs", crash)), 15000));
+
+            File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, "{\"PackageRevision\":\"2\"}");
+            Assert.True(((JobScheduler)Application.Context.GetSystemService("jobscheduler")).Run(3)); // its period is over
+            var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
+            Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(2001, out var update) && update.ContentTitle == ApplicaStrings.UpdateAvailable, 10000));
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Rendarel.Droid.Services
                         return;
                     }
 
-                    WorkspacePathsProvider.AppName = "Controlla";
+                    WorkspacePathsProvider.AppName = string.Empty;
                     CommissioningConstants.ApplicationDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                     CommissioningConstants.ApplicationDataDir = global::ObvaVex.Utils.PathUtils.Combine(new[] { Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, WorkspacePathsProvider.AppName });
 
