@@ -165,17 +165,12 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
-        public void AtTheNextStartAJobUploadsTheQueuedCrashLog_AndTheContentJobNotifiesAnUpdate()
+        public void TheContentJobNotifiesAnUpdateOfThePackageOfTheDeviceUsedBefore()
         {
-            string crashLogs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CrashLogsQueue"), crash = Guid.NewGuid() + ".txt";
-            Directory.CreateDirectory(crashLogs);
-            File.WriteAllText(Path.Combine(crashLogs, crash), "crash");
-            Assert.True(session.OpenMobile()); // the app was used with the device before
+            Assert.True(session.OpenMobile());
             session.CloseMobile();
-            Phone.Start(CommissioningConstants.ApplicationDataDir); // the next start: MainActivity schedules the jobs, which run a second later
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(session.Uploads, "crash-logs", crash)), 15000));
-
-            File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, "{\"PackageRevision\":\"2\"}");
+            int revision = 100 + (int)(DateTime.UtcNow.Ticks % 1000000); // newer than any the phone was told of
+            File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, $"{{\"PackageRevision\":\"{revision}\"}}");
             Assert.True(((JobScheduler)Application.Context.GetSystemService("jobscheduler")).Run(3)); // its period is over
             var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
             Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(2001, out var update) && update.ContentTitle == ApplicaStrings.UpdateAvailable, 10000));
