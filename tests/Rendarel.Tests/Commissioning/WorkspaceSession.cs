@@ -101,6 +101,7 @@ namespace Rendarel.Tests.Commissioning
                 IoC.Instance.Register<BaseNFCManager, DefaultNFCManager>(true);
                 IoC.Instance.Register<LanguageService, DroidLanguageService>(false);
                 IoC.Instance.Register<IWebViewInfo, DroidWebViewInfo>(false);
+                IoC.Instance.Register<IMailSender, DroidMailSender>(false);
                 // MainActivity loads the app, whose resources the pages use; the EULA was accepted before
                 IoC.Instance.Resolve<IRegistryService>().TrySetValue("EulaVersion", 1);
                 IoC.Instance.Resolve<Rendarel.UI.App>();

@@ -2,7 +2,7 @@
  * The configurations screen (ConfigurationsListViewModel, with the parameter list and changes list that
  * its Edit opens) and the clone of a machine (CloneViewModel, from the parameter list's toolbar) as the
  * app opens them, on the mobile workspace of the controller stand-in with its factory configuration and
- * clone; the file picker and share sheet are those of the Android stand-in, behind the app's activity.
+ * clone; the file picker, share sheet and mail app are those of the Android stand-in, behind the app's activity.
  */
 using System;
 using System.IO;
@@ -129,6 +129,17 @@ namespace Rendarel.Tests.Screens
             Run("Other", RendarelStrings.Apply);
             Confirm(apply);
             Assert.True(SpinWait.SpinUntil(() => list.Warning.CanExecute(null), 5000));
+            list.Warning.Execute(null);
+            var warnings = Assert.IsType<WarningsListViewModel>(ParameterListChangesTests.Shown());
+            Diagnostic warning = warnings.Warnings.Single().DiagnosticEntity;
+            Assert.Equal(("Nope", ObvaVex.Commissioning.Resources.CommissioningStrings.ParameterNotFound), (warning.Parameter, warning.Description));
+            warnings.ExportLog.Execute(null);
+            Intent mail = DeviceUser.WaitForActivity(); // the mail app, with the log of the warnings and the configuration attached
+            Assert.Equal((Intent.ActionSendMultiple, string.Format(RendarelStrings.ImportConfigurationErrorEmailSubject, "Other")), (mail?.Action, mail?.GetStringExtra(Intent.ExtraSubject)));
+            string[] attached = mail.GetParcelableArrayListExtra(Intent.ExtraStream).Select(uri => ((Android.Net.Uri)uri).Path).ToArray();
+            Assert.Equal(new[] { "Other_import_logs.csv", "Other.stconfiguration" }, attached.Select(Path.GetFileName));
+            Assert.Contains("Nope", File.ReadAllText(attached[0]));
+            DeviceUser.Finish(Result.Canceled, null);
         }
 
         [Fact]

@@ -188,7 +188,7 @@ namespace Rendarel.Tests.UI
         {
             Start();
             foreach (Type type in typeof(App).Assembly.GetTypes().Where(type => typeof(Page).IsAssignableFrom(type) && !type.IsAbstract
-                && type != typeof(WarningsListView))) // its view model asks for the Android layer's mail sender (DroidMailSender, 008 Droid)
+                && type != typeof(WarningsListView))) // shown once its view model has the configurations list's warnings (ConfigurationsCloneTests)
             {
                 Type viewModel = typeof(MasterPageViewModel).Assembly.GetType($"{typeof(MasterPageViewModel).Namespace}.{type.Name}Model");
                 if (viewModel != null)
