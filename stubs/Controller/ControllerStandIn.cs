@@ -101,9 +101,9 @@ namespace Controller
                         }) { IsBackground = true }.Start();
                     }
                 }
-                catch (SocketException)
+                catch (Exception ex) when (ex is SocketException || ex is InvalidOperationException)
                 {
-                    // The listener was stopped
+                    // The listener was stopped (before it was first waited on, for the second)
                 }
             }) { IsBackground = true }.Start();
             return listener;

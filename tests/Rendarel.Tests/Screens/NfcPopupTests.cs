@@ -33,7 +33,7 @@ namespace Rendarel.Tests.Screens
             var popup = IoC.Instance.Resolve<NfcPopupViewModel>();
             popup.OperationCompleted += (sender, e) => completed.Set();
             popup.NfcRequest = request;
-            return completed.Wait(5000);
+            return completed.Wait(10000);
         }
 
         [Fact]

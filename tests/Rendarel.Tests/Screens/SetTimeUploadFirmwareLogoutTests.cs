@@ -43,6 +43,7 @@ namespace Rendarel.Tests.Screens
             Directory.CreateDirectory(session.Mobile.Paths.FirmwareFolder);
             File.WriteAllBytes(Path.Combine(session.Mobile.Paths.FirmwareFolder, "boiler.pack"), new byte[] { 1, 2, 3 });
             Assert.True(SpinWait.SpinUntil(() => session.Mobile.IsConnectionAlive, 10000)); // the update starts only over a live link
+            UploadFirmwareViewModel.alreadyUpdating = false; // an update that a load without commissioning info began in an earlier test may still wait for its answer
             var update = Task.Run(IoC.Instance.Resolve<UploadFirmwareViewModel>().FullDownload);
             session.Choose("boiler.pack");
             Assert.Equal(RendarelStrings.UpdateFileCorruptedOrNotValid, session.Confirm());

@@ -129,7 +129,7 @@ namespace Rendarel.Tests.Services
             Mobile.SaveCloneConfiguration("MyClone");
             Mobile.SaveCloudConfigurationRequest("Mine");
             string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine), 5000));
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine) && Mobile.LoadConfiguration(mine) != null, 5000)); // whole once it loads
             Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
             Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
             Assert.True(Mobile.DeleteLocalConfiguration(mine));

@@ -3,6 +3,7 @@
  * it to answer what the app shows: the dialogs on the screen and the activities started for a
  * result (file pickers, share sheets), which on a phone are other apps.
  */
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -27,9 +28,9 @@ namespace Android.App
         #region Methods
 
         /// <summary>
-        /// The newest dialog on the screen, waiting up to <paramref name="timeoutMillis"/> ms for one (null if none came).
+        /// The newest dialog on the screen (that <paramref name="wanted"/> accepts, when given), waiting up to <paramref name="timeoutMillis"/> ms for one (null if none came).
         /// </summary>
-        public static Dialog WaitForDialog(int timeoutMillis = 5000) => Dialog.WaitForShown(timeoutMillis);
+        public static Dialog WaitForDialog(int timeoutMillis = 5000, Func<Dialog, bool> wanted = null) => Dialog.WaitForShown(timeoutMillis, wanted ?? (dialog => true));
 
         /// <summary>
         /// Types <paramref name="text"/> into <paramref name="field"/>, replacing what it held.

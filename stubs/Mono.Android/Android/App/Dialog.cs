@@ -1,6 +1,7 @@
 /*
  * Stand-in for Mono.Android (not served by any registry here): a window shown over an activity.
  */
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -123,15 +124,15 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
 
         /// <summary>
-        /// The newest dialog on the screen, waiting up to <paramref name="timeoutMillis"/> ms for one.
+        /// The newest dialog on the screen that <paramref name="wanted"/> accepts, waiting up to <paramref name="timeoutMillis"/> ms for one.
         /// </summary>
-        internal static Dialog WaitForShown(int timeoutMillis)
+        internal static Dialog WaitForShown(int timeoutMillis, Func<Dialog, bool> wanted)
         {
             lock (showing)
             {
-                if (showing.Count == 0)
+                if (!showing.Any(wanted))
                     Monitor.Wait(showing, timeoutMillis);
-                return showing.LastOrDefault();
+                return showing.LastOrDefault(wanted);
             }
         }
 
