@@ -22,7 +22,6 @@ namespace Controller
         // A file number holds 10000 records of 2 bytes; longer images go on in the next numbers
         private const int FileRecords = 10000;
         private readonly Dictionary<int, byte[]> files = new Dictionary<int, byte[]>();
-        private readonly byte[] slaveId;
         private TimeSpan clockOffset;
 
         #endregion
@@ -53,7 +52,7 @@ namespace Controller
                 {
                     case "device":
                         if (key == "slave") SlaveAddress = byte.Parse(value);
-                        if (key == "slaveId") slaveId = Enumerable.Range(0, value.Length / 2).Select(i => Convert.ToByte(value.Substring(i * 2, 2), 16)).ToArray();
+                        if (key == "slaveId") SlaveId = Enumerable.Range(0, value.Length / 2).Select(i => Convert.ToByte(value.Substring(i * 2, 2), 16)).ToArray();
                         if (key == "clock") clockOffset = DateTime.Parse(value, CultureInfo.InvariantCulture) - DateTime.Now;
                         if (key == "segment") Bootloader.MaxSegment = ushort.Parse(value);
                         break;
@@ -80,6 +79,11 @@ namespace Controller
         /// Gets the Modbus address the controller answers to
         /// </summary>
         public byte SlaveAddress { get; } = 1;
+
+        /// <summary>
+        /// Gets or sets the record that Report Slave ID answers with (map.ini's slaveId)
+        /// </summary>
+        public byte[] SlaveId { get; set; }
 
         /// <summary>
         /// Gets the coils
@@ -139,7 +143,7 @@ namespace Controller
                             for (var i = 0; i < Word(pdu, 3); i++)
                                 HoldingRegisters[Word(pdu, 1) + i] = (ushort)Word(pdu, 6 + i * 2);
                             return pdu.Take(5).ToArray();
-                        case 17: return Counted(code, Bootloader.InBootMode ? BootSlaveId() : slaveId);
+                        case 17: return Counted(code, Bootloader.InBootMode ? BootSlaveId() : SlaveId);
                         case 20: return ReadFileRecord(pdu);
                         case 105: return Counted(code, Encoding.ASCII.GetBytes(Clock.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)));
                         case 0x47: return Bootloader.Process(pdu) ?? Exception(code, 1);
@@ -187,7 +191,7 @@ namespace Controller
         // In boot mode the record names the bootloader's hardware code (489)
         private byte[] BootSlaveId()
         {
-            var id = slaveId.Take(21).ToArray();
+            var id = SlaveId.Take(21).ToArray();
             id[6] = 0x01;
             id[7] = 0xE9;
             return id;

@@ -97,6 +97,7 @@ namespace Rendarel.Services
                     if (firmwareV2Option != null)
                     {
                         var legacyPJ = (LegacyPJFirmwareOptionalSection)firmwareV2Option;
+                        LegacyTarget = true;
                         deviceUUIDPribero = legacyPJ.UUIDPribero;
                         TargetOemInfo = new OemInfo
                         {

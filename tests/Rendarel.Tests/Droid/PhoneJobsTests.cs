@@ -165,6 +165,41 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void AFirmwareChosenFromTheFolderIsFlashedByTheUpdateService_AndTheDeviceDisconnected()
+        {
+            // The device reports the legacy firmware section (21 + 100 bytes): serial, OEM, machine and project
+            var legacy = new byte[100];
+            new byte[] { 0xAB, 0xCD, 0xEF }.CopyTo(legacy, 45);
+            WorkspaceSession.Oem.ToByteArray().CopyTo(legacy, 52);
+            System.Text.Encoding.UTF8.GetBytes(WorkspaceSession.Machine).CopyTo(legacy, 68);
+            WorkspaceSession.Project.ToByteArray().CopyTo(legacy, 84);
+            session.Controller.Memory.SlaveId = Convert.FromHexString(Rendarel.Tests.Modbus.ControllerSession.SlaveId).Concat(legacy).ToArray();
+            Assert.True(session.OpenMobile());
+
+            var image = Enumerable.Range(0, 200).Select(i => (byte)i).ToArray();
+            Directory.CreateDirectory(session.Mobile.Paths.FirmwareFolder);
+            using (var pack = System.IO.Compression.ZipFile.Open(Path.Combine(session.Mobile.Paths.FirmwareFolder, "boiler.pack"), System.IO.Compression.ZipArchiveMode.Create))
+            {
+                using (var header = new StreamWriter(pack.CreateEntry("header.ini").Open()))
+                    header.Write("[INFO]\nMACHINE_TYPE=0x0102\nHW_CODE=489\nNUM_AREA=1\n[AREA1]\nNUMFILE=1\nAREAVAL=0x0002\nRELEASE=0x0100\nCRC_TYPE=2\n" +
+                        $"CRC_RESULT={new ObvaVex.Utils.Crc16().ComputeChecksum(image, 0xFFFF)}\nFILENAME1=app.bin\nOFFSET1=0x8000\n");
+                using (var app = pack.CreateEntry("app.bin").Open())
+                    app.Write(image);
+            }
+            UploadFirmwareViewModel.alreadyUpdating = false; // an update that an earlier test began may still wait for its answer
+            var update = Task.Run(IoC.Instance.Resolve<UploadFirmwareViewModel>().FullDownload);
+            session.Choose("boiler.pack");
+            var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
+            Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(1069, out var shown) && shown.ContentText == ApplicaStrings.UpdateFirmware, 10000));
+            Assert.True(SpinWait.SpinUntil(() => !notifications.ActiveNotifications.ContainsKey(1069), 60000)); // the service leaves the foreground when the flash ends
+            Assert.Equal(Rendarel.Resources.RendarelStrings.UpdateSuccessfull, session.Confirm());
+            Assert.True(update.Wait(10000));
+            Assert.Equal(image, session.Controller.Memory.Bootloader.Image(2));
+            var power = (Android.OS.PowerManager)Application.Context.GetSystemService(Context.PowerService);
+            Assert.False(session.Mobile.DataLoaded || session.Controller.Memory.Bootloader.InBootMode || power.HeldWakeLocks.Contains(nameof(Rendarel.Droid.Services.DroidUpdateService)));
+        }
+
+        [Fact]
         public void TheContentJobNotifiesAnUpdateOfThePackageOfTheDeviceUsedBefore()
         {
             Assert.True(session.OpenMobile());
