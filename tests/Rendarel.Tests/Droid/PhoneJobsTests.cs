@@ -21,6 +21,7 @@ using ObvaVex.Communication;
 using Plugin.BluetoothLE;
 using Plugin.CurrentActivity;
 using Applica.Resources;
+using ArmillaCloud;
 using Rendarel.Droid;
 using ObvaVex;
 using Rendarel.Droid.NFC;
@@ -88,6 +89,25 @@ namespace Rendarel.Tests.Droid
             Assert.Equal("90", editor.FindViewById<TextView>(AppResource.Id.parameter_output).Text);
             Tap(editor, AppResource.Id.input_dialog_button_positive);
             Assert.Equal(90, session.Register(100, 90));
+        }
+
+        [Fact]
+        public void TheParameterEditorWritesTheValueOfTheLabelPicked_AndTheDatePicked()
+        {
+            Assert.True(session.OpenMobile());
+            var parameters = IoC.Instance.Resolve<VariableListViewModel>();
+            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Mode"));
+            Dialog editor = Showing(AppResource.Id.multi_item_list);
+            OnUiThread(() => editor.FindViewById<ListView>(AppResource.Id.multi_item_list).PerformItemClick(null, 0, 0)); // Off
+            Tap(editor, AppResource.Id.input_dialog_button_positive);
+            Assert.Equal(0, session.Register(102, 0));
+
+            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Day"));
+            editor = Showing(AppResource.Id.datepicker_single);
+            Assert.Equal(new DateTime(2024, 1, 1), editor.FindViewById<DatePicker>(AppResource.Id.datepicker_single).DateTime);
+            OnUiThread(() => editor.FindViewById<DatePicker>(AppResource.Id.datepicker_single).DateTime = new DateTime(2025, 3, 1));
+            Tap(editor, AppResource.Id.input_dialog_button_positive);
+            Assert.Equal((26562, 19968), (session.Register(104, 26562), session.Register(103, 19968))); // its seconds since 1970, the low word first
         }
 
         [Fact]
@@ -174,6 +194,33 @@ namespace Rendarel.Tests.Droid
             Assert.True(((JobScheduler)Application.Context.GetSystemService("jobscheduler")).Run(3)); // its period is over
             var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
             Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(2001, out var update) && update.ContentTitle == ApplicaStrings.UpdateAvailable, 10000));
+        }
+
+        [Fact]
+        public void TheUploadJobsOfTheNextStartSendTheQueuedLogs_CrashLogsAndSystemErrors_AndRemoveThem()
+        {
+            using var cloud = new ArmillaCloudStandIn(0);
+            DateTime started = DateTime.UtcNow;
+            Assert.True(session.OpenMobile()); // its logs are read and queued
+            session.CloseMobile();
+            string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), name = Guid.NewGuid().ToString();
+            string crash = Path.Combine(documents, "CrashLogsQueue", name + ".txt"), errors = Path.Combine(documents, "DeviceSystemErrors", name + ".xml");
+            foreach (string file in new[] { crash, errors })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "<errors/>");
+            }
+            string[] queued = Directory.GetFiles(CommissioningConstants.LogQueueDirectory).Where(file => File.GetLastWriteTimeUtc(file) >= started).Append(crash).Append(errors).ToArray();
+            Assert.NotEmpty(queued.SkipLast(2));
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
+
+            Phone.Start(CommissioningConstants.ApplicationDataDir); // the next start schedules the jobs
+            var scheduler = (JobScheduler)Application.Context.GetSystemService("jobscheduler");
+            Assert.True(new[] { 1, 2, 4 }.All(scheduler.Run));
+            Assert.True(SpinWait.SpinUntil(() => queued.All(file => !File.Exists(file)), 10000));
+            Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", Path.GetFileName(crash))));
+            Assert.True(File.Exists(Path.Combine(session.Uploads, "device-system-errors", name + ".xml")));
+            Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
         }
     }
 }
