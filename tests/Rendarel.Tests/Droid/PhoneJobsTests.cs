@@ -73,12 +73,16 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
-        public void TheParameterEditorRefusesANumberOutOfItsLimits_AndWritesOneWithin()
+        public void TheParameterEditorRefusesANumberOutOfItsLimits_AndWritesOneWithin_TheValueOfALabelPicked_AndADatePicked()
         {
             Assert.True(session.OpenMobile());
             var parameters = IoC.Instance.Resolve<VariableListViewModel>();
-            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Speed"));
-            Dialog editor = Showing(AppResource.Id.parameter_output);
+            Dialog Edit(string name, int viewId)
+            {
+                OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter(name));
+                return Showing(viewId);
+            }
+            Dialog editor = Edit("Speed", AppResource.Id.parameter_output);
             foreach (int key in new[] { AppResource.Id.button_9, AppResource.Id.button_9, AppResource.Id.button_9, AppResource.Id.button_9 })
                 Tap(editor, key);
             Tap(editor, AppResource.Id.input_dialog_button_positive);
@@ -89,21 +93,13 @@ namespace Rendarel.Tests.Droid
             Assert.Equal("90", editor.FindViewById<TextView>(AppResource.Id.parameter_output).Text);
             Tap(editor, AppResource.Id.input_dialog_button_positive);
             Assert.Equal(90, session.Register(100, 90));
-        }
 
-        [Fact]
-        public void TheParameterEditorWritesTheValueOfTheLabelPicked_AndTheDatePicked()
-        {
-            Assert.True(session.OpenMobile());
-            var parameters = IoC.Instance.Resolve<VariableListViewModel>();
-            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Mode"));
-            Dialog editor = Showing(AppResource.Id.multi_item_list);
+            editor = Edit("Mode", AppResource.Id.multi_item_list);
             OnUiThread(() => editor.FindViewById<ListView>(AppResource.Id.multi_item_list).PerformItemClick(null, 0, 0)); // Off
             Tap(editor, AppResource.Id.input_dialog_button_positive);
             Assert.Equal(0, session.Register(102, 0));
 
-            OnUiThread(() => parameters.SelectedParameter = session.Mobile.Workspace.GetParameter("Day"));
-            editor = Showing(AppResource.Id.datepicker_single);
+            editor = Edit("Day", AppResource.Id.datepicker_single);
             Assert.Equal(new DateTime(2024, 1, 1), editor.FindViewById<DatePicker>(AppResource.Id.datepicker_single).DateTime);
             OnUiThread(() => editor.FindViewById<DatePicker>(AppResource.Id.datepicker_single).DateTime = new DateTime(2025, 3, 1));
             Tap(editor, AppResource.Id.input_dialog_button_positive);
