@@ -68,8 +68,7 @@ namespace Rendarel.Tests.Droid
 
             Array.Resize(ref memory, NtagI2CPlusTag.UserMemorySize);
             Assert.True(NfcAdapter.GetDefaultAdapter(Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory)));
-            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3", 20000));
-            Assert.NotNull(session.Mobile.Workspace.GetParameter("Level"));
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3" && session.Mobile.Workspace.GetParameter("Level") != null, 20000));
         }
 
         [Fact]
