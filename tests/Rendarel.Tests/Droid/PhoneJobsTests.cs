@@ -247,7 +247,8 @@ namespace Rendarel.Tests.Droid
             Phone.Start(CommissioningConstants.ApplicationDataDir); // the next start schedules the jobs
             var scheduler = (JobScheduler)Application.Context.GetSystemService("jobscheduler");
             Assert.True(new[] { 1, 2, 4 }.All(scheduler.Run));
-            Assert.True(SpinWait.SpinUntil(() => queued.All(file => !File.Exists(file)), 10000));
+            SpinWait.SpinUntil(() => queued.All(file => !File.Exists(file)), 10000);
+            Assert.Empty(queued.Where(File.Exists));
             Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", Path.GetFileName(crash))));
             Assert.True(File.Exists(Path.Combine(session.Uploads, "device-system-errors", name + ".xml")));
             Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));

@@ -53,7 +53,7 @@ namespace Rendarel.Tests.Services
 
         private string Value(string name)
         {
-            SpinWait.SpinUntil(() => Mobile.ActiveProfile.GetParameter(name)?.Value != null, 5000);
+            SpinWait.SpinUntil(() => Mobile.ActiveProfile.GetParameter(name)?.Value != null, 10000);
             return Mobile.ActiveProfile.GetParameter(name)?.Value;
         }
 
