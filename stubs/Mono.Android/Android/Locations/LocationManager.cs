@@ -7,7 +7,8 @@ namespace Android.Locations
 {
     /// <summary>
     /// The device's location manager (the system service "location"): which location providers
-    /// the person has turned on in the settings (at first, both).
+    /// the person has turned on in the settings (at first, both), and where the device is (given by the
+    /// host, <see cref="SetPosition"/>), which they know while turned on.
     /// </summary>
     public class LocationManager : Java.Lang.Object
     {
@@ -22,6 +23,7 @@ namespace Android.Locations
         #region Fields
 
         private readonly HashSet<string> enabled = new HashSet<string> { GpsProvider, NetworkProvider };
+        private Location position;
 
         #endregion
 
@@ -31,6 +33,24 @@ namespace Android.Locations
         {
             lock (enabled)
                 return enabled.Contains(provider);
+        }
+
+        /// <summary>
+        /// The last position that <paramref name="provider"/> fixed, or null when it is off or fixed none.
+        /// </summary>
+        public Location GetLastKnownLocation(string provider)
+        {
+            lock (enabled)
+                return enabled.Contains(provider) ? position : null;
+        }
+
+        /// <summary>
+        /// Stand-in only: the device is at <paramref name="latitude"/>, <paramref name="longitude"/>.
+        /// </summary>
+        public void SetPosition(double latitude, double longitude)
+        {
+            lock (enabled)
+                position = new Location(latitude, longitude);
         }
 
         /// <summary>
