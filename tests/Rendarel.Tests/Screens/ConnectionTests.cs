@@ -1,17 +1,19 @@
 /*
  * The home screen (ConnectionViewModel) as the app shows it on start, with the controller stand-in
  * on the network and over the Bluetooth LE stand-in, a Pgdx display, the Armilla cloud and an NFC tag.
- * Its Bluetooth and Wi-Fi tabs turn the radio on through the Android layer (008 Droid, not in the
- * build yet): the tests pick the device that the scan or the mDNS browse lists, as the user does.
+ * Its Bluetooth and Wi-Fi tabs turn the radio on through the Android layer (008 Droid): the tests pick
+ * the device that the scan or the mDNS browse lists, as the user does.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reactive.Linq;
 using System.Threading;
 using Android.App;
 using Android.Content;
+using Android.Net.Wifi;
 using Android.Widget;
 using Applica.Resources;
 using ArmillaCloud;
@@ -57,12 +59,28 @@ namespace Rendarel.Tests.Screens
             Assert.True(SpinWait.SpinUntil(() => session.Mobile.DataLoaded && session.Mobile.ActiveProfile?.GetParameter("Speed")?.Value == speed, 20000));
         }
 
+        private static IEnumerable<Element> Tree(Element element) => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
+
         [Fact]
         public void AControllerOnTheNetworkOrOverBluetoothIsAskedItsNode_AnOutOfRangeOneRefused_AndLoaded()
         {
+            // The Wi-Fi tab turns the phone's Wi-Fi on and lists the controller that the network announces; the person taps it
+            var wifi = (WifiManager)Android.App.Application.Context.GetSystemService(Context.WifiService);
+            wifi.SetWifiEnabled(false);
             ConnectionViewModel home = Home();
-            home.SelectedWifiDevice = Host("_modbus._tcp", session.Controller.TcpPort);
-            home.SelectedWifiItemChangedCommand.Execute(null);
+            home.CmdWIFIPage.Execute(null);
+            Assert.True(wifi.IsWifiEnabled);
+            var controller = Host("_modbus._tcp", session.Controller.TcpPort);
+            LocalNetwork.Announce(controller);
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => home.Networks.Contains(controller), 10000));
+                Tree(WorkspaceSession.Shown).OfType<Xamarin.Forms.ListView>().Single(list => list.ItemsSource == home.Networks).SelectedItem = controller;
+            }
+            finally
+            {
+                LocalNetwork.Withdraw(controller);
+            }
             AlertDialog dialog = session.Next();
             var node = dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText);
             DeviceUser.Type(node, "248");
