@@ -4,6 +4,7 @@
  */
 using System;
 using System.Linq;
+using System.Threading;
 using ObvaVex;
 using Rendarel.Tests.Commissioning;
 using Rendarel.UI.ViewModels;
@@ -38,16 +39,18 @@ namespace Rendarel.Tests.Screens
             VariableListViewModel list = MasterPageViewModel.ParametersListViewModelFactory();
             list.Appear();
             string[] Names() => list.FilteredParameters.Select(parameter => parameter.Name).ToArray();
+            // The monitoring thread rebuilds the list too, when the visibility parameter's first value comes
+            void Lists(params string[] names) => Assert.True(SpinWait.SpinUntil(() => names.SequenceEqual(Names()), 10000), string.Join(",", Names()));
             Assert.Contains("Level", Names());
 
             session.Mobile.SearchText = "spe"; // as the view's search field does
-            Assert.Equal(new[] { "Speed" }, Names());
+            Lists("Speed");
             session.Mobile.SearchText = "";
 
             list.OpenFiletersPage.Execute(null);
             Assert.IsType<FilterViewModel>(Shown());
             session.Mobile.AvailableTags.Single(tag => tag.Name == "Motor").Enabled = true; // a switch of the filter page
-            Assert.Equal(new[] { "Speed", "Mode" }, Names());
+            Lists("Speed", "Mode");
         }
     }
 }
