@@ -241,6 +241,7 @@ namespace Rendarel.Tests.Commissioning
             if (network != null)
             {
                 Phone.Stop();
+                ((Android.App.Job.JobScheduler)Application.Context.GetSystemService("jobscheduler")).CancelAll(); // no upload of this scene retries in the next
                 Connectivity.Disconnect(network);
             }
         }

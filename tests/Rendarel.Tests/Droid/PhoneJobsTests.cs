@@ -211,7 +211,8 @@ namespace Rendarel.Tests.Droid
             Assert.True(update.Wait(10000));
             Assert.Equal(image, session.Controller.Memory.Bootloader.Image(2));
             var power = (Android.OS.PowerManager)Application.Context.GetSystemService(Context.PowerService);
-            Assert.False(session.Mobile.DataLoaded || session.Controller.Memory.Bootloader.InBootMode || power.HeldWakeLocks.Contains(nameof(Rendarel.Droid.Services.DroidUpdateService)));
+            Assert.False(session.Controller.Memory.Bootloader.InBootMode);
+            Assert.True(SpinWait.SpinUntil(() => !session.Mobile.DataLoaded && !power.HeldWakeLocks.Contains(nameof(Rendarel.Droid.Services.DroidUpdateService)), 10000)); // released once the update's answer is handed on
         }
 
         [Fact]

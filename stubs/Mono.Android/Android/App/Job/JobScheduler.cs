@@ -59,6 +59,15 @@ namespace Android.App.Job
         }
 
         /// <summary>
+        /// Drops every scheduled job, so that none of them runs again.
+        /// </summary>
+        public void CancelAll()
+        {
+            lock (pending)
+                pending.Clear();
+        }
+
+        /// <summary>
         /// Stand-in only: runs the pending job <paramref name="jobId"/> now, as the developer tools
         /// force a job; false when no job of that id is pending.
         /// </summary>
