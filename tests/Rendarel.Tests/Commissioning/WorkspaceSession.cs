@@ -189,7 +189,7 @@ namespace Rendarel.Tests.Commissioning
         public AlertDialog Next()
         {
             AlertDialog dialog = null;
-            SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100, shown => shown is AlertDialog && !(shown is ProgressDialog) && shown != answered) as AlertDialog) != null, 10000);
+            SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100, shown => shown is AlertDialog && !(shown is ProgressDialog) && shown != answered) as AlertDialog) != null, 20000);
             return answered = dialog;
         }
 

@@ -253,6 +253,7 @@ namespace Rendarel.Tests.Droid
             Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", Path.GetFileName(crash))));
             Assert.True(File.Exists(Path.Combine(session.Uploads, "device-system-errors", name + ".xml")));
             Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
+            Assert.Contains(cloud.Models.Values, model => model[0] != null);
         }
     }
 }

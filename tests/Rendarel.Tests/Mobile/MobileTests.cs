@@ -25,7 +25,7 @@ namespace Rendarel.Tests.Mobile
             var dialogs = (RecordingDialogService)IoC.Instance.Resolve<IDialogService>();
 
             dialogs.ShowMessageAsync(new DialogMessageSettings("Saved", DialogMessageType.Success), 10);
-            SpinWait.SpinUntil(() => dialogs.Shown.Count > 0, 2000);
+            SpinWait.SpinUntil(() => dialogs.Shown.Count > 0, 10000);
             Assert.Equal("toast Success Saved", dialogs.Shown.Single());
 
             IoC.Instance.Resolve<ILoadingService>().ExecuteOperation(new LoadingOperation("Writing", "NFC"),

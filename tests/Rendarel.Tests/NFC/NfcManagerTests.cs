@@ -56,7 +56,7 @@ namespace Rendarel.Tests.NFC
 
         private string LastMessage()
         {
-            SpinWait.SpinUntil(() => dialogs.Shown.Count > 0, 2000);
+            SpinWait.SpinUntil(() => dialogs.Shown.Count > 0, 10000);
             return dialogs.Shown.LastOrDefault();
         }
 

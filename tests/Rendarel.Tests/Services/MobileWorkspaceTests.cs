@@ -241,23 +241,13 @@ namespace Rendarel.Tests.Services
         }
 
         [Fact]
-        public void ATargetsSystemErrorsAreKeptAndUploaded_TheQueuedLogsAndCrashLogsSent_AndAContentUpdateFound()
+        public void ATargetsSystemErrorsAreKeptForUpload_AndAContentUpdateFound()
         {
-            using var cloud = new ArmillaCloudStandIn(0);
-            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[ARMILLA]\nBaseURL = {cloud.BaseUrl}\n");
             File.WriteAllText(CommissioningConstants.DeviceSystemErrorFilePath, "<errors/>");
-            string crashLogs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "CrashLogsQueue"), crash = Guid.NewGuid() + ".txt";
-            Directory.CreateDirectory(crashLogs);
-            File.WriteAllText(Path.Combine(crashLogs, crash), "crash");
+            string kept = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "DeviceSystemErrors");
+            string[] before = Directory.Exists(kept) ? Directory.GetFiles(kept) : new string[0];
             Assert.True(session.Open());
-
-            RendareltionUtils.UploadDeviceSystemErrors();
-            RendareltionUtils.UploadCrashLogs();
-            RendareltionUtils.UploadLogs();
-            Assert.NotEmpty(Directory.GetFiles(Path.Combine(session.Uploads, "device-system-errors"), "*.xml"));
-            Assert.True(File.Exists(Path.Combine(session.Uploads, "crash-logs", crash)));
-            Assert.Contains(cloud.Models.Values, model => model[0] != null);
-            Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
+            Assert.NotEmpty(Directory.GetFiles(kept, "*.xml").Except(before)); // the upload jobs send and remove them (PhoneJobsTests)
 
             Assert.False(RendareltionUtils.CheckForCloudUpdates());
             File.WriteAllText(WorkspaceSession.Paths(session.Packages).ManifestFilePath, "{\"PackageRevision\":\"2\"}");
