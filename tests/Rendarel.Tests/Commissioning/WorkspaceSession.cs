@@ -185,18 +185,18 @@ namespace Rendarel.Tests.Commissioning
             return Monitored();
         }
 
-        /// <summary>The next dialog that asks the person something (not the progress of an operation).</summary>
-        public AlertDialog Next()
+        /// <summary>The next dialog that asks the person something (not the progress of an operation), and that <paramref name="wanted"/> accepts when given.</summary>
+        public AlertDialog Next(Func<AlertDialog, bool> wanted = null)
         {
             AlertDialog dialog = null;
-            SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100, shown => shown is AlertDialog && !(shown is ProgressDialog) && shown != answered) as AlertDialog) != null, 20000);
+            SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100, shown => shown is AlertDialog asking && !(shown is ProgressDialog) && shown != answered && (wanted?.Invoke(asking) ?? true)) as AlertDialog) != null, 20000);
             return answered = dialog;
         }
 
         /// <summary>Picks the item of the next dialog.</summary>
         public void Choose(string item)
         {
-            AlertDialog dialog = Next();
+            AlertDialog dialog = Next(asking => asking.Items?.Contains(item) == true); // not a message that an earlier scene left
             int index = dialog?.Items?.ToList().IndexOf(item) ?? -1;
             if (index < 0)
                 throw new InvalidOperationException($"Not asked to choose {item}: {dialog?.Title} {dialog?.Message}");
@@ -206,7 +206,7 @@ namespace Rendarel.Tests.Commissioning
         /// <summary>Types the text in the next dialog and confirms it.</summary>
         public void Type(string text)
         {
-            AlertDialog dialog = Next();
+            AlertDialog dialog = Next(asking => asking.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText) != null);
             DeviceUser.Type(dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText), text);
             DeviceUser.Click(dialog, DialogButtonType.Positive);
         }

@@ -47,8 +47,10 @@ namespace Rendarel.Tests.Screens
 
             session.Mobile.SetParameterValue(level, "-2");
             SpinWait.SpinUntil(() => level.IsModified, 5000);
-            Assert.True(Request(NfcRequest.Write));
-            Assert.Equal(new byte[] { 0xFE, 0xFF }, File.ReadAllBytes(tag).Skip(NFCHeader.Size + 4).Take(2));
+            byte[] Written() => File.ReadAllBytes(tag).Skip(NFCHeader.Size + 4).Take(2).ToArray();
+            Assert.True(Request(NfcRequest.Write)); // the popup may close on the late answer of the read before
+            SpinWait.SpinUntil(() => Written().SequenceEqual(new byte[] { 0xFE, 0xFF }), 10000);
+            Assert.Equal(new byte[] { 0xFE, 0xFF }, Written());
 
             Assert.True(Request(NfcRequest.Auth));
         }
