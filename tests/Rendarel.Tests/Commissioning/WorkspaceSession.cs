@@ -135,6 +135,13 @@ namespace Rendarel.Tests.Commissioning
             return SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 20000);
         }
 
+        /// <summary>Sets the parameter's value as a screen does; true once its watch holds it for the next write.</summary>
+        public bool SetValue(ObvaVex.Commissioning.BusinessModels.Parameter parameter, string value)
+        {
+            Mobile.SetParameterValue(parameter, value);
+            return SpinWait.SpinUntil(() => parameter.IsModified && parameter.Watch.Read(out ValueUnion? held) && held?.ToText(parameter.DataKind) == value, 5000);
+        }
+
         /// <summary>Closes the mobile workspace and waits until it is disconnected.</summary>
         public void CloseMobile()
         {

@@ -45,12 +45,9 @@ namespace Rendarel.Tests.Screens
             var level = session.Mobile.Workspace.GetParameter("Level");
             Assert.Equal(("1234", "7"), (session.Mobile.Workspace.GetParameter("Speed").Value, level.Value));
 
-            session.Mobile.SetParameterValue(level, "-2");
-            SpinWait.SpinUntil(() => level.IsModified, 5000);
-            byte[] Written() => File.ReadAllBytes(tag).Skip(NFCHeader.Size + 4).Take(2).ToArray();
-            Assert.True(Request(NfcRequest.Write)); // the popup may close on the late answer of the read before
-            SpinWait.SpinUntil(() => Written().SequenceEqual(new byte[] { 0xFE, 0xFF }), 10000);
-            Assert.Equal(new byte[] { 0xFE, 0xFF }, Written());
+            Assert.True(session.SetValue(level, "-2"));
+            Assert.True(Request(NfcRequest.Write));
+            Assert.Equal(new byte[] { 0xFE, 0xFF }, File.ReadAllBytes(tag).Skip(NFCHeader.Size + 4).Take(2));
 
             Assert.True(Request(NfcRequest.Auth));
         }

@@ -135,8 +135,7 @@ namespace Rendarel.Tests.WebServices
             var level = session.Mobile.Workspace.GetParameter("Level");
             Assert.Equal("7", level.Value);
 
-            session.Mobile.SetParameterValue(level, "-2");
-            System.Threading.SpinWait.SpinUntil(() => level.IsModified, 5000);
+            Assert.True(session.SetValue(level, "-2"));
             Assert.Equal("ok", Call("InvokeCommand", new { command = "nfcWrite" })); // written at the manager's next look at the tag
             Assert.True(System.Threading.SpinWait.SpinUntil(() => File.ReadAllBytes(tag).Skip(NFCHeader.Size + 4).Take(2).SequenceEqual(new byte[] { 0xFE, 0xFF }), 10000));
         }
