@@ -210,10 +210,13 @@ namespace Rendarel.Tests.Commissioning
             DeviceUser.Choose(dialog, index);
         }
 
+        /// <summary>The next dialog that asks for a text.</summary>
+        public AlertDialog NextInput() => Next(asking => asking.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText) != null);
+
         /// <summary>Types the text in the next dialog and confirms it.</summary>
         public void Type(string text)
         {
-            AlertDialog dialog = Next(asking => asking.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText) != null);
+            AlertDialog dialog = NextInput();
             DeviceUser.Type(dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText), text);
             DeviceUser.Click(dialog, DialogButtonType.Positive);
         }
@@ -221,12 +224,13 @@ namespace Rendarel.Tests.Commissioning
         /// <summary>Cancels the next dialog.</summary>
         public void Cancel() => DeviceUser.Click(Next(), DialogButtonType.Negative);
 
-        /// <summary>Confirms the next dialog; gives its message.</summary>
-        public string Confirm()
+        /// <summary>Confirms the next dialog, the one that shows <paramref name="message"/> when given.</summary>
+        public void Confirm(string message = null)
         {
-            AlertDialog dialog = Next();
+            AlertDialog dialog = Next(asking => message == null || asking.Message == message); // not a message that an earlier scene left
+            if (dialog == null)
+                throw new InvalidOperationException($"Not shown: {message}");
             DeviceUser.Click(dialog, DialogButtonType.Positive);
-            return dialog.Message;
         }
 
         /// <summary>Waits until the controller holds the value in the register.</summary>

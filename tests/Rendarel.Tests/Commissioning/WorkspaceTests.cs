@@ -57,7 +57,7 @@ namespace Rendarel.Tests.Commissioning
             session.Connect();
             session.Choose("Admin");
             session.Type("999");
-            Assert.Equal("Wrong password.", session.Confirm());
+            session.Confirm("Wrong password.");
             session.Choose("Admin");
             session.Type("1234");
             Assert.True(session.Monitored());
@@ -66,7 +66,7 @@ namespace Rendarel.Tests.Commissioning
             Disconnect();
             session.Connect();
             session.Cancel();
-            Assert.Equal("Login canceled.", session.Confirm());
+            session.Confirm("Login canceled.");
             Assert.False(session.Monitored());
             Assert.True(SpinWait.SpinUntil(() => !Designer.Workspace.IsOpen, 5000));
         }

@@ -207,7 +207,7 @@ namespace Rendarel.Tests.Droid
             var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
             Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(1069, out var shown) && shown.ContentText == ApplicaStrings.UpdateFirmware, 10000));
             Assert.True(SpinWait.SpinUntil(() => !notifications.ActiveNotifications.ContainsKey(1069), 60000)); // the service leaves the foreground when the flash ends
-            Assert.Equal(Rendarel.Resources.RendarelStrings.UpdateSuccessfull, session.Confirm());
+            session.Confirm(Rendarel.Resources.RendarelStrings.UpdateSuccessfull);
             Assert.True(update.Wait(10000));
             Assert.Equal(image, session.Controller.Memory.Bootloader.Image(2));
             var power = (Android.OS.PowerManager)Application.Context.GetSystemService(Context.PowerService);

@@ -70,7 +70,7 @@ namespace Rendarel.Tests.Screens
             armilla.PropertyChanged += (sender, e) => done += e.PropertyName == nameof(armilla.ButtonText) ? 1 : 0;
             (armilla.Tenant, armilla.UserName, armilla.Password) = (cloud.Tenant, Email, "wrong");
             armilla.Login.Execute(null);
-            Assert.Equal(ApplicaStrings.LoginFail, session.Confirm());
+            session.Confirm(ApplicaStrings.LoginFail);
             Assert.True(SpinWait.SpinUntil(() => done > 0, 5000));
             armilla.Password = "s3cret";
             Assert.True(SpinWait.SpinUntil(() => { if (!armilla.IsLoginSucessful) armilla.Login.Execute(null); return armilla.IsLoginSucessful; }, 10000));
@@ -99,12 +99,12 @@ namespace Rendarel.Tests.Screens
             var register = Open<RegisterDeviceViewModel>(Row(RendarelStrings.RegisterDevice, true));
             Assert.True(SpinWait.SpinUntil(() => register.Options.Count == 2, 5000));
             register.Next.Execute(null);
-            Assert.Equal(RendarelStrings.FillAllFields, session.Confirm());
+            session.Confirm(RendarelStrings.FillAllFields);
             Assert.Empty(cloud.Devices);
             register.Options[0].Value = "Boiler";
             Assert.True(SpinWait.SpinUntil(() => { if (cloud.Devices.IsEmpty) register.Next.Execute(null); return !cloud.Devices.IsEmpty; }, 10000));
             Assert.Equal("Boiler", cloud.Devices[0xABCDEF]);
-            Assert.Equal(RendarelStrings.RegisterSuccessfull, session.Next().Message);
+            Assert.NotNull(session.Next(asking => asking.Message == RendarelStrings.RegisterSuccessfull));
 
             register = Open<RegisterDeviceViewModel>(Row(RendarelStrings.RegisterDevice, true));
             Assert.True(SpinWait.SpinUntil(() => register.ButtonText == RendarelStrings.Update && register.Options.Count == 2 && register.Options[1].OnClick != null, 5000));

@@ -81,7 +81,7 @@ namespace Rendarel.Tests.Screens
             {
                 LocalNetwork.Withdraw(controller);
             }
-            AlertDialog dialog = session.Next();
+            AlertDialog dialog = session.NextInput();
             var node = dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText);
             DeviceUser.Type(node, "248");
             Assert.Equal(string.Format(ApplicaStrings.ValueMustBeBetween, 1, 247), node.Error);

@@ -43,7 +43,7 @@ namespace Rendarel.Tests.Screens
         public void ANameTooLongCannotBeConfirmed_AShorterOneRenamesTheDevice()
         {
             var renaming = Task.Run(IoC.Instance.Resolve<SetDeviceNameViewModel>().SetDeviceName);
-            AlertDialog dialog = session.Next();
+            AlertDialog dialog = session.NextInput();
             var name = dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText);
             DeviceUser.Type(name, "Boiler of the north wing");
             Assert.Equal(RendarelStrings.NameTooLong, name.Error);
@@ -61,7 +61,7 @@ namespace Rendarel.Tests.Screens
             session.Mobile.Disconnected += (sender, e) => closed.Set();
             IoC.Instance.Resolve<SetBlePasswordViewModel>().SetBlePassword();
             session.Type("12345678");
-            Assert.Equal(RendarelStrings.OperationComplete, session.Confirm());
+            session.Confirm(RendarelStrings.OperationComplete);
             Assert.True(closed.Wait(10000));
             Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
         }

@@ -31,7 +31,7 @@ namespace Rendarel.Tests.Screens
         public void TheDeviceClockIsSetFromThePhoneOnTheUsersYes()
         {
             var setTime = Task.Run(IoC.Instance.Resolve<SetTimeViewModel>().SetTime);
-            Assert.Equal(RendarelStrings.SetTimeRequest, session.Confirm());
+            session.Confirm(RendarelStrings.SetTimeRequest);
             Assert.True(setTime.Wait(10000));
             DateTime now = DateTime.Now;
             Assert.Equal((now.Year % 100 * 100) + now.Month, session.Register(300, (ushort)((now.Year % 100 * 100) + now.Month)));
@@ -46,7 +46,7 @@ namespace Rendarel.Tests.Screens
             UploadFirmwareViewModel.alreadyUpdating = false; // an update that a load without commissioning info began in an earlier test may still wait for its answer
             var update = Task.Run(IoC.Instance.Resolve<UploadFirmwareViewModel>().FullDownload);
             session.Choose("boiler.pack");
-            Assert.Equal(RendarelStrings.UpdateFileCorruptedOrNotValid, session.Confirm());
+            session.Confirm(RendarelStrings.UpdateFileCorruptedOrNotValid);
             Assert.True(update.Wait(10000));
             Assert.True(session.Mobile.DataLoaded);
         }
@@ -62,7 +62,7 @@ namespace Rendarel.Tests.Screens
             var closed = new ManualResetEventSlim();
             session.Mobile.Disconnected += (sender, e) => closed.Set();
             var confirmed = Task.Run(logout.Logout);
-            Assert.Equal(Applica.Resources.ApplicaStrings.DisconnectRequest, session.Confirm());
+            session.Confirm(Applica.Resources.ApplicaStrings.DisconnectRequest);
             Assert.True(confirmed.Wait(10000) && closed.Wait(10000));
             Assert.False(session.Mobile.DataLoaded || session.Mobile.Workspace.IsOpen);
         }

@@ -85,7 +85,7 @@ namespace Rendarel.Tests.Screens
             export.IsLogFeatureEnabled = true;
             Click(export.LogSettings[0], export.LogSettings[0].OnClick, () => session.Choose(ApplicaStrings.LogLengthWeekly));
             Click(export.LogSettings[1], export.LogSettings[1].OnClick, () => session.Type("ann@example.com,nobody"));
-            Assert.Equal(ApplicaStrings.LogFeatureMailNotValid, session.Next().Message);
+            Assert.NotNull(session.Next(asking => asking.Message == ApplicaStrings.LogFeatureMailNotValid));
             Click(export.LogSettings[2], export.LogSettings[2].OnClick, () => session.Type("boiler-logs"));
             Assert.True(registry.TryGetValue("LogExportFeature", out bool enabled, false) && enabled);
             Assert.True(registry.TryGetValue("LogExportPeriodDayCount", out int days, 0) && days == 7);

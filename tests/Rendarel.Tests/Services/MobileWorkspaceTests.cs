@@ -94,7 +94,7 @@ namespace Rendarel.Tests.Services
             var wrong = Task.Run(() => Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
             session.Type("9");
             var failing = Task.Run(() => Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result));
-            Assert.Equal(ApplicaStrings.UnableToLoadWorkspace, session.Confirm());
+            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
             Assert.True(closed.Wait(5000));
 
             session.ConnectMobile(channel, Guid.NewGuid().ToString(), "1");
@@ -108,7 +108,7 @@ namespace Rendarel.Tests.Services
 
             var setting = Task.Run(() => channel.SetChannelPassword(Mobile.SetBlePassword));
             session.Type("short");
-            Assert.Equal(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8), session.Confirm());
+            session.Confirm(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8));
             session.Type("12345678");
             Assert.True(setting.Result);
             Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
@@ -153,7 +153,7 @@ namespace Rendarel.Tests.Services
             Mobile.Disconnected += (sender, e) => closed.Set();
             Mobile.LegacyManager.ModbusManager.StartMonitoring();
             session.Controller.Dispose();
-            Assert.Equal(ApplicaStrings.ConnectionLost, session.Confirm());
+            session.Confirm(ApplicaStrings.ConnectionLost);
             Assert.True(closed.Wait(5000));
             Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
         }
@@ -229,7 +229,7 @@ namespace Rendarel.Tests.Services
             try
             {
                 Open();
-                Assert.Equal(ApplicaStrings.LogFeatureAskToSendExport, session.Confirm());
+                session.Confirm(ApplicaStrings.LogFeatureAskToSendExport);
                 Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*Hourly*.xlsx").Length == 1, 10000));
                 Mobile.ClearOldCachedLogs();
                 Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*.xlsx").Length == 0, 5000));
