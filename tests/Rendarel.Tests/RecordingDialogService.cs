@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using ObvaVex.Components.Services;
 using ObvaVex.Mobile.Services;
 
@@ -11,7 +12,13 @@ namespace Rendarel.Tests
         public readonly List<string> Shown = new List<string>();
         public DialogResult Answer = DialogResult.OK;
 
-        public RecordingDialogService(IDispatcherService dispatcher, ILoadingService loading) : base(dispatcher, loading) { }
+        public RecordingDialogService(IDispatcherService dispatcher, ILoadingService loading) : base(dispatcher, loading) => ClearToasts();
+
+        /// <summary>
+        /// Empties the toast queue that every dialog service shares. A toast of an ended scene can hold it for good:
+        /// its activity gone, showing it throws and the pass that would take the next toast stops.
+        /// </summary>
+        public static void ClearToasts() => ((System.Collections.IList)typeof(XamarinFormsDialogService).GetField("msgs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 
         private void Record(string line) { lock (Shown) Shown.Add(line); }
         protected override void ShowToast(DialogMessageType messageType, string title, string message, int timeoutMillis = 2000) => Record($"toast {messageType} {message}");

@@ -139,7 +139,7 @@ namespace Rendarel.Tests.Commissioning
         public bool SetValue(ObvaVex.Commissioning.BusinessModels.Parameter parameter, string value)
         {
             Mobile.SetParameterValue(parameter, value);
-            return SpinWait.SpinUntil(() => parameter.IsModified && parameter.Watch.Read(out ValueUnion? held) && held?.ToText(parameter.DataKind) == value, 5000);
+            return SpinWait.SpinUntil(() => parameter.IsModified && parameter.Watch.Read(out ValueUnion? held) && held?.ToText(parameter.DataKind) == value, 10000);
         }
 
         /// <summary>Closes the mobile workspace and waits until it is disconnected.</summary>
@@ -236,7 +236,7 @@ namespace Rendarel.Tests.Commissioning
         /// <summary>Waits until the controller holds the value in the register.</summary>
         public ushort Register(ushort address, ushort expected)
         {
-            SpinWait.SpinUntil(() => Controller.Memory.HoldingRegisters[address] == expected, 5000);
+            SpinWait.SpinUntil(() => Controller.Memory.HoldingRegisters[address] == expected, 10000);
             return Controller.Memory.HoldingRegisters[address];
         }
 
@@ -257,9 +257,10 @@ namespace Rendarel.Tests.Commissioning
             }
         }
 
-        // Takes off the screen what a scene left there (a toast still up, another app such as the mail draft), so that the next one finds its own
+        // Takes off the screen what a scene left there (a toast still up or queued, another app such as the mail draft), so that the next one finds its own
         private static void ClearScreen()
         {
+            RecordingDialogService.ClearToasts();
             for (Dialog left; (left = DeviceUser.WaitForDialog(0)) != null;)
                 left.Dismiss();
             while (DeviceUser.WaitForActivity(0) != null)

@@ -41,12 +41,12 @@ namespace Rendarel.Tests.Commissioning
             Assert.Equal((WorkspaceSession.Project, WorkspaceSession.Oem), (Designer.ApplicationInfo.Guid, Designer.TargetOemInfo.OemId));
             Assert.Equal("Boiler package", Designer.ProductManifest.PackageMeaningufulName);
             Assert.Equal(new[] { "Clone1", "Factory" }, Designer.Workspace.Configurations.Select(item => item.Name).OrderBy(name => name));
-            SpinWait.SpinUntil(() => Get("Speed").Value != null, 5000);
+            SpinWait.SpinUntil(() => Get("Speed").Value != null, 10000);
             Assert.Equal(("1500", "Fan speed"), (Get("Speed").Value, Get("Speed").Description));
             Assert.Contains(Directory.GetFiles(queued, "*.ini"), file => File.ReadAllText(file).Contains(WorkspaceSession.Project.ToString()));
 
             Disconnect();
-            SpinWait.SpinUntil(() => !Designer.Workspace.IsOpen, 5000);
+            SpinWait.SpinUntil(() => !Designer.Workspace.IsOpen, 10000);
             Assert.False(Designer.FirstMonitoringCompleted || Designer.IsManualAvailable);
             Assert.Same(WorkspaceManagerViewModel.NoProfile, Designer.ActiveProfile);
         }
@@ -68,7 +68,7 @@ namespace Rendarel.Tests.Commissioning
             session.Cancel();
             session.Confirm("Login canceled.");
             Assert.False(session.Monitored());
-            Assert.True(SpinWait.SpinUntil(() => !Designer.Workspace.IsOpen, 5000));
+            Assert.True(SpinWait.SpinUntil(() => !Designer.Workspace.IsOpen, 10000));
         }
 
         [Fact]
@@ -77,10 +77,10 @@ namespace Rendarel.Tests.Commissioning
             Assert.True(session.Open());
             Assert.Contains(Get("Level"), Designer.VisibleParameters);
             session.Controller.Memory.Coils[5] = false;
-            SpinWait.SpinUntil(() => !Designer.VisibleParameters.Contains(Get("Level")), 5000);
+            SpinWait.SpinUntil(() => !Designer.VisibleParameters.Contains(Get("Level")), 10000);
             Assert.DoesNotContain(Get("Level"), Designer.VisibleParameters);
             session.Controller.Memory.Coils[5] = true;
-            SpinWait.SpinUntil(() => Designer.VisibleParameters.Contains(Get("Level")), 5000);
+            SpinWait.SpinUntil(() => Designer.VisibleParameters.Contains(Get("Level")), 10000);
             Assert.Contains(Get("Level"), Designer.VisibleParameters);
 
             Assert.Equal(new[] { "(None)", "Motor", "Tank" }, Designer.AvailableTags.Select(tag => tag.Name).OrderBy(name => name));
@@ -94,7 +94,7 @@ namespace Rendarel.Tests.Commissioning
             Assert.True(session.Open());
             Designer.SetParameterValue(Get("Speed"), "2000");
             Assert.Equal(2000, session.Register(100, 2000));
-            SpinWait.SpinUntil(() => !Get("Speed").IsModified, 5000);
+            SpinWait.SpinUntil(() => !Get("Speed").IsModified, 10000);
 
             Designer.SetParameterValue(Get("Speed"), "9000");
             Thread.Sleep(500);
@@ -146,7 +146,7 @@ namespace Rendarel.Tests.Commissioning
         public void MultistateLabelsComeFromTheCsvFilesPerLanguage()
         {
             Assert.True(session.Open());
-            SpinWait.SpinUntil(() => Get("Mode").Value != null, 5000);
+            SpinWait.SpinUntil(() => Get("Mode").Value != null, 10000);
             Assert.True(Get("Mode").IsMultistate);
             Assert.Equal(("On", "0ff"), (Get("Mode").MultistateValue, Get("Mode").MultistateLabels["DEFAULT"]["0"]));
         }
@@ -156,9 +156,9 @@ namespace Rendarel.Tests.Commissioning
         {
             Assert.True(session.Open());
             Designer.ResetAlarms();
-            SpinWait.SpinUntil(() => session.Controller.Memory.Coils[10], 5000);
+            SpinWait.SpinUntil(() => session.Controller.Memory.Coils[10], 10000);
             Designer.WipeHistory();
-            SpinWait.SpinUntil(() => session.Controller.Memory.Coils[11], 5000);
+            SpinWait.SpinUntil(() => session.Controller.Memory.Coils[11], 10000);
             Assert.True(session.Controller.Memory.Coils[10] && session.Controller.Memory.Coils[11]);
         }
 

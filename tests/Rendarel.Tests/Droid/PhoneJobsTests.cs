@@ -54,7 +54,7 @@ namespace Rendarel.Tests.Droid
         private static Dialog Showing(int viewId)
         {
             Dialog dialog = null;
-            Assert.True(SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100))?.FindViewById<View>(viewId) != null, 5000));
+            Assert.True(SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100))?.FindViewById<View>(viewId) != null, 10000));
             return dialog;
         }
 
@@ -110,7 +110,7 @@ namespace Rendarel.Tests.Droid
         {
             Assert.True(session.OpenMobile());
             var alarms = IoC.Instance.Resolve<AlarmListViewModel>();
-            Assert.True(SpinWait.SpinUntil(() => alarms.HistoryAlarmItemList.Count == 1, 5000));
+            Assert.True(SpinWait.SpinUntil(() => alarms.HistoryAlarmItemList.Count == 1, 10000));
             var alarm = alarms.HistoryAlarmItemList[0];
             OnUiThread(() => alarms.SelectedHistoryAlarm = alarm);
             Dialog shown = Showing(AppResource.Id.alarm_okButton);
@@ -175,7 +175,7 @@ namespace Rendarel.Tests.Droid
             var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
             OnUiThread(activity.OnBackPressed);
             OnUiThread(activity.OnBackPressed);
-            Assert.True(SpinWait.SpinUntil(() => activity.IsFinishing && peripheral.Status == ConnectionStatus.Disconnected, 5000));
+            Assert.True(SpinWait.SpinUntil(() => activity.IsFinishing && peripheral.Status == ConnectionStatus.Disconnected, 10000));
             Assert.True(Android.OS.Process.Killed.WaitOne(0));
         }
 

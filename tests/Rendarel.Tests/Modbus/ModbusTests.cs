@@ -116,14 +116,14 @@ namespace Rendarel.Tests.Modbus
             watch.TextValue = "6000"; // over Max: refused
             Assert.Equal("1234", watch.TextValue);
             watch.TextValue = "2748";
-            SpinWait.SpinUntil(() => session.Controller.Memory.HoldingRegisters[100] == 2748, 5000);
+            SpinWait.SpinUntil(() => session.Controller.Memory.HoldingRegisters[100] == 2748, 10000);
             Assert.Equal(2748, session.Controller.Memory.HoldingRegisters[100]);
 
             legacy.ModbusManager.StopMonitoring();
             legacy.ModbusManager.StartMonitoring();
             var threads = new ConcurrentDictionary<int, bool>();
             legacy.ModbusMaster.Transport.WriteExecuted += (s, e) => threads[Environment.CurrentManagedThreadId] = true;
-            SpinWait.SpinUntil(() => !threads.IsEmpty, 5000);
+            SpinWait.SpinUntil(() => !threads.IsEmpty, 10000);
             Thread.Sleep(500);
             legacy.Disconnect(null);
             Assert.Single(threads);

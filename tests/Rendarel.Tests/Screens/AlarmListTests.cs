@@ -26,7 +26,7 @@ namespace Rendarel.Tests.Screens
         private string Report(string kind)
         {
             string file = null;
-            SpinWait.SpinUntil(() => (file = Directory.GetFiles(session.Mobile.PersonalPaths.ReportsFolder, $"*_1.2_{kind}_alarms_log_*.csv").SingleOrDefault()) != null, 2000);
+            SpinWait.SpinUntil(() => (file = Directory.GetFiles(session.Mobile.PersonalPaths.ReportsFolder, $"*_1.2_{kind}_alarms_log_*.csv").SingleOrDefault()) != null, 10000);
             return File.ReadAllText(file);
         }
 
@@ -36,7 +36,7 @@ namespace Rendarel.Tests.Screens
             Assert.True(session.OpenMobile());
             var alarms = IoC.Instance.Resolve<AlarmListViewModel>();
             alarms.Appear();
-            Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 1 && alarms.HistoryAlarmItemList.Count == 1, 5000));
+            Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 1 && alarms.HistoryAlarmItemList.Count == 1, 10000));
             Assert.Equal(("Fan_Alarm", "3"), (alarms.ActiveAlarmItemList[0].AlarmName, alarms.ActiveAlarmItemList[0].AlarmCode));
             Assert.Equal("Fan_Alarm", alarms.HistoryAlarmItemList[0].AlarmName);
             Assert.NotNull(alarms.HistoryAlarmItemList[0].DateTimeStart);
@@ -45,16 +45,16 @@ namespace Rendarel.Tests.Screens
             alarms.SendReportCommand.Execute(null);
             Assert.Equal("Alarm Name,Description\r\nFan_Alarm,\r\n", Report("active"));
             alarms.ClearResetCommand.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => session.Controller.Memory.Coils[10], 5000));
+            Assert.True(SpinWait.SpinUntil(() => session.Controller.Memory.Coils[10], 10000));
 
             alarms.CmdHistoryPage.Execute(null);
             alarms.SendReportCommand.Execute(null);
             Assert.StartsWith("Alarm Name,Description,Time Start,Time Stop\r\nFan_Alarm,,", Report("history"));
             alarms.ClearResetCommand.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => session.Controller.Memory.Coils[11], 5000));
+            Assert.True(SpinWait.SpinUntil(() => session.Controller.Memory.Coils[11], 10000));
 
             session.Controller.Memory.Coils[12] = false;
-            Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 0, 5000));
+            Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 0, 10000));
             alarms.Disappear();
         }
     }

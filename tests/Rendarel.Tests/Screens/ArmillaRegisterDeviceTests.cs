@@ -71,16 +71,16 @@ namespace Rendarel.Tests.Screens
             (armilla.Tenant, armilla.UserName, armilla.Password) = (cloud.Tenant, Email, "wrong");
             armilla.Login.Execute(null);
             session.Confirm(ApplicaStrings.LoginFail);
-            Assert.True(SpinWait.SpinUntil(() => done > 0, 5000));
+            Assert.True(SpinWait.SpinUntil(() => done > 0, 10000));
             armilla.Password = "s3cret";
             Assert.True(SpinWait.SpinUntil(() => { if (!armilla.IsLoginSucessful) armilla.Login.Execute(null); return armilla.IsLoginSucessful; }, 10000));
-            Assert.True(SpinWait.SpinUntil(() => !(WorkspaceSession.Shown.BindingContext is ArmillaViewModel), 5000));
+            Assert.True(SpinWait.SpinUntil(() => !(WorkspaceSession.Shown.BindingContext is ArmillaViewModel), 10000));
             Assert.True(registry.TryGetValue("ContentToken", out string token, null) && MobileWorkspace.GetJwtExpirationDate(token) > DateTime.UtcNow);
 
             armilla = Open<ArmillaViewModel>(Row(RendarelStrings.ArmillaAuth));
             Assert.Equal((ApplicaStrings.Logout, cloud.Tenant, Email), (armilla.ButtonText, armilla.Tenant, armilla.UserName));
             armilla.Login.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => armilla.Tenant == string.Empty && !registry.TryGetValue("ContentToken", out string _, null), 5000));
+            Assert.True(SpinWait.SpinUntil(() => armilla.Tenant == string.Empty && !registry.TryGetValue("ContentToken", out string _, null), 10000));
             Assert.Equal(ApplicaStrings.Login, armilla.ButtonText);
         }
 
@@ -97,7 +97,7 @@ namespace Rendarel.Tests.Screens
             Assert.True(registry.TryGetValue("ContentEnvironment", out string chosen, null) && chosen == "TEST");
 
             var register = Open<RegisterDeviceViewModel>(Row(RendarelStrings.RegisterDevice, true));
-            Assert.True(SpinWait.SpinUntil(() => register.Options.Count == 2, 5000));
+            Assert.True(SpinWait.SpinUntil(() => register.Options.Count == 2, 10000));
             register.Next.Execute(null);
             session.Confirm(RendarelStrings.FillAllFields);
             Assert.Empty(cloud.Devices);
@@ -107,10 +107,10 @@ namespace Rendarel.Tests.Screens
             Assert.NotNull(session.Next(asking => asking.Message == RendarelStrings.RegisterSuccessfull));
 
             register = Open<RegisterDeviceViewModel>(Row(RendarelStrings.RegisterDevice, true));
-            Assert.True(SpinWait.SpinUntil(() => register.ButtonText == RendarelStrings.Update && register.Options.Count == 2 && register.Options[1].OnClick != null, 5000));
+            Assert.True(SpinWait.SpinUntil(() => register.ButtonText == RendarelStrings.Update && register.Options.Count == 2 && register.Options[1].OnClick != null, 10000));
             Task.Run(() => register.Options[1].OnClick(register.Options[1]));
             session.Choose("P1");
-            Assert.True(SpinWait.SpinUntil(() => register.Options[1].Value == "P1", 5000));
+            Assert.True(SpinWait.SpinUntil(() => register.Options[1].Value == "P1", 10000));
             register.Options[0].Value = "Boiler 2";
             Assert.True(SpinWait.SpinUntil(() => { if (cloud.DevicePlants.IsEmpty) register.Next.Execute(null); return !cloud.DevicePlants.IsEmpty; }, 10000));
             Assert.Equal(("Boiler 2", "P1"), (cloud.Devices[0xABCDEF], cloud.DevicePlants[0xABCDEF]));

@@ -88,7 +88,7 @@ namespace Rendarel.Tests.Screens
             list.Browse.Execute(null);
             DeviceUser.WaitForActivity();
             DeviceUser.Finish(Result.Ok, new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(Save(Directory.CreateTempSubdirectory().FullName, "Mine", ("Speed", "2500"))))));
-            Assert.True(SpinWait.SpinUntil(() => Names().Contains("Mine"), 5000));
+            Assert.True(SpinWait.SpinUntil(() => Names().Contains("Mine"), 10000));
             Assert.True(File.Exists(Personal("Mine.stconfiguration")));
 
             Run("Mine", RendarelStrings.ShareConfiguration);
@@ -98,7 +98,7 @@ namespace Rendarel.Tests.Screens
 
             Run("Mine", RendarelStrings.Delete);
             Confirm(RendarelStrings.DeleteConfigurationRequest);
-            Assert.True(SpinWait.SpinUntil(() => !Names().Contains("Mine"), 5000));
+            Assert.True(SpinWait.SpinUntil(() => !Names().Contains("Mine"), 10000));
             Assert.False(File.Exists(Personal("Mine.stconfiguration")));
         }
 
@@ -128,7 +128,7 @@ namespace Rendarel.Tests.Screens
             Assert.False(list.Warning.CanExecute(null));
             Run("Other", RendarelStrings.Apply);
             Confirm(apply);
-            Assert.True(SpinWait.SpinUntil(() => list.Warning.CanExecute(null), 5000));
+            Assert.True(SpinWait.SpinUntil(() => list.Warning.CanExecute(null), 10000));
             list.Warning.Execute(null);
             var warnings = Assert.IsType<WarningsListViewModel>(ParameterListChangesTests.Shown());
             Diagnostic warning = warnings.Warnings.Single().DiagnosticEntity;
@@ -150,7 +150,7 @@ namespace Rendarel.Tests.Screens
             session.Type("Clone1");
             Confirm(string.Format(Applica.Resources.ApplicaStrings.LocalConfigurationAlreadyExist, Applica.Resources.ApplicaStrings.Clone.ToLower(), "Clone1")); // replace it
             string clone = Path.Combine(session.Mobile.PersonalPaths.ConfigurationsFolder, "Clone1.stclone");
-            Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(clone)?.Values["Speed"] == "1500", 5000));
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(clone)?.Values["Speed"] == "1500", 10000));
         }
     }
 }

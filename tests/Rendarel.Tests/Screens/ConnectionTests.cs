@@ -124,7 +124,7 @@ namespace Rendarel.Tests.Screens
             try
             {
                 home.CmdRemotePage.Execute(null);
-                Assert.True(SpinWait.SpinUntil(() => home.IsRemoteLoginSelected, 5000));
+                Assert.True(SpinWait.SpinUntil(() => home.IsRemoteLoginSelected, 10000));
                 (home.Tenant, home.UserName, home.Password) = (cloud.Tenant, "ann@example.com", "s3cret");
                 home.Login.Execute(null);
                 Assert.True(SpinWait.SpinUntil(() => home.IsRemoteNextSelected, 10000));

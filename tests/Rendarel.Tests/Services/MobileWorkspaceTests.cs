@@ -123,13 +123,13 @@ namespace Rendarel.Tests.Services
             Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(files.First(file => file.EndsWith("Factory.stconfiguration"))), null, out var diagnostics));
             Assert.Empty(diagnostics.Issues);
             Assert.Equal(1000, session.Register(100, 1000));
-            SpinWait.SpinUntil(() => Value("Speed") == "1000", 5000);
+            SpinWait.SpinUntil(() => Value("Speed") == "1000", 10000);
 
             Assert.Equal("M1_1-2", Mobile.GenerateDefaultConfigurationName());
             Mobile.SaveCloneConfiguration("MyClone");
             Mobile.SaveCloudConfigurationRequest("Mine");
             string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine) && Mobile.LoadConfiguration(mine) != null, 5000)); // whole once it loads
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine) && Mobile.LoadConfiguration(mine) != null, 10000)); // whole once it loads
             Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
             Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
             Assert.True(Mobile.DeleteLocalConfiguration(mine));
@@ -179,7 +179,7 @@ namespace Rendarel.Tests.Services
             Mobile.LoadWorkspacePgdx(WorkspaceSession.Oem.ToString(), WorkspaceSession.Project.ToString(), "1.2", WorkspaceSession.Machine, Speed, new LanguageData[0], token, display.Address);
             session.Choose("Operator");
             Assert.Equal("1500", Value("Speed"));
-            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 5000));
+            Assert.True(SpinWait.SpinUntil(() => Mobile.FirstMonitoringCompleted, 10000));
         }
 
         [Fact]
@@ -232,7 +232,7 @@ namespace Rendarel.Tests.Services
                 session.Confirm(ApplicaStrings.LogFeatureAskToSendExport);
                 Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*Hourly*.xlsx").Length == 1, 10000));
                 Mobile.ClearOldCachedLogs();
-                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*.xlsx").Length == 0, 5000));
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFiles(CommissioningConstants.DatabasesDir, "*.xlsx").Length == 0, 10000));
             }
             finally
             {

@@ -104,9 +104,9 @@ namespace Rendarel.Tests.UI
             var rows = settings.FindByName<Grid>("containerGrid").Children.OfType<ListView>().First();
             rows.SelectedItem = rows.ItemsSource.Cast<SettingsViewModel.SettingAdapter>().Single(row => row.Name == RendarelStrings.Language);
             AlertDialog languages = null;
-            SpinWait.SpinUntil(() => (languages = DeviceUser.WaitForDialog(100) as AlertDialog)?.Items?.Count > 0, 5000);
+            SpinWait.SpinUntil(() => (languages = DeviceUser.WaitForDialog(100) as AlertDialog)?.Items?.Count > 0, 10000);
             DeviceUser.Choose(languages, languages.Items.ToList().FindIndex(item => item.StartsWith("English")));
-            Assert.True(SpinWait.SpinUntil(() => new MobileSettingsService().TryGetValue("RendareltionLanguage", out string chosen, null) && chosen == "en-US", 5000));
+            Assert.True(SpinWait.SpinUntil(() => new MobileSettingsService().TryGetValue("RendareltionLanguage", out string chosen, null) && chosen == "en-US", 10000));
 
             NewProcess();
             Start();

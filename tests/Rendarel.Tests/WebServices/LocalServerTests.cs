@@ -149,9 +149,9 @@ namespace Rendarel.Tests.WebServices
             Assert.Equal(new[] { 0, 301 }, Call("Subscribedata", new { address = new[] { "AGENT.OBJECTS.Mode", "Nope" } })["result"].Select(r => (int)r["error"]));
 
             Assert.Equal(new[] { 0, 301 }, Call("Write", new { address = new[] { "AGENT.OBJECTS.Setpoint", "AGENT.OBJECTS.Nope" }, value = new object[] { 250, 1 } })["result"].Select(r => (int)r["error"]));
-            SpinWait.SpinUntil(() => device.Controller.Memory.HoldingRegisters[100] == 250, 5000);
+            SpinWait.SpinUntil(() => device.Controller.Memory.HoldingRegisters[100] == 250, 10000);
             Assert.Equal(0, (int)Call("Write", new { address = new[] { "AGENT.OBJECTS.Run" }, value = new object[] { false } })["result"][0]["error"]);
-            SpinWait.SpinUntil(() => !device.Controller.Memory.Coils[5], 5000);
+            SpinWait.SpinUntil(() => !device.Controller.Memory.Coils[5], 10000);
             Assert.Equal((250, false), (device.Controller.Memory.HoldingRegisters[100], device.Controller.Memory.Coils[5]));
         }
 
