@@ -255,5 +255,27 @@ namespace Rendarel.Tests.Droid
             Assert.Contains(cloud.Logs, log => log.Contains(WorkspaceSession.Project.ToString()));
             Assert.Contains(cloud.Models.Values, model => model[0] != null);
         }
+
+        [Fact]
+        public async Task ThePhonesPositionIsFoundWhileALocationProviderIsOn()
+        {
+            var locations = (Android.Locations.LocationManager)Application.Context.GetSystemService(Context.LocationService);
+            var geolocation = IoC.Instance.Resolve<ObvaVex.Services.IGeolocationService>(); // as MainActivity registers it
+            locations.SetPosition(45.5, 12.25);
+            var position = await geolocation.TryGetPositionAsync(null);
+            Assert.Equal((45.5, 12.25), (position.Latitude, position.Longitude));
+
+            locations.SetProviderEnabled(Android.Locations.LocationManager.GpsProvider, false);
+            locations.SetProviderEnabled(Android.Locations.LocationManager.NetworkProvider, false);
+            try
+            {
+                Assert.True((await geolocation.TryGetPositionAsync(null)).IsUnknown);
+            }
+            finally
+            {
+                locations.SetProviderEnabled(Android.Locations.LocationManager.GpsProvider, true);
+                locations.SetProviderEnabled(Android.Locations.LocationManager.NetworkProvider, true);
+            }
+        }
     }
 }
