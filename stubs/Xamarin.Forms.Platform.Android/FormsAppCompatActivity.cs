@@ -1,22 +1,19 @@
 /*
  * Stand-in for Xamarin.Forms.Platform.Android (not served by any registry here): the activity that hosts Forms.
  */
-using System.ComponentModel;
 using Android.Support.V7.App;
 
 namespace Xamarin.Forms.Platform.Android
 {
     /// <summary>
-    /// An AppCompat activity that shows a Xamarin.Forms application: its main page appears when the
-    /// application is loaded and each time the application gets another one (the page that was
-    /// shown disappears), and the application starts with the activity.
+    /// An AppCompat activity that shows a Xamarin.Forms application through its <see cref="Platform"/>, which
+    /// sends each page that comes on screen <c>Appearing</c>; the application starts with the activity.
     /// </summary>
     public class FormsAppCompatActivity : AppCompatActivity
     {
         #region Fields
 
         private Application application;
-        private Page shown;
 
         #endregion
 
@@ -38,29 +35,13 @@ namespace Xamarin.Forms.Platform.Android
         {
             Application.SetCurrentApplication(application);
             this.application = application;
-            application.PropertyChanged += OnApplicationPropertyChanged;
-            Show(application.MainPage);
+            new Platform(application);
         }
 
         protected override void OnStart()
         {
             base.OnStart();
             application?.SendStart();
-        }
-
-        private void OnApplicationPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == nameof(Application.MainPage))
-                Show(application.MainPage);
-        }
-
-        private void Show(Page page)
-        {
-            if (page == shown)
-                return;
-            ((IPageController)shown)?.SendDisappearing();
-            shown = page;
-            ((IPageController)page)?.SendAppearing();
         }
 
         #endregion

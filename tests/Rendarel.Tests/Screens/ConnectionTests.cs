@@ -42,13 +42,8 @@ namespace Rendarel.Tests.Screens
             session.Dispose();
         }
 
-        // The connect page in the app's detail page, come on screen
-        private static ConnectionViewModel Home()
-        {
-            var page = (ConnectionView)WorkspaceSession.Shown;
-            ((IPageController)page).SendAppearing();
-            return (ConnectionViewModel)page.BindingContext;
-        }
+        // The connect page in the app's detail page
+        private static ConnectionViewModel Home() => (ConnectionViewModel)((ConnectionView)WorkspaceSession.Shown).BindingContext;
 
         private static ServiceAnnouncement Host(string type, int port, params string[] txt)
             => new ServiceAnnouncement { Type = type, Hostname = "ctrl-" + port, Addresses = { IPAddress.Loopback }, Port = (ushort)port, Txt = txt };

@@ -24,13 +24,8 @@ namespace Rendarel.Tests.Screens
             session.Dispose();
         }
 
-        /// <summary>The view model of the page on top of the app's navigation; the page on screen, as its renderer tells it.</summary>
-        public static object Shown()
-        {
-            Page page = ((NavigationPage)((MainMasterDetailPage)Application.Current.MainPage).Detail).CurrentPage;
-            ((IPageController)page).SendAppearing();
-            return page.BindingContext;
-        }
+        /// <summary>The view model of the page on top of the app's navigation.</summary>
+        public static object Shown() => WorkspaceSession.Shown.BindingContext;
 
         [Fact]
         public void TheParameterListIsSearchedAndFilteredByTag()

@@ -1,15 +1,21 @@
 /*
- * The side menu (MasterPageViewModel) of the app's master page, and the settings screen's unit zone
+ * The side menu (MasterPageViewModel) of the app's master page (the configuration wizard of a package with a web UI
+ * among its screens), and the settings screen's unit zone
  * and log export rows (SettingsViewModel, LogSettingsViewModel) as the settings screen opens them,
  * on the mobile workspace of the controller stand-in, whose Level is in degrees Celsius.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Applica.Resources;
 using ObvaVex;
+using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Commissioning.Services;
 using ObvaVex.Components.Services;
 using Rendarel.Resources;
@@ -64,6 +70,24 @@ namespace Rendarel.Tests.Screens
             Assert.Equal(disconnected, Titles(menu));
             menu.SelectedPageItem(menu.MasterPageItems.First());
             Assert.IsType<ConnectionViewModel>(WorkspaceSession.Shown.BindingContext);
+        }
+
+        [Fact]
+        public void TheConfigurationWizardOfAPackageWithAWebUiStartsTheLocalServerThatServesIt()
+        {
+            string pages = WorkspaceSession.Paths(session.Packages).UIMobileFolder;
+            Directory.CreateDirectory(pages);
+            File.WriteAllText(Path.Combine(pages, "index.htm"), "<html>wizard</html>");
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            File.AppendAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[WEBSERVICES]\nPort = {((IPEndPoint)port.LocalEndpoint).Port}\n");
+            port.Stop();
+            Assert.True(session.OpenMobile());
+            var menu = (MasterPageViewModel)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Master.BindingContext;
+            menu.SelectedPageItem(menu.MasterPageItems.Single(item => item.Title == RendarelStrings.ConfigurationWizard));
+            var wizard = Assert.IsType<DynamicUIViewModel>(WorkspaceSession.Shown.BindingContext);
+            using var browser = new HttpClient();
+            Assert.Equal("<html>wizard</html>", browser.GetStringAsync(wizard.WebContentUrl).Result);
         }
 
         [Fact]

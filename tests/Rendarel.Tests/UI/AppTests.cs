@@ -100,7 +100,6 @@ namespace Rendarel.Tests.UI
             var menu = ((MasterPageView)((MainMasterDetailPage)app.MainPage).Master).MasterPageItems;
             menu.SelectedItem = menu.ItemsSource.Cast<MasterPageItem>().Single(item => item.Title == RendarelStrings.Settings);
             var settings = Assert.IsType<SettingsView>(Detail(app));
-            ((IPageController)settings).SendAppearing(); // as its renderer does when the page comes on screen
             var rows = settings.FindByName<Grid>("containerGrid").Children.OfType<ListView>().First();
             rows.SelectedItem = rows.ItemsSource.Cast<SettingsViewModel.SettingAdapter>().Single(row => row.Name == RendarelStrings.Language);
             AlertDialog languages = null;
