@@ -22,6 +22,9 @@ namespace AndroidHost
         private const string Help = @"commands:
   ok | cancel              tap the dialog's OK or Cancel button
   choose N                 pick item N (from 0) of the dialog's list, or of the menu shown
+  tap N                    tap the element numbered N on the Forms page (a button, row, switch, toolbar item)
+  type N TEXT              type TEXT into the entry numbered N on the Forms page, then press the action key
+  menu                     open or close the side menu
   tap NAME                 tap the view with the id NAME in the dialog, or in the activity
   type NAME TEXT           type TEXT into the field with the id NAME
   back                     press the back key
@@ -67,11 +70,24 @@ namespace AndroidHost
                     else
                         DeviceUser.Choose((AlertDialog)dialog, int.Parse(words[1]));
                     break;
+                case "tap" when int.TryParse(words[1], out int number):
+                    OnUiThread(() => screen.Forms.Tap(number));
+                    break;
                 case "tap":
                     Report(DeviceUser.Tap(Find<View>(screen, dialog, words[1])));
                     break;
+                case "type" when int.TryParse(words[1], out int number):
+                    OnUiThread(() => screen.Forms.Type(number, words.Length > 2 ? words[2] : ""));
+                    break;
                 case "type":
                     DeviceUser.Type(Find<EditText>(screen, dialog, words[1]), words.Length > 2 ? words[2] : "");
+                    break;
+                case "menu":
+                    OnUiThread(() =>
+                    {
+                        if (Xamarin.Forms.Application.Current?.MainPage is Xamarin.Forms.FlyoutPage flyout)
+                            flyout.IsPresented = !flyout.IsPresented;
+                    });
                     break;
                 case "back":
                     new Handler(Looper.MainLooper).Post(() => screen.Front?.OnBackPressed());
@@ -96,6 +112,19 @@ namespace AndroidHost
             return dialog?.FindViewById<T>(id) ?? screen.Front?.ContentView?.FindViewById<T>(id)
                 ?? throw new ArgumentException($"No view {name} on the screen");
         }
+
+        // As the finger's touch comes: on the UI thread, what goes wrong printed
+        private static void OnUiThread(Action touch) => new Handler(Looper.MainLooper).Post(() =>
+        {
+            try
+            {
+                touch();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+        });
 
         private static void Report(bool done)
         {

@@ -10,14 +10,13 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Xamarin.Forms;
 using Application = Android.App.Application;
 using View = Android.Views.View;
 
 namespace AndroidHost
 {
     /// <summary>
-    /// Follows the app's activities and, every 200 ms on the UI thread, the Forms page shown, the
+    /// Follows the app's activities and, every 200 ms on the UI thread, the Forms page in front, the
     /// newest dialog and menu, the toasts and the other apps' activities that the app starts; it
     /// prints each as it comes.
     /// </summary>
@@ -26,7 +25,6 @@ namespace AndroidHost
         #region Fields
 
         private readonly Handler handler = new Handler(Looper.MainLooper);
-        private Page page;
         private Dialog dialog;
         private PopupMenu menu;
         private Intent started;
@@ -35,6 +33,11 @@ namespace AndroidHost
         #endregion
 
         #region Properties
+
+        /// <summary>
+        /// The Forms page in front.
+        /// </summary>
+        public FormsScreen Forms { get; } = new FormsScreen();
 
         /// <summary>
         /// The activity in front.
@@ -93,10 +96,7 @@ namespace AndroidHost
 
         private void Watch()
         {
-            var shown = TopPage(Xamarin.Forms.Application.Current?.MainPage);
-            if (shown != page)
-                Console.WriteLine($"page: {shown?.GetType().FullName} {shown?.Title}".TrimEnd());
-            page = shown;
+            Forms.Watch();
 
             var newest = Dialog;
             if (newest != null && newest != dialog)
@@ -121,22 +121,6 @@ namespace AndroidHost
             toasts = Toast.Shown.Count;
 
             handler.PostDelayed(Watch, 200);
-        }
-
-        /// <summary>
-        /// The page the person sees: the newest modal page, else through the flyout's detail and the
-        /// current page of a navigation or tabbed page.
-        /// </summary>
-        private static Page TopPage(Page root)
-        {
-            var top = root?.Navigation.ModalStack.LastOrDefault() ?? root;
-            while (true)
-                if (top is MasterDetailPage flyout && flyout.Detail != null)
-                    top = flyout.Detail;
-                else if (top is IPageContainer<Page> container && container.CurrentPage != null && container.CurrentPage != top)
-                    top = container.CurrentPage;
-                else
-                    return top;
         }
 
         #endregion

@@ -7,13 +7,15 @@ namespace Xamarin.Forms.Platform.Android
 {
     /// <summary>
     /// An AppCompat activity that shows a Xamarin.Forms application through its <see cref="Platform"/>, which
-    /// sends each page that comes on screen <c>Appearing</c>; the application starts with the activity.
+    /// sends each page that comes on screen <c>Appearing</c> and takes the back key first; the application starts
+    /// with the activity.
     /// </summary>
     public class FormsAppCompatActivity : AppCompatActivity
     {
         #region Fields
 
         private Application application;
+        private Platform platform;
 
         #endregion
 
@@ -35,7 +37,16 @@ namespace Xamarin.Forms.Platform.Android
         {
             Application.SetCurrentApplication(application);
             this.application = application;
-            new Platform(application);
+            platform = new Platform(application);
+        }
+
+        /// <summary>
+        /// The back key goes to the pages first (see <see cref="Platform.SendBackButtonPressed"/>), then to the activity.
+        /// </summary>
+        public override void OnBackPressed()
+        {
+            if (platform?.SendBackButtonPressed() != true)
+                base.OnBackPressed();
         }
 
         protected override void OnStart()

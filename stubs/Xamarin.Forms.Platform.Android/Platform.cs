@@ -102,6 +102,23 @@ namespace Xamarin.Forms.Platform.Android
 
         public void RemovePage(Page page) => throw NotANavigationPage();
 
+        /// <summary>
+        /// Hands the back key to the page in front (a flyout closes its menu, a navigation page pops its page), else
+        /// pops the top modal page; false when nothing took it.
+        /// </summary>
+        public bool SendBackButtonPressed()
+        {
+            Page page;
+            lock (modalStack)
+                page = modalStack.LastOrDefault() ?? application.MainPage;
+            if (page?.SendBackButtonPressed() == true)
+                return true;
+            if (modalStack.Count == 0)
+                return false;
+            PopModalAsync();
+            return true;
+        }
+
         private static Exception NotANavigationPage() =>
             new InvalidOperationException("PushAsync is not supported globally on Android, please use a NavigationPage.");
 
