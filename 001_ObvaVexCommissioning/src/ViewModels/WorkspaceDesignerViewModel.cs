@@ -1407,8 +1407,11 @@ namespace ObvaVex.Commissioning.ViewModels
                     {
                         if (parameter.Value != oldValue)
                         {
-                            SelectedParameter = parameter;
-                            CmdParameterChanged?.Execute(nameof(Parameter.Value));
+                            lock (this)
+                            {
+                                SelectedParameter = parameter;
+                                CmdParameterChanged?.Execute(nameof(Parameter.Value));
+                            }
                         }
                     }
                     else
@@ -1429,9 +1432,12 @@ namespace ObvaVex.Commissioning.ViewModels
                 return;
             }
 
-            SelectedParameter = parameter;
-            CmdParameterChanged?.Execute(nameof(Parameter.Value));
-            SelectedParameter = null;
+            lock (this)
+            {
+                SelectedParameter = parameter;
+                CmdParameterChanged?.Execute(nameof(Parameter.Value));
+                SelectedParameter = null;
+            }
         }
 
         /// <summary>

@@ -156,6 +156,16 @@ namespace Rendarel.Tests.WebServices
         }
 
         [Fact]
+        public void EachValueOfOneWriteReachesItsOwnParameter_HoweverSlowlyTheSelectedParameterIsShown()
+        {
+            using var device = new WorkspaceDevice();
+            device.Workspace.PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(WorkspaceDesignerViewModel.SelectedParameter)) Thread.Sleep(200); };
+            Assert.Equal(new[] { 0, 0 }, Call("Write", new { address = new[] { "AGENT.OBJECTS.Setpoint", "AGENT.OBJECTS.Run" }, value = new object[] { 301, false } })["result"].Select(r => (int)r["error"]));
+            SpinWait.SpinUntil(() => device.Controller.Memory.HoldingRegisters[100] == 301 && !device.Controller.Memory.Coils[5], 10000);
+            Assert.Equal((301, false), (device.Controller.Memory.HoldingRegisters[100], device.Controller.Memory.Coils[5]));
+        }
+
+        [Fact]
         public void ParameterInfo_AndMultistateDescriptions()
         {
             using var device = new WorkspaceDevice();
