@@ -103,6 +103,19 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
+        public void ADeviceOverBluetoothThatDoesNotAnswerAtTheTypedNodeIsReported()
+        {
+            var config = new BLEConfig();
+            var device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            ((Adapter)CrossBleAdapter.Current).AddPeripheral(device, -60);
+            ConnectionViewModel home = Home();
+            home.SelectedBLEDevice = new Rendarel.ViewModels.DataModel.BleDeviceAdapter(CrossBleAdapter.Current.Scan().First(result => result.Device == device));
+            home.SelectedBleItemChangedCommand.Execute(null);
+            session.Type("9");
+            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
+        }
+
+        [Fact]
         public void APgdxDisplayOnTheNetworkIsLoadedFromItsTags_AndAnArmillaDeviceFromItsPlantAfterTheSignIn()
         {
             using var display = new PgdxDisplayStandIn(0) { Tags = { ["Speed"] = "1200" }, Metadata = { ["Speed"] = new Dictionary<string, string> { ["type"] = "INT", ["accessMode"] = "RW" } } };

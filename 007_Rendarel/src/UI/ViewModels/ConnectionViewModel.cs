@@ -338,7 +338,7 @@ namespace Rendarel.UI.ViewModels
         }
 
         /// <summary>
-        /// Opens the link, asks the device's identity over Modbus and loads its workspace; on a failure <paramref name="restart"/> runs
+        /// Opens the link, asks the device's identity over Modbus and loads its workspace; on a failure <paramref name="restart"/> runs (a Bluetooth device that gives no identity is left to LoadWorkspaceModbus, which reports it)
         /// </summary>
         private void ConnectModbus(ICommChannel channel, string name, bool useDelay, Action restart)
         {
@@ -348,7 +348,7 @@ namespace Rendarel.UI.ViewModels
                 return;
             }
             var slaveIDResponse = MobileWorkspace.GetReportSlaveID(channel, name, null);
-            if (slaveIDResponse == null)
+            if (slaveIDResponse == null && !(channel is CommChannelBluetoothLE))
             {
                 channel.Disconnect();
                 restart();
