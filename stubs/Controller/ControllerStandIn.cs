@@ -1,7 +1,9 @@
 /*
  * Stand-in for the controller device: a Modbus slave on 127.0.0.1. It answers Modbus TCP on one
  * port and RTU frames (what the Bluetooth LE serial service carries) on another, from the memory
- * loaded from the folder that the caller names. A port of 0 takes a free one.
+ * loaded from the folder that the caller names. A port of 0 takes a free one. It answers at its own
+ * node (map.ini's slave) and, for its bootloader, at Modbus address 1 too, where the app's bootloader
+ * procedure talks whatever node the device was reached on: function 0x47, and Report Slave ID in boot mode.
  */
 using System;
 using System.Collections.Generic;
@@ -116,7 +118,7 @@ namespace Controller
             {
                 var header = Read(stream, 6);
                 var body = Read(stream, (header[4] << 8) | header[5]);
-                if (body[0] != Memory.SlaveAddress)
+                if (!Answers(body[0], body[1]))
                     continue;
                 var reply = new[] { body[0] }.Concat(Memory.Process(body.Skip(1).ToArray())).ToArray();
                 var frame = header.Take(4).Concat(new[] { (byte)(reply.Length >> 8), (byte)reply.Length }).Concat(reply).ToArray();
@@ -124,7 +126,7 @@ namespace Controller
             }
         }
 
-        // Slave address + PDU + CRC; frames with a wrong CRC or for another slave get no answer
+        // Slave address + PDU + CRC; frames with a wrong CRC or for an address it does not answer get no answer
         private void ServeRtu(NetworkStream stream)
         {
             while (true)
@@ -151,13 +153,17 @@ namespace Controller
                 else if (code != 17)
                     return;
                 var crc = Read(stream, 2);
-                if (!crc.SequenceEqual(Crc(frame)) || frame[0] != Memory.SlaveAddress)
+                if (!crc.SequenceEqual(Crc(frame)) || !Answers(frame[0], frame[1]))
                     continue;
                 var reply = new[] { frame[0] }.Concat(Memory.Process(frame.Skip(1).ToArray())).ToArray();
                 reply = reply.Concat(Crc(reply)).ToArray();
                 stream.Write(reply, 0, reply.Length);
             }
         }
+
+        // Its own node, and address 1 for the bootloader (0x47, and Report Slave ID in boot mode)
+        private bool Answers(byte address, byte code)
+            => address == Memory.SlaveAddress || address == 1 && (code == 0x47 || code == 17 && Memory.Bootloader.InBootMode);
 
         private static byte[] Counted(NetworkStream stream, byte[] frame)
         {
