@@ -2,7 +2,8 @@
  * Stand-in host (the phone's part, not the app's): the stand-in phone as a console program. It
  * starts the app's launcher activity on the Android stand-in and runs until it is stopped
  * (Ctrl+C, the end of input, or the app ending its process), printing which activity and which
- * Forms page are shown, and letting the person at the console answer the app.
+ * Forms page are shown, and letting the person at the console answer the app. Its optional
+ * argument is a world folder, whose stand-ins it starts first (see World).
  */
 using System;
 using System.Reflection;
@@ -12,7 +13,7 @@ namespace AndroidHost
 {
     internal static class Program
     {
-        private static int Main()
+        private static int Main(string[] args)
         {
             var app = Assembly.Load("Rendarel.Droid");
             string name = Launcher.Find(app);
@@ -22,6 +23,10 @@ namespace AndroidHost
                 Console.Error.WriteLine(name == null ? "The app names no launcher activity" : $"The launcher activity {name} is not in the app's build yet");
                 return 1;
             }
+
+            using var world = new World();
+            if (args.Length > 0)
+                world.Start(args[0]);
 
             var screen = new ScreenWatcher();
             screen.Start();

@@ -1,0 +1,184 @@
+/*
+ * Stand-in host (the phone's part, not the app's): what lies around the stand-in phone, read from a
+ * world folder at the start: the controllers in Bluetooth range and on the Wi-Fi network, the cloud
+ * services, the displays and cpCO web servers on the network, and the phone's own storage.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Acr.Settings;
+using Android.App;
+using Android.Content;
+using Android.Net;
+using ArmillaCloud;
+using Controller;
+using ContentServer;
+using CpcoWebController;
+using Geocoder;
+using LoopbackHttp;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using ObvaVex.Commissioning;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Communication;
+using ObvaVex.Utils;
+using PgdxDisplay;
+using Plugin.BluetoothLE;
+using Tmds.MDns;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// Starts the stand-ins that a world folder holds (each part optional) and points the app's settings at them.
+    /// </summary>
+    internal sealed class World : IDisposable
+    {
+        #region Constants
+
+        private const int Rssi = -60;
+
+        #endregion
+
+        #region Fields
+
+        private readonly List<IDisposable> started = new List<IDisposable>();
+        private readonly List<ServiceAnnouncement> announced = new List<ServiceAnnouncement>();
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Reads <paramref name="folder"/>: the phone's storage is its <c>phone/</c>, the phone is on a Wi-Fi
+        /// network named after it, and the stand-ins of what else it holds start; their addresses go into the
+        /// app's settings file, whose other keys stay.
+        /// </summary>
+        public void Start(string folder)
+        {
+            folder = Path.TrimEndingDirectorySeparator(Path.GetFullPath(folder));
+            string phone = Path.Combine(folder, "phone");
+            Android.OS.Environment.ExternalStoragePath = phone;
+            // On the phone the app's data folder is the root of its storage (MainActivity sets the same)
+            CommissioningConstants.ApplicationDataDir = Directory.CreateDirectory(phone).FullName;
+            CrossSettings.Current = new FileSettings(Path.Combine(phone, "Acr.Settings.json"));
+            Console.WriteLine($"phone storage: {phone}");
+
+            var settings = new INIFile(File.Exists(WorkspacePathsProvider.RendareltionSettingsPath) ? WorkspacePathsProvider.RendareltionSettingsPath : null);
+            var probes = new List<string>();
+            foreach (string controller in Folders(folder, "controllers"))
+                StartController(controller);
+            string content = Path.Combine(folder, "content");
+            if (Directory.Exists(content))
+            {
+                var server = Add(new ContentServerStandIn(content, Path.Combine(folder, "uploads"), 0));
+                settings.Add("CONTENT", "BaseURL", server.BaseURL);
+                probes.AddRange(PackageInfo(content, server.BaseURL));
+                Console.WriteLine($"content: {server.BaseURL}");
+            }
+            if (Read(folder, "armilla.json", out string armilla))
+            {
+                var cloud = Add(new ArmillaCloudStandIn(0));
+                JsonConvert.PopulateObject(armilla, cloud);
+                cloud.Users.Where(user => string.IsNullOrEmpty(user.Tenant)).ToList().ForEach(user => user.Tenant = cloud.Tenant);
+                settings.Add("ARMILLA", "BaseURL", cloud.BaseUrl);
+                Console.WriteLine($"armilla: {cloud.BaseUrl}, tenant {cloud.Tenant}");
+            }
+            if (Read(folder, "geocoder.json", out string places))
+            {
+                var geocoder = Add(new GeocoderStandIn(0));
+                JsonConvert.PopulateObject(places, geocoder);
+                settings.Add("GEOCODING", "BaseURL", geocoder.BaseUrl);
+                probes.Add(geocoder.BaseUrl + "/search");
+                Console.WriteLine($"geocoder: {geocoder.BaseUrl}");
+            }
+            foreach (string file in Files(folder, "pgdx", "*.json"))
+                Announce("_pgdx._tcp", file, Add(new PgdxDisplayStandIn(0)));
+            foreach (string file in Files(folder, "cpco", "*.json"))
+                Announce("_cpcoweb._tcp", file, Add(new CpcoWebStandIn(0)));
+
+            if (probes.Count > 0)
+                settings.Add("CONNECTIVITY", "ProbeURLs", string.Join(",", probes));
+            settings.Save(WorkspacePathsProvider.RendareltionSettingsPath);
+            string network = "\"" + Path.GetFileName(folder) + "\"";
+            ((ConnectivityManager)Application.Context.GetSystemService(Context.ConnectivityService)).Connect(ConnectivityType.Wifi, network);
+            Console.WriteLine($"wifi: {network}");
+        }
+
+        /// <summary>
+        /// Takes the announcements off the network and stops the stand-ins.
+        /// </summary>
+        public void Dispose()
+        {
+            announced.ForEach(LocalNetwork.Withdraw);
+            announced.Clear();
+            started.ForEach(server => server.Dispose());
+            started.Clear();
+        }
+
+        /// <summary>
+        /// A controller stand-in on the folder, in Bluetooth range and on the network under the folder's name.
+        /// </summary>
+        private void StartController(string folder)
+        {
+            string name = Path.GetFileName(folder);
+            var controller = Add(new ControllerStandIn(folder, 0, 0));
+            var config = new BLEConfig();
+            ((Adapter)CrossBleAdapter.Current).AddPeripheral(new Peripheral(name, "127.0.0.1", controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid), Rssi);
+            Announce("_modbus._tcp", name, controller.TcpPort, new string[0]);
+            Console.WriteLine($"controller {name}: Modbus TCP 127.0.0.1:{controller.TcpPort}, Bluetooth {name} (RTU 127.0.0.1:{controller.RtuPort})");
+        }
+
+        /// <summary>
+        /// Fills <paramref name="server"/> from the JSON <paramref name="file"/> and announces it as
+        /// <paramref name="type"/> under the file's name, with the file's <c>Txt</c> records.
+        /// </summary>
+        private void Announce(string type, string file, LoopbackServer server)
+        {
+            string json = File.ReadAllText(file);
+            JsonConvert.PopulateObject(json, server);
+            string name = Path.GetFileNameWithoutExtension(file);
+            Announce(type, name, server.Url.Port, JObject.Parse(json)["Txt"]?.ToObject<string[]>() ?? new string[0]);
+            Console.WriteLine($"{type} {name}: {server.Url.Authority}");
+        }
+
+        private void Announce(string type, string name, int port, string[] txt)
+        {
+            var announcement = new ServiceAnnouncement { Instance = name, Type = type, Hostname = name, Addresses = { IPAddress.Loopback }, Port = (ushort)port, Txt = txt.ToList() };
+            announced.Add(announcement);
+            LocalNetwork.Announce(announcement);
+        }
+
+        private T Add<T>(T server) where T : IDisposable
+        {
+            started.Add(server);
+            return server;
+        }
+
+        /// <summary>
+        /// The address of the first package's manifest on the content stand-in (one of no environment
+        /// folder, <c>oem/product/version/manifest.json</c>): it answers while the stand-in runs.
+        /// </summary>
+        private static IEnumerable<string> PackageInfo(string content, string baseUrl) =>
+            Directory.GetFiles(content, "manifest.json", SearchOption.AllDirectories)
+                .Select(file => Path.GetRelativePath(content, Path.GetDirectoryName(file)).Split(Path.DirectorySeparatorChar))
+                .Where(path => path.Length == 3).Take(1)
+                .Select(path => $"{baseUrl}/packages/{string.Join("/", path.Select(System.Uri.EscapeDataString))}/info");
+
+        private static bool Read(string folder, string name, out string text)
+        {
+            string path = Path.Combine(folder, name);
+            text = File.Exists(path) ? File.ReadAllText(path) : null;
+            return text != null;
+        }
+
+        private static IEnumerable<string> Folders(string folder, string name) =>
+            Directory.Exists(Path.Combine(folder, name)) ? Directory.GetDirectories(Path.Combine(folder, name)).OrderBy(path => path) : Enumerable.Empty<string>();
+
+        private static IEnumerable<string> Files(string folder, string name, string pattern) =>
+            Directory.Exists(Path.Combine(folder, name)) ? Directory.GetFiles(Path.Combine(folder, name), pattern).OrderBy(path => path) : Enumerable.Empty<string>();
+
+        #endregion
+    }
+}
