@@ -26,6 +26,8 @@ namespace AndroidHost
   type NAME TEXT           type TEXT into the field with the id NAME
   back                     press the back key
   finish ok [PATH]|cancel  end the other app's activity that the app started (a picker gives PATH)
+  tag NAME | tag off       bring the world's tag NAME into the NFC field, or take it away
+  position LAT LON         put the phone at the latitude and longitude
   quit                     stop (as does the end of input or Ctrl+C)";
 
         #endregion
@@ -35,14 +37,14 @@ namespace AndroidHost
         /// <summary>
         /// Carries out the commands read from the console until the end of input or quit.
         /// </summary>
-        public static void Run(ScreenWatcher screen)
+        public static void Run(ScreenWatcher screen, World world)
         {
             Console.WriteLine(Help);
             for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
             {
                 try
                 {
-                    Carry(screen, line.Trim().Split(new[] { ' ' }, 3));
+                    Carry(screen, world, line.Trim().Split(new[] { ' ' }, 3));
                 }
                 catch (Exception e)
                 {
@@ -51,7 +53,7 @@ namespace AndroidHost
             }
         }
 
-        private static void Carry(ScreenWatcher screen, string[] words)
+        private static void Carry(ScreenWatcher screen, World world, string[] words)
         {
             var dialog = screen.Dialog;
             switch (words[0])
@@ -81,7 +83,8 @@ namespace AndroidHost
                         words.Length > 2 ? new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(words[2]))) : null);
                     break;
                 default:
-                    Console.WriteLine(Help);
+                    if (!world.Carry(words))
+                        Console.WriteLine(Help);
                     break;
             }
         }

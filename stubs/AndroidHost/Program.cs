@@ -36,7 +36,7 @@ namespace AndroidHost
             var inputEnded = new ManualResetEvent(false);
             new Thread(() =>
             {
-                ConsoleUser.Run(screen);
+                ConsoleUser.Run(screen, world);
                 inputEnded.Set();
             }) { IsBackground = true }.Start();
             bool killed = WaitHandle.WaitAny(new[] { Android.OS.Process.Killed, inputEnded }) == 0;

@@ -1,17 +1,23 @@
 /*
  * Stand-in host (the phone's part, not the app's): what lies around the stand-in phone, read from a
  * world folder at the start: the controllers in Bluetooth range and on the Wi-Fi network, the cloud
- * services, the displays and cpCO web servers on the network, and the phone's own storage.
+ * services, the displays and cpCO web servers on the network, the NFC tags at hand, and the phone's
+ * own storage; and the person's commands that move a tag or the phone.
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
+using System.Text;
 using Acr.Settings;
 using Android.App;
 using Android.Content;
+using Android.Locations;
 using Android.Net;
+using Android.Nfc;
 using ArmillaCloud;
 using Controller;
 using ContentServer;
@@ -20,6 +26,7 @@ using Geocoder;
 using LoopbackHttp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using NfcTag;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
@@ -31,7 +38,8 @@ using Tmds.MDns;
 namespace AndroidHost
 {
     /// <summary>
-    /// Starts the stand-ins that a world folder holds (each part optional) and points the app's settings at them.
+    /// Starts the stand-ins that a world folder holds (each part optional), points the app's settings
+    /// at them, and carries the commands <c>tag NAME</c>, <c>tag off</c> and <c>position LAT LON</c>.
     /// </summary>
     internal sealed class World : IDisposable
     {
@@ -45,6 +53,8 @@ namespace AndroidHost
 
         private readonly List<IDisposable> started = new List<IDisposable>();
         private readonly List<ServiceAnnouncement> announced = new List<ServiceAnnouncement>();
+        private readonly Dictionary<string, Tag> tags = new Dictionary<string, Tag>();
+        private Tag inField;
 
         #endregion
 
@@ -97,6 +107,13 @@ namespace AndroidHost
                 Announce("_pgdx._tcp", file, Add(new PgdxDisplayStandIn(0)));
             foreach (string file in Files(folder, "cpco", "*.json"))
                 Announce("_cpcoweb._tcp", file, Add(new CpcoWebStandIn(0)));
+            foreach (string file in Files(folder, "tags", "*.bin"))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                byte[] uid = new byte[] { 0x04 }.Concat(SHA256.HashData(Encoding.UTF8.GetBytes(name)).Take(6)).ToArray(); // an NXP UID made from the name
+                tags[name] = new NtagI2CPlusTag(uid, File.ReadAllBytes(file).Take(NtagI2CPlusTag.UserMemorySize).ToArray());
+                Console.WriteLine($"tag: {name}");
+            }
 
             if (probes.Count > 0)
                 settings.Add("CONNECTIVITY", "ProbeURLs", string.Join(",", probes));
@@ -104,6 +121,35 @@ namespace AndroidHost
             string network = "\"" + Path.GetFileName(folder) + "\"";
             ((ConnectivityManager)Application.Context.GetSystemService(Context.ConnectivityService)).Connect(ConnectivityType.Wifi, network);
             Console.WriteLine($"wifi: {network}");
+        }
+
+        /// <summary>
+        /// Carries the command in <paramref name="words"/> when it is one of the world's; false when it is not.
+        /// </summary>
+        public bool Carry(string[] words)
+        {
+            switch (words[0])
+            {
+                case "tag" when words.Length > 1:
+                    if (inField != null)
+                        inField.InField = false;
+                    inField = null;
+                    if (words[1] == "off")
+                        return true;
+                    if (!tags.TryGetValue(words[1], out inField))
+                        throw new ArgumentException($"No tag {words[1]} in the world");
+                    bool read = NfcAdapter.GetDefaultAdapter(Application.Context).Discover(inField);
+                    Console.WriteLine(read ? $"tag {words[1]} in the field" : $"tag {words[1]} in the field, no reader took it");
+                    return true;
+                case "position" when words.Length > 2:
+                    var locations = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
+                    double latitude = double.Parse(words[1], CultureInfo.InvariantCulture), longitude = double.Parse(words[2], CultureInfo.InvariantCulture);
+                    locations.SetPosition(latitude, longitude);
+                    Console.WriteLine($"phone at {latitude.ToString(CultureInfo.InvariantCulture)}, {longitude.ToString(CultureInfo.InvariantCulture)}");
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         /// <summary>
