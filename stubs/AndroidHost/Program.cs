@@ -7,6 +7,7 @@
  */
 using System;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace AndroidHost
@@ -33,13 +34,21 @@ namespace AndroidHost
             Console.WriteLine($"launcher: {name}");
             Launcher.Start(activity);
 
-            var inputEnded = new ManualResetEvent(false);
+            var stopped = new ManualResetEvent(false);
             new Thread(() =>
             {
                 ConsoleUser.Run(screen, world);
-                inputEnded.Set();
+                stopped.Set();
             }) { IsBackground = true }.Start();
-            bool killed = WaitHandle.WaitAny(new[] { Android.OS.Process.Killed, inputEnded }) == 0;
+            // Ctrl+C and SIGTERM stop it as the end of input does (the world's HTTP stand-ins would take them for their own hosts)
+            void Stop(PosixSignalContext context)
+            {
+                context.Cancel = true;
+                stopped.Set();
+            }
+            using var interrupt = PosixSignalRegistration.Create(PosixSignal.SIGINT, Stop);
+            using var terminate = PosixSignalRegistration.Create(PosixSignal.SIGTERM, Stop);
+            bool killed = WaitHandle.WaitAny(new[] { Android.OS.Process.Killed, stopped }) == 0;
             Console.WriteLine(killed ? "the app ended its process" : "stopped");
             return 0;
         }
