@@ -118,9 +118,11 @@ namespace AndroidHost
             return $"[{printing.Count}] {text}";
         }
 
-        // What a visible element shows, then what its children show, each a part
+        // What a visible element shows, then what its children show, each a part (a web view loads while hidden too)
         private IEnumerable<string> Describe(Element element)
         {
+            if (element is CustomWebView hidden)
+                Load(hidden);
             if (element is VisualElement visual && !visual.IsVisible)
                 yield break;
             switch (element)
@@ -148,7 +150,6 @@ namespace AndroidHost
                     }
                     yield break;
                 case CustomWebView web:
-                    Load(web);
                     yield return "web page: " + web.Uri;
                     break;
                 case WebView web:
@@ -165,7 +166,7 @@ namespace AndroidHost
         // The renderer's plain part: the page at the view's address is asked for once it is on screen, and the view told
         private void Load(CustomWebView web)
         {
-            if (loaded.TryGetValue(web, out string uri) && uri == web.Uri)
+            if (string.IsNullOrEmpty(web.Uri) || loaded.TryGetValue(web, out string uri) && uri == web.Uri)
                 return;
             loaded.AddOrUpdate(web, web.Uri);
             web.RegisterJavaScriptExecuter(script => Console.WriteLine("script: " + script));

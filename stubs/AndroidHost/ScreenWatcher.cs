@@ -96,6 +96,19 @@ namespace AndroidHost
 
         private void Watch()
         {
+            try
+            {
+                Show();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("screen: " + e);
+            }
+            handler.PostDelayed(Watch, 200);
+        }
+
+        private void Show()
+        {
             Forms.Watch();
 
             var newest = Dialog;
@@ -119,8 +132,6 @@ namespace AndroidHost
             foreach (var text in Toast.Shown.Skip(toasts))
                 Console.WriteLine("toast: " + text);
             toasts = Toast.Shown.Count;
-
-            handler.PostDelayed(Watch, 200);
         }
 
         #endregion

@@ -124,7 +124,7 @@ namespace ObvaVex.Commissioning.BusinessModels
         public IDictionary<string, Dictionary<string, string>> MultistateLabels => Root.multistateLabels;
 
         /// <summary>
-        /// Gets the label of the value in the active language, or else the default one
+        /// Gets the label of the value in the active language, or else the default one; the value itself when it has no label
         /// </summary>
         public string MultistateValue
         {
@@ -132,10 +132,15 @@ namespace ObvaVex.Commissioning.BusinessModels
             {
                 string language = Owner?.ActiveLanguage?.Name;
                 if ((language == null || !MultistateLabels.ContainsKey(language)) && !MultistateLabels.ContainsKey(language = "DEFAULT"))
-                    return null;
-                return Value != null && MultistateLabels[language].TryGetValue(Value, out string label) ? label : null;
+                    return Value;
+                return Value != null && MultistateLabels[language].TryGetValue(Value, out string label) ? label : Value;
             }
         }
+
+        /// <summary>
+        /// Gets whether the value is a boolean (shown as a switch)
+        /// </summary>
+        public bool IsValueBoolean => DataKind == DataKind.BOOL;
 
         /// <summary>
         /// Gets or sets the watch that reads and writes the value on the device

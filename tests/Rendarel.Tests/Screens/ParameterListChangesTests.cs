@@ -1,6 +1,6 @@
 /*
  * The parameter list (VariableListViewModel, FilterViewModel) as the app opens it, on the mobile
- * workspace of the controller stand-in: its search and its tag filter.
+ * workspace of the controller stand-in: its rows' values, its search and its tag filter.
  */
 using System;
 using System.Linq;
@@ -37,6 +37,15 @@ namespace Rendarel.Tests.Screens
             // The monitoring thread rebuilds the list too, when the visibility parameter's first value comes
             void Lists(params string[] names) => Assert.True(SpinWait.SpinUntil(() => names.SequenceEqual(Names()), 10000), string.Join(",", Names()));
             Assert.Contains("Level", Names());
+
+            // A row shows the parameter's value, a boolean one as a switch
+            var rows = ((ITemplatedItemsView<Cell>)((Grid)((ContentPage)WorkspaceSession.Shown).Content).Children.OfType<ListView>().Single()).TemplatedItems;
+            object Value(string name)
+            {
+                View shown = ((Grid)((ViewCell)rows.Single(row => ((ObvaVex.Commissioning.BusinessModels.Parameter)row.BindingContext).Name == name)).View).Children.Single(view => view.IsVisible && Grid.GetColumn(view) == 1);
+                return shown is Switch toggle ? toggle.IsToggled : ((Label)shown).Text;
+            }
+            Assert.True(SpinWait.SpinUntil(() => "1500 ".Equals(Value("Speed")) && true.Equals(Value("Show")), 10000), $"{Value("Speed")} {Value("Show")}");
 
             session.Mobile.SearchText = "spe"; // as the view's search field does
             Lists("Speed");
