@@ -2,7 +2,7 @@ namespace Applica.Resources {
     using System;
 
     /// <summary>
-    ///   The strings of RendarelStrings under their other name.
+    ///   The strings of RendarelStrings that the code and XAML call under their other name.
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -45,15 +45,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to  A new read is required..
-        /// </summary>
-        public static string ANewReadIsRquired {
-            get {
-                return ResourceManager.GetString("ANewReadIsRquired", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Accept.
         /// </summary>
         public static string Accept {
@@ -63,29 +54,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Active alarms.
-        /// </summary>
-        public static string ActiveAlarms {
-            get {
-                return ResourceManager.GetString("ActiveAlarms", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to After.
         /// </summary>
         public static string After {
             get {
                 return ResourceManager.GetString("After", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Alarm history.
-        /// </summary>
-        public static string AlarmHistory {
-            get {
-                return ResourceManager.GetString("AlarmHistory", resourceCulture);
             }
         }
 
@@ -126,24 +99,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Apply.
-        /// </summary>
-        public static string Apply {
-            get {
-                return ResourceManager.GetString("Apply", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Apply the configuration {0} to the device?.
-        /// </summary>
-        public static string ApplyConfigurationRequest {
-            get {
-                return ResourceManager.GetString("ApplyConfigurationRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Applying the configuration {0}....
         /// </summary>
         public static string ApplyingConfiguration {
@@ -167,24 +122,6 @@ namespace Applica.Resources {
         public static string ApproachNFCToWrite {
             get {
                 return ResourceManager.GetString("ApproachNFCToWrite", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Cloud sign-in.
-        /// </summary>
-        public static string ArmillaAuth {
-            get {
-                return ResourceManager.GetString("ArmillaAuth", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Armilla environment.
-        /// </summary>
-        public static string ArmillaEnvironment {
-            get {
-                return ResourceManager.GetString("ArmillaEnvironment", resourceCulture);
             }
         }
 
@@ -288,15 +225,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Browse.
-        /// </summary>
-        public static string Browse {
-            get {
-                return ResourceManager.GetString("Browse", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Cancel.
         /// </summary>
         public static string Cancel {
@@ -351,15 +279,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Clear logs.
-        /// </summary>
-        public static string ClearLogs {
-            get {
-                return ResourceManager.GetString("ClearLogs", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Clone.
         /// </summary>
         public static string Clone {
@@ -396,38 +315,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to {0} imported..
-        /// </summary>
-        public static string ConfClone0_ImportSucceded {
-            get {
-                return ResourceManager.GetString("ConfClone0_ImportSucceded", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Configuration wizard.
         /// </summary>
         public static string ConfigurationWizard {
             get {
                 return ResourceManager.GetString("ConfigurationWizard", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Configurations.
-        /// </summary>
-        public static string Configurations {
-            get {
-                return ResourceManager.GetString("Configurations", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Connect.
-        /// </summary>
-        public static string Connect {
-            get {
-                return ResourceManager.GetString("Connect", resourceCulture);
             }
         }
 
@@ -468,42 +360,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The data on the tag have changed..
-        /// </summary>
-        public static string DataHasChanged {
-            get {
-                return ResourceManager.GetString("DataHasChanged", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Delete.
-        /// </summary>
-        public static string Delete {
-            get {
-                return ResourceManager.GetString("Delete", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Delete the configuration?.
-        /// </summary>
-        public static string DeleteConfigurationRequest {
-            get {
-                return ResourceManager.GetString("DeleteConfigurationRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Delete it?.
-        /// </summary>
-        public static string DeleteConfirmation {
-            get {
-                return ResourceManager.GetString("DeleteConfirmation", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Device.
         /// </summary>
         public static string Device {
@@ -527,15 +383,6 @@ namespace Applica.Resources {
         public static string DeviceName {
             get {
                 return ResourceManager.GetString("DeviceName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Device settings.
-        /// </summary>
-        public static string DeviceSettings {
-            get {
-                return ResourceManager.GetString("DeviceSettings", resourceCulture);
             }
         }
 
@@ -576,15 +423,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Disconnect.
-        /// </summary>
-        public static string Disconnect {
-            get {
-                return ResourceManager.GetString("Disconnect", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Disconnect from the device?.
         /// </summary>
         public static string DisconnectRequest {
@@ -608,24 +446,6 @@ namespace Applica.Resources {
         public static string DownloadFailed {
             get {
                 return ResourceManager.GetString("DownloadFailed", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Edit.
-        /// </summary>
-        public static string Edit {
-            get {
-                return ResourceManager.GetString("Edit", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to An empty value is not valid..
-        /// </summary>
-        public static string EmptyValueIsInvalid {
-            get {
-                return ResourceManager.GetString("EmptyValueIsInvalid", resourceCulture);
             }
         }
 
@@ -666,33 +486,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Environment.
-        /// </summary>
-        public static string Environment {
-            get {
-                return ResourceManager.GetString("Environment", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Error.
-        /// </summary>
-        public static string Error {
-            get {
-                return ResourceManager.GetString("Error", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The CRC check of the firmware failed.
-        /// </summary>
-        public static string ErrorCRC {
-            get {
-                return ResourceManager.GetString("ErrorCRC", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Modbus error code.
         /// </summary>
         public static string ErrorModbusCode {
@@ -702,29 +495,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Error: please reboot the device and check it.
-        /// </summary>
-        public static string ErrorPleaseRebootAndCheck {
-            get {
-                return ResourceManager.GetString("ErrorPleaseRebootAndCheck", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Export.
         /// </summary>
         public static string Export {
             get {
                 return ResourceManager.GetString("Export", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to File not found.
-        /// </summary>
-        public static string FileNotFound {
-            get {
-                return ResourceManager.GetString("FileNotFound", resourceCulture);
             }
         }
 
@@ -756,42 +531,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The device cannot enter boot mode.
-        /// </summary>
-        public static string FirmwareUpdateCannotBootmode {
-            get {
-                return ResourceManager.GetString("FirmwareUpdateCannotBootmode", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The update archive has no header.
-        /// </summary>
-        public static string FirmwareUpdateHeader {
-            get {
-                return ResourceManager.GetString("FirmwareUpdateHeader", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The header of the update archive cannot be read.
-        /// </summary>
-        public static string FirmwareUpdateParseHeader {
-            get {
-                return ResourceManager.GetString("FirmwareUpdateParseHeader", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The firmware is not meant for this device.
-        /// </summary>
-        public static string FirmwareUpdateWrongMachine {
-            get {
-                return ResourceManager.GetString("FirmwareUpdateWrongMachine", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to The tag holds another memory layout..
         /// </summary>
         public static string GeometryMatchError {
@@ -806,42 +545,6 @@ namespace Applica.Resources {
         public static string Import {
             get {
                 return ResourceManager.GetString("Import", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Import configuration.
-        /// </summary>
-        public static string ImportConfiguration {
-            get {
-                return ResourceManager.GetString("ImportConfiguration", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The configuration {0} could not be imported on {1}: {2}.
-        /// </summary>
-        public static string ImportConfigurationErrorEmailMessage {
-            get {
-                return ResourceManager.GetString("ImportConfigurationErrorEmailMessage", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Import of {0} failed.
-        /// </summary>
-        public static string ImportConfigurationErrorEmailSubject {
-            get {
-                return ResourceManager.GetString("ImportConfigurationErrorEmailSubject", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The import failed..
-        /// </summary>
-        public static string ImportFailed {
-            get {
-                return ResourceManager.GetString("ImportFailed", resourceCulture);
             }
         }
 
@@ -900,29 +603,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The inserted value is not valid..
-        /// </summary>
-        public static string InsertedValueIsNotValid {
-            get {
-                return ResourceManager.GetString("InsertedValueIsNotValid", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to {0} is not a valid configuration name..
         /// </summary>
         public static string InvalidConfigurationName {
             get {
                 return ResourceManager.GetString("InvalidConfigurationName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Invalid password..
-        /// </summary>
-        public static string InvalidPassword {
-            get {
-                return ResourceManager.GetString("InvalidPassword", resourceCulture);
             }
         }
 
@@ -941,24 +626,6 @@ namespace Applica.Resources {
         public static string InvalidZipFile {
             get {
                 return ResourceManager.GetString("InvalidZipFile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Language.
-        /// </summary>
-        public static string Language {
-            get {
-                return ResourceManager.GetString("Language", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Loading....
-        /// </summary>
-        public static string Loading {
-            get {
-                return ResourceManager.GetString("Loading", resourceCulture);
             }
         }
 
@@ -1040,15 +707,6 @@ namespace Applica.Resources {
         public static string LogFeatureMailNotValid {
             get {
                 return ResourceManager.GetString("LogFeatureMailNotValid", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Manage the log export.
-        /// </summary>
-        public static string LogFeatureManageSettings {
-            get {
-                return ResourceManager.GetString("LogFeatureManageSettings", resourceCulture);
             }
         }
 
@@ -1197,15 +855,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Wrong Modbus frame.
-        /// </summary>
-        public static string ModbusWrongFrame {
-            get {
-                return ResourceManager.GetString("ModbusWrongFrame", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Password.
         /// </summary>
         public static string NFCPasswordPlaceHolder {
@@ -1220,24 +869,6 @@ namespace Applica.Resources {
         public static string Name {
             get {
                 return ResourceManager.GetString("Name", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The name is too long..
-        /// </summary>
-        public static string NameTooLong {
-            get {
-                return ResourceManager.GetString("NameTooLong", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Type the new name of the device.
-        /// </summary>
-        public static string NewDeviceNameRequest {
-            get {
-                return ResourceManager.GetString("NewDeviceNameRequest", resourceCulture);
             }
         }
 
@@ -1269,24 +900,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to NFC memory read.
-        /// </summary>
-        public static string NfcStatusMemRead {
-            get {
-                return ResourceManager.GetString("NfcStatusMemRead", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to NFC memory written.
-        /// </summary>
-        public static string NfcStatusMemWrite {
-            get {
-                return ResourceManager.GetString("NfcStatusMemWrite", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to No active alarm.
         /// </summary>
         public static string NoAlarmActive {
@@ -1314,15 +927,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No data received..
-        /// </summary>
-        public static string NoDataReceived {
-            get {
-                return ResourceManager.GetString("NoDataReceived", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Not connected.
         /// </summary>
         public static string NotConnected {
@@ -1346,51 +950,6 @@ namespace Applica.Resources {
         public static string Ok {
             get {
                 return ResourceManager.GetString("Ok", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Open configuration request.
-        /// </summary>
-        public static string OpenConfigurationRequest {
-            get {
-                return ResourceManager.GetString("OpenConfigurationRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Open configurations.
-        /// </summary>
-        public static string OpenConfigurations {
-            get {
-                return ResourceManager.GetString("OpenConfigurations", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Operation complete..
-        /// </summary>
-        public static string OperationComplete {
-            get {
-                return ResourceManager.GetString("OperationComplete", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Content packages.
-        /// </summary>
-        public static string PacketsManager {
-            get {
-                return ResourceManager.GetString("PacketsManager", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Parameter list.
-        /// </summary>
-        public static string ParameterList {
-            get {
-                return ResourceManager.GetString("ParameterList", resourceCulture);
             }
         }
 
@@ -1431,24 +990,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Apply or revert the changes first..
-        /// </summary>
-        public static string PleaseApplyOrRevertChanges {
-            get {
-                return ResourceManager.GetString("PleaseApplyOrRevertChanges", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Select the firmware..
-        /// </summary>
-        public static string PleaseSelectFirmware {
-            get {
-                return ResourceManager.GetString("PleaseSelectFirmware", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Please wait....
         /// </summary>
         public static string PleaseWait {
@@ -1472,15 +1013,6 @@ namespace Applica.Resources {
         public static string Profile {
             get {
                 return ResourceManager.GetString("Profile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The tag holds another project..
-        /// </summary>
-        public static string ProjectChanged {
-            get {
-                return ResourceManager.GetString("ProjectChanged", resourceCulture);
             }
         }
 
@@ -1512,33 +1044,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Register device.
-        /// </summary>
-        public static string RegisterDevice {
-            get {
-                return ResourceManager.GetString("RegisterDevice", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The registration failed..
-        /// </summary>
-        public static string RegisterFailed {
-            get {
-                return ResourceManager.GetString("RegisterFailed", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The device is registered..
-        /// </summary>
-        public static string RegisterSuccessfull {
-            get {
-                return ResourceManager.GetString("RegisterSuccessfull", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Remote.
         /// </summary>
         public static string Remote {
@@ -1548,29 +1053,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Application settings.
-        /// </summary>
-        public static string RendareltionSettings {
-            get {
-                return ResourceManager.GetString("RendareltionSettings", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Replace it?.
         /// </summary>
         public static string ReplaceRequest {
             get {
                 return ResourceManager.GetString("ReplaceRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Reset alarms.
-        /// </summary>
-        public static string ResetAlarms {
-            get {
-                return ResourceManager.GetString("ResetAlarms", resourceCulture);
             }
         }
 
@@ -1620,15 +1107,6 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Select file.
-        /// </summary>
-        public static string SelectFile {
-            get {
-                return ResourceManager.GetString("SelectFile", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Send report.
         /// </summary>
         public static string SendReport {
@@ -1643,42 +1121,6 @@ namespace Applica.Resources {
         public static string SerialNumberAcu {
             get {
                 return ResourceManager.GetString("SerialNumberAcu", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Set time.
-        /// </summary>
-        public static string SetTime {
-            get {
-                return ResourceManager.GetString("SetTime", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Set the device clock to the phone's time?.
-        /// </summary>
-        public static string SetTimeRequest {
-            get {
-                return ResourceManager.GetString("SetTimeRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Settings.
-        /// </summary>
-        public static string Settings {
-            get {
-                return ResourceManager.GetString("Settings", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Share configuration.
-        /// </summary>
-        public static string ShareConfiguration {
-            get {
-                return ResourceManager.GetString("ShareConfiguration", resourceCulture);
             }
         }
 
@@ -1746,29 +1188,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The operation could not be completed..
-        /// </summary>
-        public static string UnableToCompleteOperation {
-            get {
-                return ResourceManager.GetString("UnableToCompleteOperation", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Unable to open the device..
         /// </summary>
         public static string UnableToLoadWorkspace {
             get {
                 return ResourceManager.GetString("UnableToLoadWorkspace", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Unable to retrieve the file from the device.
-        /// </summary>
-        public static string UnableToRetrieveFileFromDevice {
-            get {
-                return ResourceManager.GetString("UnableToRetrieveFileFromDevice", resourceCulture);
             }
         }
 
@@ -1791,29 +1215,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Units of measure.
-        /// </summary>
-        public static string UoM {
-            get {
-                return ResourceManager.GetString("UoM", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Update.
         /// </summary>
         public static string Update {
             get {
                 return ResourceManager.GetString("Update", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The update was aborted..
-        /// </summary>
-        public static string UpdateAborted {
-            get {
-                return ResourceManager.GetString("UpdateAborted", resourceCulture);
             }
         }
 
@@ -1836,47 +1242,11 @@ namespace Applica.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The update file is corrupted or not valid..
-        /// </summary>
-        public static string UpdateFileCorruptedOrNotValid {
-            get {
-                return ResourceManager.GetString("UpdateFileCorruptedOrNotValid", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Update firmware.
         /// </summary>
         public static string UpdateFirmware {
             get {
                 return ResourceManager.GetString("UpdateFirmware", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Update information.
-        /// </summary>
-        public static string UpdateInfo {
-            get {
-                return ResourceManager.GetString("UpdateInfo", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The update is complete..
-        /// </summary>
-        public static string UpdateSuccessfull {
-            get {
-                return ResourceManager.GetString("UpdateSuccessfull", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Updating....
-        /// </summary>
-        public static string Updating {
-            get {
-                return ResourceManager.GetString("Updating", resourceCulture);
             }
         }
 
@@ -1940,24 +1310,6 @@ namespace Applica.Resources {
         public static string WriteCompleted {
             get {
                 return ResourceManager.GetString("WriteCompleted", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Wrong data CRC..
-        /// </summary>
-        public static string WrongDataCRC {
-            get {
-                return ResourceManager.GetString("WrongDataCRC", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Wrong data length..
-        /// </summary>
-        public static string WrongLengthException {
-            get {
-                return ResourceManager.GetString("WrongLengthException", resourceCulture);
             }
         }
     }

@@ -40,29 +40,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Firmware A version.
-        /// </summary>
-        public static string AFirmwareVersion {
-            get {
-                return ResourceManager.GetString("AFirmwareVersion", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to  A new read is required..
         /// </summary>
         public static string ANewReadIsRquired {
             get {
                 return ResourceManager.GetString("ANewReadIsRquired", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Accept.
-        /// </summary>
-        public static string Accept {
-            get {
-                return ResourceManager.GetString("Accept", resourceCulture);
             }
         }
 
@@ -76,15 +58,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to After.
-        /// </summary>
-        public static string After {
-            get {
-                return ResourceManager.GetString("After", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Alarm history.
         /// </summary>
         public static string AlarmHistory {
@@ -94,38 +67,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Alarm time start.
-        /// </summary>
-        public static string AlarmTimeStart {
-            get {
-                return ResourceManager.GetString("AlarmTimeStart", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Alarm time stop.
-        /// </summary>
-        public static string AlarmTimeStop {
-            get {
-                return ResourceManager.GetString("AlarmTimeStop", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Alarms.
         /// </summary>
         public static string Alarms {
             get {
                 return ResourceManager.GetString("Alarms", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Application info.
-        /// </summary>
-        public static string ApplicationInfo {
-            get {
-                return ResourceManager.GetString("ApplicationInfo", resourceCulture);
             }
         }
 
@@ -193,69 +139,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Firmware B version.
-        /// </summary>
-        public static string BFirmwareVersion {
-            get {
-                return ResourceManager.GetString("BFirmwareVersion", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to BLE firmware.
-        /// </summary>
-        public static string BLEFirmware {
-            get {
-                return ResourceManager.GetString("BLEFirmware", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to BLE hardware.
-        /// </summary>
-        public static string BLEHardware {
-            get {
-                return ResourceManager.GetString("BLEHardware", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to BLE manufacturer.
-        /// </summary>
-        public static string BLEManufacturer {
-            get {
-                return ResourceManager.GetString("BLEManufacturer", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to BLE model.
-        /// </summary>
-        public static string BLEModel {
-            get {
-                return ResourceManager.GetString("BLEModel", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to BLE serial number.
-        /// </summary>
-        public static string BLESerial {
-            get {
-                return ResourceManager.GetString("BLESerial", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Before.
-        /// </summary>
-        public static string Before {
-            get {
-                return ResourceManager.GetString("Before", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Bluetooth.
         /// </summary>
         public static string Bluetooth {
@@ -265,29 +148,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Boot version.
-        /// </summary>
-        public static string BootVersion {
-            get {
-                return ResourceManager.GetString("BootVersion", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Bootloader.
         /// </summary>
         public static string Bootloader {
             get {
                 return ResourceManager.GetString("Bootloader", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Brand name.
-        /// </summary>
-        public static string BrandName {
-            get {
-                return ResourceManager.GetString("BrandName", resourceCulture);
             }
         }
 
@@ -319,38 +184,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Changes.
-        /// </summary>
-        public static string Changes {
-            get {
-                return ResourceManager.GetString("Changes", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Checking the sign-in....
         /// </summary>
         public static string CheckingAuth {
             get {
                 return ResourceManager.GetString("CheckingAuth", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Choose the profile.
-        /// </summary>
-        public static string ChooseProfile {
-            get {
-                return ResourceManager.GetString("ChooseProfile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Choose a connection.
-        /// </summary>
-        public static string ChoseConnection {
-            get {
-                return ResourceManager.GetString("ChoseConnection", resourceCulture);
             }
         }
 
@@ -369,24 +207,6 @@ namespace Rendarel.Resources {
         public static string Clone {
             get {
                 return ResourceManager.GetString("Clone", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Clone machine.
-        /// </summary>
-        public static string CloneMachine {
-            get {
-                return ResourceManager.GetString("CloneMachine", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The clone was made for another version of the device..
-        /// </summary>
-        public static string CloneMismatchingVersion {
-            get {
-                return ResourceManager.GetString("CloneMismatchingVersion", resourceCulture);
             }
         }
 
@@ -436,38 +256,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Connected.
-        /// </summary>
-        public static string Connected {
-            get {
-                return ResourceManager.GetString("Connected", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to The connection to the device was lost..
         /// </summary>
         public static string ConnectionLost {
             get {
                 return ResourceManager.GetString("ConnectionLost", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Continue.
-        /// </summary>
-        public static string Continue {
-            get {
-                return ResourceManager.GetString("Continue", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Create configuration.
-        /// </summary>
-        public static string CreateConfiguration {
-            get {
-                return ResourceManager.GetString("CreateConfiguration", resourceCulture);
             }
         }
 
@@ -544,74 +337,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Type the Modbus node (1-247).
-        /// </summary>
-        public static string DigitModbusNode {
-            get {
-                return ResourceManager.GetString("DigitModbusNode", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Disabled.
-        /// </summary>
-        public static string Disabled {
-            get {
-                return ResourceManager.GetString("Disabled", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to By using this application you accept its license terms..
-        /// </summary>
-        public static string DisclaimerText {
-            get {
-                return ResourceManager.GetString("DisclaimerText", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to License agreement.
-        /// </summary>
-        public static string DisclaimerTitle {
-            get {
-                return ResourceManager.GetString("DisclaimerTitle", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Disconnect.
         /// </summary>
         public static string Disconnect {
             get {
                 return ResourceManager.GetString("Disconnect", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Disconnect from the device?.
-        /// </summary>
-        public static string DisconnectRequest {
-            get {
-                return ResourceManager.GetString("DisconnectRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Disconnecting....
-        /// </summary>
-        public static string Disconnecting {
-            get {
-                return ResourceManager.GetString("Disconnecting", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The download failed..
-        /// </summary>
-        public static string DownloadFailed {
-            get {
-                return ResourceManager.GetString("DownloadFailed", resourceCulture);
             }
         }
 
@@ -630,42 +360,6 @@ namespace Rendarel.Resources {
         public static string EmptyValueIsInvalid {
             get {
                 return ResourceManager.GetString("EmptyValueIsInvalid", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Turn on the location service?.
-        /// </summary>
-        public static string EnableLocationServiceRequest {
-            get {
-                return ResourceManager.GetString("EnableLocationServiceRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Turn on NFC to connect to the device..
-        /// </summary>
-        public static string EnableNFCMessage {
-            get {
-                return ResourceManager.GetString("EnableNFCMessage", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Enabled.
-        /// </summary>
-        public static string Enabled {
-            get {
-                return ResourceManager.GetString("Enabled", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Search.
-        /// </summary>
-        public static string EnterSearchTermPlaceHolder {
-            get {
-                return ResourceManager.GetString("EnterSearchTermPlaceHolder", resourceCulture);
             }
         }
 
@@ -697,29 +391,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Modbus error code.
-        /// </summary>
-        public static string ErrorModbusCode {
-            get {
-                return ResourceManager.GetString("ErrorModbusCode", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Error: please reboot the device and check it.
         /// </summary>
         public static string ErrorPleaseRebootAndCheck {
             get {
                 return ResourceManager.GetString("ErrorPleaseRebootAndCheck", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Export.
-        /// </summary>
-        public static string Export {
-            get {
-                return ResourceManager.GetString("Export", resourceCulture);
             }
         }
 
@@ -796,24 +472,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The tag holds another memory layout..
-        /// </summary>
-        public static string GeometryMatchError {
-            get {
-                return ResourceManager.GetString("GeometryMatchError", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Import.
-        /// </summary>
-        public static string Import {
-            get {
-                return ResourceManager.GetString("Import", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Import configuration.
         /// </summary>
         public static string ImportConfiguration {
@@ -868,38 +526,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Type the Bluetooth password.
-        /// </summary>
-        public static string InsertBluetoothPasswordRequest {
-            get {
-                return ResourceManager.GetString("InsertBluetoothPasswordRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Type the name of the configuration {0}.
         /// </summary>
         public static string InsertConfigurationName {
             get {
                 return ResourceManager.GetString("InsertConfigurationName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Type the NFC password.
-        /// </summary>
-        public static string InsertNFCPasswordRequest {
-            get {
-                return ResourceManager.GetString("InsertNFCPasswordRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Type the password of the profile.
-        /// </summary>
-        public static string InsertProfilePasswordRequest {
-            get {
-                return ResourceManager.GetString("InsertProfilePasswordRequest", resourceCulture);
             }
         }
 
@@ -931,24 +562,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The password is not valid for the profile..
-        /// </summary>
-        public static string InvalidPasswordForProfile {
-            get {
-                return ResourceManager.GetString("InvalidPasswordForProfile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The file is not a valid zip file..
-        /// </summary>
-        public static string InvalidZipFile {
-            get {
-                return ResourceManager.GetString("InvalidZipFile", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Language.
         /// </summary>
         public static string Language {
@@ -967,83 +580,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to A configuration named {0} already exists in {1}. Replace it?.
-        /// </summary>
-        public static string LocalConfigurationAlreadyExist {
-            get {
-                return ResourceManager.GetString("LocalConfigurationAlreadyExist", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Location service.
-        /// </summary>
-        public static string LocationService {
-            get {
-                return ResourceManager.GetString("LocationService", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Turn on the high-precision location?.
-        /// </summary>
-        public static string LocationServiceHighPrecisionRequest {
-            get {
-                return ResourceManager.GetString("LocationServiceHighPrecisionRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Send the log export?.
-        /// </summary>
-        public static string LogFeatureAskToSendExport {
-            get {
-                return ResourceManager.GetString("LogFeatureAskToSendExport", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Export file name.
-        /// </summary>
-        public static string LogFeatureDefaultFileName {
-            get {
-                return ResourceManager.GetString("LogFeatureDefaultFileName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Export receiver e-mail.
-        /// </summary>
-        public static string LogFeatureDefaultReceiverMail {
-            get {
-                return ResourceManager.GetString("LogFeatureDefaultReceiverMail", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Log export settings.
         /// </summary>
         public static string LogFeatureExportSettings {
             get {
                 return ResourceManager.GetString("LogFeatureExportSettings", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Export length.
-        /// </summary>
-        public static string LogFeatureLength {
-            get {
-                return ResourceManager.GetString("LogFeatureLength", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The e-mail address is not valid..
-        /// </summary>
-        public static string LogFeatureMailNotValid {
-            get {
-                return ResourceManager.GetString("LogFeatureMailNotValid", resourceCulture);
             }
         }
 
@@ -1057,101 +598,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No export file name is set..
-        /// </summary>
-        public static string LogFeatureNoDefaultFileNameSet {
-            get {
-                return ResourceManager.GetString("LogFeatureNoDefaultFileNameSet", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to No receiver e-mail is set..
-        /// </summary>
-        public static string LogFeatureNoDefaultMailSet {
-            get {
-                return ResourceManager.GetString("LogFeatureNoDefaultMailSet", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The log file could not be written..
-        /// </summary>
-        public static string LogFileError {
-            get {
-                return ResourceManager.GetString("LogFileError", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to One day.
-        /// </summary>
-        public static string LogLengthDaily {
-            get {
-                return ResourceManager.GetString("LogLengthDaily", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to One month.
-        /// </summary>
-        public static string LogLengthMontly {
-            get {
-                return ResourceManager.GetString("LogLengthMontly", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to One week.
-        /// </summary>
-        public static string LogLengthWeekly {
-            get {
-                return ResourceManager.GetString("LogLengthWeekly", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Login.
-        /// </summary>
-        public static string Login {
-            get {
-                return ResourceManager.GetString("Login", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to The sign-in failed..
         /// </summary>
         public static string LoginFail {
             get {
                 return ResourceManager.GetString("LoginFail", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Signed in..
-        /// </summary>
-        public static string LoginSucceeded {
-            get {
-                return ResourceManager.GetString("LoginSucceeded", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Logout.
-        /// </summary>
-        public static string Logout {
-            get {
-                return ResourceManager.GetString("Logout", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Machine type.
-        /// </summary>
-        public static string MachineType {
-            get {
-                return ResourceManager.GetString("MachineType", resourceCulture);
             }
         }
 
@@ -1165,56 +616,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Meaningful name.
-        /// </summary>
-        public static string MeaningfulName {
-            get {
-                return ResourceManager.GetString("MeaningfulName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The memory layout of the device does not match the package..
-        /// </summary>
-        public static string MemoryLayoutMismatch {
-            get {
-                return ResourceManager.GetString("MemoryLayoutMismatch", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to No valid parameters were found in the ISAI file..
-        /// </summary>
-        public static string MessageNoValidMarametersWereFoundInTheISAI {
-            get {
-                return ResourceManager.GetString("MessageNoValidMarametersWereFoundInTheISAI", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to No profile is available for the device..
-        /// </summary>
-        public static string MissingProfiles {
-            get {
-                return ResourceManager.GetString("MissingProfiles", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Wrong Modbus frame.
         /// </summary>
         public static string ModbusWrongFrame {
             get {
                 return ResourceManager.GetString("ModbusWrongFrame", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Password.
-        /// </summary>
-        public static string NFCPasswordPlaceHolder {
-            get {
-                return ResourceManager.GetString("NFCPasswordPlaceHolder", resourceCulture);
             }
         }
 
@@ -1242,15 +648,6 @@ namespace Rendarel.Resources {
         public static string NewDeviceNameRequest {
             get {
                 return ResourceManager.GetString("NewDeviceNameRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to A new version of the application is available..
-        /// </summary>
-        public static string NewVersionAvailable {
-            get {
-                return ResourceManager.GetString("NewVersionAvailable", resourceCulture);
             }
         }
 
@@ -1291,33 +688,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to No active alarm.
-        /// </summary>
-        public static string NoAlarmActive {
-            get {
-                return ResourceManager.GetString("NoAlarmActive", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to No alarm in the history.
-        /// </summary>
-        public static string NoAlarmHistory {
-            get {
-                return ResourceManager.GetString("NoAlarmHistory", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to No application can open {0}..
-        /// </summary>
-        public static string NoApplicationsAvailableForTYPE {
-            get {
-                return ResourceManager.GetString("NoApplicationsAvailableForTYPE", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to No data received..
         /// </summary>
         public static string NoDataReceived {
@@ -1332,24 +702,6 @@ namespace Rendarel.Resources {
         public static string NotConnected {
             get {
                 return ResourceManager.GetString("NotConnected", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to OEM field.
-        /// </summary>
-        public static string OemField {
-            get {
-                return ResourceManager.GetString("OemField", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Ok.
-        /// </summary>
-        public static string Ok {
-            get {
-                return ResourceManager.GetString("Ok", resourceCulture);
             }
         }
 
@@ -1399,24 +751,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Password.
-        /// </summary>
-        public static string Password {
-            get {
-                return ResourceManager.GetString("Password", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The password has expired: change it before you start..
-        /// </summary>
-        public static string PasswordExpiredBeforeToStart {
-            get {
-                return ResourceManager.GetString("PasswordExpiredBeforeToStart", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to The password must be {0} characters long..
         /// </summary>
         public static string PasswordMustBeOfNCharacters {
@@ -1462,56 +796,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Press again to exit.
-        /// </summary>
-        public static string PressAgainToExit {
-            get {
-                return ResourceManager.GetString("PressAgainToExit", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Profile.
-        /// </summary>
-        public static string Profile {
-            get {
-                return ResourceManager.GetString("Profile", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to The tag holds another project..
         /// </summary>
         public static string ProjectChanged {
             get {
                 return ResourceManager.GetString("ProjectChanged", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The tag holds another project..
-        /// </summary>
-        public static string ProjectIDMatchError {
-            get {
-                return ResourceManager.GetString("ProjectIDMatchError", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The tag holds another version of the project..
-        /// </summary>
-        public static string ProjectVersionMatchError {
-            get {
-                return ResourceManager.GetString("ProjectVersionMatchError", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Read completed.
-        /// </summary>
-        public static string ReadCompleted {
-            get {
-                return ResourceManager.GetString("ReadCompleted", resourceCulture);
             }
         }
 
@@ -1561,29 +850,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Replace it?.
-        /// </summary>
-        public static string ReplaceRequest {
-            get {
-                return ResourceManager.GetString("ReplaceRequest", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Reset alarms.
         /// </summary>
         public static string ResetAlarms {
             get {
                 return ResourceManager.GetString("ResetAlarms", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Save.
-        /// </summary>
-        public static string Save {
-            get {
-                return ResourceManager.GetString("Save", resourceCulture);
             }
         }
 
@@ -1606,47 +877,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Saving....
-        /// </summary>
-        public static string Saving {
-            get {
-                return ResourceManager.GetString("Saving", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The saving failed..
-        /// </summary>
-        public static string SavingFailed {
-            get {
-                return ResourceManager.GetString("SavingFailed", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Select file.
         /// </summary>
         public static string SelectFile {
             get {
                 return ResourceManager.GetString("SelectFile", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Send report.
-        /// </summary>
-        public static string SendReport {
-            get {
-                return ResourceManager.GetString("SendReport", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Serial number.
-        /// </summary>
-        public static string SerialNumberAcu {
-            get {
-                return ResourceManager.GetString("SerialNumberAcu", resourceCulture);
             }
         }
 
@@ -1687,65 +922,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Active.
-        /// </summary>
-        public static string TabActive {
-            get {
-                return ResourceManager.GetString("TabActive", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Clone.
-        /// </summary>
-        public static string TabCloned {
-            get {
-                return ResourceManager.GetString("TabCloned", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Factory.
-        /// </summary>
-        public static string TabDefault {
-            get {
-                return ResourceManager.GetString("TabDefault", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to History.
-        /// </summary>
-        public static string TabHistory {
-            get {
-                return ResourceManager.GetString("TabHistory", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Personal.
-        /// </summary>
-        public static string TabPersonal {
-            get {
-                return ResourceManager.GetString("TabPersonal", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Tenant.
         /// </summary>
         public static string Tenant {
             get {
                 return ResourceManager.GetString("Tenant", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Type to search.
-        /// </summary>
-        public static string TypeToSearch {
-            get {
-                return ResourceManager.GetString("TypeToSearch", resourceCulture);
             }
         }
 
@@ -1786,15 +967,6 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Some data types are not supported.
-        /// </summary>
-        public static string UnsupportedDataTypesFound {
-            get {
-                return ResourceManager.GetString("UnsupportedDataTypesFound", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Units of measure.
         /// </summary>
         public static string UoM {
@@ -1818,15 +990,6 @@ namespace Rendarel.Resources {
         public static string UpdateAborted {
             get {
                 return ResourceManager.GetString("UpdateAborted", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Update available.
-        /// </summary>
-        public static string UpdateAvailable {
-            get {
-                return ResourceManager.GetString("UpdateAvailable", resourceCulture);
             }
         }
 
@@ -1885,65 +1048,11 @@ namespace Rendarel.Resources {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to User name.
-        /// </summary>
-        public static string UserName {
-            get {
-                return ResourceManager.GetString("UserName", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Value.
-        /// </summary>
-        public static string Value {
-            get {
-                return ResourceManager.GetString("Value", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to The value must be between {0} and {1}..
-        /// </summary>
-        public static string ValueMustBeBetween {
-            get {
-                return ResourceManager.GetString("ValueMustBeBetween", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Version.
-        /// </summary>
-        public static string Version {
-            get {
-                return ResourceManager.GetString("Version", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Warning.
         /// </summary>
         public static string Warning {
             get {
                 return ResourceManager.GetString("Warning", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Write.
-        /// </summary>
-        public static string Write {
-            get {
-                return ResourceManager.GetString("Write", resourceCulture);
-            }
-        }
-
-        /// <summary>
-        ///   Looks up a localized string similar to Write completed.
-        /// </summary>
-        public static string WriteCompleted {
-            get {
-                return ResourceManager.GetString("WriteCompleted", resourceCulture);
             }
         }
 
