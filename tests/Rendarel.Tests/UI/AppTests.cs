@@ -1,9 +1,10 @@
 /*
  * The Forms app as the phone starts it (SplashScreen, then MainActivity: App.InitIoC, the services of the
  * Android layer, then App through IoC), with its settings and folders in a temporary folder: start, language, sleep and
- * resume, navigation, crash log, and each page with its view model.
+ * resume, navigation, crash log, and each page opened bound to its view model.
  */
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -30,8 +31,10 @@ using Rendarel.UI.ViewModels;
 using Rendarel.UI.Views;
 using ObvaVex.Mobile.Contracts;
 using ObvaVex.Mobile.Services;
+using Rendarel.ViewModels.BaseClasses;
 using Rendarel.ViewModels.DataModel;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml.Diagnostics;
 using Xunit;
 
 namespace Rendarel.Tests.UI
@@ -175,15 +178,31 @@ namespace Rendarel.Tests.UI
         }
 
         [Fact]
-        public void EveryPageLoadsWithItsViewModel()
+        public void EveryPageOpensBoundToItsViewModel()
         {
-            Start();
-            foreach (Type type in typeof(App).Assembly.GetTypes().Where(type => typeof(Page).IsAssignableFrom(type) && !type.IsAbstract
-                && type != typeof(WarningsListView))) // its view model is shown with the import's warnings, which the configurations list gives it
+            App app = Start();
+            var home = (MainMasterDetailPage)app.MainPage;
+            var failures = new ConcurrentQueue<string>(); // a binding whose path its view model lacks
+            EventHandler<BindingBaseErrorEventArgs> failed = (sender, e) => failures.Enqueue(string.Format(e.Message, e.MessageArgs));
+            BindingDiagnostics.BindingFailed += failed;
+            try
             {
-                Type viewModel = typeof(MasterPageViewModel).Assembly.GetType($"{typeof(MasterPageViewModel).Namespace}.{type.Name}Model");
-                if (viewModel != null)
-                    ((Page)Activator.CreateInstance(type)).BindingContext = typeof(IoC).GetMethod(nameof(IoC.Resolve)).MakeGenericMethod(viewModel).Invoke(IoC.Instance, null);
+                foreach (Type type in typeof(App).Assembly.GetTypes().Where(type => typeof(Page).IsAssignableFrom(type) && !type.IsAbstract
+                    && type != typeof(WarningsListView))) // its view model is shown with the import's warnings, which the configurations list gives it
+                {
+                    Type viewModel = typeof(MasterPageViewModel).Assembly.GetType($"{typeof(MasterPageViewModel).Namespace}.{type.Name}Model");
+                    if (viewModel == null)
+                        continue;
+                    var model = (BaseMobileNavigableViewModel)typeof(IoC).GetMethod(nameof(IoC.Resolve)).MakeGenericMethod(viewModel).Invoke(IoC.Instance, null);
+                    failures.Clear();
+                    model.Appear(); // the app's navigator finds its page and shows it
+                    Page page = new[] { app.MainPage }.Concat(home.Detail.Navigation.NavigationStack).Concat(home.Detail.Navigation.ModalStack).Last(shown => shown.BindingContext == model);
+                    Assert.Equal((type, model.PageTitle, ""), (page.GetType(), page.Title, string.Join("; ", failures)));
+                }
+            }
+            finally
+            {
+                BindingDiagnostics.BindingFailed -= failed;
             }
         }
     }
