@@ -1,7 +1,7 @@
 /*
  * The Forms app as the phone starts it (SplashScreen, then MainActivity: App.InitIoC, the services of the
  * Android layer, then App through IoC), with its settings and folders in a temporary folder: start, language, sleep and
- * resume, navigation, crash log, and each page opened bound to its view model.
+ * resume, navigation, crash log, the dispatcher, and each page opened bound to its view model.
  */
 using System;
 using System.Collections.Concurrent;
@@ -13,6 +13,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Threading.Tasks;
 using Acr.Settings;
 using Android.App;
 using ObvaVex;
@@ -175,6 +176,18 @@ namespace Rendarel.Tests.UI
             File.Delete(log);
             Assert.Contains("ControllaVersion:2.1", text);
             Assert.Contains("crash of " + device, text);
+        }
+
+        [Fact]
+        public void TheDispatcherRunsAnActionOnTheUiThread_AtOnceWhenCalledThere()
+        {
+            Start();
+            var dispatcher = IoC.Instance.Resolve<IDispatcherService>(); // DroidDispatcherService, as MainActivity registers it
+            int ui = dispatcher.ExecuteOnUiThread(() => Environment.CurrentManagedThreadId);
+            Assert.NotEqual(Environment.CurrentManagedThreadId, ui);
+            var nested = Task.Run(() => dispatcher.ExecuteOnUiThread(() => dispatcher.ExecuteOnUiThread(() => Environment.CurrentManagedThreadId)));
+            Assert.True(nested.Wait(10000)); // a wait on the UI thread for the UI thread would never end
+            Assert.Equal(ui, nested.Result);
         }
 
         [Fact]
