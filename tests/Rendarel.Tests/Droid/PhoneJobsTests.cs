@@ -13,10 +13,8 @@ using Android.App.Job;
 using Android.Content;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.DataModels;
-using Android.Nfc;
 using Android.Views;
 using Android.Widget;
-using NfcTag;
 using ObvaVex.Communication;
 using Plugin.BluetoothLE;
 using Plugin.CurrentActivity;
@@ -24,8 +22,6 @@ using Applica.Resources;
 using ArmillaCloud;
 using Rendarel.Droid;
 using ObvaVex;
-using Rendarel.Droid.NFC;
-using Rendarel.NFC;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
 using Rendarel.UI.ViewModels;
@@ -56,19 +52,6 @@ namespace Rendarel.Tests.Droid
             Dialog dialog = null;
             Assert.True(SpinWait.SpinUntil(() => (dialog = DeviceUser.WaitForDialog(100))?.FindViewById<View>(viewId) != null, 10000));
             return dialog;
-        }
-
-        [Fact]
-        public void ATagBroughtToTheNfcPageGivesItsHeader_AndItsDevicesWorkspaceLoads()
-        {
-            byte[] memory = File.ReadAllBytes(session.UseNfcTag());
-            IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(IoC.Instance.Resolve<SToneNFC>()); // the phone's reader, as MainActivity gives it
-            var page = ((Xamarin.Forms.NavigationPage)((MainMasterDetailPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage;
-            OnUiThread(() => ((ConnectionViewModel)page.BindingContext).CmdNFCPage.Execute(null));
-
-            Array.Resize(ref memory, NtagI2CPlusTag.UserMemorySize);
-            Assert.True(NfcAdapter.GetDefaultAdapter(Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory)));
-            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3" && session.Mobile.Workspace.GetParameter("Level") != null, 20000));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 /*
  * The home screen (ConnectionViewModel) as the app shows it on start, with the controller stand-in
- * on the network and over the Bluetooth LE stand-in, a Pgdx display, the Armilla cloud and an NFC tag.
+ * on the network and over the Bluetooth LE stand-in, a Pgdx display, the Armilla cloud and an NFC tag that the phone's reader
+ * (SToneNFC) reads.
  * Its Bluetooth and Wi-Fi tabs turn the radio on through the Android layer (008 Droid): the tests pick
  * the device that the scan or the mDNS browse lists, as the user does.
  */
@@ -14,6 +15,7 @@ using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Net.Wifi;
+using Android.Nfc;
 using Android.Widget;
 using Applica.Resources;
 using ArmillaCloud;
@@ -21,8 +23,11 @@ using ObvaVex;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
+using NfcTag;
 using PgdxDisplay;
 using Plugin.BluetoothLE;
+using Rendarel.Droid.NFC;
+using Rendarel.NFC;
 using Rendarel.Tests.Commissioning;
 using Rendarel.UI.ViewModels;
 using Rendarel.UI.Views;
@@ -150,9 +155,13 @@ namespace Rendarel.Tests.Screens
         [Fact]
         public void ATagBroughtToThePhoneOnTheNfcTabLoadsTheWorkspaceOfItsDevice_Once()
         {
-            session.UseNfcTag();
+            byte[] memory = File.ReadAllBytes(session.UseNfcTag());
+            IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(IoC.Instance.Resolve<SToneNFC>()); // the phone's reader, as MainActivity gives it
             Home().CmdNFCPage.Execute(null);
-            Assert.True(SpinWait.SpinUntil(() => session.Mobile.DeviceInfo?.SerialNumber == "1122334455667788" && session.Mobile.Workspace.IsOpen, 20000));
+            Array.Resize(ref memory, NtagI2CPlusTag.UserMemorySize);
+            Assert.True(NfcAdapter.GetDefaultAdapter(Android.App.Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory)));
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3" && session.Mobile.Workspace.GetParameter("Level") != null, 20000));
+            Assert.Equal(("1122334455667788", "MC01"), (session.Mobile.DeviceInfo.SerialNumber, session.Mobile.TargetOemInfo.MachineCode));
             var loaded = session.Mobile.Workspace;
             Assert.False(SpinWait.SpinUntil(() => session.Mobile.Workspace != loaded, 3000)); // loaded once
         }

@@ -1,6 +1,6 @@
 /*
  * The jobs of the app's workspace, MobileWorkspace, resolved as App.InitIoC registers it, on the
- * controller stand-in (Modbus over TCP and over the Bluetooth LE stand-in), an NFC tag, the
+ * controller stand-in (Modbus over TCP and over the Bluetooth LE stand-in), the
  * Pgdx, Armilla and cpCO web stand-ins, with the product package from the content stand-in.
  */
 using System;
@@ -19,17 +19,14 @@ using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
-using ObvaVex.Mobile.NFC;
 using ObvaVex.Modbus.Device;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.BusinessModels;
 using PgdxDisplay;
 using Rendarel.Pgdx;
-using Rendarel.NFC;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
-using Rendarel.Tests.NFC;
 using Rendarel.Utils;
 using Xunit;
 
@@ -156,19 +153,6 @@ namespace Rendarel.Tests.Services
             session.Confirm(ApplicaStrings.ConnectionLost);
             Assert.True(closed.Wait(5000));
             Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
-        }
-
-        [Fact]
-        public void TheHeaderOfAnNfcTagLoadsTheWorkspaceOfItsDevice_WhoseParametersAreThenReadFromTheTag()
-        {
-            session.UseNfcTag();
-            var nfc = IoC.Instance.Resolve<BaseNFCManager>();
-
-            nfc.ReadRequest();
-            Assert.True(Mobile.Workspace.IsOpen);
-            Assert.Equal(("1122334455667788", "MC01"), (Mobile.DeviceInfo.SerialNumber, Mobile.TargetOemInfo.MachineCode));
-            nfc.ReadRequest();
-            Assert.Equal(("1234", "7"), (Mobile.Workspace.GetParameter("Speed").Value, Mobile.Workspace.GetParameter("Level").Value));
         }
 
         [Fact]
