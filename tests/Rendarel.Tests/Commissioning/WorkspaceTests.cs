@@ -163,18 +163,6 @@ namespace Rendarel.Tests.Commissioning
         }
 
         [Fact]
-        public void TheDeviceClockIsSetToTheLocalTime()
-        {
-            Assert.True(session.Open());
-            Assert.True(Designer.IsSetTimeAvailable);
-            DateTime now = DateTime.Now;
-            Assert.True(Designer.SetCurrentTime());
-            Assert.Equal((now.Year % 100 * 100) + now.Month, session.Register(300, (ushort)((now.Year % 100 * 100) + now.Month)));
-            Assert.Equal((now.Day * 100) + now.Hour, session.Register(301, (ushort)((now.Day * 100) + now.Hour)));
-            Assert.InRange(session.Controller.Memory.HoldingRegisters[302] / 100, now.Minute, now.Minute + 1);
-        }
-
-        [Fact]
         public void UserSettingsAreKept_AndManualsAndTheDynamicUiFound()
         {
             Assert.True(session.Open());

@@ -30,11 +30,14 @@ namespace Rendarel.Tests.Screens
         [Fact]
         public void TheDeviceClockIsSetFromThePhoneOnTheUsersYes()
         {
+            Assert.True(session.Mobile.IsSetTimeAvailable); // the profile holds the clock's three parameters
+            DateTime now = DateTime.Now;
             var setTime = Task.Run(IoC.Instance.Resolve<SetTimeViewModel>().SetTime);
             session.Confirm(RendarelStrings.SetTimeRequest);
             Assert.True(setTime.Wait(10000));
-            DateTime now = DateTime.Now;
             Assert.Equal((now.Year % 100 * 100) + now.Month, session.Register(300, (ushort)((now.Year % 100 * 100) + now.Month)));
+            Assert.Equal((now.Day * 100) + now.Hour, session.Register(301, (ushort)((now.Day * 100) + now.Hour)));
+            Assert.InRange(session.Controller.Memory.HoldingRegisters[302] / 100, now.Minute, now.Minute + 1);
         }
 
         [Fact]
