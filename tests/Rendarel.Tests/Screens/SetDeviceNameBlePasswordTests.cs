@@ -1,16 +1,21 @@
 /*
  * The device-name and Bluetooth-password screens (SetDeviceNameViewModel, SetBlePasswordViewModel)
  * as the app opens them, on the mobile workspace of the controller stand-in connected over the
- * Bluetooth LE stand-in; the person at the stand-in phone types into their dialogs.
+ * Bluetooth LE stand-in (its node asked, a wrong one reported); the person at the stand-in phone types
+ * into their dialogs.
  */
 using System;
+using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Widget;
+using Applica.Resources;
 using ObvaVex;
+using ObvaVex.Commissioning;
 using ObvaVex.Communication;
 using Rendarel.Resources;
 using Rendarel.Tests.Commissioning;
@@ -24,13 +29,16 @@ namespace Rendarel.Tests.Screens
         private readonly WorkspaceSession session = new WorkspaceSession(true);
         private readonly BLEConfig config = new BLEConfig();
         private readonly Plugin.BluetoothLE.Peripheral device;
+        private readonly CommChannelBluetoothLE channel;
 
         public SetDeviceNameBlePasswordTests()
         {
             device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB"); // the Device Information Service: model number, manufacturer
+            device.AddCharacteristic(information, new Guid("00002A24-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("CTRL-1"));
+            device.AddCharacteristic(information, new Guid("00002A29-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("Maker"));
             device.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes("00000000"));
-            session.ConnectMobile(new CommChannelBluetoothLE(device, config), Guid.NewGuid().ToString(), "1");
-            session.Choose("Operator");
+            channel = new CommChannelBluetoothLE(device, config);
         }
 
         public void Dispose()
@@ -39,9 +47,25 @@ namespace Rendarel.Tests.Screens
             session.Dispose();
         }
 
-        [Fact]
-        public void ANameTooLongCannotBeConfirmed_AShorterOneRenamesTheDevice()
+        // Connects the device as the connection screen does, on node 1, and logs in as the operator
+        private void Connect()
         {
+            session.ConnectMobile(channel, Guid.NewGuid().ToString(), "1");
+            session.Choose("Operator");
+        }
+
+        [Fact]
+        public void AWrongNodeIsReported_ThenANameTooLongCannotBeConfirmed_AShorterOneRenamesTheDevice()
+        {
+            var closed = new ManualResetEventSlim();
+            session.Mobile.Disconnected += (sender, e) => closed.Set();
+            var wrong = Task.Run(() => session.Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
+            session.Type("9");
+            Task.Run(() => session.Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result)); // no device answers node 9
+            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
+            Assert.True(closed.Wait(5000));
+
+            Connect();
             var renaming = Task.Run(IoC.Instance.Resolve<SetDeviceNameViewModel>().SetDeviceName);
             AlertDialog dialog = session.NextInput();
             var name = dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText);
@@ -52,14 +76,21 @@ namespace Rendarel.Tests.Screens
             Assert.True(DeviceUser.Click(dialog, DialogButtonType.Positive));
             Assert.True(renaming.Wait(10000));
             Assert.Equal(("Boiler 2", "Boiler 2"), (device.Name, session.Mobile.BleDeviceName));
+            Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*_0x0000000000ABCDEF.ini"), file => File.ReadAllText(file).Contains("Boiler 2"));
+            var info = IoC.Instance.Resolve<InfoViewModel>(); // the info screen shows the device's information service
+            string Device(string field) => info.DeviceInfos.Single(row => row.Name == field).Value;
+            Assert.Equal(("CTRL-1", "Maker"), (Device(ApplicaStrings.BLEModel), Device(ApplicaStrings.BLEManufacturer)));
         }
 
         [Fact]
-        public void ANewPasswordIsWrittenToTheDevice_WhichIsThenDisconnected()
+        public void ANewPasswordTooShortIsRefused_OneOfEightCharactersIsWrittenToTheDevice_WhichIsThenDisconnected()
         {
+            Connect();
             var closed = new ManualResetEventSlim();
             session.Mobile.Disconnected += (sender, e) => closed.Set();
             IoC.Instance.Resolve<SetBlePasswordViewModel>().SetBlePassword();
+            session.Type("short");
+            session.Confirm(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8));
             session.Type("12345678");
             session.Confirm(RendarelStrings.OperationComplete);
             Assert.True(closed.Wait(10000));

@@ -1,15 +1,13 @@
 /*
  * The jobs of the app's workspace, MobileWorkspace, resolved as App.InitIoC registers it, on the
- * controller stand-in (Modbus over TCP and over the Bluetooth LE stand-in), the
- * Pgdx, Armilla and cpCO web stand-ins, with the product package from the content stand-in.
+ * controller stand-in (Modbus over TCP), the Pgdx, Armilla and cpCO web stand-ins, with the product
+ * package from the content stand-in.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using Applica.Resources;
 using ArmillaCloud;
 using CpcoWebController;
@@ -73,42 +71,6 @@ namespace Rendarel.Tests.Services
             Assert.Equal(2, Mobile.GetAlarmsHistory().Count());
             Assert.True(IoC.Instance.Resolve<ILogsDbService>().HasLogsForDevice("0000000000ABCDEF"));
             Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*.ini"), file => File.ReadAllText(file).Contains(WorkspaceSession.Project.ToString()));
-        }
-
-        [Fact]
-        public void AWrongNodeIsReported_ThenTheDeviceOverBluetoothIsLoaded_RenamedAndGivenAPassword()
-        {
-            var config = new BLEConfig();
-            var device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
-            var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB");
-            device.AddCharacteristic(information, new Guid("00002A24-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("CTRL-1"));
-            device.AddCharacteristic(information, new Guid("00002A29-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("Maker"));
-            device.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes("00000000"));
-            var channel = new CommChannelBluetoothLE(device, config);
-            var closed = new ManualResetEventSlim();
-            Mobile.Disconnected += (sender, e) => closed.Set();
-
-            var wrong = Task.Run(() => Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
-            session.Type("9");
-            var failing = Task.Run(() => Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result));
-            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
-            Assert.True(closed.Wait(5000));
-
-            session.ConnectMobile(channel, Guid.NewGuid().ToString(), "1");
-            session.Choose("Operator");
-            Assert.Equal("1500", Value("Speed"));
-            Assert.Equal(("CTRL-1", "Maker"), (Mobile.BLEDeviceInformation.ModelNumberString, Mobile.BLEDeviceInformation.ManufacturerNameString));
-
-            Assert.True(Mobile.SetBleName("Boiler 2"));
-            Assert.Equal(("Boiler 2", "Boiler 2"), (device.Name, Mobile.BleDeviceName));
-            Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*_0x0000000000ABCDEF.ini"), file => File.ReadAllText(file).Contains("Boiler 2"));
-
-            var setting = Task.Run(() => channel.SetChannelPassword(Mobile.SetBlePassword));
-            session.Type("short");
-            session.Confirm(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8));
-            session.Type("12345678");
-            Assert.True(setting.Result);
-            Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
         }
 
         [Fact]
