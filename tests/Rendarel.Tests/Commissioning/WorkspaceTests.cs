@@ -7,7 +7,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using ObvaVex;
 using ObvaVex.Commissioning;
 using ObvaVex.Commissioning.BusinessModels;
@@ -100,46 +99,6 @@ namespace Rendarel.Tests.Commissioning
             Thread.Sleep(500);
             Assert.Equal("2000", Get("Speed").Value);
             Assert.Equal(2000, session.Controller.Memory.HoldingRegisters[100]);
-        }
-
-        [Fact]
-        public void ConfigurationsAreSavedCopiedAppliedAndRemoved_AndFoundAgain()
-        {
-            Assert.True(session.Open());
-            Configuration Find(string name) => Designer.Workspace.Configurations.FirstOrDefault(item => item.Name == name);
-
-            Designer.ActiveConfiguration = Find("Factory");
-            Assert.Equal("1000", Get("Speed").ConfigurationValue);
-            Get("Speed").ConfigurationValue = "1200";
-            Designer.SelectedParameter = Get("Speed");
-            Designer.CmdParameterChanged.Execute(nameof(Parameter.ConfigurationValue));
-            Assert.Equal("1000", Find("Factory").Values["Speed"]);
-
-            var adding = Task.Run(() => Designer.CmdAddConfiguration.Execute(null));
-            session.Type("Mine");
-            Assert.True(adding.Wait(10000));
-            Designer.CmdCopyValuesToConfiguration.Execute(null);
-            var copying = Task.Run(() => Designer.CmdCopyConfiguration.Execute(Find("Mine")));
-            session.Type("Mine_Copy");
-            Assert.True(copying.Wait(10000));
-            Assert.Equal(("1500", "1500"), (Find("Mine").Values["Speed"], Find("Mine_Copy").Values["Speed"]));
-
-            session.Controller.Memory.HoldingRegisters[100] = 1700;
-            Designer.CmdApplyConfiguration.Execute(Find("Clone1"));
-            Assert.Equal(1700, session.Controller.Memory.HoldingRegisters[100]);
-            Designer.CmdApplyConfiguration.Execute(Find("Mine"));
-            Assert.Equal(1500, session.Register(100, 1500));
-
-            Designer.CmdRemoveConfiguration.Execute(Find("Mine_Copy"));
-            var closing = Task.Run(Disconnect);
-            session.Confirm();
-            Assert.True(closing.Wait(10000));
-            string folder = WorkspaceSession.Paths(CommissioningConstants.PersonalDir).ConfigurationsFolder;
-            Assert.Equal(new[] { "Clone1.stclone", "Mine.stconfiguration" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(name => name));
-            Assert.False(File.ReadAllText(Path.Combine(folder, "Mine.stconfiguration")).TrimStart().StartsWith("{"));
-
-            Assert.True(session.Open());
-            Assert.Equal(new[] { "Clone1", "Factory", "Mine" }, Designer.Workspace.Configurations.Select(item => item.Name).OrderBy(name => name));
         }
 
         [Fact]

@@ -1,8 +1,9 @@
 /*
  * The configurations screen (ConfigurationsListViewModel, with the parameter list and changes list that
- * its Edit opens) and the clone of a machine (CloneViewModel, from the parameter list's toolbar) as the
- * app opens them, on the mobile workspace of the controller stand-in with its factory configuration and
- * clone; the file picker, share sheet and mail app are those of the Android stand-in, behind the app's activity.
+ * its Edit opens), the clone of a machine (CloneViewModel) and the save of its values as a configuration,
+ * both from the parameter list's toolbar, as the app opens them, on the mobile workspace of the controller
+ * stand-in with its factory configuration and clone; the file picker, share sheet and mail app are those of
+ * the Android stand-in, behind the app's activity.
  */
 using System;
 using System.IO;
@@ -10,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using Android.App;
 using Android.Content;
+using Android.Widget;
 using ObvaVex;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Targeting;
@@ -143,7 +145,7 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void TheMachineIsClonedUnderTheNameGiven_ReplacingAnEarlierClone()
+        public void TheMachineIsClonedUnderTheNameGiven_ReplacingAnEarlierClone_AndTheCloneAppliedBack()
         {
             VariableListViewModel parameters = MasterPageViewModel.ParametersListViewModelFactory();
             parameters.CloneMachineCommand.Execute(null);
@@ -151,6 +153,28 @@ namespace Rendarel.Tests.Screens
             Confirm(string.Format(Applica.Resources.ApplicaStrings.LocalConfigurationAlreadyExist, Applica.Resources.ApplicaStrings.Clone.ToLower(), "Clone1")); // replace it
             string clone = Path.Combine(session.Mobile.PersonalPaths.ConfigurationsFolder, "Clone1.stclone");
             Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(clone)?.Values["Speed"] == "1500", 10000));
+
+            // The machine's value changes; the clone, of its firmware, is applied from the clones' tab
+            session.Controller.Memory.HoldingRegisters[100] = 1700;
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace.GetParameter("Speed").Value == "1700", 10000));
+            Open();
+            list.CmdClonePage.Execute(null);
+            Run("Clone1", RendarelStrings.Apply);
+            Confirm(RendarelStrings.ApplyConfigurationRequest.Split('{')[0]);
+            Assert.Equal(1500, session.Register(100, 1500));
+        }
+
+        [Fact]
+        public void TheDevicesValuesAreSavedFromTheParameterListAsAConfiguration_UnderTheNameOffered()
+        {
+            VariableListViewModel parameters = MasterPageViewModel.ParametersListViewModelFactory();
+            parameters.CreateConfiguration.Execute(null);
+            AlertDialog dialog = session.NextInput();
+            Assert.Equal("M1_1-2", dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText).Text); // the machine code and the version
+            DeviceUser.Click(dialog, DialogButtonType.Positive);
+            string saved = Personal("M1_1-2.stconfiguration");
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(saved)?.Values["Speed"] == "1500", 10000)); // whole once it loads
+            Assert.False(File.ReadAllText(saved).TrimStart().StartsWith("{")); // in the secured form
         }
     }
 }

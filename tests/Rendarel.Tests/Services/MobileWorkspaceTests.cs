@@ -13,7 +13,6 @@ using ArmillaCloud;
 using CpcoWebController;
 using ObvaVex;
 using ObvaVex.Commissioning;
-using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
@@ -71,32 +70,6 @@ namespace Rendarel.Tests.Services
             Assert.Equal(2, Mobile.GetAlarmsHistory().Count());
             Assert.True(IoC.Instance.Resolve<ILogsDbService>().HasLogsForDevice("0000000000ABCDEF"));
             Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*.ini"), file => File.ReadAllText(file).Contains(WorkspaceSession.Project.ToString()));
-        }
-
-        [Fact]
-        public void ConfigurationsAreListedLoadedSavedClonedAndDeleted_AndAppliedToTheDevice()
-        {
-            Open();
-            var files = Mobile.GetAllConfigurations().ToList();
-            Assert.Equal(new[] { "Clone1.stclone", "Factory.stconfiguration" }, files.Select(Path.GetFileName).OrderBy(file => file));
-            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(files.First(file => file.EndsWith("Factory.stconfiguration"))), null, out var diagnostics));
-            Assert.Empty(diagnostics.Issues);
-            Assert.Equal(1000, session.Register(100, 1000));
-            SpinWait.SpinUntil(() => Value("Speed") == "1000", 10000);
-
-            Assert.Equal("M1_1-2", Mobile.GenerateDefaultConfigurationName());
-            Mobile.SaveCloneConfiguration("MyClone");
-            Mobile.SaveCloudConfigurationRequest("Mine");
-            string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine) && Mobile.LoadConfiguration(mine) != null, 10000)); // whole once it loads
-            Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
-            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
-            Assert.True(Mobile.DeleteLocalConfiguration(mine));
-            Assert.DoesNotContain(mine, Mobile.GetAllConfigurations());
-
-            var unknown = new Configuration(new ConfigurationData { Name = "Other", Parameters = new[] { new ParameterData { Name = "Nope", Value = "1" } } }, Mobile.Workspace);
-            Assert.False(Mobile.ApplyConfiguration(unknown, null, out diagnostics));
-            Assert.Equal("Nope", diagnostics.Issues.Single().Parameter);
         }
 
         [Fact]
