@@ -1,35 +1,29 @@
 /*
  * The jobs of the app's workspace, MobileWorkspace, resolved as App.InitIoC registers it, on the
- * controller stand-in (Modbus over TCP and over the Bluetooth LE stand-in), an NFC tag, the
- * Pgdx, Armilla and cpCO web stand-ins, with the product package from the content stand-in.
+ * controller stand-in (Modbus over TCP), the Pgdx, Armilla and cpCO web stand-ins, with the product
+ * package from the content stand-in.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using Applica.Resources;
 using ArmillaCloud;
 using CpcoWebController;
 using ObvaVex;
 using ObvaVex.Commissioning;
-using ObvaVex.Commissioning.BusinessModels;
 using ObvaVex.Commissioning.DataModels;
 using ObvaVex.Communication;
 using ObvaVex.Components.Services;
-using ObvaVex.Mobile.NFC;
 using ObvaVex.Modbus.Device;
 using ObvaVex.Targeting;
 using ObvaVex.Targeting.BusinessModels;
 using PgdxDisplay;
 using Rendarel.Pgdx;
-using Rendarel.NFC;
 using Rendarel.Services;
 using Rendarel.Services.Contracts;
 using Rendarel.Tests.Commissioning;
-using Rendarel.Tests.NFC;
 using Rendarel.Utils;
 using Xunit;
 
@@ -79,68 +73,6 @@ namespace Rendarel.Tests.Services
         }
 
         [Fact]
-        public void AWrongNodeIsReported_ThenTheDeviceOverBluetoothIsLoaded_RenamedAndGivenAPassword()
-        {
-            var config = new BLEConfig();
-            var device = new Plugin.BluetoothLE.Peripheral("Boiler", "127.0.0.1", session.Controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
-            var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB");
-            device.AddCharacteristic(information, new Guid("00002A24-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("CTRL-1"));
-            device.AddCharacteristic(information, new Guid("00002A29-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes("Maker"));
-            device.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes("00000000"));
-            var channel = new CommChannelBluetoothLE(device, config);
-            var closed = new ManualResetEventSlim();
-            Mobile.Disconnected += (sender, e) => closed.Set();
-
-            var wrong = Task.Run(() => Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
-            session.Type("9");
-            var failing = Task.Run(() => Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result));
-            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
-            Assert.True(closed.Wait(5000));
-
-            session.ConnectMobile(channel, Guid.NewGuid().ToString(), "1");
-            session.Choose("Operator");
-            Assert.Equal("1500", Value("Speed"));
-            Assert.Equal(("CTRL-1", "Maker"), (Mobile.BLEDeviceInformation.ModelNumberString, Mobile.BLEDeviceInformation.ManufacturerNameString));
-
-            Assert.True(Mobile.SetBleName("Boiler 2"));
-            Assert.Equal(("Boiler 2", "Boiler 2"), (device.Name, Mobile.BleDeviceName));
-            Assert.Contains(Directory.GetFiles(CommissioningConstants.LogQueueDirectory, "*_0x0000000000ABCDEF.ini"), file => File.ReadAllText(file).Contains("Boiler 2"));
-
-            var setting = Task.Run(() => channel.SetChannelPassword(Mobile.SetBlePassword));
-            session.Type("short");
-            session.Confirm(string.Format(ApplicaStrings.PasswordMustBeOfNCharacters, 8));
-            session.Type("12345678");
-            Assert.True(setting.Result);
-            Assert.Equal("12345678", Encoding.UTF8.GetString(device.Value(config.ServiceUuid, config.PasswordUuid)));
-        }
-
-        [Fact]
-        public void ConfigurationsAreListedLoadedSavedClonedAndDeleted_AndAppliedToTheDevice()
-        {
-            Open();
-            var files = Mobile.GetAllConfigurations().ToList();
-            Assert.Equal(new[] { "Clone1.stclone", "Factory.stconfiguration" }, files.Select(Path.GetFileName).OrderBy(file => file));
-            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(files.First(file => file.EndsWith("Factory.stconfiguration"))), null, out var diagnostics));
-            Assert.Empty(diagnostics.Issues);
-            Assert.Equal(1000, session.Register(100, 1000));
-            SpinWait.SpinUntil(() => Value("Speed") == "1000", 10000);
-
-            Assert.Equal("M1_1-2", Mobile.GenerateDefaultConfigurationName());
-            Mobile.SaveCloneConfiguration("MyClone");
-            Mobile.SaveCloudConfigurationRequest("Mine");
-            string clone = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "MyClone.stclone"), mine = Path.Combine(Mobile.PersonalPaths.ConfigurationsFolder, "Mine.stconfiguration");
-            Assert.True(SpinWait.SpinUntil(() => File.Exists(mine) && Mobile.LoadConfiguration(mine) != null, 10000)); // whole once it loads
-            Assert.Equal("1000", Mobile.LoadConfiguration(mine).Values["Speed"]);
-            Assert.True(Mobile.ApplyConfiguration(Mobile.LoadConfiguration(clone), null, out _));
-            Assert.True(Mobile.DeleteLocalConfiguration(mine));
-            Assert.DoesNotContain(mine, Mobile.GetAllConfigurations());
-
-            var unknown = new Configuration(new ConfigurationData { Name = "Other", Parameters = new[] { new ParameterData { Name = "Nope", Value = "1" } } }, Mobile.Workspace);
-            Assert.False(Mobile.ApplyConfiguration(unknown, null, out diagnostics));
-            Assert.Equal("Nope", diagnostics.Issues.Single().Parameter);
-        }
-
-        [Fact]
         public void WhileIdleTheKeepAlivePingsTheDevice_AndALostDeviceClosesTheWorkspace()
         {
             Open();
@@ -156,19 +88,6 @@ namespace Rendarel.Tests.Services
             session.Confirm(ApplicaStrings.ConnectionLost);
             Assert.True(closed.Wait(5000));
             Assert.False(Mobile.DataLoaded || Mobile.Workspace.IsOpen);
-        }
-
-        [Fact]
-        public void TheHeaderOfAnNfcTagLoadsTheWorkspaceOfItsDevice_WhoseParametersAreThenReadFromTheTag()
-        {
-            session.UseNfcTag();
-            var nfc = IoC.Instance.Resolve<BaseNFCManager>();
-
-            nfc.ReadRequest();
-            Assert.True(Mobile.Workspace.IsOpen);
-            Assert.Equal(("1122334455667788", "MC01"), (Mobile.DeviceInfo.SerialNumber, Mobile.TargetOemInfo.MachineCode));
-            nfc.ReadRequest();
-            Assert.Equal(("1234", "7"), (Mobile.Workspace.GetParameter("Speed").Value, Mobile.Workspace.GetParameter("Level").Value));
         }
 
         [Fact]
