@@ -1,7 +1,7 @@
 /*
  * The device-name and Bluetooth-password screens (SetDeviceNameViewModel, SetBlePasswordViewModel)
  * as the app opens them, on the mobile workspace of the controller stand-in connected over the
- * Bluetooth LE stand-in (its node asked, a wrong one reported); the person at the stand-in phone types
+ * Bluetooth LE stand-in (its node asked; a wrong one is reported on the connection screen, ConnectionTests); the person at the stand-in phone types
  * into their dialogs.
  */
 using System;
@@ -55,16 +55,8 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void AWrongNodeIsReported_ThenANameTooLongCannotBeConfirmed_AShorterOneRenamesTheDevice()
+        public void ANameTooLongCannotBeConfirmed_AShorterOneRenamesTheDevice()
         {
-            var closed = new ManualResetEventSlim();
-            session.Mobile.Disconnected += (sender, e) => closed.Set();
-            var wrong = Task.Run(() => session.Mobile.GetReportSlaveID(channel, Guid.NewGuid().ToString(), null));
-            session.Type("9");
-            Task.Run(() => session.Mobile.LoadWorkspaceModbus(channel, false, false, wrong.Result)); // no device answers node 9
-            session.Confirm(ApplicaStrings.UnableToLoadWorkspace);
-            Assert.True(closed.Wait(5000));
-
             Connect();
             var renaming = Task.Run(IoC.Instance.Resolve<SetDeviceNameViewModel>().SetDeviceName);
             AlertDialog dialog = session.NextInput();
