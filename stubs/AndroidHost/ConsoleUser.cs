@@ -20,7 +20,7 @@ namespace AndroidHost
         #region Constants
 
         private const string Help = @"commands:
-  ok | cancel              tap the dialog's OK or Cancel button
+  ok | cancel              tap the dialog's OK or Cancel button (cancel closes the menu shown)
   choose N                 pick item N (from 0) of the dialog's list, or of the menu shown
   tap N                    tap the element numbered N on the Forms page (a button, row, switch, toolbar item)
   type N TEXT              type TEXT into the entry numbered N on the Forms page, then press the action key
@@ -61,9 +61,15 @@ namespace AndroidHost
             var dialog = screen.Dialog;
             switch (words[0])
             {
+                case "cancel" when DeviceUser.WaitForMenu(0) is PopupMenu shown:
+                    new Handler(Looper.MainLooper).Post(shown.Dismiss);
+                    break;
                 case "ok":
                 case "cancel":
-                    Report(DeviceUser.Click((AlertDialog)dialog, words[0] == "ok" ? DialogButtonType.Positive : DialogButtonType.Negative));
+                    if (dialog is AlertDialog alert)
+                        Report(DeviceUser.Click(alert, words[0] == "ok" ? DialogButtonType.Positive : DialogButtonType.Negative));
+                    else
+                        Console.WriteLine("no dialog to answer");
                     break;
                 case "choose":
                     var menu = DeviceUser.WaitForMenu(0);

@@ -18,14 +18,14 @@ namespace AndroidHost
     /// <summary>
     /// Follows the app's activities and, every 200 ms on the UI thread, the Forms page in front, the
     /// newest dialog and menu, the toasts and the other apps' activities that the app starts; it
-    /// prints each as it comes.
+    /// prints each as it comes, and a dialog again when what it shows changes.
     /// </summary>
     internal class ScreenWatcher : Application.IActivityLifecycleCallbacks
     {
         #region Fields
 
         private readonly Handler handler = new Handler(Looper.MainLooper);
-        private Dialog dialog;
+        private string dialog;
         private PopupMenu menu;
         private Intent started;
         private int toasts;
@@ -112,12 +112,15 @@ namespace AndroidHost
             Forms.Watch();
 
             var newest = Dialog;
-            if (newest != null && newest != dialog)
-                Console.WriteLine("dialog: " + (newest is AlertDialog alert
-                    ? $"{alert.Title} | {alert.Message} | items: {string.Join(", ", alert.Items)} | buttons: " +
-                      string.Join(", ", new[] { DialogButtonType.Positive, DialogButtonType.Negative }.Select(b => alert.GetButton((int)b)?.Text).Where(t => t != null))
-                    : string.Join(" | ", Describe(newest.Window.DecorView))));
-            dialog = newest;
+            string views = newest == null ? null : string.Join(" | ", Describe(newest.Window.DecorView));
+            string shown = newest == null ? null : "dialog: " + (newest is AlertDialog alert
+                ? $"{alert.Title} | {alert.Message} | items: {string.Join(", ", alert.Items ?? new string[0])} | buttons: " +
+                  string.Join(", ", new[] { DialogButtonType.Positive, DialogButtonType.Negative }.Select(b => alert.GetButton((int)b)?.Text).Where(t => t != null)) +
+                  (views == "" ? "" : " | views: " + views)
+                : views);
+            if (shown != null && shown != dialog)
+                Console.WriteLine(shown);
+            dialog = shown;
 
             var popup = DeviceUser.WaitForMenu(0);
             if (popup != null && popup != menu)

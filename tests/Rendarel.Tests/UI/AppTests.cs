@@ -78,6 +78,15 @@ namespace Rendarel.Tests.UI
         private static void NewProcess() =>
             typeof(LanguageService).GetField("managedLanguages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
+        // The app's local web server listens on a port that nothing else holds
+        private static void UseFreeWebPort()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[WEBSERVICES]\nPort = {((IPEndPoint)port.LocalEndpoint).Port}\n");
+            port.Stop();
+        }
+
         private static Page Detail(App app) => ((NavigationPage)((MainMasterDetailPage)app.MainPage).Detail).CurrentPage;
 
         [Fact]
@@ -119,10 +128,7 @@ namespace Rendarel.Tests.UI
         [Fact]
         public void SleepStopsTheLocalWebServer_ResumeStartsItAgain()
         {
-            var port = new TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            File.WriteAllText(WorkspacePathsProvider.RendareltionSettingsPath, $"[WEBSERVICES]\nPort = {((IPEndPoint)port.LocalEndpoint).Port}\n");
-            port.Stop();
+            UseFreeWebPort();
             App app = Start();
             app.SendStart();
             var server = IoC.Instance.Resolve<LocalServersManager>();
@@ -192,6 +198,7 @@ namespace Rendarel.Tests.UI
         [Fact]
         public void EveryPageOpensBoundToItsViewModel()
         {
+            UseFreeWebPort(); // the web pages start the local server as they come on screen
             App app = Start();
             var home = (MainMasterDetailPage)app.MainPage;
             var failures = new ConcurrentQueue<string>(); // a binding whose path its view model lacks
