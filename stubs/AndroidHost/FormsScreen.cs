@@ -86,8 +86,8 @@ namespace AndroidHost
                 case MenuItem item:
                     ((IMenuItemController)item).Activate();
                     break;
-                case Row row:
-                    row.List.NotifyRowTapped(row.Index, row.Cell);
+                case (ListView list, int row, Cell cell):
+                    list.NotifyRowTapped(row, cell);
                     break;
                 case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                     view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(gesture => gesture.SendTapped(view));
@@ -145,7 +145,7 @@ namespace AndroidHost
                     for (int i = 0; i < rows.Count; i++)
                     {
                         Cell cell = rows[i];
-                        string row = Number(new Row(list, i, cell), "row: ");
+                        string row = Number((list, i, cell), "row: ");
                         yield return row + string.Join(" | ", cell is TextCell textCell ? new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)) : Describe(cell));
                     }
                     yield break;
@@ -185,29 +185,6 @@ namespace AndroidHost
                     Device.BeginInvokeOnMainThread(web.NotifyError);
                 }
             });
-        }
-
-        #endregion
-
-        #region Nested types
-
-        /// <summary>
-        /// A row of a list: its index and its cell.
-        /// </summary>
-        private sealed class Row
-        {
-            public Row(ListView list, int index, Cell cell)
-            {
-                List = list;
-                Index = index;
-                Cell = cell;
-            }
-
-            public ListView List { get; }
-
-            public int Index { get; }
-
-            public Cell Cell { get; }
         }
 
         #endregion
