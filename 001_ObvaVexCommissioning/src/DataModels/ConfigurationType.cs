@@ -17,12 +17,9 @@ namespace ObvaVex.Commissioning.DataModels
         /// Values cloned from a device, with its firmware versions
         /// </summary>
         Cloned,
-        /// <summary>
-        /// Kept in the cloud
-        /// </summary>
-        Cloud,
 
-        // other spellings of the kinds above
+        // other spellings of the kinds above (a configuration saved from the device's values is the user's own)
+        Cloud = Personal,
         Factory = Default,
         Clone = Cloned,
         Cloning = Cloned,

@@ -165,7 +165,7 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void TheDevicesValuesAreSavedFromTheParameterListAsAConfiguration_UnderTheNameOffered()
+        public void TheDevicesValuesAreSavedFromTheParameterListAsAConfiguration_UnderTheNameOffered_AndListedAsTheUsers()
         {
             VariableListViewModel parameters = MasterPageViewModel.ParametersListViewModelFactory();
             parameters.CreateConfiguration.Execute(null);
@@ -175,6 +175,9 @@ namespace Rendarel.Tests.Screens
             string saved = Personal("M1_1-2.stconfiguration");
             Assert.True(SpinWait.SpinUntil(() => session.Mobile.LoadConfiguration(saved)?.Values["Speed"] == "1500", 10000)); // whole once it loads
             Assert.False(File.ReadAllText(saved).TrimStart().StartsWith("{")); // in the secured form
+            Open();
+            list.CmdConfigurationPage.Execute(null);
+            Assert.Contains("M1_1-2", Names()); // on the user's tab
         }
     }
 }
