@@ -114,7 +114,7 @@ namespace Rendarel.Services
             LoadingService.ExecuteOperation(operation,
                 action: () =>
                 {
-                    result = LoadTargetAsync(nfcHeader, operation).Result;
+                    result = LoadWorkspace(nfcHeader);
                 }
             );
             return result;

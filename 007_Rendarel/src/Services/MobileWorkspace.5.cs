@@ -25,6 +25,26 @@ namespace Rendarel.Services
     public partial class MobileWorkspace : WorkspaceDesignerViewModel
     {
         /// <summary>
+        /// Loads the workspace of the device read from its NFC header, reads its values and sets its profile.
+        /// </summary>
+        /// <returns>True if the workspace has been successfully loaded</returns>
+        private bool LoadWorkspace(NFCHeader nfcHeader)
+        {
+            if (!LoadTargetAsync(nfcHeader, new LoadingOperation()).Result)
+            {
+                return false;
+            }
+            NfcManager.ReadRequest(); // the tag's values, while it is still in the field
+            if (!string.IsNullOrEmpty(SetProfile()))
+            {
+                Close();
+                return false;
+            }
+            OnLoadCompleted();
+            return true;
+        }
+
+        /// <summary>
         /// Loads the workspace into device.
         /// </summary>
         public Task<bool> LoadTargetAsync(NFCHeader nfcHeader, LoadingOperation operation = null)

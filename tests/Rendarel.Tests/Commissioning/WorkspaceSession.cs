@@ -151,16 +151,18 @@ namespace Rendarel.Tests.Commissioning
             closed.Wait(10000);
         }
 
-        /// <summary>Puts the NFC tag of a device of another project (Speed and Level in its data) at the phone, and its package on the content stand-in.</summary>
-        public string UseNfcTag()
+        /// <summary>Puts the NFC tag of a device of another project (Speed and Level in its data) at the phone, and its package (with the profiles, Operator when none is given) on the content stand-in.</summary>
+        public string UseNfcTag(params string[] profiles)
         {
             Guid project = Guid.NewGuid();
-            AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
+            var model = new CommissioningInfo
             {
                 Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
                 Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT } },
                 Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
-            }, "Operator");
+            };
+            foreach (string profile in profiles.DefaultIfEmpty("Operator"))
+                AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, model, profile);
             string tag = Path.Combine(root, "tag.bin");
             File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
             IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(new NFCFileSource(tag));

@@ -163,13 +163,15 @@ namespace Rendarel.Tests.Screens
         [Fact]
         public void ATagBroughtToThePhoneOnTheNfcTabLoadsTheWorkspaceOfItsDevice_Once()
         {
-            byte[] memory = File.ReadAllBytes(session.UseNfcTag());
+            byte[] memory = File.ReadAllBytes(session.UseNfcTag("Operator", "Service"));
             IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(IoC.Instance.Resolve<SToneNFC>()); // the phone's reader, as MainActivity gives it
-            Home().CmdNFCPage.Execute(null);
             Array.Resize(ref memory, NtagI2CPlusTag.UserMemorySize);
-            Assert.True(NfcAdapter.GetDefaultAdapter(Android.App.Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory)));
-            Assert.True(SpinWait.SpinUntil(() => session.Mobile.Workspace?.Info?.Version == "1.2.3" && session.Mobile.Workspace.GetParameter("Level") != null, 20000));
-            Assert.Equal(("1122334455667788", "MC01"), (session.Mobile.DeviceInfo.SerialNumber, session.Mobile.TargetOemInfo.MachineCode));
+            NfcAdapter.GetDefaultAdapter(Android.App.Application.Context).Discover(new NtagI2CPlusTag(new byte[] { 4, 1, 2, 3, 4, 5, 6 }, memory));
+            Device.BeginInvokeOnMainThread(() => Home().CmdNFCPage.Execute(null)); // tapped with the tag already in the field: read at once
+            session.Choose("Service");
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.DataLoaded, 20000));
+            Assert.Equal(("1.2.3", "1122334455667788", "MC01"), (session.Mobile.Workspace.Info.Version, session.Mobile.DeviceInfo.SerialNumber, session.Mobile.TargetOemInfo.MachineCode));
+            Assert.Equal(("Service", "1234", "7"), (session.Mobile.ActiveProfile.Name, session.Mobile.Workspace.GetParameter("Speed").Value, session.Mobile.Workspace.GetParameter("Level").Value));
             var loaded = session.Mobile.Workspace;
             Assert.False(SpinWait.SpinUntil(() => session.Mobile.Workspace != loaded, 3000)); // loaded once
         }

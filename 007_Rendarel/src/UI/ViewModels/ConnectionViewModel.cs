@@ -293,7 +293,8 @@ namespace Rendarel.UI.ViewModels
             SelectPage(true, false, false, false, RendarelStrings.ApproachNFCToRead);
             NFCManager.Enable();
             NFCManager.IsPaused = false; // a tag brought to the phone now is read
-            NFCManager.ReadHeaderAndCacheDataRequest();
+            // a tag already in the field is read at once, and its workspace loads with its dialogs: not on the UI thread
+            TaskUtils.DoAction(NFCManager.ReadHeaderAndCacheDataRequest, nameof(ShowNFCPage));
         }
 
         private void ShowBLEPage()
