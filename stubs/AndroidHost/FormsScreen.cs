@@ -86,8 +86,8 @@ namespace AndroidHost
                 case MenuItem item:
                     ((IMenuItemController)item).Activate();
                     break;
-                case (ListView list, int row, Cell cell):
-                    list.NotifyRowTapped(row, cell);
+                case (ListView list, int row):
+                    list.NotifyRowTapped(row, ((ITemplatedItemsView<Cell>)list).TemplatedItems[row]); // the row's cell as it is now: its item may have changed since it was printed
                     break;
                 case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                     view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(gesture => gesture.SendTapped(view));
@@ -145,7 +145,7 @@ namespace AndroidHost
                     for (int i = 0; i < rows.Count; i++)
                     {
                         Cell cell = rows[i];
-                        string row = Number((list, i, cell), "row: ");
+                        string row = Number((list, i), "row: ");
                         yield return row + string.Join(" | ", cell is TextCell textCell ? new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)) : Describe(cell));
                     }
                     yield break;
