@@ -3,6 +3,7 @@
  * what the app shows by commands typed on the console.
  */
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -21,7 +22,7 @@ namespace AndroidHost
 
         private const string Help = @"commands:
   ok | cancel              tap the dialog's OK or Cancel button (cancel closes the menu shown)
-  choose N                 pick item N (from 0) of the dialog's list, or of the menu shown
+  choose N                 pick item N (from 0) of the dialog's items or list, or of the menu shown
   tap N                    tap the element numbered N on the Forms page (a button, row, switch, toolbar item)
   type N TEXT              type TEXT into the entry numbered N on the Forms page, then press the action key
   menu                     open or close the side menu
@@ -72,11 +73,16 @@ namespace AndroidHost
                         Console.WriteLine("no dialog to answer");
                     break;
                 case "choose":
+                    int which = int.Parse(words[1]);
                     var menu = DeviceUser.WaitForMenu(0);
                     if (menu != null)
-                        DeviceUser.Choose(menu, int.Parse(words[1]));
+                        DeviceUser.Choose(menu, which);
+                    else if (dialog is AlertDialog choices && choices.Items?.Count > 0)
+                        DeviceUser.Choose(choices, which);
+                    else if (ScreenWatcher.Views(dialog?.Window.DecorView).OfType<ListView>().FirstOrDefault(list => list.Adapter != null) is ListView rows)
+                        OnUiThread(() => rows.PerformItemClick(rows.Adapter.GetView(which, null, rows), which, rows.Adapter.GetItemId(which))); // a finger on the list's row
                     else
-                        DeviceUser.Choose((AlertDialog)dialog, int.Parse(words[1]));
+                        Console.WriteLine("no list to choose from");
                     break;
                 case "tap" when int.TryParse(words[1], out int number):
                     OnUiThread(() => screen.Forms.Tap(number));

@@ -80,19 +80,28 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// The id names and texts of the views in <paramref name="view"/> that have an id and are not gone.
+        /// The id names and texts of the views in <paramref name="view"/> that have an id and are not gone; a list's
+        /// with the texts of its rows, as its adapter makes them.
         /// </summary>
-        public static IEnumerable<string> Describe(View view)
+        public static IEnumerable<string> Describe(View view) => Views(view).Where(shown => shown.Id != 0).Select(shown =>
         {
-            if (view == null || view.Visibility == ViewStates.Gone)
-                yield break;
-            if (view.Id != 0)
-                yield return view is TextView text ? $"{Application.Context.Resources.GetResourceEntryName(view.Id)} \"{text.Text}\"" : Application.Context.Resources.GetResourceEntryName(view.Id);
-            if (view is ViewGroup group)
-                for (int i = 0; i < group.ChildCount; i++)
-                    foreach (var child in Describe(group.GetChildAt(i)))
-                        yield return child;
-        }
+            string name = Application.Context.Resources.GetResourceEntryName(shown.Id);
+            switch (shown)
+            {
+                case TextView text:
+                    return $"{name} \"{text.Text}\"";
+                case ListView list when list.Adapter != null:
+                    return $"{name} rows: " + string.Join(", ", Enumerable.Range(0, list.Adapter.Count).Select(row => string.Join(" ", Views(list.Adapter.GetView(row, null, list)).OfType<TextView>().Select(text => text.Text))));
+                default:
+                    return name;
+            }
+        });
+
+        /// <summary>
+        /// <paramref name="view"/> and the views in it, those that are not gone.
+        /// </summary>
+        public static IEnumerable<View> Views(View view) => view == null || view.Visibility == ViewStates.Gone ? Enumerable.Empty<View>()
+            : new[] { view }.Concat(view is ViewGroup group ? Enumerable.Range(0, group.ChildCount).SelectMany(i => Views(group.GetChildAt(i))) : Enumerable.Empty<View>());
 
         private void Watch()
         {
