@@ -164,14 +164,21 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// A controller stand-in on the folder, in Bluetooth range and on the network under the folder's name.
+        /// A controller stand-in on the folder, in Bluetooth range and on the network under the folder's name; its
+        /// peripheral's Device Information Service and password hold map.ini's [ble] values, or plain ones.
         /// </summary>
         private void StartController(string folder)
         {
             string name = Path.GetFileName(folder);
             var controller = Add(new ControllerStandIn(folder, 0, 0));
             var config = new BLEConfig();
-            ((Adapter)CrossBleAdapter.Current).AddPeripheral(new Peripheral(name, "127.0.0.1", controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid), Rssi);
+            var peripheral = new Peripheral(name, "127.0.0.1", controller.RtuPort, config.ServiceUuid, config.WriteUuid, config.NotifyUuid);
+            var ble = new INIFile(Path.Combine(folder, "map.ini"));
+            var information = new Guid("0000180A-0000-1000-8000-00805F9B34FB"); // the Device Information Service: manufacturer, model, serial, hardware, firmware
+            foreach (var (id, key, value) in new[] { (0x2A29, "manufacturer", "Stand-in"), (0x2A24, "model", name), (0x2A25, "serial", "1"), (0x2A27, "hardware", "1.0"), (0x2A26, "firmware", "1.0") })
+                peripheral.AddCharacteristic(information, new Guid($"0000{id:X4}-0000-1000-8000-00805F9B34FB"), Encoding.UTF8.GetBytes(ble.GetField("ble", key, value)));
+            peripheral.AddCharacteristic(config.ServiceUuid, config.PasswordUuid, Encoding.UTF8.GetBytes(ble.GetField("ble", "password", "00000000")));
+            ((Adapter)CrossBleAdapter.Current).AddPeripheral(peripheral, Rssi);
             Announce("_modbus._tcp", name, controller.TcpPort, new string[0]);
             Console.WriteLine($"controller {name}: Modbus TCP 127.0.0.1:{controller.TcpPort}, Bluetooth {name} (RTU 127.0.0.1:{controller.RtuPort})");
         }
