@@ -52,8 +52,11 @@ namespace ObvaVex.Commissioning.WebServices.Atvise.Services
 
                         if(parameter.DataKind.MatchWith(Targeting.DataKind.CENTURY_DATE) || parameter.DataKind.MatchWith(Targeting.DataKind.DATE))
                         {
-                            var dateTime = parameter.ValueUnion.Value.DATE;
-                            result.value = dateTime.ToString(CultureInfo.DefaultThreadCurrentUICulture.DateTimeFormat.ShortTimePattern);
+                            if (parameter.ValueUnion.HasValue)
+                            {
+                                var dateTime = parameter.ValueUnion.Value.DATE;
+                                result.value = dateTime.ToString((CultureInfo.DefaultThreadCurrentUICulture ?? CultureInfo.CurrentUICulture).DateTimeFormat.ShortDatePattern);
+                            }
                         }
 
                         if (parameter.DataKind.MatchWith(Targeting.DataKind.BOOL))
