@@ -128,7 +128,7 @@ namespace ObvaVex.Components.Services
                 // Captions come from TextMessageOption.Text, so an option without custom text
                 // shows the localized caption.
                 Console.Write(String.Join("/", options.Select(item => item.Text)) + "? ");
-                string result = Console.ReadLine();
+                string result = Console.ReadLine() ?? String.Empty;
                 foreach (var opt in options)
                 {
                     // The abbreviation joins the first letter of each space-separated word of the
