@@ -206,9 +206,10 @@ namespace ObvaVex.Components.ViewModels
 					((IPropertiesDescriptor)properties).Deinitialize();
 				// Cleared first so that, if the new object yields nothing usable, the getter falls
 				// back to EmptyProperties. When the new object is null, only this release happens
-				// and Resettable keeps its previous value.
+				// and Resettable is cleared below as well.
 				Properties = null;
 			}
+			Resettable = null;
 
 			//Update properties
 			if (component != null)
