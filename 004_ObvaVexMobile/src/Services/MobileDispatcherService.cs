@@ -44,6 +44,7 @@ namespace ObvaVex.Mobile.Services
             });
 
             handle.WaitOne();
+            handle.Dispose();
         }
 
         public void ExecuteOnBackgroundThread(Action action)
@@ -84,6 +85,7 @@ namespace ObvaVex.Mobile.Services
                 });
 
                 handle.WaitOne();
+                handle.Dispose();
             }
 
             return result;
