@@ -15,10 +15,14 @@ namespace Rendarel.Tests
         public RecordingDialogService(IDispatcherService dispatcher, ILoadingService loading) : base(dispatcher, loading) => ClearToasts();
 
         /// <summary>
-        /// Empties the toast queue that every dialog service shares. A toast of an ended scene can hold it for good:
-        /// its activity gone, showing it throws and the pass that would take the next toast stops.
+        /// Empties the toast queue that every dialog service shares, and marks no pass pending. A toast of an ended scene
+        /// can hold it for good: its activity gone, showing it throws and the pass that would take the next toast stops.
         /// </summary>
-        public static void ClearToasts() => ((System.Collections.IList)typeof(XamarinFormsDialogService).GetField("msgs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        public static void ClearToasts()
+        {
+            ((System.Collections.IList)typeof(XamarinFormsDialogService).GetField("msgs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            typeof(XamarinFormsDialogService).GetField("toastPassPending", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
 
         private void Record(string line) { lock (Shown) Shown.Add(line); }
         protected override void ShowToast(DialogMessageType messageType, string title, string message, int timeoutMillis = 2000) => Record($"toast {messageType} {message}");

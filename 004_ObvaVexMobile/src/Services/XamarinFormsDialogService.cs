@@ -1,7 +1,7 @@
 /*
  * Adds a toast queue and foreground execution to the shared dialog service, and leaves the
  * platform dialogs, file pickers and ShowToast to subclasses. ShowMessageAsync appends to a static
- * list and starts ManageToasts when that list was empty. ManageToasts shows the newest pending
+ * list and starts ManageToasts when no pass is pending. ManageToasts shows the newest pending
  * toast, then reschedules itself after that toast's timeout until the list is empty.
  * ExecuteForeground suspends the loading service, waits while IsSleeping is true, runs the
  * operation and resumes loading afterwards.
@@ -23,6 +23,8 @@ namespace ObvaVex.Mobile.Services
         /// </summary>
         private static List<Message> msgs = new List<Message>();
 
+        private static bool toastPassPending;
+
         public bool IsSleeping { get; set; }
 
         public XamarinFormsDialogService(IDispatcherService dispatcherService, ILoadingService loadingService) :
@@ -32,15 +34,22 @@ namespace ObvaVex.Mobile.Services
 
         private void ManageToasts()
         {
-            if (msgs.Count == 0)
-                return;
+            Message msg;
+            lock (msgs)
+            {
+                if (msgs.Count == 0)
+                {
+                    toastPassPending = false;
+                    return;
+                }
 
-            // Only the newest message survives: if three toasts are queued, the first two are
-            // dropped and only the third is shown.
-            while (msgs.Count > 1)
-                msgs.RemoveAt(0);
+                // Only the newest message survives: if three toasts are queued, the first two are
+                // dropped and only the third is shown.
+                while (msgs.Count > 1)
+                    msgs.RemoveAt(0);
 
-            var msg = msgs?.FirstOrDefault();
+                msg = msgs?.FirstOrDefault();
+            }
 
             if (msg != null)
             {
@@ -59,7 +68,8 @@ namespace ObvaVex.Mobile.Services
                         break;
                 }
 
-                msgs.Remove(msg);
+                lock (msgs)
+                    msgs.Remove(msg);
             }
 
             // Waiting for the shown toast's own timeout keeps the next toast from replacing it
@@ -87,18 +97,24 @@ namespace ObvaVex.Mobile.Services
                 case DialogMessageType.ErrorMessage:
                 case DialogMessageType.SuccessMessage:
 
-                    msgs.Add(new Message
+                    lock (msgs)
                     {
-                        Text = settings.Message,
-                        Title = settings.Title,
-                        Type = settings.Type,
-                        TimeOutMilliseconds = timeoutMilliseconds
-                    });
+                        msgs.Add(new Message
+                        {
+                            Text = settings.Message,
+                            Title = settings.Title,
+                            Type = settings.Type,
+                            TimeOutMilliseconds = timeoutMilliseconds
+                        });
 
-                    // A count of one means the list was empty before this add, so a pass is
-                    // started now; otherwise the message waits for the next scheduled pass.
-                    if (msgs.Count <= 1)
-                        TaskUtils.DoAction(ManageToasts, "ShowMessageAsync");
+                        // When no pass is pending, a pass is started now; otherwise the message
+                        // waits for the next scheduled pass.
+                        if (!toastPassPending)
+                        {
+                            toastPassPending = true;
+                            TaskUtils.DoAction(ManageToasts, "ShowMessageAsync");
+                        }
+                    }
                     break;
 
                 default:
@@ -111,9 +127,9 @@ namespace ObvaVex.Mobile.Services
         {
             try
             {
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 LoadingService.Suspend();
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 // Polls every 100 ms while IsSleeping is true, so the operation is held back for
                 // as long as the flag stays set.
                 while (this.IsSleeping)
@@ -125,7 +141,7 @@ namespace ObvaVex.Mobile.Services
             }
             finally
             {
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 // Resume sits in finally so the loading service is resumed even when the operation
                 // throws.
                 LoadingService.Resume();
@@ -138,9 +154,9 @@ namespace ObvaVex.Mobile.Services
 
             try
             {
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 LoadingService.Suspend();
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 while (this.IsSleeping)
                 {
                     TaskUtils.Delay(100);
@@ -150,7 +166,7 @@ namespace ObvaVex.Mobile.Services
             }
             finally
             {
-                Task.Delay(250);
+                TaskUtils.Delay(250);
                 LoadingService.Resume();
             }
 

@@ -121,7 +121,7 @@ namespace Rendarel.Tests.Commissioning
         public ModbusReportSlaveResponse ConnectMobile(ICommChannel channel, string name, string node)
         {
             var asked = System.Threading.Tasks.Task.Run(() => Mobile.GetReportSlaveID(channel, name, null));
-            Type(node);
+            Type(node, Applica.Resources.ApplicaStrings.DigitModbusNode);
             ModbusReportSlaveResponse response = asked.Result;
             Mobile.LoadWorkspaceModbus(channel, false, false, response);
             return response;
@@ -212,19 +212,19 @@ namespace Rendarel.Tests.Commissioning
             DeviceUser.Choose(dialog, index);
         }
 
-        /// <summary>The next dialog that asks for a text.</summary>
-        public AlertDialog NextInput() => Next(asking => asking.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText) != null);
+        /// <summary>The next dialog that asks for a text, the one that shows <paramref name="message"/> when given.</summary>
+        public AlertDialog NextInput(string message = null) => Next(asking => asking.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText) != null && (message == null || asking.Message == message)); // not an input that an earlier scene left
 
-        /// <summary>Types the text in the next dialog and confirms it.</summary>
-        public void Type(string text)
+        /// <summary>Types the text in the next dialog, the one that shows <paramref name="message"/> when given, and confirms it.</summary>
+        public void Type(string text, string message = null)
         {
-            AlertDialog dialog = NextInput();
+            AlertDialog dialog = NextInput(message);
             DeviceUser.Type(dialog.FindViewById<EditText>(ObvaVex.Mobile.Resource.Id.entryDialogEditText), text);
             DeviceUser.Click(dialog, DialogButtonType.Positive);
         }
 
-        /// <summary>Cancels the next dialog.</summary>
-        public void Cancel() => DeviceUser.Click(Next(), DialogButtonType.Negative);
+        /// <summary>Cancels the next dialog, the one that shows <paramref name="message"/> when given.</summary>
+        public void Cancel(string message = null) => DeviceUser.Click(Next(asking => message == null || asking.Message == message), DialogButtonType.Negative); // not a toast that an earlier scene left
 
         /// <summary>Confirms the next dialog, the one that shows <paramref name="message"/> when given.</summary>
         public void Confirm(string message = null)

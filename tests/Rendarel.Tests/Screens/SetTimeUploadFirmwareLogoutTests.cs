@@ -59,7 +59,7 @@ namespace Rendarel.Tests.Screens
         {
             var logout = IoC.Instance.Resolve<LogoutViewModel>();
             var kept = Task.Run(logout.Logout);
-            session.Cancel();
+            session.Cancel(Applica.Resources.ApplicaStrings.DisconnectRequest);
             Assert.True(kept.Wait(10000) && session.Mobile.DataLoaded);
 
             var closed = new ManualResetEventSlim();
