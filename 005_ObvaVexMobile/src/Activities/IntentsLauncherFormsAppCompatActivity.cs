@@ -17,7 +17,10 @@ namespace ObvaVex.Mobile.Activities
         {
             var request = new StartSyncIntentRequest(intent);
 
-            this.syncActivityRequests.Add(request.RequestCode, request);
+            lock (this.syncActivityRequests)
+            {
+                this.syncActivityRequests.Add(request.RequestCode, request);
+            }
             this.StartActivityForResult(intent, request.RequestCode);
             request.Completed.WaitOne();
 
@@ -36,9 +39,19 @@ namespace ObvaVex.Mobile.Activities
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            if (this.syncActivityRequests.TryGetValue(requestCode, out StartSyncIntentRequest syncRequest))
+            StartSyncIntentRequest syncRequest;
+            bool isSyncRequest;
+            lock (this.syncActivityRequests)
             {
-                this.syncActivityRequests.Remove(requestCode);
+                isSyncRequest = this.syncActivityRequests.TryGetValue(requestCode, out syncRequest);
+                if (isSyncRequest)
+                {
+                    this.syncActivityRequests.Remove(requestCode);
+                }
+            }
+
+            if (isSyncRequest)
+            {
                 if (resultCode == Result.Ok)
                 {
                     syncRequest.ResultData = data;
