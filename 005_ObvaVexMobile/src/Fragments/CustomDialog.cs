@@ -52,7 +52,14 @@ namespace ObvaVex.Mobile.Fragments
                 this.firstEntryText.SetSingleLine();
                 this.firstEntryText.EditorAction += (sender, e) =>
                 {
-                    this.secondEntryText.RequestFocus();
+                    if (this.DoubleEntryInputSettings.SecondEntry is not null)
+                    {
+                        this.secondEntryText.RequestFocus();
+                    }
+                    else
+                    {
+                        this.DialogButtonOkAction(sender, e);
+                    }
                 };
                 this.SetEntryInputType(this.firstEntryText, this.DoubleEntryInputSettings.FirstEntry.DialogInputType);
                 this.firstEntryText.RequestFocus();
@@ -211,16 +218,16 @@ namespace ObvaVex.Mobile.Fragments
                     editText.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
                     break;
                 case DialogInputType.Email:
-                    editText.InputType = InputTypes.TextVariationEmailAddress;
+                    editText.InputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
                     break;
                 case DialogInputType.Numeric:
                     editText.InputType = InputTypes.ClassNumber;
                     break;
                 case DialogInputType.DecimalNumeric:
-                    editText.InputType = InputTypes.NumberFlagDecimal;
+                    editText.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
                     break;
                 case DialogInputType.Telephone:
-                    editText.InputType = InputTypes.ClassNumber | InputTypes.NumberVariationPassword;
+                    editText.InputType = InputTypes.ClassPhone;
                     break;
                 default:
                     editText.InputType = InputTypes.ClassText;
