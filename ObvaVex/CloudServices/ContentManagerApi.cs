@@ -26,6 +26,10 @@ namespace ObvaVex.CloudServices
         private const string EXTRA = "/extra/";
         private const string AUTHENTICATION_HEADER_SCHEME = "Bearer";
         private const int DEFAULT_TIMEOUT = 60 * 1000;
+        private static readonly HttpClient client = new HttpClient()
+        {
+            Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
+        };
 
         /// <summary>
         /// Gets the address of the content manager from the settings file, or null without one
@@ -85,10 +89,6 @@ namespace ObvaVex.CloudServices
             try
             {
                 string baseUrl = BaseURL ?? throw new InvalidOperationException($"No content server address ([{CONTENT_SECTION}] BaseURL in {WorkspacePathsProvider.RendareltionSettingsPath})");
-                HttpClient client = new HttpClient()
-                {
-                    Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-                };
                 var request = new HttpRequestMessage(method, new Uri(baseUrl + relativeUrl))
                 {
                     Content = content?.Invoke()

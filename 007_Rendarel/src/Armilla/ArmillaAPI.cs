@@ -31,12 +31,19 @@ namespace Rendarel.Armilla
         private const string MimeTypeXml = "application/xml";
         private const int DEFAULT_TIMEOUT = 60 * 1000;
 
+        private static readonly HttpClient DefaultTimeoutClient = new HttpClient()
+        {
+            Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
+        };
+        private static readonly HttpClient PlainClient = new HttpClient();
+        private static readonly HttpClient LongTimeoutClient = new HttpClient()
+        {
+            Timeout = TimeSpan.FromMilliseconds(450 * 1000)
+        };
+
         public static async Task<HttpResponseMessage> PostToken(string tenant, string name, string password)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("POST");
 
@@ -57,10 +64,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetUser(string token, string tenant, string name)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("GET");
 
@@ -82,8 +86,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetOEMS(string token, string tenant)
         {
-            HttpClient client = new HttpClient();
-            client.Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT);
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("GET");
 
@@ -95,10 +98,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> HeadDevice(ulong id)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("HEAD");
 
@@ -116,10 +116,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetDevice(ulong id)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("GET");
 
@@ -137,7 +134,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PostDevice(string token, ulong id, string name)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("POST");
 
             var uri = new Uri($"{BASE_URL}{DEVICES}");
@@ -158,7 +155,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PostDevicePlant(string token, ulong id, string code)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("POST");
 
             var uri = new Uri($"{BASE_URL}{DEVICES}/{id}{PLANT}");
@@ -179,7 +176,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetDevicePlant(string token, ulong id)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"{BASE_URL}{DEVICES}/{id}{PLANT}");
@@ -197,7 +194,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PatchDevice(ulong id, string name)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("PATCH");
 
             var uri = new Uri($"{BASE_URL}{DEVICES}/{id}");
@@ -217,10 +214,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> HeadModel(string projectGuid, string crc)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
 
             var method = new HttpMethod("HEAD");
 
@@ -238,7 +232,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PostModel(string projectGuid, string crc, byte[] modelBytes, byte[] langBytes)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("POST");
 
             var uri = new Uri(BASE_URL + MODELS);
@@ -261,7 +255,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PostLogs(ulong id, string logs)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("POST");
 
             var uri = new Uri(BASE_URL + LOGS);
@@ -281,7 +275,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetPlants(string token, string tenant)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{PLANTS}?size={uint.MaxValue}");
@@ -301,7 +295,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetTeraPlants(string token, string tenant)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}?size={uint.MaxValue}");
@@ -321,7 +315,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetDevices(string token, string tenant, string plant)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}?size={uint.MaxValue}");
@@ -341,7 +335,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetModels(string token, string tenant, string plant, string device)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}/{Uri.EscapeDataString(device)}{MODELS}?size={uint.MaxValue}");
@@ -361,7 +355,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetMetrics(string token, string tenant, string plant, string device)
         {
-            HttpClient client = new HttpClient();
+            HttpClient client = PlainClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}/{Uri.EscapeDataString(device)}{METRICS}?size={uint.MaxValue}");
@@ -381,10 +375,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetMetric(string token, string tenant, string plant, string device, string metric)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            HttpClient client = DefaultTimeoutClient;
             var method = new HttpMethod("GET");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}/{Uri.EscapeDataString(device)}{METRICS}/{Uri.EscapeDataString(metric)}{VALUE}");
@@ -404,10 +395,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> GetValues(string token, string tenant, string plant, string device, string[] metrics)
         {
-            HttpClient client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(450 * 1000)
-            };
+            HttpClient client = LongTimeoutClient;
             var method = new HttpMethod("PATCH");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}/{Uri.EscapeDataString(device)}{VALUES}");
@@ -428,10 +416,7 @@ namespace Rendarel.Armilla
         }
         public static async Task<HttpResponseMessage> PatchMetric(string token, string tenant, string plant, string device, string metric, object value)
         {
-            var client = new HttpClient()
-            {
-                Timeout = TimeSpan.FromMilliseconds(DEFAULT_TIMEOUT)
-            };
+            var client = DefaultTimeoutClient;
             var method = new HttpMethod("PATCH");
 
             var uri = new Uri($"https://{tenant}{TERA_PLANTS}/{Uri.EscapeDataString(plant)}{DEVICES}/{Uri.EscapeDataString(device)}{METRICS}/{Uri.EscapeDataString(metric)}{VALUE}");

@@ -11,10 +11,10 @@ namespace Rendarel.OpenStreetMap
     {
         private static string BASE_URL => Rendarel.Utils.RendareltionSettings.GeocodingBaseURL ?? "http://nominatim.openstreetmap.org";
         private const string HTTP_METHOD_GET = "GET";
+        private static readonly HttpClient client = new HttpClient();
 
         public static async Task<HttpResponseMessage> ReverseGeocoding(double lat, double lon, CancellationToken? token = null)
         {
-            var client = new HttpClient();
             var httpMethod = new HttpMethod(HTTP_METHOD_GET);
             var requestUri = new Uri($"{BASE_URL}/reverse?format=jsonv2&lat={lat.ToString(CultureInfo.InvariantCulture)}&lon={lon.ToString(CultureInfo.InvariantCulture)}&accept-language={CultureInfo.DefaultThreadCurrentUICulture.Name}");
             var requestMessage = new HttpRequestMessage(httpMethod, requestUri);
@@ -23,7 +23,6 @@ namespace Rendarel.OpenStreetMap
 
         public static async Task<HttpResponseMessage> Geocoding(string road, string village, string county, string state, string postcode, string country, CancellationToken? token = null)
         {
-            var client = new HttpClient();
             var httpMethod = new HttpMethod(HTTP_METHOD_GET);
             var requestUri = new Uri($"{BASE_URL}/search?format=jsonv2" +
                   "&street=" + road +
