@@ -45,7 +45,7 @@ namespace Rendarel.DataModels.NFC
 
             var offset = 0;
 
-            Version = (byte)(readedBytes[0] >> VersionBitSize);
+            Version = (byte)(readedBytes[0] & ((1 << VersionBitSize) - 1));
             offset += VERSION_SIZE;
 
             Identifier = BitConverter.ToUInt16(readedBytes.Slice(offset, IDENTIFIER_SIZE), 0);
