@@ -57,7 +57,7 @@ namespace Rendarel.Modbus
                 this.MACHINE_TYPE = machineTypes?.Select(s => s.StartsWith("0x") ? Convert.ToUInt16(s, 16) : Convert.ToUInt16(s, 10)).ToArray();
                 if (this.MACHINE_TYPE == null)
                 {
-                    return null;
+                    return "Unable to read: " + fieldName;
                 }
 
                 fieldName = "HW_CODE";
@@ -65,7 +65,7 @@ namespace Rendarel.Modbus
                 this.HW_CODE = hwCodes?.Select(s => s.StartsWith("0x") ? Convert.ToUInt16(s, 16) : Convert.ToUInt16(s, 10)).ToArray();
                 if (this.HW_CODE == null)
                 {
-                    return null;
+                    return "Unable to read: " + fieldName;
                 }
 
                 // Valida il numero di aree
@@ -74,7 +74,7 @@ namespace Rendarel.Modbus
                 this.NUM_AREA = numArea.StartsWith("0x") ? Convert.ToInt32(numArea, 16) : INIHeader.GetField<int>(mainSection, "NUM_AREA", -1);
                 if (this.NUM_AREA <= 0 || this.NUM_AREA > 200)
                 {
-                    return null;
+                    return "Unable to read: " + fieldName;
                 }
 
                 fieldName = "CRYPTOGRAPHIC_KEY";
