@@ -84,7 +84,7 @@ namespace Rendarel.Modbus
         /// <value>
         /// Nuovo baud rate.
         /// </value>
-        public ProtocolNewBaud NewBaud => (ProtocolNewBaud)this.newBaud;
+        public ProtocolNewBaud NewBaud => (ProtocolNewBaud)ShiftOfBaud(this.newBaud);
 
         /// <summary>
         /// Ottiene la lunghezza dei dati.
@@ -109,6 +109,26 @@ namespace Rendarel.Modbus
         /// Nuovo numero di bit di stop.
         /// </value>
         public ProtocolStopbit NewNStopBit => (ProtocolStopbit)this.newNStopBit;
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Ricava il valore dell'enumerazione dal baud rate codificato.
+        /// </summary>
+        /// <param name="value">Baud rate codificato.</param>
+        /// <returns>Valore dell'enumerazione.</returns>
+        private static int ShiftOfBaud(ushort value)
+        {
+            int shift = 0;
+            while (value > 2)
+            {
+                value >>= 1;
+                shift++;
+            }
+
+            return shift;
+        }
         #endregion
     }
 }
