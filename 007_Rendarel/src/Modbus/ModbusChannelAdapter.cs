@@ -24,7 +24,7 @@ namespace Rendarel.Modbus
         public int ReadTimeout
         {
             get => this.channel.ReceiveTimeout;
-            set => this.readTimeout = value;
+            set { this.readTimeout = value; this.channel.SetReceiveTimeout(value); }
         }
 
         public int WriteTimeout
