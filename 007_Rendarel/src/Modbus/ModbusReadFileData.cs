@@ -40,7 +40,7 @@ namespace Rendarel.Modbus
 			{
 				 byte RespLen = NetworkBytes[i];
 				GroupsSubResponses.Add(new GroupSubResponse(NetworkBytes[i+1], RespLen, NetworkBytes.Skip(i + 2).Take(RespLen-1).ToArray()));
-				i += RespLen +2;
+				i += RespLen +1;
 			}
 		}
 	}
