@@ -66,6 +66,9 @@ namespace Rendarel.Modbus
                     return;
                 }
 
+                if (len == 0)
+                    return;
+
                 switch (type)
                 {
                     case 1: this.OptionalSections.Add(new ApplicaOptionalSection(NetworkBytes.Slice(cursor, len))); break;
