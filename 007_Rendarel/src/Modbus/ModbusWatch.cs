@@ -109,7 +109,10 @@ namespace Rendarel.Modbus
                 modbusManager.QueueWritePoint(Point);
             }
             else
+            {
                 this.textValue = oldTextValue;
+                OnPropertyChanged(nameof(TextValue));
+            }
         }
 
         private string SetWriteValue(string textValue)
