@@ -323,7 +323,14 @@ namespace Rendarel.NFC
         private bool WriteMemoryDataWithCrcValidation()
         {
             byte[] nfcHeader;
-            if (!string.IsNullOrWhiteSpace(this.NFCSource.Read(0, NFCHeader.Size, out nfcHeader)) || !this.ValidateHeader(nfcHeader))
+            this.pendingRequest.Error = this.NFCSource.Read(0, NFCHeader.Size, out nfcHeader);
+            if (!string.IsNullOrWhiteSpace(this.pendingRequest.Error))
+            {
+                this.ShowError(this.pendingRequest.Error);
+                return false;
+            }
+
+            if (!this.ValidateHeader(nfcHeader))
             {
                 this.Clear();
                 return false;
