@@ -209,6 +209,7 @@ namespace Rendarel.NFC
             else
             {
                 this.textValue = this.oldTextValue;
+                this.OnPropertyChanged(nameof(this.TextValue));
             }
         }
 
