@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -22,7 +23,7 @@ namespace Rendarel.Pgdx
 
             var httpClient = new HttpClient { Timeout = TimeSpan.FromMilliseconds(3000) };
             var httpMethod = new HttpMethod(HTTP_METHOD_GET);
-            var requestUri = new Uri("http://" + ip + "/cgi/login?username=" + Uri.EscapeUriString(name) + "&password=" + Uri.EscapeUriString(password));
+            var requestUri = new Uri("http://" + ip + "/cgi/login?username=" + Uri.EscapeDataString(name ?? string.Empty) + "&password=" + Uri.EscapeDataString(password ?? string.Empty));
             var requestMessage = new HttpRequestMessage(httpMethod, requestUri);
 
             try
@@ -32,6 +33,10 @@ namespace Rendarel.Pgdx
             catch
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
 
@@ -50,6 +55,10 @@ namespace Rendarel.Pgdx
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         public static async Task<HttpResponseMessage> Logout(string ip)
@@ -66,6 +75,10 @@ namespace Rendarel.Pgdx
             catch
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
 
@@ -88,6 +101,10 @@ namespace Rendarel.Pgdx
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         public static async Task<HttpResponseMessage> DeactivateGroup(string ip, string token, string groupName = DEFAULT_GROUP_NAME)
@@ -109,6 +126,10 @@ namespace Rendarel.Pgdx
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         public static async Task<HttpResponseMessage> GetParametersMetadata(string ip, string token, string groupName = DEFAULT_GROUP_NAME)
@@ -129,6 +150,10 @@ namespace Rendarel.Pgdx
             catch
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
 
@@ -152,6 +177,10 @@ namespace Rendarel.Pgdx
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
             }
+            finally
+            {
+                httpClient.Dispose();
+            }
         }
 
         public static async Task<HttpResponseMessage> SetParameterValue(string ip, string token, string name, object value)
@@ -159,7 +188,7 @@ namespace Rendarel.Pgdx
             var cookies = new CookieContainer();
             var httpClient = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { Timeout = TimeSpan.FromMilliseconds(3000) };
             var httpMethod = new HttpMethod(HTTP_METHOD_GET);
-            var requestUri = new Uri("http://" + ip + "/cgi/writeTags?returnValue=BOOL&n=1&t1=" + Uri.EscapeUriString(name) + "&v1=" + Uri.EscapeUriString(value.ToString()));
+            var requestUri = new Uri("http://" + ip + "/cgi/writeTags?returnValue=BOOL&n=1&t1=" + Uri.EscapeUriString(name) + "&v1=" + Uri.EscapeUriString(Convert.ToString(value, CultureInfo.InvariantCulture)));
             var requestMessage = new HttpRequestMessage(httpMethod, requestUri);
 
             if (token != null)
@@ -172,6 +201,10 @@ namespace Rendarel.Pgdx
             catch
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
 
@@ -191,6 +224,10 @@ namespace Rendarel.Pgdx
             catch
             {
                 return new HttpResponseMessage(HttpStatusCode.Conflict);
+            }
+            finally
+            {
+                httpClient.Dispose();
             }
         }
     }
