@@ -124,7 +124,7 @@ namespace Rendarel.Services.Atvise
                         i18NextNamespaceTranslastions.Add(namespaceName, i18NextTranslations);
                     }
                     string text = File.ReadAllText(translationFileName);
-                    i18NextTranslations.Add(culture.TwoLetterISOLanguageName, JsonConvert.DeserializeObject<Dictionary<string, string>>(text));
+                    i18NextTranslations[culture.TwoLetterISOLanguageName] = JsonConvert.DeserializeObject<Dictionary<string, string>>(text);
                 }
             }
             return i18NextNamespaceTranslastions;
