@@ -25,7 +25,10 @@ namespace Rendarel.Services.Atvise
                     case "background-color":
                         try
                         {
-                            Color.FromHex(setAppConfigRequest.value);
+                            if (Color.FromHex(setAppConfigRequest.value) == Color.Default)
+                            {
+                                return false;
+                            }
                             workspace.UIBackgroundColor = setAppConfigRequest.value;
                             return true;
                         }
