@@ -773,7 +773,7 @@ namespace ObvaVex.Commissioning.ViewModels
                     operation.Message = CommissioningStrings.RetrievingDeviceLogs;
 
                     var timeoutTokenSource = new CancellationTokenSource();
-                    cts.Token.Register(() => timeoutTokenSource.Cancel());
+                    var timeoutRegistration = cts.Token.Register(() => timeoutTokenSource.Cancel());
                     TaskAwaiter<GeolocationPosition> geolocationTask = IoC.Instance.Resolve<IGeolocationService>().TryGetPositionAsync(timeoutTokenSource.Token).GetAwaiter();
 
                     uint date = GetLastManagedTargetLogDate();
@@ -793,6 +793,11 @@ namespace ObvaVex.Commissioning.ViewModels
                     {
                         timeoutTokenSource.Cancel();
                     }
+
+                    // Without logs the position was not awaited: stop its search before the source goes.
+                    timeoutRegistration.Dispose();
+                    timeoutTokenSource.Cancel();
+                    timeoutTokenSource.Dispose();
 
                     if (!target.Master.IsConnected())
                     {

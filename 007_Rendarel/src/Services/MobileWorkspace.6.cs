@@ -360,7 +360,7 @@ namespace Rendarel.Services
                         operation.Message = CommissioningStrings.RetrievingDeviceLogs;
 
                         var timeoutTokenSource = new CancellationTokenSource();
-                        cts.Token.Register(() =>
+                        var timeoutRegistration = cts.Token.Register(() =>
                         {
                             timeoutTokenSource.Cancel();
                         });
@@ -421,6 +421,9 @@ namespace Rendarel.Services
                         {
                             DialogService.ShowMessage(new DialogMessageSettings(logRetrievalError, DialogMessageType.Error, ObvaVex.Components.Services.DialogButton.Okay));
                         }
+
+                        timeoutRegistration.Dispose();
+                        timeoutTokenSource.Dispose();
                     }
 
                     if (!(Channel?.Connected ?? false))
