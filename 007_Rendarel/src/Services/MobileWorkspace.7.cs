@@ -122,7 +122,7 @@ namespace Rendarel.Services
                                 new CommissioningLayoutInfo
                                 {
                                     Name = "Parameters",
-                                    Parameters = filterNames.Select(name => new ParameterLayoutInfo
+                                    Parameters = (filterNames ?? new string[0]).Select(name => new ParameterLayoutInfo
                                     {
                                         Name = name
                                     }).ToArray()
@@ -292,9 +292,9 @@ namespace Rendarel.Services
             List <ChartData> chartsList= this.ChartsLoader(chartsLayout, false, chartsLanguages).ToList();
             if (chartsList != null && isAlarmsMerged==false)
             {
-                fileAlarms.ForEach(fileAlarm => fileAlarm.Pars.Lines = fileAlarm.Pars.Lines.ToList().Where(line => chartsList[0].Layout.Lines.Any(lay => lay.Parameter == line.Parameter)).ToArray());
+                fileAlarms?.ForEach(fileAlarm => fileAlarm.Pars.Lines = fileAlarm.Pars.Lines.ToList().Where(line => chartsList.Count > 0 && chartsList[0].Layout.Lines.Any(lay => lay.Parameter == line.Parameter)).ToArray());
 
-                fileAlarms.RemoveAll(f =>
+                fileAlarms?.RemoveAll(f =>
                 {
                     if(f.Pars.Lines != null && f.Pars.Lines.Length == 0)
                     {
@@ -309,10 +309,12 @@ namespace Rendarel.Services
                 while (chartsList.Count < 32 && fileAlarms != null && fileAlarms.Any())
                 {
                     int i = 0;
+                    isAlarmsMerged = false;
                     do
                     {
                         int lineIndex = 0;
-                        while (lineIndex < fileAlarms[i].Layout.Lines.Length)
+                        bool alarmRemoved = false;
+                        while (!alarmRemoved && lineIndex < fileAlarms[i].Layout.Lines.Length)
                         {
                             if (FileAlarmAlreadyAdded(fileAlarms[i].Layout.Lines[lineIndex].Parameter, lineIndex, chartsList, fileAlarms[i]))
                             {
@@ -341,10 +343,14 @@ namespace Rendarel.Services
                                                     chartsList[temporaryIndex].Layout.Lines = chartsList[temporaryIndex].Layout.Lines.Append(fileAlarms[i].Layout.Lines[lineIndex]).ToArray();
                                                     fileAlarms[i].Pars.Lines = fileAlarms[i].Pars.Lines.Where(line => line.Parameter != fileAlarms[i].Layout.Lines[lineIndex].Parameter).ToArray();
                                                     if (fileAlarms[i].Pars.Lines.Length == 0)
+                                                    {
                                                         fileAlarms.RemoveAt(i);
+                                                        alarmRemoved = true;
+                                                    }
                                                     isAlarmsMerged = true;
                                                     break;
                                                 }
+                                                break;
                                             }
                                             // Else we increment the index.
                                             else
@@ -354,8 +360,6 @@ namespace Rendarel.Services
                                             {
                                                 break;
                                             }
-
-                                            i = secondTemporaryIndex % fileAlarms.Count;
 
                                         }
                                     }
@@ -389,8 +393,13 @@ namespace Rendarel.Services
                             }
                             lineIndex = lineIndex + 1;
                         }
-                        i++;
+                        if (!alarmRemoved)
+                            i++;
                     } while (chartsList.Count < 32 && fileAlarms != null && fileAlarms.Any() && i < fileAlarms.Count);
+
+                    // A pass that merged nothing would be repeated forever.
+                    if (!isAlarmsMerged)
+                        break;
                 }
             }
 
@@ -461,7 +470,7 @@ namespace Rendarel.Services
                 List<string> favoritePluginParams = new List<string>();
 
                 // Find Params that are favorites and not monitored.
-                foreach (var favoriteParam in favoriteParams)
+                foreach (var favoriteParam in favoriteParams ?? new List<string>())
                 {
                     var foundedParam = data.Parameters.FirstOrDefault(param => param.Name == favoriteParam);
                     if (foundedParam != null)
