@@ -236,6 +236,7 @@ namespace Rendarel.UI.ViewModels
         public override void Appear()
         {
             base.Appear();
+            SubscribeProfileParameters(true);
             ((ParametersManager<Parameter>)MobileWorkspace.Workspace).Parameters?
                 .Where(p =>
                     p.HasAttribute(ParameterAttributes.ALARM) ||
@@ -254,8 +255,36 @@ namespace Rendarel.UI.ViewModels
                     p.HasAttribute(ParameterAttributes.ALARM_TIMESTAMP) ||
                     p.HasAttribute(ParameterAttributes.ALARM_STATUS))?
                 .ForEach(p => p.PropertyChanged -= ParamName_PropertyChanged);
+            SubscribeProfileParameters(false);
 
             base.Disappear();
+        }
+
+        protected override void OnDispose()
+        {
+            ((ParametersManager<Parameter>)MobileWorkspace.Workspace).Parameters?.ForEach(p => p.PropertyChanged -= ParamName_PropertyChanged);
+            SubscribeProfileParameters(false);
+
+            base.OnDispose();
+        }
+
+        private void SubscribeProfileParameters(bool subscribe)
+        {
+            var alarmClearParameter = MobileWorkspace.ActiveProfile?.Parameters?.FirstOrDefault(p => p.HasAttribute(ParameterAttributes.ALARM_CLEAR));
+            if (alarmClearParameter != null)
+            {
+                alarmClearParameter.PropertyChanged -= EnableAlarmReset_PropertyChanged;
+                if (subscribe)
+                    alarmClearParameter.PropertyChanged += EnableAlarmReset_PropertyChanged;
+            }
+
+            var logClearParameter = MobileWorkspace.ActiveProfile?.Parameters?.FirstOrDefault(p => p.HasAttribute(ParameterAttributes.ALARM_LOG_CLEAR));
+            if (logClearParameter != null)
+            {
+                logClearParameter.PropertyChanged -= EnableLogReset_PropertyChanged;
+                if (subscribe)
+                    logClearParameter.PropertyChanged += EnableLogReset_PropertyChanged;
+            }
         }
 
         private void InitializeData()
@@ -413,6 +442,7 @@ namespace Rendarel.UI.ViewModels
 
             NoAlarmActiveTextVisibility = false;
             NoAlarmHistoryTextVisibility = HistoryAlarmItemList.Count == 0;
+            TabChanged?.Invoke(this, new TabChangedEventArgs(IsActiveSelected ? 0 : 1));
         }
 
         private void ExecuteClearReset()
