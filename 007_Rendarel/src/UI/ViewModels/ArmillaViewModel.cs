@@ -191,6 +191,7 @@ namespace Rendarel.UI.ViewModels {
                     }
 
                 } catch {
+                    DialogService.ShowMessage(new DialogMessageSettings(ApplicaStrings.UnknownError, DialogMessageType.Error));
                     return;
                 } finally {
                     // Update button caption
@@ -226,7 +227,7 @@ namespace Rendarel.UI.ViewModels {
                 }
                 else {
                     // Successful login
-                    DialogService.ShowMessageAsync(new DialogMessageSettings(ApplicaStrings.LoginSucceeded, DialogMessageType.Error), 2000);
+                    DialogService.ShowMessageAsync(new DialogMessageSettings(ApplicaStrings.LoginSucceeded, DialogMessageType.Success), 2000);
                     IsLoginSucessful = true;
                 }
 
