@@ -294,6 +294,8 @@ namespace Rendarel.UI.ViewModels
 				MobileWorkspace.GetAllConfigurations().Where(confPath => confPath.ToLower().Contains(CONFIGURATIONS_FOLDER_NAME)).
 				ForEach(confPath =>
 				{
+					try
+					{
 					var conf = MobileWorkspace.LoadConfiguration(confPath);
 					if (conf == null)
 					{
@@ -333,6 +335,8 @@ namespace Rendarel.UI.ViewModels
 							parentPath = curPath;// update the path for next subfolder
 						}
 					}
+					}
+					catch { }
 				});
 			}
 			catch { }
@@ -428,11 +432,16 @@ namespace Rendarel.UI.ViewModels
 			{
 				string fileName = null;
 				var stream = (DialogService as IMobileDialogService)?.BrowseFile(RendarelStrings.ImportConfiguration, null, "*.stconfiguration", out fileName);
-				if (fileName == null) { return; }
+				if (fileName == null) { stream?.Dispose(); return; }
 				if (stream != null)
 				{
 					var dest = PathUtils.Combine(MobileWorkspace.PersonalPaths.ConfigurationsFolder, fileName);
-					if (CopyFileStream(dest, stream))
+					bool copied;
+					using (stream)
+					{
+						copied = CopyFileStream(dest, stream);
+					}
+					if (copied)
 					{
 						DialogService.ShowMessageAsync(new DialogMessageSettings(string.Format(RendarelStrings.ConfClone0_ImportSucceded, IsCloneSelected ? RendarelStrings.Clone : RendarelStrings.Configurations), null, DialogMessageType.Info), 2000);
 					}
