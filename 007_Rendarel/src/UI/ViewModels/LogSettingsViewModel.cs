@@ -155,7 +155,7 @@ namespace Rendarel.UI.ViewModels
 			var defaultMails = new List<string>();
 			var wrongMail = false;
 
-			value.Split(',').ForEach((mail) =>
+			(value == string.Empty ? new string[0] : value.Split(',')).ForEach((mail) =>
 			{
 				if (IsEmailValid(mail))
 				{
