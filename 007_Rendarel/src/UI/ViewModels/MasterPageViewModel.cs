@@ -276,7 +276,7 @@ namespace Rendarel.UI.ViewModels
                     (!param.Attributes.Contains(ParameterAttributes.TimestampReadOnly))).Count();
             if (unsentChanges > 0 )
             {
-                if (workspace.ActiveProfile.Parameters.Count(param => param.Parameter.IsModified && param.Watch != null) > 1)
+                if (workspace.ActiveProfile.Parameters.Count(param => param.Parameter != null && param.Parameter.IsModified && param.Watch != null) > 1)
                     return ObvaVex.IoC.Instance.Resolve<ChangesListViewModel>();
             }
 
