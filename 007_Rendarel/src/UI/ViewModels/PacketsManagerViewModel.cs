@@ -166,6 +166,10 @@ namespace Rendarel.UI.ViewModels
             catch (Exception ex)
             {
                 string stackTrace = ex.StackTrace;
+                this.DialogService.ShowMessage(new DialogMessageSettings(
+                    RendarelStrings.UnknownError,
+                    DialogMessageType.Error,
+                    DialogButton.Ok));
             }
 
             this.PackageList = new ObservableCollection<ManifestPackageAdapter>(auxPackageList);
