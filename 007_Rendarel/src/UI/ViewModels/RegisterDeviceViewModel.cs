@@ -91,15 +91,19 @@ namespace Rendarel.UI.ViewModels
 
                 string token = MobileWorkspace.GetToken();
 
-                Options.Add(new OptionAdapter(
-                        key: NAME_KEY,
-                        name: RendarelStrings.DeviceName,
-                        value: MobileWorkspace?.BleDeviceName ?? string.Empty));
+                DispatcherService.ExecuteOnUiThread(
+                    () =>
+                    {
+                        Options.Add(new OptionAdapter(
+                                key: NAME_KEY,
+                                name: RendarelStrings.DeviceName,
+                                value: MobileWorkspace?.BleDeviceName ?? string.Empty));
 
-                Options.Add(new OptionAdapter(
-                    key: PLANT_KEY,
-                    name: RendarelStrings.Plant,
-                    value: NO_PLANT));
+                        Options.Add(new OptionAdapter(
+                            key: PLANT_KEY,
+                            name: RendarelStrings.Plant,
+                            value: NO_PLANT));
+                    });
 
                 ulong serialNumber = Convert.ToUInt64(MobileWorkspace.DeviceInfo.SerialNumber, 16);
                 using (var deviceHeadResponse = ArmillaAPI.HeadDevice(serialNumber).Result)
@@ -169,7 +173,12 @@ namespace Rendarel.UI.ViewModels
                 }
                 catch
                 {
-                    //Nothing to do
+                    DialogService.ShowMessageAsync(new DialogMessageSettings()
+                    {
+                        Message = RendarelStrings.Error,
+                        MessageType = DialogMessageType.Error,
+                        Buttons = DialogButton.OK,
+                    }, 2000);
                 }
                 finally
                 {
@@ -191,7 +200,7 @@ namespace Rendarel.UI.ViewModels
                 try
                 {
                     // Use the legacy format
-                    var plantList = Plants.Select(p => p.ID).ToList();
+                    var plantList = (Plants ?? new Plant[0]).Select(p => p.ID).ToList();
                     plantList.Insert(0, NO_PLANT);
 
                     // Request for the input
