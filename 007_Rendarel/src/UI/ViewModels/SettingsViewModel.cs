@@ -205,7 +205,7 @@ namespace Rendarel.UI.ViewModels
                 // Add device registration
                 if (IsConnected)
                 {
-                    DeviceSettings.Add(new SettingAdapter(() => RendarelStrings.RegisterDevice, string.Empty, ExecuteRegisterDevice));
+                    DispatcherService.ExecuteOnUiThreadAsync(() => DeviceSettings.Add(new SettingAdapter(() => RendarelStrings.RegisterDevice, string.Empty, ExecuteRegisterDevice)));
                 }
             });
         }
