@@ -49,7 +49,7 @@ namespace Rendarel.UI.ViewModels
                     return;
                 }
                 else if (messageResult.Length == 1 && messageResult[0] != RendarelStrings.Browse)
-                    file = files.First(f => f.EndsWith(messageResult[0]));
+                    file = files.First(f => Path.GetFileName(f) == messageResult[0]);
             }
             else
             {
