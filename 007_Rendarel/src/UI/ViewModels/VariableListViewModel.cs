@@ -139,6 +139,12 @@ namespace Rendarel.UI.ViewModels
             base.Release();
         }
 
+        protected override void OnDispose()
+        {
+            MobileWorkspace.VisibleParameters.ListChanged -= VisibleParameters_ListChanged;
+            base.OnDispose();
+        }
+
         private void ExecuteOpenFiletersPage()
         {
             IoC.Instance.Resolve<FilterViewModel>().Appear();
