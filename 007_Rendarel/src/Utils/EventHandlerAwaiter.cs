@@ -15,7 +15,11 @@ namespace Rendarel.Utils {
 			}
 			signal = new SemaphoreSlim(0, 1);
 			EventHandler<TEventArgs> eventHandler = null;
+			int handled = 0;
 			eventHandler = async (sender, headerEventArgs) => {
+				if(Interlocked.Exchange(ref handled, 1) != 0) {
+					return;
+				}
 				await actionToExecute(headerEventArgs);
 				detachEventHandler(eventHandler);
 				signal.Release();
@@ -32,7 +36,11 @@ namespace Rendarel.Utils {
 			}
 			signal = new SemaphoreSlim(0, 1);
 			EventHandler<TEventArgs> eventHandler = null;
+			int handled = 0;
 			eventHandler = (sender, headerEventArgs) => {
+				if(Interlocked.Exchange(ref handled, 1) != 0) {
+					return;
+				}
 				actionToExecute(headerEventArgs);
 				detachEventHandler(eventHandler);
 				signal.Release();
