@@ -120,6 +120,7 @@ namespace Rendarel.Utils {
 						}
 					}
 				} catch {
+					hadAnyError = true;
 					continue;
 				} finally {
 					if(shouldDelete) {
