@@ -62,7 +62,7 @@ namespace Rendarel.ViewModels.DataModel
                 string separator = ParentPath.Split('/').Last();
                 if (!IsBackFolder)
                     return Path;
-                return ParentPath.Split(new string[] { "/" + separator }, StringSplitOptions.None)[0];
+                return ParentPath.LastIndexOf("/" + separator) < 0 ? ParentPath : ParentPath.Substring(0, ParentPath.LastIndexOf("/" + separator));
             }
         }
         /// <summary>
@@ -141,7 +141,7 @@ namespace Rendarel.ViewModels.DataModel
             // Takes the last segment after '/'. ParentPath is the text before "/" plus that
             // segment, so "/a/b/c" yields "/a/b".
             string separator = path.Split('/').Last();
-            ParentPath = path.Split(new string[] { "/" + separator }, StringSplitOptions.None)[0];
+            ParentPath = path.LastIndexOf("/" + separator) < 0 ? path : path.Substring(0, path.LastIndexOf("/" + separator));
             // A null configuration makes the row a folder for its whole life, since Configuration
             // cannot change after construction.
             if (Configuration == null)
