@@ -27,7 +27,7 @@ namespace Rendarel.ViewModels.DataModel {
 
 		public string Title => Manifest?.PackageMeaningufulName ?? "-----" ?? "";
 
-		public string SubTitle => (Manifest?.MachineCode ?? PackageAdapterList.FirstOrDefault().MachineCode) + " (" + (Version ?? PackageAdapterList.FirstOrDefault().Version) + ")";
+		public string SubTitle => (Manifest?.MachineCode ?? PackageAdapterList.FirstOrDefault()?.MachineCode) + " (" + (Version ?? PackageAdapterList.FirstOrDefault()?.Version) + ")";
 
 		public string RevisionMessage => (!string.IsNullOrWhiteSpace(Revision) ? $"r.{(Revision ?? PackageAdapterList.FirstOrDefault().Revision)}" : string.Empty);
 
