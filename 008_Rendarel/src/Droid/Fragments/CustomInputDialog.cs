@@ -720,6 +720,7 @@ namespace Rendarel.Droid.Fragments
             {
                 //assign clicked value
                 durationBuffer[durationBufferIndex] = Convert.ToInt16(bt.Text);
+                selectedDurationMeasure = false;
 
                 //go next
                 durationBufferIndex++;
