@@ -64,6 +64,14 @@ namespace Android.Content
         };
 
         /// <summary>
+        /// The framework's own colours (android.R.color) that the app names, as ARGB ints by resource id.
+        /// </summary>
+        private static readonly Dictionary<int, int> systemColors = new Dictionary<int, int>
+        {
+            [17170459] = unchecked((int)0xFF00DDFF), // holo_blue_bright
+        };
+
+        /// <summary>
         /// The broadcast receivers registered on the device, with their filters and contexts.
         /// </summary>
         private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
@@ -129,6 +137,11 @@ namespace Android.Content
                 return new BitmapDrawable(new Bitmap(bytes.ToArray()));
             }
         }
+
+        /// <summary>
+        /// The colour resource <paramref name="id"/>, as an ARGB int.
+        /// </summary>
+        public int GetColor(int id) => systemColors.TryGetValue(id, out int color) ? color : throw new Resources.NotFoundException($"Resource ID #0x{id:x}");
 
         /// <summary>
         /// Starts the activity that <paramref name="intent"/> asks for: an activity of the app that
