@@ -39,7 +39,6 @@ namespace Rendarel.Droid.Services
                 {
                     if (!IsConnected)
                     {
-                        JobFinished(args, false);
                         return;
                     }
 
