@@ -45,6 +45,7 @@ namespace Rendarel.Droid.Services
             {
                 var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
+                alreadyShowing = false;
             }
         }
 
@@ -75,6 +76,7 @@ namespace Rendarel.Droid.Services
             {
                 var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
+                alreadyShowing = false;
             }
         }
 
@@ -105,6 +107,7 @@ namespace Rendarel.Droid.Services
             {
                 var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
+                alreadyShowing = false;
             }
         }
 
@@ -141,6 +144,7 @@ namespace Rendarel.Droid.Services
             {
                 confirmResult = false;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
+                alreadyShowing = false;
             }
 
             return confirmResult;
