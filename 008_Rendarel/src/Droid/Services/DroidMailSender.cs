@@ -24,8 +24,15 @@ namespace Rendarel.Droid.Services
             email.PutExtra(Android.Content.Intent.ExtraSubject, subject ?? string.Empty);
             if (html)
             {
-                email.PutExtra(Android.Content.Intent.ExtraText,
-                    Android.Text.Html.FromHtml(body, Android.Text.FromHtmlOptions.SeparatorLineBreakParagraph));
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
+                    email.PutExtra(Android.Content.Intent.ExtraText,
+                        Android.Text.Html.FromHtml(body, Android.Text.FromHtmlOptions.SeparatorLineBreakParagraph));
+                else
+                    email.PutExtra(Android.Content.Intent.ExtraText, Android.Text.Html.FromHtml(body));
+            }
+            else
+            {
+                email.PutExtra(Android.Content.Intent.ExtraText, body);
             }
 
             if (attachmentPaths != null)

@@ -8,6 +8,9 @@ namespace Android.OS
     /// </summary>
     public enum BuildVersionCodes
     {
+        /// <summary>Android 7.0.</summary>
+        N = 24,
+
         /// <summary>Android 8.0.</summary>
         O = 26,
 

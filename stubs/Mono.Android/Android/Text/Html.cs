@@ -27,6 +27,11 @@ namespace Android.Text
             return new SpannedString(WebUtility.HtmlDecode(text).TrimEnd('\n'));
         }
 
+        /// <summary>
+        /// The text of <paramref name="source"/> as before Android 7: two lines between paragraphs.
+        /// </summary>
+        public static ISpanned FromHtml(string source) => FromHtml(source, 0);
+
         #endregion
     }
 }
