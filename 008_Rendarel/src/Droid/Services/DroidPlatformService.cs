@@ -102,10 +102,19 @@ namespace Rendarel.Droid.Services
                 tasks.Add(request);
             }
             var t = tasks.ToArray();
-            // Returns when the first request finishes or after timeout milliseconds; requests
-            // still running are neither awaited nor counted, so a success that arrives after the
-            // timeout is ignored.
-            Task.WaitAny(t, timeout);
+            // Returns when a request succeeds, when every request has finished or after timeout
+            // milliseconds; requests still running are neither awaited nor counted, so a success
+            // that arrives after the timeout is ignored.
+            var pending = new List<Task<bool>>(t);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (pending.Count > 0)
+            {
+                int remaining = timeout < 0 ? timeout : (int)Math.Max(0L, timeout - watch.ElapsedMilliseconds);
+                int done = Task.WaitAny(pending.ToArray(), remaining);
+                if (done < 0 || pending[done].Result)
+                    break;
+                pending.RemoveAt(done);
+            }
 
             bool connected = false;
             foreach (var task in tasks)
