@@ -16,7 +16,14 @@ namespace Rendarel.Droid.Services
         {
             var activity = CrossCurrentActivity.Current.Activity as Activity;
             var intent = new Intent(Intent.ActionView, Uri.Parse("market://details?id=" + activity.PackageName));
-            activity.StartActivity(intent);
+            try
+            {
+                activity.StartActivity(intent);
+            }
+            catch (ActivityNotFoundException)
+            {
+                // No installed app can open the store listing.
+            }
         }
     }
 }
