@@ -51,6 +51,7 @@ namespace Rendarel.Droid.Services
                     finally
                     {
                         wlock.Release();
+                        activity.UnbindService(updateServiceConnection);
                     }
                 }, filePath, operation);
             };

@@ -77,6 +77,18 @@ namespace Android.App
             return service;
         }
 
+        /// <summary>
+        /// Ends the running service of <paramref name="type"/>, if any, taking it out of the foreground.
+        /// </summary>
+        internal static void Stop(Type type)
+        {
+            Service service;
+            lock (running)
+                if (!running.TryGetValue(type, out service) || !running.Remove(type))
+                    return;
+            service.StopForeground(true);
+        }
+
         #endregion
     }
 }

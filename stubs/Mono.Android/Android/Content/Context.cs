@@ -76,6 +76,11 @@ namespace Android.Content
         /// </summary>
         private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
 
+        /// <summary>
+        /// The services bound on the device, with the connections and contexts that bound them.
+        /// </summary>
+        private static readonly List<(IServiceConnection Connection, Type Service, Context Context)> bindings = new List<(IServiceConnection, Type, Context)>();
+
         #endregion
 
         #region Properties
@@ -169,6 +174,8 @@ namespace Android.Content
             var type = service.Component?.Class.Type;
             if (type == null || !typeof(Service).IsAssignableFrom(type))
                 return false;
+            lock (bindings)
+                bindings.Add((conn, type, this));
             Looper.MainLooper.Enqueue(() =>
             {
                 var running = Service.Running(type, flags.HasFlag(Bind.AutoCreate));
@@ -176,6 +183,26 @@ namespace Android.Content
                     conn.OnServiceConnected(service.Component, running.OnBind(service));
             });
             return true;
+        }
+
+        /// <summary>
+        /// Unbinds the service that <paramref name="conn"/> bound from this context; a service that no
+        /// client binds any more ends. Throws when <paramref name="conn"/> is not bound.
+        /// </summary>
+        public void UnbindService(IServiceConnection conn)
+        {
+            Type type;
+            lock (bindings)
+            {
+                int index = bindings.FindIndex(b => b.Connection == conn && b.Context == this);
+                if (index < 0)
+                    throw new ArgumentException("Service not registered: " + conn);
+                type = bindings[index].Service;
+                bindings.RemoveAt(index);
+                if (bindings.Any(b => b.Service == type))
+                    return;
+            }
+            Service.Stop(type);
         }
 
         /// <summary>
