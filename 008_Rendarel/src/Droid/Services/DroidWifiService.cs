@@ -30,10 +30,10 @@ namespace Rendarel.Droid.Services
         private ConnectivityManager ConnectivityManager => connectivityManager ?? (connectivityManager = (ConnectivityManager)Application.Context.GetSystemService(Android.Content.Context.ConnectivityService));
 
         /// <summary>
-        /// The highest priority among saved networks, or 0 when the list is null; a new network
+        /// The highest priority among saved networks, or 0 when the list is null or empty; a new network
         /// gets one more, so saved priorities 3 and 7 give it 8.
         /// </summary>
-        private int MaxConfigurationsPriority => WifiManager?.ConfiguredNetworks?.Select(configuration => configuration.Priority)?.Max() ?? 0;
+        private int MaxConfigurationsPriority => WifiManager?.ConfiguredNetworks?.Select(configuration => configuration.Priority)?.DefaultIfEmpty(0)?.Max() ?? 0;
 
         /// <summary>
         /// Turns the scan-results broadcast into an event, so Scan can stop waiting.
@@ -95,8 +95,13 @@ namespace Rendarel.Droid.Services
             CrossCurrentActivity.Current.Activity.RegisterReceiver(monitor, new IntentFilter("android.net.wifi.SCAN_RESULTS"));
             WifiManager?.StartScan();
 
-            // If no broadcast arrives within 10 seconds, the empty list created above is returned.
-            waitHandle.WaitOne(10000);
+            // If no broadcast arrives within 10 seconds, the empty list created above is returned
+            // and the receiver is removed here.
+            if (!waitHandle.WaitOne(10000))
+            {
+                monitor.OnReceiveCompleted -= onReceiveCompleted;
+                CrossCurrentActivity.Current.Activity.UnregisterReceiver(monitor);
+            }
 
             return results;
         }
