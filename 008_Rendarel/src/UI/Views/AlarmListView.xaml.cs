@@ -68,6 +68,8 @@ namespace Rendarel.UI.Views
             //Add Reset Alarms toolbar item if device has parameter to clear alarms
             if (ViewModel.MobileWorkspace.ActiveProfile.Parameters.FirstOrDefault(p => p.HasAttribute(ParameterAttributes.ClearAlarms)) != null)
             {
+                if (resetAlarmsToolbarItem != null)
+                    ToolbarItems.Remove(resetAlarmsToolbarItem);
                 resetAlarmsToolbarItem = new ToolbarItem
                 {
                     Order = ToolbarItemOrder.Primary
@@ -79,6 +81,8 @@ namespace Rendarel.UI.Views
             //Add Clear History toolbar item if device has parameter to clear history
             if (ViewModel.MobileWorkspace.ActiveProfile.Parameters.FirstOrDefault(p => p.HasAttribute(ParameterAttributes.ClearHistory)) != null)
             {
+                if (clearLogsToolbarItem != null)
+                    ToolbarItems.Remove(clearLogsToolbarItem);
                 clearLogsToolbarItem = new ToolbarItem
                 {
                     Order = ToolbarItemOrder.Primary
@@ -129,10 +133,10 @@ namespace Rendarel.UI.Views
                 if (resetAlarmsToolbarItem != null && !ToolbarItems.Contains(resetAlarmsToolbarItem))
                 {
                     ToolbarItems.Add(resetAlarmsToolbarItem);
-
-                    if (clearLogsToolbarItem != null && ToolbarItems.Contains(clearLogsToolbarItem))
-                        ToolbarItems.Remove(clearLogsToolbarItem);
                 }
+
+                if (clearLogsToolbarItem != null && ToolbarItems.Contains(clearLogsToolbarItem))
+                    ToolbarItems.Remove(clearLogsToolbarItem);
             }
 
             if ((e as AlarmListViewModel.TabChangedEventArgs).TabIndex == 1)
