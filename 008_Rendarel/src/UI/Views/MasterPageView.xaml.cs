@@ -41,15 +41,18 @@ namespace Rendarel.UI.Views
 
         #region Overrides
 
+        MasterPageViewModel attachedViewModel;
+
         protected override void OnBindingContextChanged()
         {
-            if (ViewModel != null)
+            if (attachedViewModel != null)
             {
-                ViewModel.MobileWorkspace.LoadCompleted -= MobileWorkspace_LoadCompleted;
-                ViewModel.MobileWorkspace.Disconnected -= MobileWorkspace_Disconnected;
-                ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+                attachedViewModel.MobileWorkspace.LoadCompleted -= MobileWorkspace_LoadCompleted;
+                attachedViewModel.MobileWorkspace.Disconnected -= MobileWorkspace_Disconnected;
+                attachedViewModel.PropertyChanged -= ViewModel_PropertyChanged;
             }
             base.OnBindingContextChanged();
+            attachedViewModel = ViewModel;
             if (ViewModel != null)
             {
                 ViewModel.MobileWorkspace.LoadCompleted += MobileWorkspace_LoadCompleted;
