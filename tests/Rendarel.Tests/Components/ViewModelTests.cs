@@ -103,6 +103,11 @@ namespace Rendarel.Tests.Components
                 viewModel.CmdResetToDefault.Execute(null);
                 Assert.Equal(0, pump.Speed);
 
+                pump.Speed = 5;
+                Messenger.Instance.Send(new PropertiesMessage(null));
+                viewModel.CmdResetToDefault.Execute(null);
+                Assert.Equal(5, pump.Speed);
+
                 viewModel.RefreshValue(new EmptyProperties());
                 Assert.Null(descriptor.Refresher);
                 Assert.IsType<EmptyResettable>(viewModel.Resettable);
