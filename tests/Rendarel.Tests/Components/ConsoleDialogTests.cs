@@ -35,6 +35,7 @@ namespace Rendarel.Tests.Components
             Assert.Contains("Copy", shown);
             Assert.Contains("Yes/Yes to all/No/No to all? ", shown);
             Assert.Equal(DialogResult.NoAll, Answer("maybe\n", d => d.ShowMessage(settings), out _));
+            Assert.Equal(DialogResult.NoAll, Answer("", d => d.ShowMessage(settings), out _));
             Assert.Equal(DialogResult.OK, Answer("\n", d => d.ShowMessage(new DialogMessageSettings("Done", DialogMessageType.Information, DialogButton.None)), out _));
 
             Assert.Equal("pump 1", Answer("pump 1\n", d => d.RequestInput(new DialogInputSettings("Name?")), out shown));
