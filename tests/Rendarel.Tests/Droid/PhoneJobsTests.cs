@@ -127,6 +127,16 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void APlainTextMailDraftCarriesItsBody()
+        {
+            IoC.Instance.Resolve<IMailSender>().ShowDraft("Warnings", "See the log", false, new string[0], new string[0], new string[0]);
+            Intent mail = DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, null);
+            var draft = (Intent)mail.GetParcelableExtra(Intent.ExtraIntent) ?? mail;
+            Assert.Equal("See the log", draft.GetStringExtra(Intent.ExtraText));
+        }
+
+        [Fact]
         public void BackClosesTheMenu_LeadsHome_AndThereAsksToPressAgain()
         {
             var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
