@@ -221,6 +221,14 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void ThePhoneIsOnlineWhileAProbedSiteAnswers_ThoughAnotherFailsFirst()
+        {
+            string settings = WorkspacePathsProvider.RendareltionSettingsPath;
+            File.WriteAllText(settings, File.ReadAllText(settings).Replace("ProbeURLs = ", "ProbeURLs = http://127.0.0.1:9/,"));
+            Assert.True(Rendarel.Droid.Services.DroidPlatformService.TryConnect(5000));
+        }
+
+        [Fact]
         public void TheUploadJobsOfTheNextStartSendTheQueuedLogs_CrashLogsAndSystemErrors_AndRemoveThem()
         {
             using var cloud = new ArmillaCloudStandIn(0);
