@@ -62,6 +62,19 @@ namespace Rendarel.Tests.Modbus
         }
 
         [Fact]
+        public void AReportWithAnEmptyOptionalSectionIsStillParsed()
+        {
+            using var session = new ControllerSession();
+            // The mandatory part, the standard section, then a section of type 1 whose length byte is 0
+            session.Controller.Memory.SlaveId = session.Controller.Memory.SlaveId.Concat(new byte[11]).Concat(new byte[] { 0, 1, 1, 0 }).ToArray();
+            var legacy = Start(session.Tcp());
+            var report = System.Threading.Tasks.Task.Run(() => legacy.GetReportSlaveID(1));
+            Assert.True(report.Wait(5000));
+            Assert.Single(report.Result.Data.OptionalSections);
+            legacy.Disconnect(null);
+        }
+
+        [Fact]
         public void ReadsTheClockAndTheLog()
         {
             var legacy = Start(session.Ble());
