@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net;
 using System.Threading.Tasks;
 using ObvaVex.Targeting;
@@ -35,6 +36,24 @@ namespace Rendarel.Tests.Http
             }
             Assert.Equal("23.5", display.Tags["Setpoint"]);
             Assert.Equal(HttpStatusCode.Unauthorized, (await PgdxApi.ActivateGroup(ip, token)).StatusCode);
+        }
+
+        [Fact]
+        public async Task ADecimalValueIsWrittenWithAPointInACommaCulture()
+        {
+            using var display = new PgdxDisplayStandIn(0) { Users = { ["admin"] = "1234" }, Tags = { ["Setpoint"] = "21.5" } };
+            var token = await (await PgdxApi.GetToken(display.Address, "admin", "1234")).Content.ReadAsStringAsync();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                await PgdxApi.SetParameterValue(display.Address, token, "Setpoint", 23.5);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal("23.5", display.Tags["Setpoint"]);
         }
     }
 }
