@@ -111,6 +111,27 @@ namespace Rendarel.Tests.NFC
         }
 
         [Fact]
+        public void AWriteWhoseHeaderCannotBeReadShowsTheErrorAndKeepsTheChange()
+        {
+            manager.ReadRequest();
+            var level = Watch("Level", DataKind.INT, 4);
+            SetDataModel(project);
+            manager.ReadRequest();
+            var written = false;
+            manager.NfcWriteCompleted += (s, e) => written = true;
+
+            level.TextValue = "-2";
+            using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                manager.WriteRequest();
+            Assert.False(written);
+            Assert.Contains(Path.GetFileName(path), LastMessage());
+
+            manager.WriteRequest();
+            Assert.True(written, LastMessage());
+            Assert.Equal(new byte[] { 0xFE, 0xFF }, File.ReadAllBytes(path).Skip(NFCHeader.Size + 4).Take(2).ToArray());
+        }
+
+        [Fact]
         public void PasswordIsSetUsedChangedAndRemoved()
         {
             AuthenticationEventArg auth = null;
