@@ -127,6 +127,16 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void APlainTextMailDraftCarriesItsBody()
+        {
+            IoC.Instance.Resolve<IMailSender>().ShowDraft("Warnings", "See the log", false, new string[0], new string[0], new string[0]);
+            Intent mail = DeviceUser.WaitForActivity();
+            DeviceUser.Finish(Result.Ok, null);
+            var draft = (Intent)mail.GetParcelableExtra(Intent.ExtraIntent) ?? mail;
+            Assert.Equal("See the log", draft.GetStringExtra(Intent.ExtraText));
+        }
+
+        [Fact]
         public void BackClosesTheMenu_LeadsHome_AndThereAsksToPressAgain()
         {
             var activity = (MainActivity)CrossCurrentActivity.Current.Activity;
@@ -208,6 +218,14 @@ namespace Rendarel.Tests.Droid
             Assert.True(((JobScheduler)Application.Context.GetSystemService("jobscheduler")).Run(3)); // its period is over
             var notifications = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
             Assert.True(SpinWait.SpinUntil(() => notifications.ActiveNotifications.TryGetValue(2001, out var update) && update.ContentTitle == ApplicaStrings.UpdateAvailable, 10000));
+        }
+
+        [Fact]
+        public void ThePhoneIsOnlineWhileAProbedSiteAnswers_ThoughAnotherFailsFirst()
+        {
+            string settings = WorkspacePathsProvider.RendareltionSettingsPath;
+            File.WriteAllText(settings, File.ReadAllText(settings).Replace("ProbeURLs = ", "ProbeURLs = http://127.0.0.1:9/,"));
+            Assert.True(Rendarel.Droid.Services.DroidPlatformService.TryConnect(5000));
         }
 
         [Fact]

@@ -64,9 +64,22 @@ namespace Android.Content
         };
 
         /// <summary>
+        /// The framework's own colours (android.R.color) that the app names, as ARGB ints by resource id.
+        /// </summary>
+        private static readonly Dictionary<int, int> systemColors = new Dictionary<int, int>
+        {
+            [17170459] = unchecked((int)0xFF00DDFF), // holo_blue_bright
+        };
+
+        /// <summary>
         /// The broadcast receivers registered on the device, with their filters and contexts.
         /// </summary>
         private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
+
+        /// <summary>
+        /// The services bound on the device, with the connections and contexts that bound them.
+        /// </summary>
+        private static readonly List<(IServiceConnection Connection, Type Service, Context Context)> bindings = new List<(IServiceConnection, Type, Context)>();
 
         #endregion
 
@@ -131,6 +144,11 @@ namespace Android.Content
         }
 
         /// <summary>
+        /// The colour resource <paramref name="id"/>, as an ARGB int.
+        /// </summary>
+        public int GetColor(int id) => systemColors.TryGetValue(id, out int color) ? color : throw new Resources.NotFoundException($"Resource ID #0x{id:x}");
+
+        /// <summary>
         /// Starts the activity that <paramref name="intent"/> asks for: an activity of the app that
         /// it names, which the device creates and brings in front, or another app's, which on the
         /// stand-in device is the person's to answer (see <see cref="DeviceUser"/>).
@@ -156,6 +174,8 @@ namespace Android.Content
             var type = service.Component?.Class.Type;
             if (type == null || !typeof(Service).IsAssignableFrom(type))
                 return false;
+            lock (bindings)
+                bindings.Add((conn, type, this));
             Looper.MainLooper.Enqueue(() =>
             {
                 var running = Service.Running(type, flags.HasFlag(Bind.AutoCreate));
@@ -163,6 +183,26 @@ namespace Android.Content
                     conn.OnServiceConnected(service.Component, running.OnBind(service));
             });
             return true;
+        }
+
+        /// <summary>
+        /// Unbinds the service that <paramref name="conn"/> bound from this context; a service that no
+        /// client binds any more ends. Throws when <paramref name="conn"/> is not bound.
+        /// </summary>
+        public void UnbindService(IServiceConnection conn)
+        {
+            Type type;
+            lock (bindings)
+            {
+                int index = bindings.FindIndex(b => b.Connection == conn && b.Context == this);
+                if (index < 0)
+                    throw new ArgumentException("Service not registered: " + conn);
+                type = bindings[index].Service;
+                bindings.RemoveAt(index);
+                if (bindings.Any(b => b.Service == type))
+                    return;
+            }
+            Service.Stop(type);
         }
 
         /// <summary>
