@@ -103,7 +103,7 @@ namespace Rendarel.Legacy
 			if (response == null || response.ByteCount < 21)
 				return null;
 			//Check if in boot mode (HWCode is 0x01E9 in this case)
-			IsInBootMode = (response.Data.HWCode == 0x01E9);
+			IsInBootMode = (response.Data.HWCode == BootLoaderManager.BootLoaderHWCode);
 
 			return response;
 		}

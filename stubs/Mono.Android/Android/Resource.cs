@@ -25,5 +25,13 @@ namespace Android
         {
             public const int StatSysWarning = 17301543;
         }
+
+        /// <summary>
+        /// Colours.
+        /// </summary>
+        public sealed class Color
+        {
+            public const int HoloBlueBright = 17170459;
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Rendarel.Droid.Helpers
         {
             return new NotificationChannel(channelId, channelName, NotificationImportance.Default)
             {
-                LightColor = Application.Context.GetColor(17170459),
+                LightColor = Application.Context.GetColor(Android.Resource.Color.HoloBlueBright),
                 LockscreenVisibility = Android.App.NotificationVisibility.Public
             };
         }

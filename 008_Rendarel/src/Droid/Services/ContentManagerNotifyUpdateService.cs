@@ -50,7 +50,7 @@ namespace Rendarel.Droid.Services
                     {
                         Dictionary<string, string> x = new Dictionary<string, string>();
                         x.Add("NotificationLandingPageKey", "PacketsManagerViewModel");
-                        DroidNotificationService.NativeNotify(this, ApplicaStrings.UpdateAvailable, 2001, x);
+                        DroidNotificationService.NativeNotify(this, ApplicaStrings.UpdateAvailable, Constants.ContentUpdateAvailableNotificationID, x);
                     }
                     return;
                 }

@@ -68,7 +68,7 @@ namespace Android.Content
         /// </summary>
         private static readonly Dictionary<int, int> systemColors = new Dictionary<int, int>
         {
-            [17170459] = unchecked((int)0xFF00DDFF), // holo_blue_bright
+            [Android.Resource.Color.HoloBlueBright] = unchecked((int)0xFF00DDFF),
         };
 
         /// <summary>
