@@ -440,9 +440,8 @@ namespace Rendarel.Modbus
 					// Raise firstMonitoringCompleted event
 					OnFirstMonitoringCompleted();
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					_ = ex.Message;
 				}
 			}
 		}

@@ -543,7 +543,7 @@ namespace Rendarel.Services
             while (File.Exists(PathUtils.Combine(PersonalPaths.ConfigurationsFolder, name)))
             {
                 suffix++;
-                name = $"{newName}_{suffix}".ToString() + ".stconfiguration";
+                name = $"{newName}_{suffix}" + ".stconfiguration";
             }
 
             if (suffix > 0)

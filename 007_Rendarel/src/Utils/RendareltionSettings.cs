@@ -38,7 +38,7 @@ namespace Rendarel.Utils {
 		/// <summary>
 		/// Enables new incoming languages
 		/// </summary>
-		public static string EnableLanguages => Ini.GetField<string>(ENABLE_SECTION, "Languages", (string)null);
+		public static string EnableLanguages => Ini.GetField<string>(ENABLE_SECTION, "Languages", null);
 
 		/// <summary>
 		/// Enables extranet to conect to the ip of a device (legacy path)
@@ -53,7 +53,7 @@ namespace Rendarel.Utils {
 		/// <summary>
 		/// Gets service base url
 		/// </summary>
-		public static string ArmillaBaseURL => Ini.GetField<string>(ARMILLA_SECTION, "BaseURL", (string)null);
+		public static string ArmillaBaseURL => Ini.GetField<string>(ARMILLA_SECTION, "BaseURL", null);
 		
 		/// <summary>
 		/// Should notify logs to Armilla (true/false)
@@ -63,12 +63,12 @@ namespace Rendarel.Utils {
 		/// <summary>
 		/// Gets the geocoding service base url
 		/// </summary>
-		public static string GeocodingBaseURL => Ini.GetField<string>(GEOCODING_SECTION, "BaseURL", (string)null);
+		public static string GeocodingBaseURL => Ini.GetField<string>(GEOCODING_SECTION, "BaseURL", null);
 
 		/// <summary>
 		/// Gets the addresses that the online check asks (comma separated), or null for the well-known sites
 		/// </summary>
-		public static string ProbeURLs => Ini.GetField<string>(CONNECTIVITY_SECTION, "ProbeURLs", (string)null);
+		public static string ProbeURLs => Ini.GetField<string>(CONNECTIVITY_SECTION, "ProbeURLs", null);
 
 	}
 }

@@ -330,8 +330,7 @@ namespace Rendarel.UI.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        string message = ex.Message;
-                        Console.WriteLine($"\"{message}\" occurred elaborating association from PAL");
+                        Console.WriteLine($"\"{ex.Message}\" occurred elaborating association from PAL");
                     }
                 }
 
@@ -363,9 +362,8 @@ namespace Rendarel.UI.ViewModels
 
                 HistoryAlarmItemList = currentlyActiveAlarmList.Where(a => a.DateTimeStart != null).OrderByDescending(a => a.DateTimeStart).ToList();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string message = ex.Message;
             }
         }
 

@@ -41,9 +41,8 @@ namespace Rendarel.Droid.Services
             {
                 dialogFragment.Show(ft, FRAGMENT_TAG);
             }
-            catch(Exception ex)
+            catch(Exception)
             {
-                var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
                 alreadyShowing = false;
             }
@@ -72,9 +71,8 @@ namespace Rendarel.Droid.Services
             {
                 dialogFragment.Show(ft, FRAGMENT_TAG);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
                 alreadyShowing = false;
             }
@@ -103,9 +101,8 @@ namespace Rendarel.Droid.Services
             {
                 dialogFragment.Show(ft, FRAGMENT_TAG);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var m = ex.Message;
                 dialogFragment.ViewUnloaded -= DialogFragment_ViewUnloaded;
                 alreadyShowing = false;
             }
