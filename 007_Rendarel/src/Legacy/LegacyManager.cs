@@ -64,9 +64,9 @@ namespace Rendarel.Legacy
 		public ObvaVex.Communication.Err Connect(ICommChannel channel)
 		{
 			Channel = channel;
-			var temp = Channel.Connect();
-			if (temp != ObvaVex.Communication.Err.Success)
-				return temp;
+			var result = Channel.Connect();
+			if (result != ObvaVex.Communication.Err.Success)
+				return result;
 			if (Channel is CommChannelTcp)
 			{
 				Channel.SetReceiveTimeout(5000);

@@ -31,11 +31,11 @@ namespace Rendarel.Services
         private CommissioningInfo LoadCommissioningInfoFromIsaiXml(string xmlFile,
             ApplicaOptionalSection applicaOptionalSection)
         {
-            var tmpResult = ISAIHelper.Load(xmlFile);
+            var sectionList = ISAIHelper.Load(xmlFile);
             if (applicaOptionalSection != null)
             {
 
-                var modbusData = tmpResult.isai_line.Items?.FirstOrDefault(e => e is ISAI_ModbusSlaveLineFileItemT) as ISAI_ModbusSlaveLineFileItemT;
+                var modbusData = sectionList.isai_line.Items?.FirstOrDefault(e => e is ISAI_ModbusSlaveLineFileItemT) as ISAI_ModbusSlaveLineFileItemT;
                 if(modbusData == null)
                 {
                     DialogService.ShowMessage(new DialogMessageSettings(ApplicaStrings.UnableToLoadWorkspace, DialogMessageType.Error, DialogButton.Yes));
@@ -55,8 +55,8 @@ namespace Rendarel.Services
                 {
                     Info = new ApplicationInfo
                     {
-                        Name = tmpResult.swName,
-                        Version = tmpResult.swVers
+                        Name = sectionList.swName,
+                        Version = sectionList.swVers
                     },
                     Layouts = new[]
                     {
@@ -97,27 +97,27 @@ namespace Rendarel.Services
                 return result;
             }
 
-            var toret = new CommissioningInfo
+            var info = new CommissioningInfo
             {
                 Info = new ApplicationInfo
                 {
-                    Name = tmpResult.swName,
-                    Version = tmpResult.swVers
+                    Name = sectionList.swName,
+                    Version = sectionList.swVers
                 },
-                Parameters = tmpResult.isai_main.Items?.Select(p => CreateParameterInfo(tmpResult, p))
+                Parameters = sectionList.isai_main.Items?.Select(p => CreateParameterInfo(sectionList, p))
                     .ToArray() ??
                              new ParameterInfo[0]
             };
-            toret.Parameters = toret.Parameters.GroupBy(p => p.Name).Select(g => g.First()).ToArray();
-            toret.Layouts = new[]
+            info.Parameters = info.Parameters.GroupBy(p => p.Name).Select(g => g.First()).ToArray();
+            info.Layouts = new[]
             {
                 new CommissioningLayoutInfo
                 {
                     Name = "Parameters",
-                    Parameters = toret.Parameters.Select(p => new ParameterLayoutInfo { Name = p.Name }).ToArray()
+                    Parameters = info.Parameters.Select(p => new ParameterLayoutInfo { Name = p.Name }).ToArray()
                 }
             };
-            return toret;
+            return info;
         }
 
         private CommissioningInfo LoadCommissioningInfoFrom2CF(string file2cf, ApplicaOptionalSection applicaOptionalSection, PcoOptionalSection pcoOptionalSection)
@@ -317,7 +317,7 @@ namespace Rendarel.Services
 
         public IEnumerable<string> GetAllConfigurations()
         {
-            var toret = new List<string>();
+            var configurations = new List<string>();
 
             var paths = new List<string> {};
             if (Directory.Exists(Paths.ConfigurationsFolder))
@@ -336,11 +336,11 @@ namespace Rendarel.Services
                 files.AddRange(Directory.GetFiles(path, $"*.stconfiguration", SearchOption.AllDirectories));
                 files.AddRange(Directory.GetFiles(path, $"*.stclone", SearchOption.AllDirectories));
 
-                toret.AddRange(files);
+                configurations.AddRange(files);
             }
             
 
-            return toret;
+            return configurations;
         }
 
         public string SaveLocalConfiguration(Configuration configuration)

@@ -190,11 +190,11 @@ namespace Rendarel.Services
                     string memoryLayoutSource = Directory.GetFiles(Paths.MemoryLayoutFolder, "*", SearchOption.TopDirectoryOnly).FirstOrDefault(f => f.ToLower().EndsWith(".xml"));
                     if (memoryLayoutSource != null)
                     {
-                        var tmpResult = Pribero.Compiler.Helpers.ISAIHelper.Load(memoryLayoutSource);
+                        var sectionList = Pribero.Compiler.Helpers.ISAIHelper.Load(memoryLayoutSource);
                         languages.Add(new LanguageData
                         {
                             Name = "default",
-                            Values = tmpResult?.isai_ext?.e?.Select(e => new LanguageValue(e.n, e.d))?.ToArray() ?? new LanguageValue[0]
+                            Values = sectionList?.isai_ext?.e?.Select(e => new LanguageValue(e.n, e.d))?.ToArray() ?? new LanguageValue[0]
                         });
                     }
                 }
@@ -264,7 +264,7 @@ namespace Rendarel.Services
 
         #region Modbus
 
-        protected virtual void OpenModbusWorkspaceObjectsOverride(Pribero.Compiler.DataModel.ISAI_section_list tmpResult, LanguageData[] metricsLanguages, LanguageData[] chartsLanguages,
+        protected virtual void OpenModbusWorkspaceObjectsOverride(Pribero.Compiler.DataModel.ISAI_section_list sectionList, LanguageData[] metricsLanguages, LanguageData[] chartsLanguages,
             ModbusReportSlaveResponse slaveIDResponse, CommissioningLayoutInfo mainLayout, ChartsLayoutInfo chartsLayout, LoadingOperation operation, List<string> favoriteParams = null, List<ChartData> fileAlarms = null, bool isAlarmsMerged = false)
         {
             string readLog(uint offset, uint size, out byte[] data)
@@ -416,14 +416,14 @@ namespace Rendarel.Services
             {
                 IsConnectionAlive = true;
 
-                Dictionary<string, Pribero.Compiler.DataModel.ISAI_ExtFileItemT> dictionary = tmpResult?.isai_ext?.e?.ToDictionary(isai => isai.varId);
+                Dictionary<string, Pribero.Compiler.DataModel.ISAI_ExtFileItemT> dictionary = sectionList?.isai_ext?.e?.ToDictionary(isai => isai.varId);
 
 
                 WorkspaceData data = new WorkspaceData()
                 {
                     Parameters = (parametersLayout?.Layout?.Parameters.Select(layoutParam =>
                     {
-                        Pribero.Compiler.DataModel.ISAI_ModbusSlavePointT isaiPoint = tmpResult?.isai_mbslave?.points?.FirstOrDefault(point => point.varId == layoutParam.Name);
+                        Pribero.Compiler.DataModel.ISAI_ModbusSlavePointT isaiPoint = sectionList?.isai_mbslave?.points?.FirstOrDefault(point => point.varId == layoutParam.Name);
 
 
                         return new ParameterData()
@@ -443,8 +443,8 @@ namespace Rendarel.Services
                                 AllowedValues = layoutParam.AllowedValues,
                                 Exponent = (layoutParam.Factor != null) ? (float)layoutParam.Factor : (isaiPoint != null && (isaiPoint.fSpecified &&
                                             (isaiPoint.type == Pribero.Compiler.DataModel.ISAI_PointModbusTypeT.Item3 || isaiPoint.type == Pribero.Compiler.DataModel.ISAI_PointModbusTypeT.Item4)) &&
-                                            (tmpResult.isai_main.Items.FirstOrDefault((item) => item.id == isaiPoint.varId).type == Pribero.Compiler.DataModel.ISAI_VarTypeT.Item5 ||
-                                             tmpResult.isai_main.Items.FirstOrDefault((item) => item.id == isaiPoint.varId).type == Pribero.Compiler.DataModel.ISAI_VarTypeT.Item15)) ? (float)0.1
+                                            (sectionList.isai_main.Items.FirstOrDefault((item) => item.id == isaiPoint.varId).type == Pribero.Compiler.DataModel.ISAI_VarTypeT.Item5 ||
+                                             sectionList.isai_main.Items.FirstOrDefault((item) => item.id == isaiPoint.varId).type == Pribero.Compiler.DataModel.ISAI_VarTypeT.Item15)) ? (float)0.1
                                              : (float?)null,
                                 ComputeValues = (isaiPoint == null) ? layoutParam.ComputeValues : null,
                                 OrderCode = (isaiPoint == null) ? layoutParam.OrderCode : null,
@@ -461,7 +461,7 @@ namespace Rendarel.Services
 
                     Charts = charts,
 
-                    Profiles =  tmpResult.isai_mbslave.points.Select(x => tmpResult.isai_layout?.parameters?.FirstOrDefault(p => p.name == x.varId)?.enumerations).Select(y => (y == null ? null : y.FirstOrDefault(z => z.table_type == ISAI_LAY_EnumTypeT.profile))).Where(v => v != null)?.Select(value => new ProfileData(value.value)).GroupBy(profile => profile.Name)?.Select(group => group.First())?.ToArray() ?? new ProfileData[] { },
+                    Profiles =  sectionList.isai_mbslave.points.Select(x => sectionList.isai_layout?.parameters?.FirstOrDefault(p => p.name == x.varId)?.enumerations).Select(y => (y == null ? null : y.FirstOrDefault(z => z.table_type == ISAI_LAY_EnumTypeT.profile))).Where(v => v != null)?.Select(value => new ProfileData(value.value)).GroupBy(profile => profile.Name)?.Select(group => group.First())?.ToArray() ?? new ProfileData[] { },
 
                 };
 

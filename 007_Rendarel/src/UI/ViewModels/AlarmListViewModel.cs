@@ -65,7 +65,7 @@ namespace Rendarel.UI.ViewModels
         AlarmInfoModel selectedActiveAlarm;
         AlarmInfoModel selectedHistoryAlarm;
         List<AlarmInfoModel> activeAlarmItemList;
-        List<AlarmInfoModel> historylarmItemList;
+        List<AlarmInfoModel> historyAlarmItemList;
 
         ICommand cmdActivePage = null;
         ICommand cmdHistoryPage = null;
@@ -142,10 +142,10 @@ namespace Rendarel.UI.ViewModels
 
         public List<AlarmInfoModel> HistoryAlarmItemList
         {
-            get { return historylarmItemList ?? (historylarmItemList = new List<AlarmInfoModel>()); }
+            get { return historyAlarmItemList ?? (historyAlarmItemList = new List<AlarmInfoModel>()); }
             set
             {
-                SetProperty(ref historylarmItemList, value);
+                SetProperty(ref historyAlarmItemList, value);
                 NoAlarmActiveTextVisibility = IsActiveSelected && ActiveAlarmItemList.Count == 0;
                 NoAlarmHistoryTextVisibility = IsHistorySelected && HistoryAlarmItemList.Count == 0;
             }
@@ -485,7 +485,7 @@ namespace Rendarel.UI.ViewModels
                     return;
 
                 //copy and order alarm list
-                var copiedInfalmsModelActive = ActiveAlarmItemList.OrderBy(alarm => alarm.DateTimeStart);
+                var sortedActiveAlarms = ActiveAlarmItemList.OrderBy(alarm => alarm.DateTimeStart);
                 //set CsvConfiguration
                 CsvHelper.Configuration.Configuration config = CsvUtils.GetDefaultConfiguration();
                 config.HasHeaderRecord = true;
@@ -498,7 +498,7 @@ namespace Rendarel.UI.ViewModels
                         .Build();
                 config.RegisterClassMap(classMap);
                 //export csv
-                string csvString = CsvUtils.ToCsv(copiedInfalmsModelActive, config);
+                string csvString = CsvUtils.ToCsv(sortedActiveAlarms, config);
 
                 string deviceName = !String.IsNullOrWhiteSpace(MobileWorkspace.BleDeviceName) ? MobileWorkspace.BleDeviceName.Trim() : "noname";
                 string machineCode = MobileWorkspace.TargetOemInfo.OV_MachineCode;
@@ -526,7 +526,7 @@ namespace Rendarel.UI.ViewModels
                     return;
 
                 //copy and order alarm list
-                var copiedInfalmsModelHistory = HistoryAlarmItemList.OrderBy(alarm => alarm.DateTimeStart);
+                var sortedHistoryAlarms = HistoryAlarmItemList.OrderBy(alarm => alarm.DateTimeStart);
                 //set CsvConfiguration
                 CsvHelper.Configuration.Configuration config = CsvUtils.GetDefaultConfiguration();
                 config.HasHeaderRecord = true;
@@ -543,7 +543,7 @@ namespace Rendarel.UI.ViewModels
                         .Build();
                 config.RegisterClassMap(classMap);
                 //export csv
-                string csvString = CsvUtils.ToCsv(copiedInfalmsModelHistory, config);
+                string csvString = CsvUtils.ToCsv(sortedHistoryAlarms, config);
 
                 string deviceName = !String.IsNullOrEmpty(MobileWorkspace.BleDeviceName) ? MobileWorkspace.BleDeviceName : "no name";
                 string machineCode = MobileWorkspace.TargetOemInfo.OV_MachineCode;

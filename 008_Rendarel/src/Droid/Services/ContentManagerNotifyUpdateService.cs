@@ -48,9 +48,9 @@ namespace Rendarel.Droid.Services
 
                     if (RendareltionUtils.CheckForCloudUpdates())
                     {
-                        Dictionary<string, string> x = new Dictionary<string, string>();
-                        x.Add("NotificationLandingPageKey", "PacketsManagerViewModel");
-                        DroidNotificationService.NativeNotify(this, ApplicaStrings.UpdateAvailable, Constants.ContentUpdateAvailableNotificationID, x);
+                        Dictionary<string, string> extras = new Dictionary<string, string>();
+                        extras.Add("NotificationLandingPageKey", "PacketsManagerViewModel");
+                        DroidNotificationService.NativeNotify(this, ApplicaStrings.UpdateAvailable, Constants.ContentUpdateAvailableNotificationID, extras);
                     }
                     return;
                 }
