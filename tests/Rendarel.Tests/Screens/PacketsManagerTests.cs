@@ -47,7 +47,7 @@ namespace Rendarel.Tests.Screens
             Assert.True(File.Exists(Path.Combine(folder, "docs", "Guide.pdf")));
 
             package.GetMenuActions(package)[RendarelStrings.Delete](package);
-            session.Confirm();
+            session.Confirm(RendarelStrings.DeleteConfirmation);
             Assert.True(SpinWait.SpinUntil(() => packages.PackageList.Count == 0 && !Directory.Exists(folder), 10000));
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(folder)));
         }

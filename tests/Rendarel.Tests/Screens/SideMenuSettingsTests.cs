@@ -65,7 +65,7 @@ namespace Rendarel.Tests.Screens
                 Assert.IsType(screens[item.Title], WorkspaceSession.Shown.BindingContext);
             }
             menu.SelectedPageItem(menu.MasterPageItems.First());
-            session.Confirm();
+            session.Confirm(ApplicaStrings.DisconnectRequest);
             Assert.True(SpinWait.SpinUntil(() => !session.Mobile.DataLoaded, 10000));
             Assert.Equal(disconnected, Titles(menu));
             menu.SelectedPageItem(menu.MasterPageItems.First());
