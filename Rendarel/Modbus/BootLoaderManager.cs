@@ -179,6 +179,10 @@ namespace Rendarel.Modbus
 
                 // Ottiene le informazioni sul protocollo:
                 var pc = this.ExecuteMessage<ProtocolCapabilityResponse>(new ProtocolCapabilityRequest());
+                if (pc == null)
+                {
+                    return Abort(OperationResponse.Error, RendarelStrings.CommunicationError);
+                }
 
                 // Attende il tempo necessario al dispositivo per accettare le successive richieste:
                 var rts = this.ExecuteMessage<RequestToSendResponse>(new RequestToSendRequest());
