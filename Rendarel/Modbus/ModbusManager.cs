@@ -511,7 +511,13 @@ namespace Rendarel.Modbus
 			{
 				// Ignore the update from monitoring if the point is delayed. This can happen only if the write delay is enabled.
 				// If the point is writed before the monitoring started, the check below prevents that the value is overwrited by the monitoring.
-				if (!pointsToDelay.Keys.Contains(point) || !(pointsToDelay[point] > DateTime.Now))
+				bool isNotDelayed;
+				// Wait the map writing completion (the lock is not held while the point raises its events)
+				lock (writePointsMap)
+				{
+					isNotDelayed = !pointsToDelay.Keys.Contains(point) || !(pointsToDelay[point] > DateTime.Now);
+				}
+				if (isNotDelayed)
 				{
 					// Get addresses to read for Coil or read for Register
 					int bytesOffset = (point.Address - points.First().Address) * (kind == ModbusKind.HoldingRegister || kind == ModbusKind.InputRegister ? 2 : 1);
@@ -703,7 +709,11 @@ namespace Rendarel.Modbus
 		// Remove expired write delay time and update delayedPoints.
 		private void UpdateDelayedPoints()
 		{
-			pointsToDelay.Where(p => p.Value < DateTime.Now).Select(s => s.Key).ToList().ForEach(point => pointsToDelay.Remove(point));
+			// Wait the map writing completion
+			lock (writePointsMap)
+			{
+				pointsToDelay.Where(p => p.Value < DateTime.Now).Select(s => s.Key).ToList().ForEach(point => pointsToDelay.Remove(point));
+			}
 		}
 
 		private void OnConnectionLost(Exception exception)
