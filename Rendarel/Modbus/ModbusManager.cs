@@ -497,7 +497,15 @@ namespace Rendarel.Modbus
 				ushort readCount = (ushort)Math.Min((length - i), limit);
 
 				// Read points
-				readBytes.AddRange(ReadRegisters(kind, (ushort)(startAddress + i), readCount));
+				byte[] registers = ReadRegisters(kind, (ushort)(startAddress + i), readCount);
+
+				// A failed read (the connection lost is raised) leaves the points as they are
+				if (registers == null)
+				{
+					return;
+				}
+
+				readBytes.AddRange(registers);
 
 				// Update the index
 				i += readCount;
