@@ -290,6 +290,12 @@ namespace Rendarel.Modbus
 				// Check if some point is mapped
 				if (writePointsMap.TryGetValue(point.Kind, out tmpPoints))
 				{
+					// A point already queued is written once, with its latest value
+					if (tmpPoints.Contains(point))
+					{
+						return;
+					}
+
 					// Get the index of the first point with higher address than the new point
 					int indexAfterNewPoint = tmpPoints.IndexOf(item => item.Address > point.Address);
 
