@@ -143,6 +143,24 @@ namespace Rendarel.Tests.Modbus
         }
 
         [Fact]
+        public void AValueTypedTwiceBeforeTheWrites_IsWrittenOnce_AndTheNextRegisterGetsItsOwn()
+        {
+            var legacy = Start(session.Tcp());
+            legacy.Load(new ModbusCommandsInfo { ReadHoldingRegisters = 125, WriteMultipleRegisters = 123 }, 1, false);
+            ModbusWatch Watch(uint offset) => new ModbusWatch(legacy.ModbusManager, new ParameterInfo { Name = "P", DataKind = DataKind.INT, Min = "0", Max = "5000" },
+                new ParameterLayoutInfo { Name = "P", Kind = (int)ModbusKind.HoldingRegister, Offset = offset, Dimension = 1 }, ModbusParameterPriority.Normal);
+            var first = Watch(200);
+            var next = Watch(201);
+            first.TextValue = "1";
+            first.TextValue = "2";
+            next.TextValue = "3";
+            legacy.ModbusManager.StartMonitoring();
+            SpinWait.SpinUntil(() => session.Controller.Memory.HoldingRegisters[201] != 0, 10000);
+            legacy.Disconnect(null);
+            Assert.Equal((2, 3), (session.Controller.Memory.HoldingRegisters[200], session.Controller.Memory.HoldingRegisters[201]));
+        }
+
+        [Fact]
         public void FirmwareUpdateFlashesTwoAreas_AndAWrongCrcFails()
         {
             using var session = new ControllerSession();
