@@ -161,6 +161,17 @@ namespace Rendarel.Tests.Modbus
         }
 
         [Fact]
+        public void AReadThatTheControllerRefuses_IsNotAValue()
+        {
+            var legacy = Start(session.Tcp());
+            legacy.Load(new ModbusCommandsInfo { ReadHoldingRegisters = 125 }, 1, false);
+            var refused = new ModbusWatch(legacy.ModbusManager, new ParameterInfo { Name = "P", DataKind = DataKind.DINT },
+                new ParameterLayoutInfo { Name = "P", Kind = (int)ModbusKind.HoldingRegister, Offset = 65535, Dimension = 2 }, ModbusParameterPriority.Normal);
+            Assert.False(refused.Read(out _));
+            legacy.Disconnect(null);
+        }
+
+        [Fact]
         public void FirmwareUpdateFlashesTwoAreas_AndAWrongCrcFails()
         {
             using var session = new ControllerSession();
