@@ -139,28 +139,29 @@ namespace ObvaVex.Mobile.NFC
                 // because opening it that way truncates it; a failed read leaves mainData null.
                 ReadAll(out mainData);
 
+                // If the file is missing, empty or shorter than data, it is replaced by data
+                // alone and offset is ignored: a 4-byte file written with 8 bytes at offset 2
+                // becomes exactly those 8 bytes.
+                if (mainData == null || mainData.Length < data.Length)
+                {
+                    mainData = data;
+                }
+                else
+                {
+                    // Otherwise the file keeps its length and data is trimmed to fit: for a
+                    // 16-byte file, Write(12, 8 bytes) keeps 4 bytes and overwrites positions
+                    // 12 to 15. An offset past the end throws here, before the file is opened,
+                    // so the file keeps its contents.
+                    if (mainData.Length < offset + data.Length)
+                        data = data.Take(mainData.Length - offset).ToArray();
+
+                    data.CopyTo(mainData, offset);
+                }
+
                 StreamWriter sr = new StreamWriter(this.sourcePath);
 
                 using (BinaryWriter writer = new BinaryWriter(sr.BaseStream))
                 {
-                    // If the file is missing, empty or shorter than data, it is replaced by data
-                    // alone and offset is ignored: a 4-byte file written with 8 bytes at offset 2
-                    // becomes exactly those 8 bytes.
-                    if (mainData == null || mainData.Length < data.Length)
-                    {
-                        mainData = data;
-                    }
-                    else
-                    {
-                        // Otherwise the file keeps its length and data is trimmed to fit: for a
-                        // 16-byte file, Write(12, 8 bytes) keeps 4 bytes and overwrites positions
-                        // 12 to 15.
-                        if (mainData.Length < offset + data.Length)
-                            data = data.Take(mainData.Length - offset).ToArray();
-
-                        data.CopyTo(mainData, offset);
-                    }
-
                     writer.Write(mainData);
                 }
             }
