@@ -74,5 +74,17 @@ namespace Rendarel.Tests.Mobile
             Assert.NotNull(new NFCFileSource(path).Read(0, 4, out byte[] none));
             Assert.Null(none);
         }
+
+        [Fact]
+        public void FileSourceWritePastTheEndKeepsTagMemory()
+        {
+            string path = Path.GetTempFileName();
+            byte[] memory = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(path, memory);
+            using (var source = new NFCFileSource(path))
+                Assert.NotNull(source.Write(20, new byte[] { 0xA0, 0xA1 }));
+            Assert.Equal(memory, File.ReadAllBytes(path));
+            File.Delete(path);
+        }
     }
 }
