@@ -281,7 +281,7 @@ namespace ObvaVex.Mobile.NFC
                 return MobileStrings.NfcVTagNotConnectedError;
 
             int startBlock = NfcVExtensions.GetBlockNumber(byteOffset);
-            int endBlock = byteOffset + bytesCount;
+            int endBlock = byteOffset + bytesCount - 1;
             endBlock = NfcVExtensions.GetBlockNumber(endBlock);
 
             int skip = 0;
