@@ -94,5 +94,18 @@ namespace Rendarel.Tests.Droid
                 Assert.Empty(none);
             }
         }
+
+        [Fact]
+        public void NfcVTagIsReadUpToTheEndOfItsMemory()
+        {
+            var memory = Bytes(1912, 5);
+            using (var reader = Present(new Iso15693Tag(new byte[] { 1, 2, 3, 4, 5, 6, 8, 0xE0 }, memory)))
+            {
+                Assert.Equal("", reader.ReadAll(out byte[] all));
+                Assert.Equal(memory, all);
+                Assert.Equal("", reader.Read(1904, 8, out byte[] last));
+                Assert.Equal(memory.Skip(1904), last);
+            }
+        }
     }
 }
