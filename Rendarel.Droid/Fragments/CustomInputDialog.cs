@@ -532,7 +532,7 @@ namespace Rendarel.Droid.Fragments
             if (buttonHours != null && buttonMinutes != null && buttonSeconds != null)
             {
                 var timeSpan = new TimeSpan(Convert.ToInt16(buttonHours.Text), Convert.ToInt16(buttonMinutes.Text), Convert.ToInt16(buttonSeconds.Text));
-                output = $"{timeSpan.Days}d{timeSpan.Hours}h{timeSpan.Minutes}m{timeSpan.Seconds}s{timeSpan.Milliseconds}ms";
+                output = timeSpan.ToString("c", CultureInfo.InvariantCulture);
             }
 
             mobileWorkspace.SetParameterValue(Parameter, output);
