@@ -407,6 +407,12 @@ namespace Rendarel.Droid.Fragments
             buttonSeconds = view.FindViewById<Rendarel.Droid.CustomControls.CustomFontButton>(Resource.Id.button_ss);
             buttonSeconds.Click += ButtonSeconds_Click;
 
+            //Initially shows the current duration (its value is in ms; the keys type no sign)
+            TimeSpan duration = TimeSpan.FromMilliseconds(Math.Max(0, Parameter.ValueUnion?.LINT ?? 0));
+            int hours = (int)duration.TotalHours;
+            durationBuffer = new int[6] { hours / 10, hours % 10, duration.Minutes / 10, duration.Minutes % 10, duration.Seconds / 10, duration.Seconds % 10 };
+            UpdateDurationValues();
+
             return view;
         }
 
