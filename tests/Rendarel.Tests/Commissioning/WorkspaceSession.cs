@@ -289,14 +289,14 @@ namespace Rendarel.Tests.Commissioning
             Encoding.UTF8.GetBytes(Machine).CopyTo(applica, 39);
             string slaveId = ControllerSession.SlaveId + "0B00010000000000ABCDEF" + Convert.ToHexString(applica);
             File.WriteAllText(Path.Combine(folder, "map.ini"), $"[device]\nslave = 1\nslaveId = {slaveId}\nclock = {ControllerSession.Clock:s}\nsegment = 64\n" +
-                "[coils]\n5 = 1\n10 = 0\n11 = 0\n12 = 1\n[holding]\n10 = 1234\n100 = 1500\n101 = 42\n102 = 1\n103 = 128\n104 = 26002\n200 = 3\n203 = 0\n210 = 5\n213 = 1\n220 = 3\n");
+                "[coils]\n5 = 1\n10 = 0\n11 = 0\n12 = 1\n[holding]\n10 = 1234\n100 = 1500\n101 = 42\n102 = 1\n103 = 128\n104 = 26002\n105 = 24464\n106 = 1\n200 = 3\n203 = 0\n210 = 5\n213 = 1\n220 = 3\n");
 
             CommissioningInfo model = DataLogsTests.Model();
             model.Info = new ApplicationInfo { Guid = Project, Name = "Boiler", Version = "1.2" };
             model.Parameters = model.Parameters.Concat(new[]
             {
                 Parameter("Pwd", DataKind.INT, Password, true), Parameter("Speed", DataKind.INT, Editable | Configurable, min: "0", max: "5000"),
-                Parameter("Show", DataKind.BOOL, Editable), Parameter("Level", DataKind.INT, Editable, visibility: "Show", uom: levelUnit), Parameter("Mode", DataKind.INT, Editable), Parameter("Day", DataKind.DATE, Editable),
+                Parameter("Show", DataKind.BOOL, Editable), Parameter("Level", DataKind.INT, Editable, visibility: "Show", uom: levelUnit), Parameter("Mode", DataKind.INT, Editable), Parameter("Day", DataKind.DATE, Editable), Parameter("Delay", DataKind.TIME, Editable),
                 Parameter("Al_1_Code", DataKind.INT, AlarmCode, true), Parameter("Al_1_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_1_Status", DataKind.INT, AlarmStatus, true),
                 Parameter("Al_2_Code", DataKind.INT, AlarmCode, true), Parameter("Al_2_Time", DataKind.TIMESTAMP, AlarmTime, true), Parameter("Al_2_Status", DataKind.INT, AlarmStatus, true),
                 Parameter("AlReset", DataKind.BOOL, AlarmReset), Parameter("AlWipe", DataKind.BOOL, WipeHistory),
@@ -309,7 +309,7 @@ namespace Rendarel.Tests.Commissioning
                 Name = "Modbus",
                 Parameters = new[]
                 {
-                    Register("Pwd", 10), Register("Speed", 100), Coil("Show", 5), Register("Level", 101), Register("Mode", 102), Register("Day", 103, 2),
+                    Register("Pwd", 10), Register("Speed", 100), Coil("Show", 5), Register("Level", 101), Register("Mode", 102), Register("Day", 103, 2), Register("Delay", 105, 2),
                     Register("Al_1_Code", 200), Register("Al_1_Time", 201, 2), Register("Al_1_Status", 203), Register("Al_2_Code", 210), Register("Al_2_Time", 211, 2), Register("Al_2_Status", 213),
                     Coil("AlReset", 10), Coil("AlWipe", 11), Register("YM", 300), Register("DH", 301), Register("MS", 302), Coil("Fan_Alarm", 12), Register("Fan_Code", 220),
                 },
@@ -347,7 +347,7 @@ namespace Rendarel.Tests.Commissioning
         {
             WorkspacePathsProvider paths = Package(folder, Oem, Project, "1.2", Machine);
             var info = new ApplicationInfo { Guid = Project, Version = "1.2" };
-            string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Day", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS", "Fan_Alarm", "Fan_Code" };
+            string[] all = { "Pwd", "Speed", "Show", "Level", "Mode", "Day", "Delay", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Al_2_Status", "AlReset", "AlWipe", "YM", "DH", "MS", "Fan_Alarm", "Fan_Code" };
             SecuredData<ProfileData>.Save(new ProfileData("Operator") { Info = info, Parameters = all.Skip(1).Select(name => new ParameterData { Name = name, Tags = name == "Level" ? new[] { "Tank" } : name == "Speed" || name == "Mode" ? new[] { "Motor" } : new string[0] }).ToArray() },
                 Path.Combine(paths.ProfilesFolder, "Operator.stprofile"), true);
             SecuredData<ProfileData>.Save(new ProfileData("Admin") { Info = info, Password = "Pwd", Parameters = all.Select(name => new ParameterData { Name = name }).ToArray() },

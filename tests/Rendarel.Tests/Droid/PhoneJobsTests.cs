@@ -89,6 +89,21 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void TheDurationEditorOpensOnTheParameterValue_AndWritesTheDurationTyped()
+        {
+            Assert.True(session.OpenMobile());
+            var delay = session.Mobile.Workspace.GetParameter("Delay");
+            Assert.True(SpinWait.SpinUntil(() => delay.Value == "90000", 10000)); // 1 min 30 s, in ms
+            OnUiThread(() => IoC.Instance.Resolve<VariableListViewModel>().SelectedParameter = delay);
+            Dialog editor = Showing(AppResource.Id.button_hh);
+            Assert.Equal(new[] { "00", "01", "30" }, new[] { AppResource.Id.button_hh, AppResource.Id.button_mm, AppResource.Id.button_ss }.Select(id => editor.FindViewById<TextView>(id).Text));
+            foreach (int key in new[] { AppResource.Id.button_mm, AppResource.Id.button_0, AppResource.Id.button_2 })
+                Tap(editor, key);
+            Tap(editor, AppResource.Id.input_dialog_button_positive);
+            Assert.Equal((18928, 2), (session.Register(105, 18928), session.Register(106, 2))); // 2 min 30 s, the low word first
+        }
+
+        [Fact]
         public void AnAlarmOfTheLogShowsItsNameAndTimes()
         {
             Assert.True(session.OpenMobile());
