@@ -624,6 +624,11 @@ namespace ObvaVex.Mobile.Services
                     {
                         contentUri = MediaStore.Audio.Media.ExternalContentUri;
                     }
+                    else
+                    {
+                        // Other media documents have no table to query
+                        return null;
+                    }
 
                     string selection = "_id=?";
                     string[] selectionArgs = new string[]
