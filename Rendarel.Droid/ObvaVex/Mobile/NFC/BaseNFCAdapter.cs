@@ -483,7 +483,7 @@ namespace ObvaVex.Mobile.NFC
             else
                 Tech = SyteriaNFCTech.Unknown;
 
-            TagId = Encoding.UTF8.GetString(tag.GetId());
+            TagId = BitConverter.ToString(tag.GetId());
 
             Connect();
             ProcessNfcPendigRequests();
