@@ -5,6 +5,7 @@ using NfcTag;
 using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.Resources;
 using Plugin.CurrentActivity;
+using Rendarel.Services;
 using Xunit;
 
 namespace Rendarel.Tests.Droid
@@ -73,6 +74,22 @@ namespace Rendarel.Tests.Droid
                 Assert.True(reader.Authenticate(Password));
                 Assert.Equal("", reader.Read(0, 4, out data));
                 Assert.Equal(Bytes(4, 5), data);
+            }
+        }
+
+        [Fact]
+        public void TheManagerTellsApartTagsWhoseIdsAreNoText()
+        {
+            var guarded = new NtagI2CPlusTag(new byte[] { 4, 0x81, 2, 3, 4, 5, 6 }, Bytes(64, 5));
+            var open = new NtagI2CPlusTag(new byte[] { 4, 0x82, 2, 3, 4, 5, 6 }, Bytes(64, 5));
+            using (var reader = Present(guarded))
+                Assert.True(reader.SetPassword(Password));
+            using (var manager = new DefaultNFCManager())
+            {
+                manager.SetNfcSource(Present(guarded)); // the manager disposes its reader
+                Assert.True(manager.IsPasswordProtected());
+                Assert.True(NfcAdapter.GetDefaultAdapter(Application.Context).Discover(open)); // the next tag at the same reader
+                Assert.False(manager.IsPasswordProtected());
             }
         }
 
