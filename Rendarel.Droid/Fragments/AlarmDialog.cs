@@ -9,6 +9,7 @@ using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
 using Applica.Resources;
+using Newtonsoft.Json;
 using Rendarel.ViewModels.DataModel;
 
 namespace Rendarel.Droid.Fragments
@@ -24,13 +25,21 @@ namespace Rendarel.Droid.Fragments
         private TextView timeStopValueText;
         private AlarmInfoModel alarmInfo;
 
+        // Android re-creates the fragment (e.g. when the phone is rotated) with this constructor,
+        // and with the arguments that it was given
+        public AlarmDialog()
+        {
+        }
+
         public AlarmDialog(AlarmInfoModel alarmInfo)
         {
-            this.alarmInfo = alarmInfo;
+            Arguments = new Bundle();
+            Arguments.PutString(nameof(AlarmInfoModel), JsonConvert.SerializeObject(alarmInfo));
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            alarmInfo = JsonConvert.DeserializeObject<AlarmInfoModel>(Arguments.GetString(nameof(AlarmInfoModel)));
             View view = inflater.Inflate(Resource.Layout.AlarmLayout, container, false);
 
             okButton = view.FindViewById<Button>(Resource.Id.alarm_okButton);

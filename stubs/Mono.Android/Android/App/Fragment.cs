@@ -23,6 +23,11 @@ namespace Android.App
         /// </summary>
         public string Tag { get; internal set; }
 
+        /// <summary>
+        /// What the fragment was given to build itself from, which a phone keeps when it re-creates the fragment.
+        /// </summary>
+        public Bundle Arguments { get; set; }
+
         #endregion
 
         #region Methods
