@@ -5,6 +5,7 @@ using NfcTag;
 using ObvaVex.Mobile.NFC;
 using ObvaVex.Mobile.Resources;
 using Plugin.CurrentActivity;
+using Rendarel.Services;
 using Xunit;
 
 namespace Rendarel.Tests.Droid
@@ -77,6 +78,22 @@ namespace Rendarel.Tests.Droid
         }
 
         [Fact]
+        public void TheManagerTellsApartTagsWhoseIdsAreNoText()
+        {
+            var guarded = new NtagI2CPlusTag(new byte[] { 4, 0x81, 2, 3, 4, 5, 6 }, Bytes(64, 5));
+            var open = new NtagI2CPlusTag(new byte[] { 4, 0x82, 2, 3, 4, 5, 6 }, Bytes(64, 5));
+            using (var reader = Present(guarded))
+                Assert.True(reader.SetPassword(Password));
+            using (var manager = new DefaultNFCManager())
+            {
+                manager.SetNfcSource(Present(guarded)); // the manager disposes its reader
+                Assert.True(manager.IsPasswordProtected());
+                Assert.True(NfcAdapter.GetDefaultAdapter(Application.Context).Discover(open)); // the next tag at the same reader
+                Assert.False(manager.IsPasswordProtected());
+            }
+        }
+
+        [Fact]
         public void NfcVTagIsReadAndWrittenByBlocksAndRefusesBlocksItLacks()
         {
             var memory = Bytes(2048, 7);
@@ -92,6 +109,19 @@ namespace Rendarel.Tests.Droid
                 Assert.Equal(new byte[] { 0xA1, 0xA2 }, tag.Memory.Skip(210).Take(2));
                 Assert.Equal(MobileStrings.ByteReadError, reader.Read(2040, 16, out byte[] none));
                 Assert.Empty(none);
+            }
+        }
+
+        [Fact]
+        public void NfcVTagIsReadUpToTheEndOfItsMemory()
+        {
+            var memory = Bytes(1912, 5);
+            using (var reader = Present(new Iso15693Tag(new byte[] { 1, 2, 3, 4, 5, 6, 8, 0xE0 }, memory)))
+            {
+                Assert.Equal("", reader.ReadAll(out byte[] all));
+                Assert.Equal(memory, all);
+                Assert.Equal("", reader.Read(1904, 8, out byte[] last));
+                Assert.Equal(memory.Skip(1904), last);
             }
         }
     }
