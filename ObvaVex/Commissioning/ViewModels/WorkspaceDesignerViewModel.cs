@@ -941,7 +941,7 @@ namespace ObvaVex.Commissioning.ViewModels
         public IEnumerable<Alarm> GetActiveAlarms() => alarmsLogMap.Values.Where(alarm => alarm.Code != null && !string.IsNullOrWhiteSpace(alarm.Code.Value) && int.Parse(alarm.Code.Value) != 0)
             .OrderByDescending(alarm => alarm.TimeStamp?.Value)
             .GroupBy(alarm => alarm.Code.Value)
-            .Select(g => (g.FirstOrDefault().Status.ValueUnion.Value.INT == 0) ? g.FirstOrDefault() : null)
+            .Select(g => (g.FirstOrDefault().Status?.ValueUnion?.INT == 0) ? g.FirstOrDefault() : null)
             .Where(alarm => alarm != null)
             .ToList();
 

@@ -340,7 +340,7 @@ namespace Rendarel.UI.ViewModels
                 //take and order alarm history
                 List<Alarm> alarmHistory = MobileWorkspace.GetAlarmsHistory()
                     .OrderBy(a => a.Code.Value)
-                    .ThenBy(a => a.Status.Value)
+                    .ThenBy(a => a.Status?.Value)
                     .ThenByDescending(a => a.TimeStamp.Value)
                     .ToList();
 
@@ -372,7 +372,7 @@ namespace Rendarel.UI.ViewModels
             AlarmInfoModel alarmInfoModel = null;
 
             //find if existing in list, and add/update times
-            if (alarm.Status.ValueUnion.Value.INT == 0)
+            if (alarm.Status?.ValueUnion?.INT == 0)
             {
                 alarmInfoModel = alarmList.Find(ai => ai.AlarmCode == alarm.Code.Value && !ai.IsActive && ai.DateTimeStart == null && ai.DateTimeEnd > (alarm.TimeStamp.ValueUnion?.DATE ?? DateTime.MinValue));
                 if (alarmInfoModel != null)
@@ -408,8 +408,8 @@ namespace Rendarel.UI.ViewModels
                     Description = description,
                     AlarmName = name,
                     IsActive = false,
-                    DateTimeStart = alarm.Status.ValueUnion?.INT == 0 ? alarm.TimeStamp.ValueUnion?.DATE : null,
-                    DateTimeEnd = alarm.Status.ValueUnion?.INT == 1 ? alarm.TimeStamp.ValueUnion?.DATE : null
+                    DateTimeStart = alarm.Status?.ValueUnion?.INT == 0 ? alarm.TimeStamp.ValueUnion?.DATE : null,
+                    DateTimeEnd = alarm.Status?.ValueUnion?.INT == 1 ? alarm.TimeStamp.ValueUnion?.DATE : null
                 };
 
                 alarmList.Add(alarmInfoModel);

@@ -68,7 +68,7 @@ namespace ObvaVex.Commissioning.WebServices.Atvise.Services
 
             // get the occurrence that ends the alarm
             var alarmEnd = from a in alarms.OrderBy(a => a.TimeStamp.Value)
-                           where a.Code.Value == alarm.Code.Value && string.Compare(a.TimeStamp.Value, alarm.TimeStamp.Value) > 0 && a.Status.ValueUnion.Value.INT == 1
+                           where a.Code.Value == alarm.Code.Value && string.Compare(a.TimeStamp.Value, alarm.TimeStamp.Value) > 0 && a.Status?.ValueUnion?.INT == 1
                            select a;
 
             atviseAlarm.end = alarmEnd.FirstOrDefault()?.TimeStamp.ValueUnion.Value.DATE ?? Targeting.DateAndTime.MinValue;
