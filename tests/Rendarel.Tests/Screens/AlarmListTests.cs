@@ -7,7 +7,10 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using ObvaVex;
+using ObvaVex.Commissioning.DataModels;
+using ObvaVex.Communication;
 using Rendarel.Tests.Commissioning;
+using ObvaVex.Targeting;
 using Rendarel.UI.ViewModels;
 using Xunit;
 
@@ -55,6 +58,24 @@ namespace Rendarel.Tests.Screens
 
             session.Controller.Memory.Coils[12] = false;
             Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 0, 10000));
+            alarms.Disappear();
+        }
+
+        [Fact]
+        public void AProfileWithoutTheStatusOfALogSlot_StillListsTheActiveAndLoggedAlarms()
+        {
+            string[] names = { "Speed", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Fan_Alarm", "Fan_Code" }; // no Al_2_Status
+            SecuredData<ProfileData>.Save(new ProfileData("Viewer") { Info = new ApplicationInfo { Guid = WorkspaceSession.Project, Version = "1.2" }, Parameters = names.Select(name => new ParameterData { Name = name }).ToArray() },
+                Path.Combine(WorkspaceSession.Paths(session.Packages).ProfilesFolder, "Viewer.stprofile"), true);
+            session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), Guid.NewGuid().ToString(), "1");
+            session.Choose("Viewer");
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.FirstMonitoringCompleted && session.Mobile.ActiveProfile.GetParameter("Al_1_Status").Value != null, 20000));
+
+            Assert.Equal(new[] { "3" }, session.Mobile.GetActiveAlarms().Select(alarm => alarm.Code.Value));
+            var alarms = IoC.Instance.Resolve<AlarmListViewModel>();
+            alarms.Appear();
+            Assert.True(SpinWait.SpinUntil(() => alarms.ActiveAlarmItemList.Count == 1 && alarms.HistoryAlarmItemList.Count == 1, 10000));
+            Assert.Equal("Fan_Alarm", alarms.HistoryAlarmItemList[0].AlarmName);
             alarms.Disappear();
         }
     }
