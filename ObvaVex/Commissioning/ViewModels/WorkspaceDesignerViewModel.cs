@@ -519,7 +519,10 @@ namespace ObvaVex.Commissioning.ViewModels
 
             foreach (Parameter parameter in visibilityParameters)
             {
-                parameter.Watch.ValueChanged -= OnVisibilityParameterChanged;
+                if (parameter.Watch != null)
+                {
+                    parameter.Watch.ValueChanged -= OnVisibilityParameterChanged;
+                }
             }
 
             visibilityParameters.Clear();
