@@ -1,12 +1,19 @@
 /*
  * The parameter list (VariableListViewModel, FilterViewModel) as the app opens it, on the mobile
- * workspace of the controller stand-in: its rows' values, its search and its tag filter.
+ * workspace of the controller stand-in: its rows' values, its search and its tag filter; and a
+ * parameter hidden by one that an NFC tag does not hold.
  */
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using ObvaVex;
+using ObvaVex.Mobile.NFC;
+using ObvaVex.Targeting;
+using ObvaVex.Targeting.BusinessModels;
+using Rendarel.NFC;
 using Rendarel.Tests.Commissioning;
+using Rendarel.Tests.NFC;
 using Rendarel.UI.ViewModels;
 using Rendarel.UI.Views;
 using Xamarin.Forms;
@@ -55,6 +62,27 @@ namespace Rendarel.Tests.Screens
             Assert.IsType<FilterViewModel>(Shown());
             session.Mobile.AvailableTags.Single(tag => tag.Name == "Motor").Enabled = true; // a switch of the filter page
             Lists("Speed", "Mode");
+        }
+
+        [Fact]
+        public void AParameterShownByOneThatTheTagDoesNotHoldIsHidden_AndTheListIsSearchedAgain()
+        {
+            Guid project = Guid.NewGuid();
+            session.AddPackage(NfcTagImage.Oem, project, "1.2.3", NfcTagImage.MachineCode, new CommissioningInfo
+            {
+                Info = new ApplicationInfo { Guid = project, Version = "1.2.3" },
+                Parameters = new[] { new ParameterInfo { Name = "Speed", DataKind = DataKind.INT }, new ParameterInfo { Name = "Level", DataKind = DataKind.INT, Visibility = "Show" }, new ParameterInfo { Name = "Show", DataKind = DataKind.BOOL } },
+                Layouts = new[] { new CommissioningLayoutInfo { Type = CommissioningLayoutType.Variables, Crc = 0xCAFE, Size = 6, Parameters = new[] { new ParameterLayoutInfo { Name = "Speed" }, new ParameterLayoutInfo { Name = "Level", Offset = 4 } } } },
+            }, "Operator");
+            string tag = Path.Combine(Path.GetDirectoryName(session.Packages), "tag.bin");
+            File.WriteAllBytes(tag, NfcTagImage.Tag(project, new byte[] { 0xD2, 0x04, 0x02, 0x5A, 0x07, 0x00 }));
+            IoC.Instance.Resolve<BaseNFCManager>().SetNfcSource(new NFCFileSource(tag));
+            IoC.Instance.Resolve<BaseNFCManager>().ReadRequest(); // the header: the device's workspace opens
+            Assert.True(SpinWait.SpinUntil(() => session.Mobile.DataLoaded, 20000));
+            Assert.Equal(new[] { "Speed" }, session.Mobile.VisibleParameters.Select(parameter => parameter.Name));
+
+            session.Mobile.SearchText = "spe"; // as the view's search field does
+            Assert.Equal(new[] { "Speed" }, session.Mobile.VisibleParameters.Select(parameter => parameter.Name));
         }
     }
 }
