@@ -292,6 +292,7 @@ namespace Rendarel.Services
                         // Remove data from previous workspace
                         ParametersInfo.Clear();
                         ZoomState = null;
+                        var ovOemInfo = TargetOemInfo; // the OV identity that LoadWorkspaceCpcoWeb read from the service
                         TargetOemInfo = default;
                         LoadAndAssignOemStyleFile(null, null, null); // Pass null NFC header because client is switched to DB or download, as soon as files have been copied will have nfc header there
                         SetProjectFields(null, null);
@@ -309,7 +310,9 @@ namespace Rendarel.Services
                         TargetOemInfo = new ObvaVex.Communication.CommMasterTypes.OemInfo
                         {
                             OemId = new Guid(oemID),
-                            MachineCode = machineCode
+                            MachineCode = machineCode,
+                            OV_MachineCode = ovOemInfo.OV_MachineCode,
+                            OV_OemID = ovOemInfo.OV_OemID
                         };
 
                         // Check local folders, search project version and load string files
