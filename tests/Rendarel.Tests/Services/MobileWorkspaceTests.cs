@@ -141,6 +141,19 @@ namespace Rendarel.Tests.Services
         }
 
         [Fact]
+        public void ACpcoControllerLoadedFromItsWebServer_KeepsTheOvIdentityOfItsService()
+        {
+            using var controller = new CpcoWebStandIn(0) { Variables = { ["Speed"] = "21.5" } };
+            Guid project = Guid.NewGuid(), ovOem = Guid.NewGuid();
+            WorkspacePathsProvider package = session.AddPackage(WorkspaceSession.Oem, project, "2.1", WorkspaceSession.Machine, new CommissioningInfo { Info = new ApplicationInfo { Guid = project } }, "Operator");
+            File.WriteAllText(Path.Combine(package.MemoryLayoutFolder, "model.xml"), "<i:isai xmlns:i='http://www.pribero.com/pco_os/isai/ixml' swName='Chiller' swVers='2.1'><isai_main><var id='1' name='Speed' type='5' uom='0' w='1'/></isai_main>"
+                + "<isai_ext extNr='2'><e varId='1' n='Speed' d='Fan speed'/></isai_ext></i:isai>");
+            Mobile.LoadWorkspaceCpcoWeb(WorkspaceSession.Oem.ToString(), project.ToString(), "2.1", WorkspaceSession.Machine, new[] { "Speed" }, controller.Address, new[] { "OV_MachineCode=OV7", $"OV_OemId={ovOem}" });
+            Assert.Equal("21.5", Value("Speed"));
+            Assert.Equal(("OV7", ovOem), (Mobile.TargetOemInfo.OV_MachineCode, Mobile.TargetOemInfo.OV_OemID));
+        }
+
+        [Fact]
         public void CachedPeriodicLogsAreExportedToExcelWhenTheUserAgrees_AndTheExportsPurged()
         {
             var settings = IoC.Instance.Resolve<IRegistryService>();
