@@ -52,6 +52,7 @@ namespace Rendarel.UI.Views
             OnToolbarItemAdded();
             ViewModel.WarningCommandCanExecuteChanged += ViewModel_WarningCommandCanExecuteChanged;
             ViewModel.RefreshEnd += ViewModel_RefreshEnd;
+            ViewModel_WarningCommandCanExecuteChanged(null, EventArgs.Empty);
             ViewModel.InitConfigurationListAsync();
         }
 
@@ -60,6 +61,7 @@ namespace Rendarel.UI.Views
             ViewModel.WarningCommandCanExecuteChanged -= ViewModel_WarningCommandCanExecuteChanged;
             ViewModel.RefreshEnd -= ViewModel_RefreshEnd;
             base.OnDisappearing();
+            warningToolbarItem = null; // cleared from the toolbar with the others: made again when the page reappears
         }
 
         protected void OnToolbarItemAdded()
