@@ -1,6 +1,6 @@
 /*
- * The configurations screen (ConfigurationsListViewModel, with the parameter list and changes list that
- * its Edit opens), the clone of a machine (CloneViewModel) and the save of its values as a configuration,
+ * The configurations screen (ConfigurationsListViewModel, its page's toolbar, with the parameter list and changes list
+ * that its Edit opens), the clone of a machine (CloneViewModel) and the save of its values as a configuration,
  * both from the parameter list's toolbar, as the app opens them, on the mobile workspace of the controller
  * stand-in with its factory configuration and clone; the file picker, share sheet and mail app are those of
  * the Android stand-in, behind the app's activity.
@@ -20,7 +20,9 @@ using Rendarel.Resources;
 using Rendarel.Tests.Commissioning;
 using Rendarel.Tests.Droid;
 using Rendarel.UI.ViewModels;
+using Rendarel.UI.Views;
 using Rendarel.ViewModels.DataModel;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Rendarel.Tests.Screens
@@ -142,6 +144,29 @@ namespace Rendarel.Tests.Screens
             Assert.Equal(new[] { "Other_import_logs.csv", "Other.stconfiguration" }, attached.Select(Path.GetFileName));
             Assert.Contains("Nope", File.ReadAllText(attached[0]));
             DeviceUser.Finish(Result.Canceled, null);
+        }
+
+        [Fact]
+        public void BackFromTheWarningsOfAnApply_TheListStillOffersThem_AndImports()
+        {
+            Save(session.Mobile.PersonalPaths.ConfigurationsFolder, "Other", ("Nope", "1"));
+            list = IoC.Instance.Resolve<ConfigurationsListViewModel>();
+            list.Appear();
+            Assert.True(SpinWait.SpinUntil(() => WorkspaceSession.Shown is ConfigurationsListView, 10000));
+            var page = (ConfigurationsListView)WorkspaceSession.Shown;
+            list.CmdConfigurationPage.Execute(null);
+            Assert.True(SpinWait.SpinUntil(() => Names().Contains("Other"), 10000));
+            Run("Other", RendarelStrings.Apply);
+            Confirm(RendarelStrings.ApplyConfigurationRequest.Split('{')[0]);
+            ToolbarItem Item(string text) => page.ToolbarItems.FirstOrDefault(item => item.Text == text);
+            Assert.True(SpinWait.SpinUntil(() => Item(Applica.Resources.ApplicaStrings.Warning)?.Command == list.Warning, 10000));
+
+            list.Warning.Execute(null); // the item tapped: the warnings' page opens over the list
+            WarningsListViewModel warnings = null;
+            Assert.True(SpinWait.SpinUntil(() => (warnings = ParameterListChangesTests.Shown() as WarningsListViewModel) != null, 10000));
+            warnings.Disappear(); // back
+            Assert.True(SpinWait.SpinUntil(() => WorkspaceSession.Shown == page && Item(Applica.Resources.ApplicaStrings.Warning)?.Command == list.Warning, 10000), string.Join(",", page.ToolbarItems.Select(item => item.Text)));
+            Assert.Same(list.Browse, Item(Applica.Resources.ApplicaStrings.Import).Command);
         }
 
         [Fact]
