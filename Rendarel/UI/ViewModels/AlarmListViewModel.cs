@@ -341,7 +341,7 @@ namespace Rendarel.UI.ViewModels
                 List<Alarm> alarmHistory = MobileWorkspace.GetAlarmsHistory()
                     .OrderBy(a => a.Code.Value)
                     .ThenBy(a => a.Status?.Value)
-                    .ThenByDescending(a => a.TimeStamp.Value)
+                    .ThenByDescending(a => a.TimeStamp?.Value)
                     .ToList();
 
                 currentlyActiveAlarmList = new List<AlarmInfoModel>();
@@ -353,7 +353,7 @@ namespace Rendarel.UI.ViewModels
                     string name = paramNameCode?.ParamName?.Name ?? code;
                     string description = paramNameCode?.ParamName?.Description ?? alarmHistory[i].Code.Description ?? string.Empty;
 
-                    alarmHistory.Where(a => a.Code.Value == code).OrderBy(a => a.TimeStamp.Value).ToList().ForEach(alarm =>
+                    alarmHistory.Where(a => a.Code.Value == code).OrderBy(a => a.TimeStamp?.Value).ToList().ForEach(alarm =>
                     {
                         FindIfExistingOnListAndUpdateIt(currentlyActiveAlarmList, alarm, code, name, description);
                         i++;
@@ -374,7 +374,7 @@ namespace Rendarel.UI.ViewModels
             //find if existing in list, and add/update times
             if (alarm.Status?.ValueUnion?.INT == 0)
             {
-                alarmInfoModel = alarmList.Find(ai => ai.AlarmCode == alarm.Code.Value && !ai.IsActive && ai.DateTimeStart == null && ai.DateTimeEnd > (alarm.TimeStamp.ValueUnion?.DATE ?? DateTime.MinValue));
+                alarmInfoModel = alarmList.Find(ai => ai.AlarmCode == alarm.Code.Value && !ai.IsActive && ai.DateTimeStart == null && ai.DateTimeEnd > (alarm.TimeStamp?.ValueUnion?.DATE ?? DateTime.MinValue));
                 if (alarmInfoModel != null)
                 {
                     // alarm active -> we expect to see one more alarm which ends the currently found alarm (DateTimeStart)
@@ -382,18 +382,18 @@ namespace Rendarel.UI.ViewModels
                     // 2nd row in alarm table: we add the END time to the existing AlarmInfoModel (which has been inserted as row 1)
                     if (string.IsNullOrEmpty(alarmInfoModel.Description))
                         alarmInfoModel.Description = description ?? string.Empty;
-                    alarmInfoModel.DateTimeStart = alarm.TimeStamp.ValueUnion?.DATE;
+                    alarmInfoModel.DateTimeStart = alarm.TimeStamp?.ValueUnion?.DATE;
                 }
             }
             else
             {
-                alarmInfoModel = alarmList.Find(ai => ai.AlarmCode == alarm.Code.Value && !ai.IsActive && ai.DateTimeEnd == null && ai.DateTimeStart < (alarm.TimeStamp.ValueUnion?.DATE ?? DateTime.MaxValue));
+                alarmInfoModel = alarmList.Find(ai => ai.AlarmCode == alarm.Code.Value && !ai.IsActive && ai.DateTimeEnd == null && ai.DateTimeStart < (alarm.TimeStamp?.ValueUnion?.DATE ?? DateTime.MaxValue));
                 if (alarmInfoModel != null)
                 {
                     // alarm gone -> we considered always a previous active alarm and we update it
                     if (string.IsNullOrEmpty(alarmInfoModel.Description))
                         alarmInfoModel.Description = description ?? string.Empty;
-                    alarmInfoModel.DateTimeEnd = alarm.TimeStamp.ValueUnion?.DATE;
+                    alarmInfoModel.DateTimeEnd = alarm.TimeStamp?.ValueUnion?.DATE;
                 }
             }
 
@@ -408,8 +408,8 @@ namespace Rendarel.UI.ViewModels
                     Description = description,
                     AlarmName = name,
                     IsActive = false,
-                    DateTimeStart = alarm.Status?.ValueUnion?.INT == 0 ? alarm.TimeStamp.ValueUnion?.DATE : null,
-                    DateTimeEnd = alarm.Status?.ValueUnion?.INT == 1 ? alarm.TimeStamp.ValueUnion?.DATE : null
+                    DateTimeStart = alarm.Status?.ValueUnion?.INT == 0 ? alarm.TimeStamp?.ValueUnion?.DATE : null,
+                    DateTimeEnd = alarm.Status?.ValueUnion?.INT == 1 ? alarm.TimeStamp?.ValueUnion?.DATE : null
                 };
 
                 alarmList.Add(alarmInfoModel);

@@ -62,9 +62,9 @@ namespace Rendarel.Tests.Screens
         }
 
         [Fact]
-        public void AProfileWithoutTheStatusOfALogSlot_StillListsTheActiveAndLoggedAlarms()
+        public void AProfileWithoutTheStatusAndTimeOfALogSlot_StillListsTheActiveAndLoggedAlarms()
         {
-            string[] names = { "Speed", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Al_2_Time", "Fan_Alarm", "Fan_Code" }; // no Al_2_Status
+            string[] names = { "Speed", "Al_1_Code", "Al_1_Time", "Al_1_Status", "Al_2_Code", "Fan_Alarm", "Fan_Code" }; // no Al_2_Status nor Al_2_Time
             SecuredData<ProfileData>.Save(new ProfileData("Viewer") { Info = new ApplicationInfo { Guid = WorkspaceSession.Project, Version = "1.2" }, Parameters = names.Select(name => new ParameterData { Name = name }).ToArray() },
                 Path.Combine(WorkspaceSession.Paths(session.Packages).ProfilesFolder, "Viewer.stprofile"), true);
             session.ConnectMobile(new CommChannelTcp("127.0.0.1", session.Controller.TcpPort), Guid.NewGuid().ToString(), "1");
